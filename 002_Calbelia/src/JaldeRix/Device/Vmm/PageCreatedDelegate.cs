@@ -1,0 +1,7 @@
+namespace Calbelia.JaldeRix.Device.Vmm
+{
+    /// <summary>
+    /// Raised with the virtual base address of a newly created page.
+    /// </summary>
+    public delegate void PageCreatedDelegate( int virtualBaseAddress );
+}

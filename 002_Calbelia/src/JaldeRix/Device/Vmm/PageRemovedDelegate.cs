@@ -1,0 +1,7 @@
+namespace Calbelia.JaldeRix.Device.Vmm
+{
+    /// <summary>
+    /// Raised with the virtual base address of a page that was removed.
+    /// </summary>
+    public delegate void PageRemovedDelegate( int virtualBaseAddress );
+}

@@ -1,0 +1,13 @@
+namespace Calbelia.JaldeRix.Device.Vmm
+{
+    /// <summary>
+    /// States are listed in the order a page moves through them: virtual only, transferred, then
+    /// validated.
+    /// </summary>
+    public enum PhysicalMemoryPageState
+    {
+        VirtualOnly,
+        Transferred,
+        Validated
+    }
+}

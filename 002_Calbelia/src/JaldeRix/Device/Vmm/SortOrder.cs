@@ -1,0 +1,11 @@
+namespace Calbelia.JaldeRix.Device.Vmm
+{
+    /// <summary>
+    /// Sort direction; Ascending is the default value of the enum.
+    /// </summary>
+    public enum SortOrder
+    {
+        Ascending,
+        Descending
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Text.RegularExpressions;
+using System.IO;
+using Calbelia.Reflection;
+
+namespace Calbelia.StreamPoint.Source.Music.Core
+{
+	/// <summary>
+	/// Expects the header line first, followed by alternating info and path lines; any trailing
+	/// unpaired line is ignored.
+	/// </summary>
+	public class M3UExtendedParser : M3USimpleParser, IM3UParser
+	{
+		public const string TrackPrefix = "#EXTINF";
+
+		public M3UExtendedParser(MusicTagHelper musicTagHelper, string applicationId) :
+			base(musicTagHelper, applicationId)
+		{
+		}
+
+		public override void Parse(MatchCollection matches, IMusicPlaylist playlist)
+		{
+			// Pair c uses matches 2c-1 (info) and 2c (path), so c=1 reads entries 1 and 2,
+			// skipping the header at 0.
+			for (int c = 1; c <= matches.Count/2; c++)
+			{
+				// format:    #EXTINF:91,Aerodynamic sunspot -  Video Effects Volume 4
+
+				string sourceLine = matches[c * 2 - 1].Groups["LINE"].Value; 
+				string audioLine = matches[c * 2].Groups["LINE"].Value; 
+
+				FileInfo fileInfo = new FileInfo(audioLine);
+				if(fileInfo.Exists)
+				{
+                    IMusicTrack track = MusicTrack.Create(fileInfo, m_applicationId);
+
+
+                    m_musicTagHelper.Fill(track);
+
+                    // Tag values are overwritten by the info line. The greedy artist group ends at
+                    // the last hyphen, so "A-B - C" gives artist "A-B" and name "C".
+                    Match match = Regex.Match(sourceLine, string.Format(@"{0}:(?<TIME>\d+),(?<ARTIST>.+)-(?<NAME>.+)", TrackPrefix));
+                    track.Name = match.Groups["NAME"].Value.TrimStart().TrimEnd();
+                    track.Artist = match.Groups["ARTIST"].Value.TrimStart().TrimEnd();
+                    // A missing or non-numeric duration leaves the group empty, Convert throws,
+                    // and the exception leaves this method.
+                    track.Time = Convert.ToInt32(match.Groups["TIME"].Value);
+
+					playlist.Tracks.Add(track);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using Calbelia.JaldeRix.Base;
+
+namespace Calbelia.JaldeRix.Device.Core
+{
+    /// <summary>
+    /// Device settings read from a configuration file through the shared configuration base.
+    /// </summary>
+    public class DeviceConfiguration : ConfigurationBase
+    {
+        public DeviceConfiguration(string filePath)
+            : base(filePath)
+        {
+        }
+
+        /// <summary>
+        /// Passes default XML content to the base class alongside the configuration file path.
+        /// </summary>
+        public DeviceConfiguration(string filePath, string defaultXmlConfiguration)
+            : base(filePath, defaultXmlConfiguration)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Calbelia.JaldeRix.Device.Core
+{
+    /// <summary>
+    /// Contract every controlled device implements, exposing its name and a power-off request.
+    /// </summary>
+    public interface IDevice
+    {
+        /// <summary>
+        /// Name of the device
+        /// </summary>
+        string Name { get; }
+
+        /// <summary>
+        /// Request power off
+        /// </summary>
+        void RequestPowerOff();
+    }
+}

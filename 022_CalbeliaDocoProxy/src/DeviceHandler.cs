@@ -1,0 +1,9 @@
+using System;
+
+namespace Calbelia.Doco.Proxy
+{
+	/// <summary>
+	/// Delegate of device handlers.
+	/// </summary>
+	public delegate void DeviceHandler(IDevice device);
+}

@@ -1,0 +1,85 @@
+using System;
+using Calbelia.Diagnostics.Log;
+
+
+namespace Calbelia.StreamPoint.Source.Engine.Commands
+{
+    /// <summary>
+    /// Defines a ChangeArtistView.
+    /// </summary>
+    public class ChangeArtistView
+        : EngineCommand, Calbelia.StreamPoint.Base.IDirectCommand, IEngineCommand
+    {
+        /// <summary>
+        /// Logger.
+        /// </summary>
+        [NonSerialized]
+        private static Log Log = new Log();
+
+        /// <summary>
+        /// The full type name serves as the command key, so renaming or moving the class changes
+        /// the Id.
+        /// </summary>
+        public static readonly string CommandId = typeof(ChangeArtistView).FullName;
+
+        #region Constructors
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ChangeArtistView"/> class.
+        /// </summary>
+        /// <param name="promptProvider">Prompt provider.</param>
+        public ChangeArtistView(Calbelia.StreamPoint.Base.IPromptProvider promptProvider, Calbelia.StreamPoint.Base.IMediaRemoteControl mediaRemoteControl)
+            : base(promptProvider, mediaRemoteControl, false)
+        {
+        }
+        #endregion
+
+        #region Public properties
+
+        /// <summary>
+        /// Gets a data type-specific key for identifying this command.
+        /// </summary>
+        public override String Id
+        {
+            get { return CommandId; }
+        }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Executes current command
+        /// </summary>
+        protected override void DoExecute()
+        {
+            // Log entry.
+            Log.MethodEntry(this.GetType());
+
+            // All failures are caught and logged, so a command never propagates an exception to
+            // the caller.
+            try
+            {
+                // Get current system handle
+                ISystemHandle systemHandle = ((object[])m_parameters)[0] as ISystemHandle;
+
+                // Change Artist view.
+                MediaRemoteControl.ChangeArtistView(systemHandle.Name);
+            }
+            catch (Exception exception)
+            {
+                // Log exception.
+                Log.Error(exception);
+            }
+            finally
+            {
+                // Log exit.
+                Log.MethodEnd(this.GetType());
+            }
+        }
+
+        #endregion
+
+        #region protected methods
+        #endregion
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using Calbelia.Diagnostics.Log;
+using Calbelia.StreamPoint.Win32;
+using Calbelia.Win32.Constants;
+
+
+namespace Calbelia.StreamPoint.Source.Engine.Commands
+{
+	/// <summary>
+	/// Defines a KeystrokePrevious.
+	/// </summary>
+	public class KeystrokePrevious
+        : EngineCommand, Calbelia.StreamPoint.Base.IRoutedCommand, IEngineCommand
+	{
+		/// <summary>
+		/// Logger.
+		/// </summary>
+		[NonSerialized]
+		private static Log Log = new Log();
+
+		/// <summary>
+		/// The full type name serves as the command key, so renaming or moving the class changes
+		/// the Id.
+		/// </summary>
+		public static readonly string CommandId = typeof(KeystrokePrevious).FullName;
+
+		#region Constructors
+		/// <summary>
+		/// Initializes a new instance of the <see cref="KeystrokePrevious"/> class.
+		/// </summary>
+		/// <param name="promptProvider">Prompt provider.</param>
+        public KeystrokePrevious(Calbelia.StreamPoint.Base.IPromptProvider promptProvider, Calbelia.StreamPoint.Base.IMediaRemoteControl mediaRemoteControl)
+            : base(promptProvider, mediaRemoteControl, false)
+		{
+		}
+		#endregion
+
+		#region Public properties
+
+		/// <summary>
+		/// Gets a data type-specific key for identifying this command.
+		/// </summary>
+		public override String Id
+		{
+			get { return CommandId; }
+		}
+
+		#endregion
+
+		#region Public methods
+
+		/// <summary>
+		/// Executes current command
+		/// </summary>
+		protected override void DoExecute()
+		{
+			// Log entry.
+			Log.MethodEntry(this.GetType());
+
+			try
+			{
+                // Synthesizes the media key, which goes to whichever player handles media keys.
+                SendInput.Execute(VirtualKey.MEDIA_PREV_TRACK); // VK_MEDIA_PREV_TRACK
+			}
+			catch (Exception exception)
+			{
+				// Log exception.
+				Log.Error(exception);
+			}
+			finally
+			{
+				// Log exit.
+                Log.MethodEnd(this.GetType());
+			}
+		}
+
+		#endregion
+
+		#region protected methods
+		#endregion
+	}
+}

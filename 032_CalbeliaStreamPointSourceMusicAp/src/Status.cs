@@ -1,0 +1,15 @@
+namespace Calbelia.StreamPoint.Source.Music.Applications.Core
+{
+	/// <summary>
+	/// Finished is separate from Stopped, so a track that ran to its end can be told apart from an
+	/// explicit stop.
+	/// </summary>
+	public enum Status
+	{
+		Stopped,
+		Paused,
+		Playing,
+		Finished,
+		Error
+	}
+}

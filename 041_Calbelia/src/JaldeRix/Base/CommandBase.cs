@@ -1,0 +1,135 @@
+using Calbelia;
+
+namespace Calbelia.JaldeRix.Base
+{
+	/// <summary>
+	/// Abstract class of the "command logic"
+	/// </summary>
+	public abstract class CommandBase : Disposable, ICommand
+	{
+
+		#region Abstract member variables
+
+		/// <summary>
+		/// Command parameters
+		/// </summary>
+		protected object[] m_parameters;
+
+		/// <summary>
+		/// Pointer to the parent command manager
+		/// </summary>
+		protected ICommandManager m_commandManager;
+
+		/// <summary>
+		/// Whether the command may last long
+		/// </summary>
+		protected bool m_mayLastLong;
+
+		#endregion // Abstract member variables
+
+
+		#region Abstract properties
+
+		/// <summary>
+		/// Id of the command
+		/// </summary>
+		public abstract string Id
+		{
+			get;
+		}
+
+		/// <summary>
+		/// Executes the command logic
+		/// </summary>
+		public abstract void Execute();
+
+		#endregion // Abstract properties
+
+
+		#region Constructors
+
+		/// <summary>
+		/// Abstract command constructor
+		/// </summary>
+		public CommandBase( bool mayLastLong )
+		{
+			m_mayLastLong = mayLastLong;
+		}
+
+		#endregion // Constructors
+
+
+		#region Disposable override
+
+		/// <summary>
+		/// Disposable base method overwrite
+		/// </summary>
+		/// <param name="disposing"> Whether <see cref="Dispose()"/> has been called manually or by the GC </param>
+		protected override void Dispose(bool disposing)
+		{
+		}
+
+		#endregion // Disposable override
+
+
+		#region Ovewriten object methods
+
+		/// <summary>
+		/// Converts the command to a string.
+		/// </summary>
+		/// <returns> The command in a string format </returns>
+		public override string ToString()
+		{
+			// Uses the last dot-separated segment of Id, so "a.b.Open" gives "Open" and an Id with
+			// no dots gives itself. A null Id throws.
+			string[] splittedId = Id.Split('.');
+
+			return string.Format("{0}", splittedId[splittedId.Length - 1]);
+		}
+		#endregion // Ovewriten object methods
+
+
+		#region ICommand properties implementation
+
+		/// <summary>
+		/// Gets or sets the command manager.
+		/// </summary>
+		public ICommandManager Manager
+		{
+			get { return m_commandManager; }
+			set { m_commandManager = value; }
+		}
+		#endregion // ICommand properties implementation
+
+
+		#region ICommand methods implementation
+
+		/// <summary>
+		/// A command manager interface method.
+		/// </summary>
+		public void Execute(params object[] parameters)
+		{
+			// Parameters are stored before queuing and read later on the queue thread. A second
+			// call before the first runs overwrites them.
+			m_parameters = parameters;
+			// Manager must be set first, for example by CommandManager.Add, or this throws
+			// NullReferenceException.
+			Manager.ProcessCommand(this);
+		}
+
+		/// <summary>
+		/// A command manager interface method.
+		/// </summary>
+		public virtual void Commit()
+		{
+		}
+
+		/// <summary>
+		/// A command manager interface method.
+		/// </summary>
+		public virtual void Rollback()
+		{
+		}	
+		#endregion // ICommand methods implementation
+	}
+}
