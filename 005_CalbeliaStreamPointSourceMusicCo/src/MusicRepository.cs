@@ -13,7 +13,6 @@ using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Source.Music.Core.Serialization;
 using Calbelia.StreamPoint.Threading;
 using Calbelia.Timers;
-using Calbelia.Xml;
 
 namespace Calbelia.StreamPoint.Source.Music.Core
 {

@@ -1,6 +1,6 @@
-using Calbelia.JaldeRix.Base;
+using Calbelia.StreamPoint.Base;
 
-namespace Calbelia.JaldeRix.Device.Core
+namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>
     /// Device settings read from a configuration file through the shared configuration base.

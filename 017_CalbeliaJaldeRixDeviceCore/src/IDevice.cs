@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Core
+namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>
     /// Contract every controlled device implements, exposing its name and a power-off request.

@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Core
+namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>
     /// Separate contract so only devices with resettable memory expose a reset.

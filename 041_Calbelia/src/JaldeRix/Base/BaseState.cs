@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Summary description for BaseState.

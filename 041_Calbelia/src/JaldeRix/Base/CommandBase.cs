@@ -1,6 +1,6 @@
 using Calbelia;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Abstract class of the "command logic"

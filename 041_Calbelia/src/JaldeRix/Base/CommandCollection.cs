@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Calbelia.Diagnostics.DesignByContract;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	///  implementation of aggregate for command storage and manipulation

@@ -1,9 +1,9 @@
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Calbelia.Diagnostics.Log;
-using Calbelia.JaldeRix.Threading;
+using Calbelia.StreamPoint.Threading;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Manages all commands' executions

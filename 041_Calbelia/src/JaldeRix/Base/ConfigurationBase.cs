@@ -4,9 +4,9 @@ using System.Xml;
 using System.ComponentModel;
 using Calbelia.IO;
 using Calbelia.Win32;
-using Calbelia.JaldeRix.Xml;
+using Calbelia.StreamPoint.Xml;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Summary description for Configuration.

@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Summary description for ConfigurationChangeEventArgs.

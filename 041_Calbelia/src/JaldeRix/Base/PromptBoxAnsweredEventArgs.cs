@@ -1,12 +1,9 @@
 using System;
 using Calbelia.Diagnostics.Log;
-using Calbelia.STF.UI;
-using Calbelia.STF.UI.Graphics;
 using Calbelia.Resources;
-using Calbelia.UI.WizardModel;
 using Calbelia.Diagnostics.DesignByContract;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// A class to be invoked when an event is fired.

@@ -2,14 +2,10 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Windows.Forms;
-using Calbelia.STF.UI;
-using Calbelia.STF.UI.Graphics;
 using Calbelia.Resources;
 using Calbelia.Diagnostics.DesignByContract;
-using Calbelia.Xml;
-using Calbelia.STF.UI.Rtf;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Hold references to all resource tables in the application domain

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
 
-namespace Calbelia.JaldeRix.Base
+namespace Calbelia.StreamPoint.Base
 {
 	/// <summary>
 	/// Summary description for StateCollection.
@@ -236,9 +236,9 @@ namespace Calbelia.JaldeRix.Base
 
 		private ArrayList states;
 
-		private Calbelia.JaldeRix.Base.StateCollectionChangeHandler m_collectionChanged;
+		private Calbelia.StreamPoint.Base.StateCollectionChangeHandler m_collectionChanged;
 
-		private Calbelia.JaldeRix.Base.StateChangeHandler m_stateChanged;
+		private Calbelia.StreamPoint.Base.StateChangeHandler m_stateChanged;
 
 		#endregion // Member Variables		
 	}

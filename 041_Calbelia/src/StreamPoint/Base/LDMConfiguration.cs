@@ -1,8 +1,6 @@
 using Microsoft.Win32;
 using Calbelia.Diagnostics;
 using Calbelia.StreamPoint.Xml;
-using Calbelia.StreamPoint.Base.Helpers;
-using Calbelia.StreamPoint.Base.Generic;
 
 namespace Calbelia.StreamPoint.Base
 {

@@ -3,9 +3,7 @@ using System.Collections;
 using Microsoft.Win32;
 using Calbelia.Diagnostics;
 using Calbelia.StreamPoint.Xml;
-using Calbelia.StreamPoint.Base.Helpers;
 using System.Collections.Specialized;
-using Calbelia.StreamPoint.Base.Generic;
 
 namespace Calbelia.StreamPoint.Base
 {

@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace Calbelia.JaldeRix.Device.Vmm
+namespace Calbelia.StreamPoint.Device.Vmm
 {
     /// <summary>
     /// Read-only view of memory pages; it is non-generic, so enumeration yields object and callers

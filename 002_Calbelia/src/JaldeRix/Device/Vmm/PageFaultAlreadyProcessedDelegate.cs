@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Vmm
+namespace Calbelia.StreamPoint.Device.Vmm
 {
     /// <summary>
     /// Raised when a page fault at this virtual base address needs no further handling.

@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Vmm
+namespace Calbelia.StreamPoint.Device.Vmm
 {
     /// <summary>
     /// Raised with the virtual base address of a page that was removed.

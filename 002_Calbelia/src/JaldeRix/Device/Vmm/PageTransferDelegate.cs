@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Vmm
+namespace Calbelia.StreamPoint.Device.Vmm
 {
     /// <summary>
     /// Takes a virtual address, not a base address, plus the physical base address of the target

@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Vmm
+namespace Calbelia.StreamPoint.Device.Vmm
 {
     /// <summary>
     /// The validated flag carries the validation outcome, so one handler sees both success and

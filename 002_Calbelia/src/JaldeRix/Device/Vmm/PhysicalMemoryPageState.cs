@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Device.Vmm
+namespace Calbelia.StreamPoint.Device.Vmm
 {
     /// <summary>
     /// States are listed in the order a page moves through them: virtual only, transferred, then

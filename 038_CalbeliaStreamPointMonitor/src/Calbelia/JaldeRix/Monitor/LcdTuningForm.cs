@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Calbelia.JaldeRix.Monitor
+namespace Calbelia.StreamPoint.Monitor
 {
     internal partial class LcdTuningForm : DeviceForm
     {

@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Base.Actions
+namespace Calbelia.StreamPoint.Base.Actions
 {
 	/// <summary>
 	/// Serves as a base class for the different action implementations.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace Calbelia.JaldeRix.Base.Actions
+namespace Calbelia.StreamPoint.Base.Actions
 {
 	/// <summary>
 	/// Aggregate representing a list of 

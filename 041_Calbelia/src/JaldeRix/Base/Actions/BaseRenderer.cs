@@ -1,4 +1,4 @@
-namespace Calbelia.JaldeRix.Base.Actions
+namespace Calbelia.StreamPoint.Base.Actions
 {
 	/// <summary>
 	/// do not rename, otherwise preferences need to be adapted!!

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Calbelia.JaldeRix.Base.Actions
+namespace Calbelia.StreamPoint.Base.Actions
 {
 	/// <summary>
 	/// Summary description for MenuItemEx.

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Calbelia.JaldeRix.Base.Actions
+namespace Calbelia.StreamPoint.Base.Actions
 {
 	/// <summary>
 	/// Displays action items (menus, context menus, etc.etc.)
@@ -15,7 +15,7 @@ namespace Calbelia.JaldeRix.Base.Actions
 		/// </summary>
 		/// <param name="actions"> The ActionItemCollection to be rendered </param>
 		/// <param name="parentMenu"> The parent menu </param>
-		public MenuItemRenderer(ActionItemCollection actions, Menu parentMenu)
+		public MenuItemRenderer(ActionItemCollection actions, System.Windows.Forms.Menu parentMenu)
 			: base(actions, parentMenu)
 		{
 		}
@@ -45,7 +45,7 @@ namespace Calbelia.JaldeRix.Base.Actions
 			}
 			else
 			{
-				var parent = (Menu) m_renderInto;
+				var parent = (System.Windows.Forms.Menu) m_renderInto;
 
 				foreach (ActionItem action in m_actionItems)
 				{
@@ -59,7 +59,7 @@ namespace Calbelia.JaldeRix.Base.Actions
 		/// follows the action tree. State is copied once, and later changes to the ActionItem are
 		/// not reflected.
 		/// </summary>
-		private void AddMenuItems(Menu parentMenu, ActionItem actionItem)
+		private void AddMenuItems(System.Windows.Forms.Menu parentMenu, ActionItem actionItem)
 		{
 			MenuItemEx objMenuItem = null;
 			objMenuItem = new MenuItemEx(actionItem.DisplayText)

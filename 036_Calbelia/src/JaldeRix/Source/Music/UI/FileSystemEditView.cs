@@ -4,14 +4,14 @@ using System.Windows.Forms;
 
 using Calbelia.Diagnostics.Log;
 
-using Calbelia.JaldeRix.Source.Music.Applications.Core;
+using Calbelia.StreamPoint.Source.Music.Applications.Core;
 
-using Calbelia.JaldeRix.Core.UI;
-using Calbelia.JaldeRix.Source.Music.Core;
+using Calbelia.StreamPoint.Core.UI;
+using Calbelia.StreamPoint.Source.Music.Core;
 
 using Calbelia.Resources;
 
-namespace Calbelia.JaldeRix.Source.Music.UI
+namespace Calbelia.StreamPoint.Source.Music.UI
 {
   /// <summary>
   /// Summary description for FileSystemEditView.

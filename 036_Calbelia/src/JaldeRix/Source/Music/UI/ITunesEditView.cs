@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Calbelia.JaldeRix.Source.Music.UI
+namespace Calbelia.StreamPoint.Source.Music.UI
 {
   /// <summary>
   /// Summary description for ITunesEditView.

@@ -4,11 +4,11 @@ using System.Windows.Forms;
 
 using Calbelia.Diagnostics.Log;
 
-using Calbelia.JaldeRix.Core.UI;
+using Calbelia.StreamPoint.Core.UI;
 
-using Calbelia.JaldeRix.Source.Music.Applications.Core;
+using Calbelia.StreamPoint.Source.Music.Applications.Core;
 
-namespace Calbelia.JaldeRix.Source.Music.UI
+namespace Calbelia.StreamPoint.Source.Music.UI
 {
   /// <summary>
   /// Summary description for ITunesSetupView.

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Calbelia.Diagnostics.Log;
-using Calbelia.JaldeRix.Source.Music.Applications.Core;
+using Calbelia.StreamPoint.Source.Music.Applications.Core;
 
-using Calbelia.JaldeRix.Core.UI;
+using Calbelia.StreamPoint.Core.UI;
 
-namespace Calbelia.JaldeRix.Source.Music.UI
+namespace Calbelia.StreamPoint.Source.Music.UI
 {
   /// <summary>
   /// Dialog hosting one setup view: OK applies the view's changes through OnLeave, Cancel discards

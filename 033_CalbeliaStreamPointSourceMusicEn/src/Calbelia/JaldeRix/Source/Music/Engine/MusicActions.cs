@@ -1,8 +1,8 @@
 using System;
 
-using Calbelia.JaldeRix.Base.Actions;
+using Calbelia.StreamPoint.Base.Actions;
 
-namespace Calbelia.JaldeRix.Source.Music.Engine
+namespace Calbelia.StreamPoint.Source.Music.Engine
 {
     internal sealed class MusicActions : ActionItemCollection
     {

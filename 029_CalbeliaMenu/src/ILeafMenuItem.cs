@@ -1,0 +1,9 @@
+namespace Calbelia.Menu
+{
+    /// <summary>
+    /// A menu item without children: an action, or a separator.
+    /// </summary>
+    public interface ILeafMenuItem : IMenuItem
+    {
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace Calbelia
+{
+	/// <summary>
+	/// Base of the classes that hold resources: <see cref="Dispose()"/> calls
+	/// <see cref="Dispose(bool)"/> once, which subclasses override to free them.
+	/// </summary>
+	public abstract class Disposable : IDisposable
+	{
+		private bool m_disposed;
+
+		protected Disposable()
+		{
+		}
+
+		public void Dispose()
+		{
+			if (m_disposed)
+				return;
+			m_disposed = true;
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose(bool disposing)
+		{
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+
+namespace Calbelia.IO
+{
+	/// <summary>
+	/// Path helpers: folder names with or without their final separator, folder creation.
+	/// </summary>
+	public sealed class PathServices
+	{
+		private PathServices() {}
+
+		/// <summary>
+		/// The folder path ending with a separator; an empty path is the current folder, and a
+		/// relative path is made relative to it explicitly.
+		/// </summary>
+		public static string ForceDirectory(string path)
+		{
+			string current = "." + Path.DirectorySeparatorChar;
+			if (path == null || path.Length == 0 || path == ".")
+				return current;
+			if (!Path.IsPathRooted(path) && !path.StartsWith("."))
+				path = current + path;
+			if (!EndsWithSeparator(path))
+				path += Path.DirectorySeparatorChar;
+			return path;
+		}
+
+		/// <summary>The folder path without its final separator, except for a root.</summary>
+		public static string MakeNiceDirectoryName(string path)
+		{
+			if (path == null)
+				return string.Empty;
+			while (path.Length > 1 && EndsWithSeparator(path) && Path.GetPathRoot(path) != path)
+				path = path.Substring(0, path.Length - 1);
+			return path;
+		}
+
+		/// <summary>Creates the folder of a file path (or the folder a path ending with a separator names).</summary>
+		public static void EnsureFolderExists(string path)
+		{
+			string folder = Path.GetDirectoryName(path);
+			if (folder != null && folder.Length > 0 && !Directory.Exists(folder))
+				Directory.CreateDirectory(folder);
+		}
+
+		private static bool EndsWithSeparator(string path)
+		{
+			char last = path[path.Length - 1];
+			return last == Path.DirectorySeparatorChar || last == Path.AltDirectorySeparatorChar;
+		}
+	}
+}

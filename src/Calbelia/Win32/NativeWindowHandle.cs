@@ -1,0 +1,39 @@
+using System;
+
+namespace Calbelia.Win32
+{
+	/// <summary>
+	/// The handle of a native window; <see cref="NullWindow"/> when there is none.
+	/// </summary>
+	[Serializable]
+	public class NativeWindowHandle
+	{
+		public static readonly NativeWindowHandle NullWindow = new NativeWindowHandle(IntPtr.Zero);
+
+		private IntPtr m_handle;
+
+		public NativeWindowHandle(IntPtr handle)
+		{
+			m_handle = handle;
+		}
+
+		public IntPtr Handle { get { return m_handle; } }
+
+		public override bool Equals(object obj)
+		{
+			NativeWindowHandle other = obj as NativeWindowHandle;
+			return other != null && other.m_handle == m_handle;
+		}
+
+		public override int GetHashCode() { return m_handle.GetHashCode(); }
+
+		public static bool operator ==(NativeWindowHandle left, NativeWindowHandle right)
+		{
+			return object.ReferenceEquals(left, null) ? object.ReferenceEquals(right, null) : left.Equals(right);
+		}
+
+		public static bool operator !=(NativeWindowHandle left, NativeWindowHandle right) { return !(left == right); }
+
+		public override string ToString() { return string.Format("0x{0:X8}", m_handle.ToInt64()); }
+	}
+}
