@@ -102,7 +102,7 @@ namespace Calbelia.Threading
 			ActivationItem[] canceled;
 			lock (SyncRoot)
 			{
-				canceled = (ActivationItem[])m_items.ToArray(typeof(ActivationItem));
+				canceled = (ActivationItem[])new ArrayList(m_items).ToArray(typeof(ActivationItem));
 				m_items.Clear();
 				Monitor.PulseAll(SyncRoot);
 			}
