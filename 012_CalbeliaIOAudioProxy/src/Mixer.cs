@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Calbelia.Threading;
 using Calbelia.Diagnostics.Log;
-using Calbelia.Delegates;
+using static Calbelia.Delegates;
 
 using MMRESULT = System.Int32;
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Calbelia.Collections;
 using Calbelia.Diagnostics.Log;
 using Calbelia.Win32;
-using Calbelia.Delegates;
+using static Calbelia.Delegates;
 using Calbelia.Threading;
 
 using HWND = System.IntPtr;

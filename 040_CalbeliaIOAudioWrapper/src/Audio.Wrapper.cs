@@ -60,7 +60,7 @@ namespace Calbelia.IO.Audio.Wrapper
 
 
     /// <summary>Represents a managed wrapper around the native mixers class, which enumerates the mixers of the audio devices on the computer. The <see cref="Component.Dispose()">Dispose</see> method has to be called explicitly.</summary>
-    public class Mixers : Component
+    public partial class Mixers : Component
     {
         /// <summary>Creates the log and calls CrtDll.Initialize.</summary>
         static Mixers()
