@@ -26,8 +26,12 @@ namespace ATL
 	namespace _ATL_SAFE_ALLOCA_IMPL
 	{
 		public struct u { public struct CAtlSafeAllocBufferNode { } }
-		public struct z { public struct CAtlSafeAllocBufferNode { } }
 	}
+}
+
+namespace _ATL_SAFE_ALLOCA_IMPL
+{
+	public struct z { public struct CAtlSafeAllocBufferNode { } }
 }
 
 namespace Calbelia.Native
@@ -62,5 +66,5 @@ namespace Calbelia.Doco.Wrapper
 	}
 
 	/// <summary>Slots holding a GCHandle to a managed object, as native code keeps them.</summary>
-	public struct j { } public struct l { } public struct m { } public struct u { } public struct w { }
+	public struct j { } public struct l { } public struct m { } public struct u { }
 }

@@ -2,7 +2,6 @@ namespace Calbelia.Doco.Wrapper
 {
     using Calbelia.Diagnostics.DesignByContract;
     using Calbelia.Diagnostics.Log;
-    using Calbelia.Diagnostics.Trace;
     using System;
     using System.Runtime.CompilerServices;
 

@@ -6,7 +6,7 @@ namespace Calbelia.Doco.Wrapper
     /// <summary>
     /// Base for receivers and paired devices. Each one is identified by a six-byte address.
     /// </summary>
-    public class Device : Component
+    public partial class Device : Component
     {
         private Address m_address;
 

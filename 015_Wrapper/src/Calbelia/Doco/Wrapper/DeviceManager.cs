@@ -5,7 +5,7 @@ namespace Calbelia.Doco.Wrapper
     using System;
     using System.Runtime.CompilerServices;
 
-    public class DeviceManager : Component
+    public partial class DeviceManager : Component
     {
         [NonSerialized]
         private static Calbelia.Diagnostics.Log.Log Log = new Calbelia.Diagnostics.Log.Log();
