@@ -638,6 +638,7 @@ namespace Calbelia.StreamPoint.IO.Atlanta
    public class DfuSagaRequest : SagaRequest
    {
       // Constructors.
+      public DfuSagaRequest(byte dfuOpCode) : base(BuildDfuSagaPacket((byte) RequestResponseCommand.RawDataAsRequest, dfuOpCode, new byte[0])) {}
       public DfuSagaRequest(byte dfuOpCode, byte byte1) : base(BuildDfuSagaPacket((byte) RequestResponseCommand.RawDataAsRequest, dfuOpCode, new byte[] {byte1})) {}
       public DfuSagaRequest(byte dfuOpCode, byte[] payload) : base(BuildDfuSagaPacket((byte) RequestResponseCommand.RawDataAsRequest, dfuOpCode, payload)) {}
 
