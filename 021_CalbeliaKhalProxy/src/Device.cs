@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Calbelia.Collections;
-using Calbelia.Delegates;
+using static Calbelia.Delegates;
 using Calbelia.Diagnostics;
 using Calbelia.IO;
 using Calbelia.IO.Hidpp;
@@ -18,7 +18,7 @@ namespace Calbelia.Khal.Proxy
 	/// </summary>
 	public class Device : Khal.Wrapper.Device, IHotSink
 	{
-		private static Log.Log Log = new Log.Log();
+		private static Diagnostics.Log.Log Log = new Diagnostics.Log.Log();
 
 		/// <summary>
 		/// Milliseconds, used for Hot writes and for forwarding Hot notifications into the

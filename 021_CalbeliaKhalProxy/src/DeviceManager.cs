@@ -3,7 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Calbelia.Collections;
-using Calbelia.Delegates;
+using static Calbelia.Delegates;
 using Calbelia.Diagnostics;
 using Calbelia.IO;
 using Calbelia.IO.Hidpp.Reports;
@@ -23,7 +23,7 @@ namespace Calbelia.Khal.Proxy
     {
         static readonly IntPtr InvalidDuid = Calbelia.IO.HidMessageReceiver.InvalidDuid;
 
-        static Log.Log Log = new Log.Log();
+        static Diagnostics.Log.Log Log = new Diagnostics.Log.Log();
 
 		Hashtable m_devices = new Hashtable();
         CompoundFilter m_deviceFilter;

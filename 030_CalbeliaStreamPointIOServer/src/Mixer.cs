@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using Calbelia.Delegates;
+using static Calbelia.Delegates;
 using Calbelia.IO;
 
 using MixerLineType = Calbelia.IO.Audio.MixerLineType;

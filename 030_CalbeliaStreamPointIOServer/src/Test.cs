@@ -1,4 +1,4 @@
-using Calbelia.Delegates;
+using static Calbelia.Delegates;
 using Calbelia.StreamPoint.IO.Server;
 using Calbelia.Runtime.Remoting;
 

@@ -1,0 +1,249 @@
+// Stand-in for the media remote with an LCD behind the Bluetooth receiver (part of the Khal
+// host, see KhalDriver.cs). Its firmware side of the Saga protocol is simulated on its own
+// state: ping, device and virtual memory capabilities, global parameters, the physical memory
+// pages (written, read back, bound to virtual base addresses, validated and invalidated), and
+// the events it raises - keys pressed, page faults, battery and signal changes.
+using System;
+using System.Collections;
+using Calbelia.IO;
+using Calbelia.StreamPoint.IO.Atlanta;
+
+namespace Calbelia.Stubs.Khal
+{
+	public class SimulatedMediaRemote : SimulatedHidDevice
+	{
+		public const int FirstPhysicalPage = 0x10;
+		public const int PageCount = 0x40;
+		public const int PageSize = 0x100;
+		/// <summary>Status events carry this first byte; the second tells what changed.</summary>
+		public const byte StatusEvent = 0xA0;
+		public const byte BatteryChanged = 0x03;
+
+		public int BatteryLevel = 3;
+		public int RssiLevel = -10;
+		public bool IsCharging;
+		public bool IsDocked;
+		public bool NotificationsStarted;
+
+		private byte[][] m_pages = new byte[PageCount][];
+		private int[] m_virtualBase = new int[PageCount];
+		private bool[] m_valid = new bool[PageCount];
+		private byte[] m_globalParameters = new byte[0x20];
+		private ArrayList m_received = new ArrayList();
+
+		public SimulatedMediaRemote()
+		{
+			for (int i = 0; i < PageCount; i++)
+			{
+				m_pages[i] = new byte[PageSize];
+			}
+		}
+
+		public byte GetGlobalParameter(int id)
+		{
+			lock (this) { return m_globalParameters[id]; }
+		}
+
+		/// <summary>
+		/// The contents of a physical page, as its memory holds them.
+		/// </summary>
+		public byte[] GetPage(int physicalBaseAddress)
+		{
+			lock (this) { return (byte[])m_pages[physicalBaseAddress - FirstPhysicalPage].Clone(); }
+		}
+
+		/// <summary>
+		/// A key pressed: its code goes to the host as a one-byte event.
+		/// </summary>
+		public void PressKey(byte keyCode)
+		{
+			SendPacket(new SagaPacket((byte)SagaToken.SendEventByte, keyCode));
+		}
+
+		/// <summary>
+		/// The remote needs a virtual address that no valid page holds.
+		/// </summary>
+		public void RaisePageFault(int virtualAddress)
+		{
+			SendPacket(new SagaPacket((byte)SagaToken.PageFault, (byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress));
+		}
+
+		public void SetBatteryLevel(int level)
+		{
+			lock (this) { BatteryLevel = level; }
+			SendPacket(new SagaPacket((byte)SagaToken.SendEventWord, StatusEvent, BatteryChanged));
+		}
+
+		public void SetRssiLevel(int level)
+		{
+			lock (this) { RssiLevel = level; }
+			SendPacket(new SagaPacket((byte)SagaToken.SendEventWord, StatusEvent, BatteryChanged));
+		}
+
+		public override void HotReceive(byte[] data)
+		{
+			SagaPacket[] packets;
+			lock (m_received)
+			{
+				m_received.AddRange(data);
+				packets = SagaClient.Decode(m_received);
+			}
+			foreach (SagaPacket packet in packets)
+			{
+				SagaPacket answer;
+				lock (this)
+				{
+					answer = Execute(packet);
+				}
+				if (answer != null)
+				{
+					SendPacket(answer);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Carries out a request; returns the answer, or null when none is due.
+		/// </summary>
+		private SagaPacket Execute(SagaPacket packet)
+		{
+			byte[] p = (byte[])packet;
+			switch ((SagaToken)packet.Token)
+			{
+				case SagaToken.Ping:
+					return Reply(p);
+				case SagaToken.GetDeviceCapabilities:
+					return Reply(DeviceCapabilities());
+				case SagaToken.GetVmCapabilities:
+					return Reply(new byte[] { 1, 0, 0x01, 0x00, FirstPhysicalPage, 0, PageCount, 0, 1, 1, PageSize >> 8, PageSize & 0xFF });
+				case SagaToken.GetGlobalParameter:
+					return Reply(new byte[] { m_globalParameters[p[0]] });
+				case SagaToken.SetGlobalParameter:
+					m_globalParameters[p[0]] = p[1];
+					return null;
+				case SagaToken.StartNotifications:
+					NotificationsStarted = true;
+					return new SagaPacket((byte)SagaToken.StartNotifications);
+				case SagaToken.Restart:
+					NotificationsStarted = false;
+					return null;
+				case SagaToken.InvalidateAllPhysicalPages:
+					Array.Clear(m_valid, 0, m_valid.Length);
+					return null;
+				case SagaToken.InvalidatePhysicalPage:
+					return Page(p[0]) < 0 ? Error(packet) : Set(m_valid, Page(p[0]), false);
+				case SagaToken.ValidatePhysicalPage:
+				{
+					int page = Page(p[0]);
+					if (page < 0)
+					{
+						return Error(packet);
+					}
+					m_virtualBase[page] = p[1] << 8 | p[2];
+					return Set(m_valid, page, true);
+				}
+				case SagaToken.GetVirtualBaseAddress:
+				{
+					int page = Page(p[0]);
+					return page < 0 ? Error(packet) : Reply(new byte[] { (byte)(m_virtualBase[page] >> 8), (byte)m_virtualBase[page], (byte)(m_valid[page] ? 1 : 0) });
+				}
+				case SagaToken.GetPhysicalBaseAddress:
+				{
+					int virtualBase = p[0] << 8 | p[1];
+					for (int page = 0; page < PageCount; page++)
+					{
+						if (m_valid[page] && m_virtualBase[page] == virtualBase)
+						{
+							return Reply(new byte[] { (byte)(FirstPhysicalPage + page), 1 });
+						}
+					}
+					return Reply(new byte[] { 0, 0 });
+				}
+				case SagaToken.WriteByte:
+					if (Page(p[0]) < 0)
+					{
+						return Error(packet);
+					}
+					m_pages[Page(p[0])][p[1]] = p[2];
+					return null;
+				case SagaToken.WriteData:
+				{
+					int page = Page(p[0]);
+					if (page < 0 || p[1] + p.Length - 2 > PageSize)
+					{
+						return Error(packet);
+					}
+					Array.Copy(p, 2, m_pages[page], p[1], p.Length - 2);
+					return null;
+				}
+				case SagaToken.ReadData:
+				{
+					int page = Page(p[0]);
+					int length = p[2] + 1;
+					if (page < 0 || p[1] + length > PageSize)
+					{
+						return Error(packet);
+					}
+					byte[] data = new byte[length];
+					Array.Copy(m_pages[page], p[1], data, 0, length);
+					return Reply(data);
+				}
+				default:
+					// Drawing, prompts and the like change only what the LCD shows.
+					return null;
+			}
+		}
+
+		private byte[] DeviceCapabilities()
+		{
+			ArrayList payload = new ArrayList();
+			payload.Add((byte)1);
+			payload.Add((byte)0);
+			payload.AddRange(System.Text.Encoding.ASCII.GetBytes("Atlanta"));
+			payload.Add((byte)0);
+			payload.AddRange(new byte[] { 0, 128, 0, 64, 1 });
+			payload.Add((byte)BatteryLevel);
+			payload.Add((byte)(IsCharging ? 1 : 0));
+			payload.Add((byte)(IsDocked ? 1 : 0));
+			payload.Add((byte)(sbyte)RssiLevel);
+			payload.Add((byte)FirmwareVersion.Major);
+			payload.Add((byte)FirmwareVersion.Minor);
+			payload.Add((byte)(FirmwareVersion.Build >> 8));
+			payload.Add((byte)FirmwareVersion.Build);
+			payload.Add((byte)1);
+			payload.Add((byte)0);
+			payload.Add((byte)1);
+			return (byte[])payload.ToArray(typeof(byte));
+		}
+
+		private static int Page(byte physicalBaseAddress)
+		{
+			int page = physicalBaseAddress - FirstPhysicalPage;
+			return page >= 0 && page < PageCount ? page : -1;
+		}
+
+		private static SagaPacket Set(bool[] flags, int index, bool value)
+		{
+			flags[index] = value;
+			return null;
+		}
+
+		private static SagaPacket Reply(byte[] payload)
+		{
+			return new SagaPacket((byte)SagaToken.Reply, payload);
+		}
+
+		/// <summary>
+		/// A request it cannot carry out: the token of the request comes back in an error.
+		/// </summary>
+		private static SagaPacket Error(SagaPacket packet)
+		{
+			return new SagaPacket((byte)SagaToken.ErrorNotification, packet.Token);
+		}
+
+		private void SendPacket(SagaPacket packet)
+		{
+			Notify(Channel.Hot, SagaClient.Encode(packet));
+		}
+	}
+}
