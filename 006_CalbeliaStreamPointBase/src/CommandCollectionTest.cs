@@ -206,7 +206,7 @@ namespace Calbelia.StreamPoint.Base
         /// <summary>
         /// Testable command
         /// </summary>
-        public class TestableCommand : CommandBase
+        public class TestableCommand : CommandBase, IDirectCommand
         {
 	        public TestableCommand( string id) :
                 base(false)

@@ -149,7 +149,7 @@ namespace Calbelia.StreamPoint.Base
         /// <summary>
         /// Testable command
         /// </summary>
-        public class TestableCommand : CommandBase
+        public class TestableCommand : CommandBase, IDirectCommand
         {
 	        public TestableCommand( string id, int runningDuration) : 
                 base(false)
