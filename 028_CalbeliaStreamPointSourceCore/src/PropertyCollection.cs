@@ -28,7 +28,7 @@ namespace Calbelia.StreamPoint.Source.Core
 		}
 		public void Add(string key, string val)
 		{
-			// A duplicate key throws ArgumentException from Hashtable, whereas the indexer setter
+			// A duplicate key throws ArgumentException from the dictionary, whereas the indexer setter
 			// overwrites the existing value.
 			m_properties.Add(key, val);
 		}
@@ -68,13 +68,13 @@ namespace Calbelia.StreamPoint.Source.Core
 
 		// Data members
 		//-------------------------------
-		Hashtable m_properties; // string propertyName, string propertyValue
+		System.Collections.Specialized.OrderedDictionary m_properties; // string propertyName, string propertyValue, in insertion order
 
 		// Construction
 		//-------------------------------
 		public PropertyCollection()
 		{
-			m_properties = new Hashtable();
+			m_properties = new System.Collections.Specialized.OrderedDictionary();
 		}
 	}
 }

@@ -13,9 +13,9 @@ namespace Calbelia.StreamPoint.Base
 		#region Member variables
 
 		/// <summary>
-		/// Command storage Hashtable
+		/// Command storage, in insertion order
 		/// </summary>
-		private System.Collections.Hashtable m_commands;
+		private System.Collections.Specialized.OrderedDictionary m_commands;
 
 
 		#endregion
@@ -28,7 +28,7 @@ namespace Calbelia.StreamPoint.Base
 		/// </summary>
 		public CommandCollection()
 		{
-			m_commands = new Hashtable();
+			m_commands = new System.Collections.Specialized.OrderedDictionary();
 		}
 
 		#endregion
@@ -120,12 +120,12 @@ namespace Calbelia.StreamPoint.Base
 
 		public void CopyTo(Array array, int index)
 		{
-			// Copies values in Hashtable order, which is unrelated to insertion order.
+			// Copies values in insertion order.
 			m_commands.Values.CopyTo(array, index);
 		}
 
 		/// <summary>
-		/// Enumerates commands, not keys. The order is not defined.
+		/// Enumerates commands, not keys. In insertion order.
 		/// </summary>
 		public IEnumerator GetEnumerator()
 		{

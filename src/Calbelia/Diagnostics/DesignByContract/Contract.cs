@@ -5,8 +5,10 @@ namespace Calbelia.Diagnostics.DesignByContract
 {
 	/// <summary>
 	/// The checks that <see cref="Require"/> (preconditions) and <see cref="Assert"/> (assertions)
-	/// share. A broken check throws <see cref="PreconditionException"/>, or an exception of the
-	/// type given (an <see cref="ArgumentException"/> when that type is not an exception).
+	/// share. A broken check throws the exception type given (an <see cref="ArgumentException"/>
+	/// when that type is not an exception), else <see cref="ArgumentNullException"/> for IsNotNull,
+	/// <see cref="ArgumentOutOfRangeException"/> for IsNotEmpty and InRange, and
+	/// <see cref="PreconditionException"/> for the others.
 	/// </summary>
 	public abstract class Contract
 	{
@@ -43,7 +45,7 @@ namespace Calbelia.Diagnostics.DesignByContract
 		public static void IsNotNull(object value) { IsNotNull(value, null, "Value is null", null); }
 		public static void IsNotNull(object value, string name) { IsNotNull(value, name, "Value is null", null); }
 		public static void IsNotNull(object value, string name, string message) { IsNotNull(value, name, message, null); }
-		public static void IsNotNull(object value, string name, string message, Type exceptionType) { Check(value != null, message, name, exceptionType, null); }
+		public static void IsNotNull(object value, string name, string message, Type exceptionType) { Check(value != null, message, name, exceptionType ?? typeof(ArgumentNullException), null); }
 
 		public static void IsEmpty(string value) { IsEmpty(value, null, "String is not empty", null); }
 		public static void IsEmpty(string value, string name) { IsEmpty(value, name, "String is not empty", null); }
@@ -53,7 +55,7 @@ namespace Calbelia.Diagnostics.DesignByContract
 		public static void IsNotEmpty(string value) { IsNotEmpty(value, null, "String is null or empty", null); }
 		public static void IsNotEmpty(string value, string name) { IsNotEmpty(value, name, "String is null or empty", null); }
 		public static void IsNotEmpty(string value, string name, string message) { IsNotEmpty(value, name, message, null); }
-		public static void IsNotEmpty(string value, string name, string message, Type exceptionType) { Check(value != null && value.Length > 0, message, name, exceptionType, null); }
+		public static void IsNotEmpty(string value, string name, string message, Type exceptionType) { Check(value != null && value.Length > 0, message, name, exceptionType ?? typeof(ArgumentOutOfRangeException), null); }
 
 		public static void AreEqual(object expected, object actual) { AreEqual(expected, actual, "Values are different", null, null); }
 		public static void AreEqual(object expected, object actual, string message) { AreEqual(expected, actual, message, null, null); }
@@ -86,7 +88,7 @@ namespace Calbelia.Diagnostics.DesignByContract
 		{
 			if (value < min || value > max)
 				Violation(string.Format("{0} = {1} is out of range [{2}, {3}]{4}", name == null ? "value" : name, value, min, max,
-					message == null ? "" : ": " + message), name, exceptionType, null);
+					message == null ? "" : ": " + message), name, exceptionType ?? typeof(ArgumentOutOfRangeException), null);
 		}
 
 		public static void RegExMatch(string value, string pattern) { RegExMatch(value, pattern, "No match", null); }
@@ -119,10 +121,14 @@ namespace Calbelia.Diagnostics.DesignByContract
 
 		private static Exception Create(Type exceptionType, string message, Exception inner)
 		{
-			if (exceptionType.GetConstructor(new Type[] { typeof(string), typeof(Exception) }) != null)
-				return (Exception)Activator.CreateInstance(exceptionType, new object[] { message, inner });
-			if (exceptionType.GetConstructor(new Type[] { typeof(string) }) != null)
-				return (Exception)Activator.CreateInstance(exceptionType, new object[] { message });
+			// Invoked through the constructor found: with a null inner exception, (string, string)
+			// constructors such as ArgumentNullException's would make the call ambiguous.
+			System.Reflection.ConstructorInfo constructor = exceptionType.GetConstructor(new Type[] { typeof(string), typeof(Exception) });
+			if (constructor != null)
+				return (Exception)constructor.Invoke(new object[] { message, inner });
+			constructor = exceptionType.GetConstructor(new Type[] { typeof(string) });
+			if (constructor != null)
+				return (Exception)constructor.Invoke(new object[] { message });
 			return (Exception)Activator.CreateInstance(exceptionType);
 		}
 	}
