@@ -3,6 +3,7 @@ using System.Collections;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
 using NUnit.Framework;
+using Assert = NUnit.Framework.Assert;
 
 namespace Calbelia.Collections
 {

@@ -19,3 +19,24 @@ namespace Calbelia.Diagnostics.Resource
 	{
 	}
 }
+
+namespace Calbelia.Security.Cryptography
+{
+	internal static class Placeholder
+	{
+	}
+}
+
+namespace Calbelia.Profile
+{
+	internal static class Placeholder
+	{
+	}
+}
+
+namespace Calbelia.ExtensionInterface
+{
+	internal static class Placeholder
+	{
+	}
+}

@@ -93,6 +93,10 @@ namespace Calbelia.Diagnostics.DesignByContract
 
 		public static void RegExMatch(string value, string pattern) { RegExMatch(value, pattern, "No match", null); }
 		public static void RegExMatch(string value, string pattern, string message) { RegExMatch(value, pattern, message, null); }
+		public static void RegExMatch(string value, string pattern, string message, Exception inner)
+		{
+			Check(value != null && Regex.IsMatch(value, pattern), message, null, null, inner);
+		}
 		public static void RegExMatch(string value, string pattern, string message, Type exceptionType)
 		{
 			Check(value != null && Regex.IsMatch(value, pattern), message, null, exceptionType, null);
