@@ -91,8 +91,8 @@ namespace Calbelia.Diagnostics.DesignByContract
 					message == null ? "" : ": " + message), name, exceptionType ?? typeof(ArgumentOutOfRangeException), null);
 		}
 
-		public static void RegExMatch(string value, string pattern) { RegExMatch(value, pattern, "No match", null); }
-		public static void RegExMatch(string value, string pattern, string message) { RegExMatch(value, pattern, message, null); }
+		public static void RegExMatch(string value, string pattern) { RegExMatch(value, pattern, "No match", (Type)null); }
+		public static void RegExMatch(string value, string pattern, string message) { RegExMatch(value, pattern, message, (Type)null); }
 		public static void RegExMatch(string value, string pattern, string message, Exception inner)
 		{
 			Check(value != null && Regex.IsMatch(value, pattern), message, null, null, inner);
