@@ -9,7 +9,7 @@ namespace Calbelia.Collections
 	/// equal when they hold the same elements, in any order.
 	/// </summary>
 	[Serializable]
-	public class Set : IEnumerable
+	public class Set : IEnumerable, IEquatable<Set>
 	{
 		private ArrayList m_items = new ArrayList();
 		private Hashtable m_index = new Hashtable();
@@ -58,7 +58,11 @@ namespace Calbelia.Collections
 
 		public override bool Equals(object obj)
 		{
-			Set other = obj as Set;
+			return Equals(obj as Set);
+		}
+
+		public bool Equals(Set other)
+		{
 			if (other == null || other.Count != Count)
 				return false;
 			foreach (object item in m_items)
