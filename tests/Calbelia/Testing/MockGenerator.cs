@@ -30,19 +30,20 @@ namespace Calbelia.Testing
 				ParameterInfo[] parameters = m.GetParameters();
 				string signature = string.Join(", ", parameters.Select(p => TypeName(p.ParameterType) + " " + p.Name));
 				string arguments = string.Join(", ", parameters.Select(p => p.Name));
-				string callback = m.Name + string.Concat(parameters.Select(p => p.ParameterType.Name)) + "CallBack";
+				string stem = m.Name + string.Concat(parameters.Select(p => p.ParameterType.Name.TrimEnd('&')));
+				string callback = stem + "CallBack", field = Char.ToLower(stem[0]) + stem.Substring(1) + "CallBack_";
 				string returnType = m.ReturnType == typeof(void) ? "void" : TypeName(m.ReturnType);
-				code.AppendFormat("\t\tpublic delegate {0} {1}Delegate({2});\n", returnType, callback, signature);
-				code.AppendFormat("\t\tprivate {0}Delegate {0}_;\n\t\tpublic {0}Delegate {0}\n\t\t{{\n\t\t\tset {{ {0}_ = value; }}\n\t\t}}\n", callback);
+				code.AppendFormat("\t\tpublic delegate {0} {1}Delegate({2});\n", returnType, stem, signature);
+				code.AppendFormat("\t\tprivate {0}Delegate {2};\n\t\tpublic {0}Delegate {1}\n\t\t{{\n\t\t\tset {{ {2} = value; }}\n\t\t}}\n", stem, callback, field);
 				code.AppendFormat("\t\tpublic {0} {1}({2})\n\t\t{{\n", returnType, m.Name, signature);
 				if (m.ReturnType == typeof(void))
 				{
-					code.AppendFormat("\t\t\tif ({0}_ != null) {0}_({1});\n", callback, arguments);
+					code.AppendFormat("\t\t\tif ({0} != null) {0}({1});\n", field, arguments);
 					code.AppendFormat("\t\t\tAddExecutionStep(new Calbelia.Testing.ExecutionStep(\"{0}\", new object[] {{ {1} }}));\n", m.Name, arguments);
 				}
 				else
 				{
-					code.AppendFormat("\t\t\t{0} result = {1}_ == null ? default({0}) : {1}_({2});\n", returnType, callback, arguments);
+					code.AppendFormat("\t\t\t{0} result = {1} == null ? default({0}) : {1}({2});\n", returnType, field, arguments);
 					code.AppendFormat("\t\t\tAddExecutionStep(new Calbelia.Testing.ExecutionStep(\"{0}\", new object[] {{ {1} }}, result));\n\t\t\treturn result;\n", m.Name, arguments);
 				}
 				code.Append("\t\t}\n");
