@@ -1,0 +1,66 @@
+using Calbelia.Collections;
+using Calbelia.StreamPoint.Device.Vmm;
+using NUnit.Framework;
+
+namespace Calbelia.StreamPoint.Tests
+{
+	/// <summary>
+	/// Pages are created in order as memory is allocated; a page made useful goes to a free
+	/// frame, or takes the frame of a page no longer useful.
+	/// </summary>
+	[TestFixture]
+	public class MemoryManagerTest
+	{
+		private class Remote : PhysicalMemoryManager
+		{
+			public string Trace = "";
+
+			public Remote() : base(2)
+			{
+			}
+
+			public override void DoTransferPage(int physicalBaseAddress, byte[] byteContent) { Trace += "T" + physicalBaseAddress + ";"; }
+			public override void DoValidatePage(int physicalBaseAddress, int virtualBaseAddress) { Trace += "V" + physicalBaseAddress + "=" + virtualBaseAddress + ";"; }
+			public override void DoInvalidatePage(int physicalBaseAddress) { Trace += "I" + physicalBaseAddress + ";"; }
+			public override void DoInvalidateAllPages() { Trace += "IA;"; }
+		}
+
+		private class Memory : VirtualMemoryManager
+		{
+			public Memory(IPhysicalMemoryManagement physicalMemory) : base(physicalMemory, 4, 16)
+			{
+			}
+
+			protected override IMemoryPage GetPageToOverwrite() { return null; }
+		}
+
+		[Test]
+		public void AllocatesPagesAndPagesThemIntoFrames()
+		{
+			Remote remote = new Remote();
+			Memory memory = new Memory(remote);
+			int available;
+			memory.Allocate(0, 16, out available);
+			memory.Allocate(0, 8, 16, true, out available);
+			memory.Allocate(0, 8, 16, true, out available);
+			IMemoryPage[] pages = memory.Pages;
+			Assert.AreEqual(3, pages.Length);
+			Assert.AreEqual(2, pages[2].VirtualBaseAddress);
+			Assert.AreEqual(16, available);
+
+			Set useful = new Set();
+			useful.Add(pages[0]);
+			useful.Add(pages[1]);
+			remote.EnsurePagesAreInPhysicalMemory(useful, SortOrder.Ascending);
+			Assert.AreEqual("T0;V0=0;T1;V1=1;", remote.Trace);
+
+			remote.Trace = "";
+			useful.Remove(pages[0]);
+			useful.Add(pages[2]);
+			remote.EnsurePagesAreInPhysicalMemory(useful, SortOrder.Ascending);
+			Assert.AreEqual("I0;T0;V0=2;", remote.Trace);
+			Assert.AreEqual(PhysicalMemoryPageState.VirtualOnly, pages[0].PhysicalMemoryState);
+			Assert.AreEqual(PhysicalMemoryPageState.Validated, pages[2].PhysicalMemoryState);
+		}
+	}
+}
