@@ -28,9 +28,7 @@ namespace Calbelia.Runtime.Remoting
 			if (!Channels.IsListening(serviceType))
 				return null;
 			Channels.EnsureCallbackChannel();
-			object proxy = Activator.GetObject(serviceType.Type, Channels.Url(serviceType));
-			ClientSponsor.Register(proxy);
-			return proxy;
+			return Activator.GetObject(serviceType.Type, Channels.Url(serviceType));
 		}
 
 		public static object CreateObject(IServiceType serviceType)
