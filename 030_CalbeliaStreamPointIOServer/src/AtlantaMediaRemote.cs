@@ -5,7 +5,7 @@ namespace Calbelia.StreamPoint.IO.Server
 	using System.Text;
 	using Device = Calbelia.Khal.Wrapper.Device;
 	using Calbelia.Collections;
-	using Calbelia.Delegates;
+	using static Calbelia.Delegates;
 	using Calbelia.Diagnostics;
 	using Calbelia.Diagnostics.DesignByContract;
 	using Calbelia.IO;

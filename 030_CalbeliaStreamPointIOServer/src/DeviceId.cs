@@ -12,7 +12,7 @@ namespace Calbelia.StreamPoint.IO.Server
     /// </summary>
     public class KhalDeviceId
     {
-        public static IDeviceId Create(Device deviceProxy)
+        public static IDeviceId Create(Calbelia.Khal.Proxy.Device deviceProxy)
         {
             char delimiter;
             // When IsZootBulge is set the address is built with '\0' as the delimiter instead of
@@ -35,7 +35,7 @@ namespace Calbelia.StreamPoint.IO.Server
 
     public class DocoDeviceId
     {
-        public static IDeviceId Create(IDevice deviceProxy)
+        public static IDeviceId Create(Calbelia.Doco.Proxy.IDevice deviceProxy)
         {
             return Create(deviceProxy.Id);
         }
@@ -48,7 +48,7 @@ namespace Calbelia.StreamPoint.IO.Server
 
     public class MixerDeviceId
     {
-        public static IDeviceId Create(Mixer deviceProxy)
+        public static IDeviceId Create(Calbelia.IO.Audio.Proxy.Mixer deviceProxy)
         {
             // The mixer name alone forms the identifier.
             return new StringDeviceId(deviceProxy.Name);

@@ -4,7 +4,7 @@ namespace Calbelia.StreamPoint.IO.Server {
     using Calbelia.Collections;
     using Calbelia.Diagnostics.DesignByContract;
     using Calbelia.Diagnostics.Log;
-    using Calbelia.Delegates;
+    using static Calbelia.Delegates;
     using Calbelia.Runtime;
     using Calbelia.Runtime.Remoting;
     using Calbelia.Threading;
@@ -19,6 +19,7 @@ namespace Calbelia.StreamPoint.IO.Server {
     using Calbelia.Doco;
     using Calbelia.Doco.Proxy;
     using Calbelia.Khal.Wrapper;
+    using IDevice = Calbelia.StreamPoint.IO.IDevice;
 
     public class DeviceManager : EventSender, IDeviceManager {
         static public void TerminateCrtDlls() {

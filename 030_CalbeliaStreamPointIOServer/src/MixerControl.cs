@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.IO.Server
 	/// Remotable control caching its last value; -1 means no value is known.
 	/// </summary>
 	[Serializable]
-	internal class MixerControl : Runtime.Remoting.EventSenderBase, IMixerControl
+	internal class MixerControl : Calbelia.Runtime.Remoting.EventSenderBase, IMixerControl
 	{
 		[NonSerialized]	private static readonly Diagnostics.Log.Log Log = new Diagnostics.Log.Log();
 		private MixerLine m_mixerLine;

@@ -15,7 +15,7 @@ namespace Calbelia.StreamPoint.IO.Server
 	/// Remotable line that caches controls by type and shares its mixer's event queues.
 	/// </summary>
 	[Serializable]
-	internal class MixerLine : Runtime.Remoting.EventSenderBase, IMixerLine
+	internal class MixerLine : Calbelia.Runtime.Remoting.EventSenderBase, IMixerLine
 	{
 		#region static
 		[NonSerialized]
