@@ -325,7 +325,8 @@ namespace Calbelia.StreamPoint.IO
         PoweredOn = SagaDeviceEvent.Next,
         PageFault,
         EventReceived,
-        Next
+        Next,
+        Count = Next
     }
 
     public enum AudioOutputEvent
@@ -333,7 +334,8 @@ namespace Calbelia.StreamPoint.IO
         /// <summary>
         /// Fixed value; it does not follow the Next chain.
         /// </summary>
-        Next = 5
+        Next = 5,
+        Count = Next
     }
 
     public enum BluetoothEvent
@@ -349,7 +351,13 @@ namespace Calbelia.StreamPoint.IO
         Unpaired,
         AlreadyPaired,
         ConnectionFailed,
-        Next
+        Next,
+        Count = Next,
+        DeviceDiscoveryBusy = DeviceDiscoveryBusySeeking,
+        Connecting = AlreadyPaired,
+        StartNotificationsCompleted = AtlantaMediaRemoteEvent.PoweredOn,
+        PageFault = AtlantaMediaRemoteEvent.PageFault,
+        GenericEvent = AtlantaMediaRemoteEvent.EventReceived
     }
 
     public enum DeviceDiscoveryStatus
@@ -358,7 +366,11 @@ namespace Calbelia.StreamPoint.IO
         Canceled,
         Timeout,
         MasterDisconnected,
-        SlaveDisconnected
+        SlaveDisconnected,
+        Done = Success,
+        DeviceNotAvailable,
+        ConnectFailed,
+        ClassOfDeviceRejected
     }
 
     public enum DeviceEngineEvent
@@ -372,7 +384,13 @@ namespace Calbelia.StreamPoint.IO
         ConsoleDisconnect,
         ConsoleConnect,
         PostConsoleDisconnect,
-        PostConsoleConnect
+        PostConsoleConnect,
+        Logoff,
+        Console,
+        Connect = ConsoleConnect,
+        Disconnect = ConsoleDisconnect,
+        Locked = SessionLocked,
+        Unlocked = SessionUnlocked
     }
 
     public enum DeviceEvent
@@ -385,7 +403,8 @@ namespace Calbelia.StreamPoint.IO
         /// <summary>
         /// Must stay last; BluetoothEvent numbering starts here.
         /// </summary>
-        Next
+        Next,
+        Count = Next
     }
 
     public enum DeviceManagerEvent
@@ -394,7 +413,12 @@ namespace Calbelia.StreamPoint.IO
         Stopping, // device manager is about to be stopped / restarted
         Stopped, // the device manager has stopped / restarted
         Restarting, // device manager is about to be restarted
-        Restarted // device manager has restarted
+        Restarted, // device manager has restarted
+        Modification,
+        StopRequest = Stopping,
+        StopPerformed = Stopped,
+        RestartRequest = Restarting,
+        RestartPerformed = Restarted
     }
 
     public enum HidppDeviceEvent
@@ -405,14 +429,21 @@ namespace Calbelia.StreamPoint.IO
         HidppNotification = BluetoothEvent.Next,
         HidppResponseNotification,
         HidppRequestNotification,
-        Next
+        Next,
+        Count = Next,
+        Notification = HidppNotification,
+        ResponseNotification = HidppResponseNotification,
+        RequestNotification = HidppRequestNotification
     }
 
     public enum HotDeviceEvent
     {
         HotRequestNotification = HidppDeviceEvent.Next,
         HotNotification,
-        Next
+        Next,
+        Count = Next,
+        RequestNotification = HotNotification,
+        ResponseNotification = HotRequestNotification
     }
 
     public enum MixerControlEvent
@@ -422,7 +453,8 @@ namespace Calbelia.StreamPoint.IO
 
     public enum MixerEvent
     {
-        Selected
+        Selected,
+        SelectionChanged = Selected
     }
 
     public enum SagaDeviceEvent
@@ -430,6 +462,10 @@ namespace Calbelia.StreamPoint.IO
         SagaRequestNotification = HotDeviceEvent.Next,
         SagaResponseNotification,
         SagaNotification,
-        Next
+        Next,
+        Count = Next,
+        RequestNotification = SagaRequestNotification,
+        ResponseNotification = SagaResponseNotification,
+        Notification = SagaNotification
     }
 }

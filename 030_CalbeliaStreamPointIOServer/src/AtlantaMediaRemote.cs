@@ -3,7 +3,7 @@ namespace Calbelia.StreamPoint.IO.Server
 	using System;
 	using System.Drawing;
 	using System.Text;
-	using Device = Calbelia.Khal.Wrapper.Device;
+	using EventNumbers = Calbelia.StreamPoint.IO.Atlanta.SendEventToken;
 	using Calbelia.Collections;
 	using static Calbelia.Delegates;
 	using Calbelia.Diagnostics;
@@ -12,7 +12,6 @@ namespace Calbelia.StreamPoint.IO.Server
 	using Calbelia.IO.Bluetooth;
 	using Calbelia.IO.Hidpp;
 	using Calbelia.Khal.Proxy;
-	using Calbelia.Runtime.Threading;
 	using Calbelia.StreamPoint.IO.Atlanta;
 
 	[Serializable]
@@ -26,7 +25,7 @@ namespace Calbelia.StreamPoint.IO.Server
 
 		public AtlantaMediaRemote( Calbelia.Khal.Proxy.Device proxy, IDeviceId id ) : base( proxy, id )
 		{
-			Init( GetMaster(proxy), ((Device)proxy).Name );
+			Init( GetMaster(proxy), ((Calbelia.Khal.Wrapper.Device)proxy).Name );
 
 			Log.LogMethodEntryId( this );
 		}

@@ -13,13 +13,13 @@ namespace Calbelia.StreamPoint.IO.Server {
     using Calbelia.IO.Audio;
     using Calbelia.IO.Audio.Proxy;
 	using Calbelia.IO.Bluetooth;
-	using Calbelia.IO.Bluetooth.Proxy;
     using Calbelia.Khal;
     using Calbelia.Khal.Proxy;
     using Calbelia.Doco;
     using Calbelia.Doco.Proxy;
     using Calbelia.Khal.Wrapper;
     using IDevice = Calbelia.StreamPoint.IO.IDevice;
+    using KhalSessionEvent = Calbelia.StreamPoint.IO.DeviceEngineEvent;
 
     public class DeviceManager : EventSender, IDeviceManager {
         static public void TerminateCrtDlls() {

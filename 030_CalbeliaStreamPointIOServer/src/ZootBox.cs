@@ -7,13 +7,13 @@ namespace Calbelia.StreamPoint.IO.Server {
 	using Calbelia.IO;
 	using Calbelia.IO.Bluetooth;
 	using Calbelia.IO.Audio;
-	using Calbelia.IO.Audio.Hid;
 	using Calbelia.IO.Audio.Proxy;
 	using Calbelia.IO.DeviceGroup;
 	using Calbelia.Configuration;
 	using Calbelia.Diagnostics;
 	using Calbelia.Diagnostics.Log;
 	using Calbelia.Threading;
+	using IDevice = Calbelia.StreamPoint.IO.IDevice;
 	
 	/// <summary>
 	/// Gateway dongle driver that pairs and links satellites and exposes one mixer. Discovery is a

@@ -137,7 +137,7 @@ namespace Calbelia.StreamPoint.IO.Server {
 			}
 			// Unpairing needs the remote's own device index, so only AtlantaMediaRemote slaves are
 			// accepted.
-			DesignByContract.Require.IsTrue(device is AtlantaMediaRemote, "device should be an AtlantaMediaRemote Media Remote");
+			Diagnostics.DesignByContract.Require.IsTrue(device is AtlantaMediaRemote, "device should be an AtlantaMediaRemote Media Remote");
 			lock(SyncIo)
 			{
 				KhalProxy.Unpair(device.Address, (device as AtlantaMediaRemote).DeviceIndex);

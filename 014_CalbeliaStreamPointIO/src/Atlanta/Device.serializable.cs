@@ -97,7 +97,9 @@ namespace Calbelia.StreamPoint.IO.Atlanta
         /// Values are 0xFF and 0x00, not 1 and 0.
         /// </summary>
         On = 0xFF,
-        Off = 0x00
+        Off = 0x00,
+        Mute = On,
+        Unmute = Off
     }
 
     public enum PlayStatus : byte
@@ -155,8 +157,36 @@ namespace Calbelia.StreamPoint.IO.Atlanta
         RenderBitmap,
         Ping,
         DfuCommand,
-        Prompt
+        Prompt,
+        VirtualMemoryManagementEnable = StartNotifications,
+        VirtualMemoryPageFault = PageFault,
+        DeviceEvent1Model = SendEventByte,
+        DeviceEvent2Model = SendEventWord,
+        DeviceEvent4Model = SendEventVariable,
+        DeviceEvent5Model = SendEventTriplet
     }
+
+    // The Saga tokens by the device model they belong to, as the IO server sends them.
+    public enum DeviceStatusModel : byte { Restart = SagaToken.Restart }
+    public enum DeviceConfigurationModel : byte { SetGlobalEmul = SagaToken.SetGlobalParameter }
+    public enum DisplayDriverModel : byte { RenderBitmapToDisplayMem = SagaToken.RenderBitmap }
+    public enum VirtualMemoryStatusModel : byte
+    {
+        EnableToken = SagaToken.StartNotifications,
+        InvalidatePhysicalPhysicalAccess = SagaToken.InvalidatePhysicalPage
+    }
+    public enum VirtualMemoryManagementModel : byte
+    {
+        InvalidateAllPhysicalPages = SagaToken.InvalidateAllPhysicalPages,
+        ValidatePhysicalPage = SagaToken.ValidatePhysicalPage,
+        WriteByte = SagaToken.WriteByte,
+        WriteData = SagaToken.WriteData,
+        WriteDataBuffers = SagaToken.Prompt
+    }
+    public enum DeviceEvent1Model : byte { SoftKeysGenericEventOne = SagaToken.SendEventByte }
+    public enum DeviceEvent2Model : byte { SoftKeysGenericEventTwo = SagaToken.SendEventWord }
+    public enum DeviceEvent4Model : byte { SoftKeysGenericEventFourWriteOneBuffer = SagaToken.SendEventVariable }
+    public enum DeviceEvent5Model : byte { SoftKeysGenericEventFive = SagaToken.SendEventTriplet }
 
     [Serializable]
     public enum SendEventToken : byte
@@ -203,6 +233,12 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 
         // Commands for the Music Player's parameters
         CommandToPC_Emit = 0xA3,       // "Emit" a digital command
-        CommandToPC_Recv = 0xD3        // "Receive" an already scanned digital command
+        CommandToPC_Recv = 0xD3,       // "Receive" an already scanned digital command
+        LightBackLight = Light,
+        MediaLevelAdjust = UpdateVolume,
+        EventNonReported = PowerModeRequest,
+        MediaSetEnabled = SwitchMode,
+        ChangeDirectory = OpenItem,
+        HideStatusBarScrollMsg = ScrollNormal
     }
 }

@@ -25,6 +25,11 @@ namespace Calbelia.IO.Hidpp
 			get { return m_errorCode; }
 		}
 
+		public bool ReasonConnectFail
+		{
+			get { return m_errorCode == ErrorCode.ConnectFail; }
+		}
+
 		public bool ReasonDeviceUnknown
 		{
 			get { return m_errorCode == ErrorCode.UnknownDevice; }

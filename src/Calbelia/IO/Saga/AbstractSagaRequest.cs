@@ -74,5 +74,13 @@ namespace Calbelia.IO
 					m_done.Set();
 			}
 		}
+
+		/// <summary>
+		/// A request holds no resource of its own; an answer that comes after it is given up still
+		/// finds its wait handle.
+		/// </summary>
+		public void Dispose()
+		{
+		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Calbelia.IO
 	/// <summary>
 	/// A Saga request sent to a device; GetResponse waits for the packet that answers it.
 	/// </summary>
-	public interface ISagaRequest
+	public interface ISagaRequest : IDisposable
 	{
 		SagaPacket RequestPacket { get; }
 

@@ -247,5 +247,11 @@ namespace Calbelia.Runtime.Remoting
 			}
 		}
 		#endregion
+
+		/// <summary>True from the start of Dispose on.</summary>
+		protected bool Disposing
+		{
+			get { return m_disposed; }
+		}
 	}
 }
