@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Threading;
+using Calbelia.IO.Audio;
 using NUnit.Framework;
 using Calbelia.IO.Bluetooth;
 using Calbelia.StreamPoint.IO;
@@ -90,6 +92,75 @@ namespace Calbelia.StreamPoint.Tests.IO
 			Assert.AreEqual("Media Remote", remote.FriendlyName);
 			Assert.IsNotNull(dongle.Mixer, "the dongle met the transmitter's mixer");
 			Assert.AreEqual(DocoDriver.TransmitterName, dongle.Mixer.Name);
+		}
+
+		[Test]
+		public void DataWrittenToRemotePageReadsBack()
+		{
+			IAtlantaMediaRemote remote = WaitFor<INavigator>(null);
+			byte[] data = { 0x11, 0x22, 0x33, 0x44, 0x55 };
+			remote.WriteData(0x12, 0x20, data);
+			remote.ValidatePhysicalPage(0x12, 0x0340);
+
+			CollectionAssert.AreEqual(data, remote.ReadData(0x12, 0x20, data.Length));
+			Assert.AreEqual(0x0340, remote.GetVirtualBaseAddress(0x12).Value);
+			Assert.AreEqual(0x12, remote.GetPhysicalBaseAddress(0x0340).Value);
+		}
+
+		[Test]
+		public void KeyPressedOnRemoteReachesSubscribedClient()
+		{
+			INavigator remote = WaitFor<INavigator>(r => r.IsConnected);
+			byte[] received = null;
+			ManualResetEvent arrived = new ManualResetEvent(false);
+			Calbelia.Runtime.Remoting.EventReceiver.Get(remote).SubscribeEvent(23, delegate(object sender, EventArgs args)
+			{
+				received = (byte[])((EventReceivedArgs)args).Packet;
+				arrived.Set();
+			});
+
+			KhalDriver.Remote.PressKey(0x42);
+
+			Assert.IsTrue(arrived.WaitOne(5000), "event 23 not received");
+			CollectionAssert.AreEqual(new byte[] { 0x42 }, received);
+		}
+
+		[Test]
+		public void DiscoveryThenPairingOfReceiverRaisesEventsInOrder()
+		{
+			IGatewayDongle dongle = WaitFor<IGatewayDongle>(null);
+			Address address = new Address("00:07:61:B0:00:07");
+			ArrayList events = ArrayList.Synchronized(new ArrayList());
+			ManualResetEvent done = new ManualResetEvent(false);
+			Calbelia.Runtime.Remoting.EventReceiver.Get(dongle).SubscribeEvent((int)BluetoothEvent.DeviceDiscoveryStarted, delegate { events.Add("Started"); });
+			Calbelia.Runtime.Remoting.EventReceiver.Get(dongle).SubscribeEvent((int)BluetoothEvent.DeviceDiscoveryDone, delegate(object sender, EventArgs args)
+			{
+				DeviceDiscoveryDoneArgs doneArgs = (DeviceDiscoveryDoneArgs)args;
+				events.Add("Done " + doneArgs.Status + " " + doneArgs.DiscoveredAddress);
+				done.Set();
+			});
+			DocoDriver.AddReceiver(address, "Music Receiver");
+
+			dongle.DiscoverDevices();
+
+			Assert.IsTrue(done.WaitOne(10000), "discovery not done");
+			CollectionAssert.AreEqual(new string[] { "Started", "Done " + DeviceDiscoveryStatus.Done + " " + address }, events);
+			CollectionAssert.Contains(dongle.PairedAddresses, address);
+			IGateway receiver = WaitFor<IGateway>(g => ((IBluetoothDevice)g).Address == address);
+			Assert.AreSame(dongle, receiver.Master);
+		}
+
+		[Test]
+		public void MixerLineVolumeAndMuteReadBack()
+		{
+			IMixer mixer = WaitFor<IGatewayDongle>(null).Mixer;
+			IMixerLine line = mixer[MixerLineType.DstSpeakers];
+
+			line[MixerControlType.VolumeControl].Value = 0x1234;
+			line[MixerControlType.MuteControl].Value = 1;
+
+			Assert.AreEqual(0x1234, line[MixerControlType.VolumeControl].Value);
+			Assert.AreEqual(1, line[MixerControlType.MuteControl].Value);
 		}
 	}
 }

@@ -11,8 +11,8 @@ namespace Calbelia.IO
 	/// Speaks the Saga protocol over a device's HotStream. A packet goes as its payload length,
 	/// its token, its payload and a checksum byte that brings the sum of all its bytes to zero
 	/// (modulo 256). A received packet answers the oldest request waiting for it
-	/// (ResponseNotification), or else is a notification of the device (Notification); bytes that
-	/// do not form a packet are skipped up to the next one that does.
+	/// (ResponseNotification), or else is a notification of the device (Notification); a packet
+	/// whose checksum fails is dropped.
 	/// </summary>
 	public class SagaClient : IDisposable
 	{
@@ -139,8 +139,7 @@ namespace Calbelia.IO
 
 		/// <summary>
 		/// Takes the packets from the bytes received: returns the packets complete and leaves in
-		/// the list the bytes of a packet still coming. Bytes whose checksum fails are skipped one
-		/// at a time.
+		/// the list the bytes of a packet still coming. A packet whose checksum fails is dropped.
 		/// </summary>
 		public static SagaPacket[] Decode(ArrayList received)
 		{
@@ -159,8 +158,8 @@ namespace Calbelia.IO
 				}
 				if ((sum & 0xFF) != 0)
 				{
-					Log.Warning("Malformed Saga packet skipped at byte 0x{0:X2}", received[0]);
-					received.RemoveAt(0);
+					Log.Warning("Malformed Saga packet dropped: token 0x{0:X2}, {1} bytes", received[1], length);
+					received.RemoveRange(0, length + 3);
 					continue;
 				}
 				byte[] payload = new byte[length];
