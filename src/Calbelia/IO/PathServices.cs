@@ -49,5 +49,24 @@ namespace Calbelia.IO
 			char last = path[path.Length - 1];
 			return last == Path.DirectorySeparatorChar || last == Path.AltDirectorySeparatorChar;
 		}
+
+		/// <summary>
+		/// The drive (or root), folder and file name of a path; the folder ends with a separator.
+		/// </summary>
+		public static void Split(string path, ref string drive, ref string directory, ref string file)
+		{
+			drive = Path.GetPathRoot(path);
+			string folder = Path.GetDirectoryName(path);
+			directory = folder == null || folder.Length <= drive.Length ? "" : ForceDirectory(folder).Substring(drive.Length);
+			file = Path.GetFileName(path);
+		}
+
+		/// <summary>
+		/// Whether two paths name the same file, whatever their folders and the case of the names.
+		/// </summary>
+		public static bool HasSameFileNames(string path1, string path2)
+		{
+			return string.Compare(Path.GetFileName(path1), Path.GetFileName(path2), StringComparison.OrdinalIgnoreCase) == 0;
+		}
 	}
 }

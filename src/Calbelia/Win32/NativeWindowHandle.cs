@@ -35,5 +35,33 @@ namespace Calbelia.Win32
 		public static bool operator !=(NativeWindowHandle left, NativeWindowHandle right) { return !(left == right); }
 
 		public override string ToString() { return string.Format("0x{0:X8}", m_handle.ToInt64()); }
+
+		/// <summary>
+		/// Posts a message to the window's thread and returns at once.
+		/// </summary>
+		public bool PostMessage(Constants.WindowMessage message)
+		{
+			return UnsafeNativeMethods.PostMessage(m_handle, (int)message, IntPtr.Zero, IntPtr.Zero);
+		}
+
+		/// <summary>
+		/// The visible top-level windows without owner of a process.
+		/// </summary>
+		public static NativeWindowHandle[] GetProcessMainWindows(int processId)
+		{
+			const int GW_OWNER = 4;
+			System.Collections.ArrayList windows = new System.Collections.ArrayList();
+			UnsafeNativeMethods.EnumWindows(delegate(IntPtr hWnd, IntPtr lParam)
+			{
+				int owner;
+				UnsafeNativeMethods.GetWindowThreadProcessId(hWnd, out owner);
+				if (owner == processId && UnsafeNativeMethods.IsWindowVisible(hWnd) && UnsafeNativeMethods.GetWindow(hWnd, GW_OWNER) == IntPtr.Zero)
+				{
+					windows.Add(new NativeWindowHandle(hWnd));
+				}
+				return true;
+			}, IntPtr.Zero);
+			return (NativeWindowHandle[])windows.ToArray(typeof(NativeWindowHandle));
+		}
 	}
 }
