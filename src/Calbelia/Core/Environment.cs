@@ -53,5 +53,15 @@ namespace Calbelia.Core
 				path += Path.DirectorySeparatorChar;
 			return path;
 		}
+
+		/// <summary>Whether the system is Windows 2000.</summary>
+		public static bool Win2K
+		{
+			get
+			{
+				OperatingSystem os = System.Environment.OSVersion;
+				return os.Platform == PlatformID.Win32NT && os.Version.Major == 5 && os.Version.Minor == 0;
+			}
+		}
 	}
 }

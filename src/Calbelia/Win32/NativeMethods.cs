@@ -45,6 +45,15 @@ namespace Calbelia.Win32
 		[DllImport("user32.dll")]
 		public static extern IntPtr GetWindow(IntPtr hWnd, int command);
 
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetDesktopWindow();
+
+		[DllImport("user32.dll", CharSet = CharSet.Auto)]
+		public static extern IntPtr FindWindowEx(IntPtr parent, IntPtr childAfter, string className, string windowName);
+
+		[DllImport("user32.dll", CharSet = CharSet.Auto)]
+		public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, string lParam);
+
 		public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
 
 		private UnsafeNativeMethods()
