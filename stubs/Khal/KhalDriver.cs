@@ -27,6 +27,8 @@ namespace Calbelia.Stubs.Khal
 		public string Id;
 		public IntPtr Parent = HidMessageReceiver.InvalidDuid;
 		public bool Attached = true;
+		/// <summary>Whether it waits to be found by a discovery (its connect button pressed).</summary>
+		public bool Pairable;
 		public Version FirmwareVersion = new Version(1, 2, 34);
 
 		private ArrayList[] m_subscribers = { new ArrayList(), new ArrayList(), new ArrayList() };
@@ -198,6 +200,10 @@ namespace Calbelia.Stubs.Khal
 					return Connect((ConnectDeviceAction)data[0]);
 				case RegisterAddress.DiscoverDevice:
 					Discovering = data[0] == (byte)Calbelia.IO.Hidpp.DiscoverDevice.Start;
+					if (Discovering)
+					{
+						ThreadPool.QueueUserWorkItem(new WaitCallback(Discover));
+					}
 					return ErrorCode.Success;
 			}
 			return base.SetRegister(address, data);
@@ -238,9 +244,56 @@ namespace Calbelia.Stubs.Khal
 						}
 					});
 					return ErrorCode.Success;
+				case ConnectDeviceAction.AddLink:
+				{
+					int free = Array.IndexOf(Cables, Address.Null);
+					if (device == null || (cable < 0 && free < 0))
+					{
+						return ErrorCode.ConnectFail;
+					}
+					if (cable < 0)
+					{
+						Cables[free] = CurrentAddress;
+					}
+					device.Pairable = false;
+					ThreadPool.QueueUserWorkItem(delegate { KhalDriver.Attach(device); });
+					return ErrorCode.Success;
+				}
 				default:
 					return cable < 0 ? ErrorCode.ConnectFail : ErrorCode.Success;
 			}
+		}
+
+		/// <summary>
+		/// Reports the first device waiting to be found, by its address and class of device (a
+		/// keyboard-class remote); a report without address ends a search that found none.
+		/// </summary>
+		private void Discover(object state)
+		{
+			Thread.Sleep(KhalDriver.DiscoveryTime);
+			byte[] report = new byte[Register.HeaderLength + Register.LongPayloadLength];
+			lock (this)
+			{
+				if (!Discovering)
+				{
+					return;
+				}
+				Discovering = false;
+				report[0] = Register.LongReportId;
+				report[1] = (byte)Calbelia.IO.Hidpp.DeviceIndex.Receiver;
+				report[2] = (byte)SubId.DeviceDiscovery;
+				foreach (SimulatedHidDevice device in KhalDriver.AllDevices)
+				{
+					if (device.Pairable && device.Id.IndexOf(':') > 0)
+					{
+						Array.Copy(new Address(device.Id, ':').ToBeFormat().ToByteArray(), 0, report, 3, Address.Length);
+						report[10] = 0x25;
+						report[11] = 0x0C;
+						break;
+					}
+				}
+			}
+			Notify(Channel.Hidpp, report);
 		}
 	}
 
@@ -248,6 +301,9 @@ namespace Calbelia.Stubs.Khal
 	{
 		public static readonly SimulatedKhalReceiver Receiver;
 		public static readonly SimulatedMediaRemote Remote;
+
+		/// <summary>How long a discovery searches before it reports, in milliseconds.</summary>
+		public static int DiscoveryTime = 200;
 
 		private static object s_syncRoot = new object();
 		private static ArrayList s_devices = new ArrayList();
@@ -295,6 +351,20 @@ namespace Calbelia.Stubs.Khal
 						}
 					}
 					return (SimulatedHidDevice[])attached.ToArray(typeof(SimulatedHidDevice));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Every device known, in range or not.
+		/// </summary>
+		public static SimulatedHidDevice[] AllDevices
+		{
+			get
+			{
+				lock (s_syncRoot)
+				{
+					return (SimulatedHidDevice[])s_devices.ToArray(typeof(SimulatedHidDevice));
 				}
 			}
 		}
