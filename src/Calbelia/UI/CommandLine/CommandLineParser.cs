@@ -69,7 +69,7 @@ namespace Calbelia.UI.CommandLine
 					value = option.Substring(equal + 1).Trim();
 					option = option.Substring(0, equal);
 				}
-				Require.IsNotEmpty(option, "option", string.Format("Invalid option '{0}'", arg));
+				Require.IsTrue(option.Length > 0, string.Format("Invalid option '{0}'", arg));
 				if (m_allowed.ContainsKey(option))
 					m_options[option] = Convert(option, (CommandLineOptionType)m_allowed[option], value);
 			}
