@@ -3,7 +3,7 @@ using System;
 namespace Calbelia.Runtime.Remoting
 {
 	/// <summary>
-	/// An object served to other processes that sends no events; it lives as long as its process.
+	/// An object handed by reference to the other processes; it lives as long as its process.
 	/// </summary>
 	public class RemoteObject : MarshalByRefObject, IRemoteObject
 	{
