@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Specialized;
-using Calbelia.Reflection;
-using Calbelia.OperationTimer;
 using Calbelia.Diagnostics.DesignByContract;
 
 namespace Calbelia.StreamPoint.Source.Music.Core

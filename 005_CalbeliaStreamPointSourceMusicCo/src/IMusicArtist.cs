@@ -1,6 +1,4 @@
 using Calbelia.StreamPoint.Base;
-using Genre = Calbelia.StreamPoint.Source.Music.Core.MetaSchema.Genre;
-using Explicit = Calbelia.StreamPoint.Source.Music.Core.MetaSchema.Explicit;
 
 namespace Calbelia.StreamPoint.Source.Music.Core
 {

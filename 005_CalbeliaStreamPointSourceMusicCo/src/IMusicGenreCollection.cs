@@ -1,5 +1,4 @@
 using Calbelia.StreamPoint.Base;
-using Explicit = Calbelia.StreamPoint.Source.Music.Core.MetaSchema.Explicit;
 
 namespace Calbelia.StreamPoint.Source.Music.Core
 {

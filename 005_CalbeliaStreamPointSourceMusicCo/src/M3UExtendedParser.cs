@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using System.IO;
-using Calbelia.Reflection;
 
 namespace Calbelia.StreamPoint.Source.Music.Core
 {

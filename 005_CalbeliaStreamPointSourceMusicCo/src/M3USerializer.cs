@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.IO;
 using Calbelia.IO;
-using Calbelia.Reflection;
 using Calbelia.Diagnostics.DesignByContract;
 
 namespace Calbelia.StreamPoint.Source.Music.Core

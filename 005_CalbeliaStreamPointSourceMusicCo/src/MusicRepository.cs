@@ -6,11 +6,9 @@ using System.Text;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
 using Calbelia.IO;
-using Calbelia.Serialization;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
-using Calbelia.StreamPoint.Source.Music.Core.Serialization;
 using Calbelia.StreamPoint.Threading;
 using Calbelia.Timers;
 

@@ -6,7 +6,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
     /// <summary>
     /// A class used to get music files' information.
     /// </summary>
-    public class MusicTagHelper : Utilities.Disposable
+    public class MusicTagHelper : Disposable
     {
         private const int InvalidMediaFormatErrorCode = unchecked((int)0xC00D0BB8);
         #region Constructors

@@ -1,6 +1,5 @@
 using System.Resources;
 using System.Reflection;
-using Calbelia.Globalization;
 using Calbelia.StreamPoint.Base;
 
 namespace Calbelia.StreamPoint.Source.Music.Core

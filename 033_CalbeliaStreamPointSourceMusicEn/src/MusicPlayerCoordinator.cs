@@ -6,7 +6,7 @@ using Calbelia.Diagnostics.DesignByContract;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine
 {
-	public class MusicPlayerCoordinator : Calbelia.StreamPoint.System.Disposable, IMusicPlayerCoordinator, IDisposable
+	public class MusicPlayerCoordinator : Disposable, IMusicPlayerCoordinator, IDisposable
 	{
 		#region Member fields
 		[NonSerialized] private static Calbelia.Diagnostics.Log.Log Log = new Calbelia.Diagnostics.Log.Log();

@@ -7,6 +7,7 @@ namespace Calbelia.StreamPoint.Threading
 		/// </summary>
 		NullObject,
 		DotNetWrapper,
-		MonitorBased
+		MonitorBased,
+		ReaderWriter = DotNetWrapper
 	}
 }

@@ -35,7 +35,7 @@ namespace Calbelia.StreamPoint.Source.WMF
 		uint GetAttributeByName(
 			[In, Out] ref ushort pwStreamNum,
 			[In, MarshalAs(UnmanagedType.LPWStr)]string pszName,
-			out WMT_ATTR_DATATYPE pType,
+			[In, Out] ref WMT_ATTR_DATATYPE pType,
 			[Out, MarshalAs(UnmanagedType.LPArray)]byte[] pValue,
 			[In, Out]ref ushort pcbLength);
 	}
