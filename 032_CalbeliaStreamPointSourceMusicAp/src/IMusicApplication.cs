@@ -15,7 +15,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		FileSystem,
 		DirectX,
 		Rhapsody,
-		None
+		General, Memory, Radio,
+		None,
+		ITunes = iTunes, WindowsMediaPlayer = WMP, LocalPlayer = DirectX, Unknown = None
 	}
 	#endregion
 	

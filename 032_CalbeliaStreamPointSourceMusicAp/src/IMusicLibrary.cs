@@ -14,7 +14,8 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 	{
 		None,
 		Manual,
-		Automatic
+		Automatic,
+		Never = None, OnDemand = Manual, Import = Manual, Synchro = Automatic, Enum = Automatic, Immediate = Automatic
 	}
 	#endregion
 	
