@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using Calbelia.Diagnostics;
 using Calbelia.Diagnostics.Log;
 using Calbelia.Diagnostics.DesignByContract;
-using Calbelia.StreamPoint.Plugin;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
 

@@ -808,7 +808,6 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.Serialization;
 
-    using Calbelia.Base;
     using Calbelia.Diagnostics;
     using Calbelia.Diagnostics.DesignByContract;
     using Calbelia.Diagnostics.Log;

@@ -28,6 +28,8 @@ namespace Calbelia.Win32
 			}
 
 			public SessionEventType EventType { get { return m_eventType; } }
+
+			public int SessionId { get { return System.Diagnostics.Process.GetCurrentProcess().SessionId; } }
 		}
 
 		public delegate void SessionEventHandler(object sender, SessionEventArgs e);
@@ -76,6 +78,51 @@ namespace Calbelia.Win32
 			SessionEventHandler handler = s_sessionEvent;
 			if (handler != null)
 				handler(null, new SessionEventArgs(type));
+		}
+	
+		/// <summary>The system asks whether it may suspend; a handler may deny it.</summary>
+		public class QuerySuspendEventArgs : EventArgs
+		{
+			private bool m_denied;
+
+			public bool Denied
+			{
+				get { return m_denied; }
+				set { m_denied = value; }
+			}
+		}
+
+		public delegate void QuerySuspendEventHandler(object sender, QuerySuspendEventArgs e);
+
+		private static QuerySuspendEventHandler s_querySuspend;
+
+		public static event QuerySuspendEventHandler QuerySuspend
+		{
+			add
+			{
+				lock (s_lock)
+				{
+					if (s_querySuspend == null)
+						Microsoft.Win32.SystemEvents.PowerModeChanged += new Microsoft.Win32.PowerModeChangedEventHandler(OnPowerModeChanged);
+					s_querySuspend += value;
+				}
+			}
+			remove
+			{
+				lock (s_lock)
+				{
+					s_querySuspend -= value;
+					if (s_querySuspend == null)
+						Microsoft.Win32.SystemEvents.PowerModeChanged -= new Microsoft.Win32.PowerModeChangedEventHandler(OnPowerModeChanged);
+				}
+			}
+		}
+
+		private static void OnPowerModeChanged(object sender, Microsoft.Win32.PowerModeChangedEventArgs e)
+		{
+			QuerySuspendEventHandler handler = s_querySuspend;
+			if (e.Mode == Microsoft.Win32.PowerModes.Suspend && handler != null)
+				handler(null, new QuerySuspendEventArgs());
 		}
 	}
 }
