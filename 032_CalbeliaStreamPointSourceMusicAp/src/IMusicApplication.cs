@@ -16,8 +16,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		DirectX,
 		Rhapsody,
 		General, Memory, Radio,
-		None,
-		ITunes = iTunes, WindowsMediaPlayer = WMP, LocalPlayer = DirectX, Unknown = None
+		None
 	}
 	#endregion
 	

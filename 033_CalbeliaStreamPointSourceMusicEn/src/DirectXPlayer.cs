@@ -30,7 +30,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine {
         private string m_currentUrl;
 		private Status m_status;
 
-        public DirectXPlayer(IMusicApplication parent, IPlayerConfiguration configuration): base(parent, configuration, MusicApplicationIds.LocalPlayer, null) {
+        public DirectXPlayer(IMusicApplication parent, IPlayerConfiguration configuration): base(parent, configuration, MusicApplicationIds.DirectX, null) {
 			m_savedVolume = Maximum;
 			m_mute = false;
 		}

@@ -28,7 +28,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          base(
             parent,
             configuration,
-            MusicApplicationIds.WindowsMediaPlayer,
+            MusicApplicationIds.WMP,
             music)
       {
          // Event handlers are attached here, so the MusicMatch instance of the parent must already

@@ -116,7 +116,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             }
             // If no available player is preferred, iTunes is used. It is taken from all
             // applications, not only the available ones.
-            return m_musicApplications[MusicApplicationIds.ITunes].Player;
+            return m_musicApplications[MusicApplicationIds.iTunes].Player;
 		}
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 			}
             if (licenceUrl.ToUpper().IndexOf("relicensing.od2.com".ToUpper()) != -1)
             {
-		                return MusicApplicationIds.ITunes;
+		                return MusicApplicationIds.iTunes;
             }
 			return MusicApplicationIds.Memory;
 		}

@@ -29,7 +29,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          IMusicApplication parent,
          ILibraryConfiguration configuration,
          IMusic music)
-         : base(parent, configuration, MusicApplicationIds.WindowsMediaPlayer, music)
+         : base(parent, configuration, MusicApplicationIds.WMP, music)
       {
          Initialize();
       }

@@ -1187,7 +1187,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
         /// <summary>
         /// 
         /// </summary>
-        protected MusicApplicationPartBase() : this(null, MusicApplicationIds.Unknown, null)
+        protected MusicApplicationPartBase() : this(null, MusicApplicationIds.None, null)
         {
         }
         /// <summary>
