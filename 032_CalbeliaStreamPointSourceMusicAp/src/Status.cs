@@ -10,6 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		Paused,
 		Playing,
 		Finished,
-		Error
+		Error,
+		IsStopped = Stopped, IsPaused = Paused, IsPlaying = Playing, Started = Playing, Ended = Finished, PlaybackError = Error
 	}
 }
