@@ -172,8 +172,8 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.DataProviders
         /// </summary>
         private IMusicPlaylistSourceCollection GetMusicPlaylistSources(IMusicRepository repository, IMusicApplicationCollection applications, Query query)
         {
-            DesignByContract.Require.IsNotNull(repository);
-            DesignByContract.Require.IsNotNull(query);
+            Require.IsNotNull(repository);
+            Require.IsNotNull(query);
 
             Log.Verbose("Filter='{0}', sort='{1}'", query.Filter, query.Sort);
 
@@ -763,8 +763,8 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.DataProviders
         /// </summary>
         private IRadioSourceCollection GetRadioSources(IMusicRepository repository, IMusicApplicationCollection applications, Query query)
         {
-            DesignByContract.Require.IsNotNull(repository);
-            DesignByContract.Require.IsNotNull(query);
+            Require.IsNotNull(repository);
+            Require.IsNotNull(query);
 
             Log.Verbose("Filter='{0}', sort='{1}'", query.Filter, query.Sort);
 

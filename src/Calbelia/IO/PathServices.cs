@@ -49,5 +49,21 @@ namespace Calbelia.IO
 			char last = path[path.Length - 1];
 			return last == Path.DirectorySeparatorChar || last == Path.AltDirectorySeparatorChar;
 		}
+	
+		/// <summary>
+		/// How many folders deep the path lies below the root folder: 0 for the root itself, 1 for
+		/// its children, -1 when the path is not inside the root.
+		/// </summary>
+		public static int FolderLevel(string path, string root)
+		{
+			string[] pathParts = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+			string[] rootParts = Path.GetFullPath(root).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+			if (pathParts.Length < rootParts.Length)
+				return -1;
+			for (int i = 0; i < rootParts.Length; i++)
+				if (string.Compare(pathParts[i], rootParts[i], true) != 0)
+					return -1;
+			return pathParts.Length - rootParts.Length;
+		}
 	}
 }
