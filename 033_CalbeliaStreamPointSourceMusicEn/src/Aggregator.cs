@@ -235,7 +235,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 
 			public override void Run()
 			{
-				AggregationJob.Log.Info(string.Format("{0}", m_library.Id.ToString()));
+				Log.Info(string.Format("{0}", m_library.Id.ToString()));
 				
 				try
 				{

@@ -13,7 +13,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine {
     /// Plays local files through a lazily created DirectShow graph. Changing the output device
     /// rebuilds the graph, and the graph is disposed on stop, exit and track end.
     /// </summary>
-    public class DirectXPlayer : MusicPlayerBase, IAudioSource {
+    public class DirectXPlayer : MusicPlayerBase, IMusicPlayer {
         private enum SkipDirection {None=0, Forward=1, Backward=2};
         private const int SkipTime = 400;
         private const int SkipDelay = 1000;

@@ -6,7 +6,7 @@ using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.Diagnostics.Log;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine {
-    public class FileSystemApplication : MusicApplicationBase {
+    public class FileSystemApplication : MusicApplicationBase, IMusicApplication {
 		[NonSerialized()]
 		private static Log Log = new Log();
         private IApplicationConfiguration m_configuration;

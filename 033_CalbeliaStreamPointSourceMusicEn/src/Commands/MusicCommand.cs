@@ -15,7 +15,7 @@ using Calbelia.StreamPoint.Source.Music.Core;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 {
-	public abstract class MusicCommand: CommandBase
+	public abstract class MusicCommand: CommandBase, IMusicCommand
 	{
 		/// <summary>
 		/// These branch names are passed to ChangeDynamicMenu to switch the DJ list between its
