@@ -1,0 +1,48 @@
+using System.IO;
+using Calbelia.StreamPoint.Source.Music.Core;
+using NUnit.Framework;
+
+namespace Calbelia.StreamPoint.Tests.Music
+{
+	/// <summary>The music repository as the music source makes it: DataSet saved as XML by XmlRepositorySerializer.</summary>
+	[TestFixture]
+	public class MusicRepositoryTest
+	{
+		[Test]
+		public void TagsOfATrackAreReadThroughTheMediaSdk()
+		{
+			string folder = MusicFiles.NewFolder("Tags");
+			string path = MusicFiles.Mp3(folder, "a.mp3", "Blue", "Miles", "Kind", "Jazz", 3);
+
+			IMusicTrack track = MusicTrack.Create(new FileInfo(path), "FileSystem");
+			using (MusicTagHelper tags = new MusicTagHelper())
+				tags.Fill(track);
+
+			Assert.AreEqual(new object[] { "Blue", "Miles", "Kind", "Jazz", "003" },
+				new object[] { track.Name, track.Artist, track.Album, track.Genre, track.TrackNumber });
+		}
+
+		[Test]
+		public void SavesAndLoadsBack()
+		{
+			string folder = MusicFiles.NewFolder("Repository");
+			MusicRepository repository = new MusicRepository(new XmlRepositorySerializer());
+			repository.Path = Path.Combine(folder, "MusicRepository.xml");
+			repository.BeginWrite();
+			repository.Add(MusicTrack.Create("Blue", "Kind", "Miles", "Jazz", 300, Path.Combine(folder, "a.mp3"), "MP3", 128, "1", "FileSystem", null));
+			repository.Add(MusicTrack.Create("So What", "Kind", "Miles", "Jazz", 540, Path.Combine(folder, "b.mp3"), "MP3", 128, "2", "FileSystem", null));
+			repository.SetAggregationMode("FileSystem", "Automatic");
+			repository.EndWrite();
+			repository.Save();
+
+			MusicRepository loaded = new MusicRepository(new XmlRepositorySerializer());
+			loaded.Path = repository.Path;
+			loaded.Load();
+
+			Assert.AreEqual(2, loaded.GetMusicTrackCount());
+			Assert.AreEqual("So What", loaded.SelectMusicTracks("Time = 540", "")[0].Name);
+			Assert.AreEqual(1, loaded.GetMusicAlbumCount());
+			Assert.AreEqual("Automatic", loaded.GetAggregationMode("FileSystem"));
+		}
+	}
+}
