@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Appends every track matched by the query passed as the first parameter.
     /// </summary>
-    public class AppendCollectionToDJList : MusicCommand
+    public class AppendCollectionToDJList : MusicCommand, IRoutedCommand
     {        
         public AppendCollectionToDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

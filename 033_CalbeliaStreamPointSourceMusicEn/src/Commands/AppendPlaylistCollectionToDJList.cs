@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Appends the tracks of every playlist matched by the query passed as the first parameter.
     /// </summary>
-    public class AppendPlaylistCollectionToDJList : MusicCommand
+    public class AppendPlaylistCollectionToDJList : MusicCommand, IRoutedCommand
     {        
         public AppendPlaylistCollectionToDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

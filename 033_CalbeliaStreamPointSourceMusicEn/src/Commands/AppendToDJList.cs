@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// Appends the tracks behind one music handle to the end of the DJ list without interrupting
     /// playback.
     /// </summary>
-    public class AppendToDJList : MusicCommand
+    public class AppendToDJList : MusicCommand, IDirectCommand
     {        
         public AppendToDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

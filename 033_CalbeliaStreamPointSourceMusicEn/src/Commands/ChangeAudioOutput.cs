@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Restarts the current track or radio so playback moves to the newly chosen audio output.
     /// </summary>
-    public class ChangeAudioOutput : MusicCommand
+    public class ChangeAudioOutput : MusicCommand, IRoutedCommand
     {
         public ChangeAudioOutput(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Switches the shuffle mode from the name of the system handle that was selected.
     /// </summary>
-    public class ChangeShuffleMode : MusicCommand
+    public class ChangeShuffleMode : MusicCommand, IDirectCommand
     {    
         private IMusic m_musicComponent;
 

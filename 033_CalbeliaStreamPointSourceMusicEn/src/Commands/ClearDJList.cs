@@ -8,7 +8,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Empties the DJ list.
     /// </summary>
-    public class ClearDJList : MusicCommand
+    public class ClearDJList : MusicCommand, IRoutedCommand
     {        
         public ClearDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Opens the now-playing screen and changes nothing in playback.
     /// </summary>
-    public class EnterNowPlaying : MusicCommand
+    public class EnterNowPlaying : MusicCommand, IRoutedCommand
     {        
         public EnterNowPlaying(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -8,7 +8,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// A music command that also takes playback, device and prompt events while it runs.
     /// </summary>
-    public interface IMusicCommand : IDirectCommand, IDisposable
+    public interface IMusicCommand : ICommand, IDisposable
     {
         /// <summary>
         /// Each handler matches a sequencer or notifier event, so the command can be wired straight

@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Skips to the next track in the DJ list.
 	/// </summary>
-	public class Next : MusicCommand
+	public class Next : MusicCommand, IRoutedCommand
 	{
 		public Next(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
 			IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

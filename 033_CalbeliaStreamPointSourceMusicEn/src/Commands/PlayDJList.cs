@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Plays the DJ list from its first track.
 	/// </summary>
-	public class PlayDJList : MusicCommand
+	public class PlayDJList : MusicCommand, IRoutedCommand
 	{        
         public PlayDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Plays the DJ list from the sequencer's current position.
 	/// </summary>
-	public class PlayDJListFromCurrentPosition : MusicCommand
+	public class PlayDJListFromCurrentPosition : MusicCommand, IRoutedCommand
 	{        
         public PlayDJListFromCurrentPosition(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

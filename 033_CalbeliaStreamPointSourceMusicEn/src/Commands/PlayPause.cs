@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Toggles between play and pause and updates the display to match the new state.
     /// </summary>
-    public class PlayPause : MusicCommand
+    public class PlayPause : MusicCommand, IRoutedCommand
 	{
         public PlayPause(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

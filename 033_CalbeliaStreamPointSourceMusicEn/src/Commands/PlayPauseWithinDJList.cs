@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// Toggles pause when something is playing or paused, and otherwise starts the DJ list from its
     /// first track.
     /// </summary>
-    public class PlayPauseWithinDJList : MusicCommand
+    public class PlayPauseWithinDJList : MusicCommand, IRoutedCommand
     {        
         public PlayPauseWithinDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Stops any track that is playing and starts the internet radio station named by the handle.
     /// </summary>
-    public class PlayRadio : MusicCommand
+    public class PlayRadio : MusicCommand, IDirectCommand
     {        
         public PlayRadio(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Jumps to a given position in the DJ list and plays from there.
     /// </summary>
-    public class PlayWithinDJList : MusicCommand
+    public class PlayWithinDJList : MusicCommand, IDirectCommand
     {        
         public PlayWithinDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

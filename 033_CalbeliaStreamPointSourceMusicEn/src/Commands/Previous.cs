@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Goes back to the previous track in the DJ list.
     /// </summary>
-    public class Previous : MusicCommand
+    public class Previous : MusicCommand, IRoutedCommand
     {        
         public Previous(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

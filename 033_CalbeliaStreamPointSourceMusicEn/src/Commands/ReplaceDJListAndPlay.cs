@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Replaces the whole DJ list with the tracks behind one handle and starts playing them.
     /// </summary>
-    public class ReplaceDJListAndPlay : MusicCommand
+    public class ReplaceDJListAndPlay : MusicCommand, IDirectCommand
     {        
         public ReplaceDJListAndPlay(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Replaces the sequencer's queue with every track matching the query, in query sort order,
 	/// then starts playback from the first track.
 	/// </summary>
-	public class ReplaceDJListWithAllTracksAndPlay : MusicCommand
+	public class ReplaceDJListWithAllTracksAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ReplaceDJListWithAllTracksAndPlay).FullName;
 

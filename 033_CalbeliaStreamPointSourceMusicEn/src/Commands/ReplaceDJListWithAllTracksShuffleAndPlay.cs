@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Like the unshuffled variant, but shuffles the queue before publishing and playing it.
 	/// </summary>
-	public class ReplaceDJListWithAllTracksShuffleAndPlay : MusicCommand
+	public class ReplaceDJListWithAllTracksShuffleAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ReplaceDJListWithAllTracksShuffleAndPlay).FullName;
 

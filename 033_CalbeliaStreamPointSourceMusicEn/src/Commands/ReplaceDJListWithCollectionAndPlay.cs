@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Replaces the queue with the tracks a collection query selects, kept in the query's sort
 	/// order, and plays from the start.
 	/// </summary>
-	public class ReplaceDJListWithCollectionAndPlay : MusicCommand
+	public class ReplaceDJListWithCollectionAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ReplaceDJListWithCollectionAndPlay).FullName;
 

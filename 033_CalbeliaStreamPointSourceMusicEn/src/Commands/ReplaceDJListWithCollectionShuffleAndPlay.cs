@@ -12,7 +12,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Loads the tracks a collection query selects, shuffles them and starts playback from the
 	/// first shuffled track.
 	/// </summary>
-	public class ReplaceDJListWithCollectionShuffleAndPlay : MusicCommand
+	public class ReplaceDJListWithCollectionShuffleAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ReplaceDJListWithCollectionShuffleAndPlay).FullName;
 

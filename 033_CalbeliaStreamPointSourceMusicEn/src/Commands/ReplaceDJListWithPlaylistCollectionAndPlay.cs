@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Replaces the queue with the tracks of every playlist matching the query, merged into one
 	/// list and sorted by the query's sort, then plays.
 	/// </summary>
-	public class ReplaceDJListWithPlaylistCollectionAndPlay : MusicCommand
+	public class ReplaceDJListWithPlaylistCollectionAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ReplaceDJListWithPlaylistCollectionAndPlay).FullName;
 

@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Merges the tracks of all matching playlists, shuffles them and starts playback.
 	/// </summary>
-	public class ReplaceDJListWithPlaylistCollectionShuffleAndPlay : MusicCommand
+	public class ReplaceDJListWithPlaylistCollectionShuffleAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ReplaceDJListWithPlaylistCollectionShuffleAndPlay).FullName;
 

@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Seeks backward within the current track; the base receives false here, unlike the
 	/// queue-replacing commands.
 	/// </summary>
-	public class SeekBackward : MusicCommand
+	public class SeekBackward : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (SeekBackward).FullName;
 

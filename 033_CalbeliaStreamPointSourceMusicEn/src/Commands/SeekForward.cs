@@ -10,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Seeks forward within the current track; the base receives false, as for the other
 	/// non-replacing commands.
 	/// </summary>
-	public class SeekForward : MusicCommand
+	public class SeekForward : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (SeekForward).FullName;
 

@@ -12,7 +12,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// Shuffles the existing queue and restarts playback; leaves the queue untouched when it is
 	/// empty.
 	/// </summary>
-	public class ShuffleDJListAndPlay : MusicCommand
+	public class ShuffleDJListAndPlay : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (ShuffleDJListAndPlay).FullName;
 

@@ -9,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Stops playback; track-stopped handling runs only for queue playback, not radio.
 	/// </summary>
-	public class Stop : MusicCommand
+	public class Stop : MusicCommand, IRoutedCommand
 	{
 		public static readonly string CommandId = typeof (Stop).FullName;
 
