@@ -239,16 +239,16 @@ namespace Calbelia.StreamPoint.Source.Engine
 			IMixer mixer = mixable.Mixer;
 			try
 			{
-				// Master playback and output lines are tried separately, so a mixer lacking one
+				// Speaker (master) and wave-out lines are tried separately, so a mixer lacking one
 				// line still subscribes to the other.
-				Subscribe(mixer[MixerLineType.MASTER_PLAYBACK]);
+				Subscribe(mixer[MixerLineType.DstSpeakers]);
 			}
 			catch(Calbelia.IO.DeviceException)
 			{
 			}
 			try
 			{
-				Subscribe(mixer[MixerLineType.OUTPUT]);
+				Subscribe(mixer[MixerLineType.SrcWaveOut]);
 			}
 			catch(Calbelia.IO.DeviceException)
 			{
@@ -259,14 +259,14 @@ namespace Calbelia.StreamPoint.Source.Engine
 		{
 			try
 			{
-				Subscribe(line[MixerControlType.VOLUME]);
+				Subscribe(line[MixerControlType.VolumeControl]);
 			}
 			catch (Calbelia.IO.DeviceException)
 			{
 			}
 			try
 			{
-				Subscribe(line[MixerControlType.MUTE]);
+				Subscribe(line[MixerControlType.MuteControl]);
 			}
 			catch (Calbelia.IO.DeviceException)
 			{

@@ -8,7 +8,7 @@ namespace Calbelia.StreamPoint.Source.Engine.Commands
     /// Command that toggles the sound controller's mute flag and reports the resulting state to the
     /// remote control.
     /// </summary>
-    public class Mute : EngineCommand
+    public class Mute : EngineCommand, IRoutedCommand, IEngineCommand
     {
         public static readonly string CommandId = typeof(Mute).FullName;
 

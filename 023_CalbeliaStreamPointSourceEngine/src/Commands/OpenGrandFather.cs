@@ -7,7 +7,7 @@ namespace Calbelia.StreamPoint.Source.Engine.Commands
     /// <summary>
     /// Command that asks the media remote control to open its GrandFather target.
     /// </summary>
-    public class OpenGrandFather : EngineCommand
+    public class OpenGrandFather : EngineCommand, IRoutedCommand, IEngineCommand
 	{
 		public static readonly string CommandId = typeof(OpenGrandFather).FullName;
 

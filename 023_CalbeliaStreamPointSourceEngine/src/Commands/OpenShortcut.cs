@@ -7,7 +7,7 @@ namespace Calbelia.StreamPoint.Source.Engine.Commands
     /// <summary>
     /// Command that asks the media remote control to open its shortcut.
     /// </summary>
-    public class OpenShortcut : EngineCommand
+    public class OpenShortcut : EngineCommand, IRoutedCommand, IEngineCommand
 	{
 		public static readonly string CommandId = typeof(OpenShortcut).FullName;
 

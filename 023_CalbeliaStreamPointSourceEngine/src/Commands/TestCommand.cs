@@ -7,7 +7,7 @@ namespace Calbelia.StreamPoint.Source.Engine.Commands
 	/// <summary>
 	/// Volume test that sweeps the reported level up and down in steps of 4 on each execution.
 	/// </summary>
-	public class TestCommand : EngineCommand
+	public class TestCommand : EngineCommand, IRoutedCommand, IEngineCommand
 	{
 		public static readonly string CommandId = typeof(TestCommand).FullName;
 
