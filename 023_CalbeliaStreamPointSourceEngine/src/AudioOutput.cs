@@ -5,7 +5,6 @@ using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Source.Engine;
-using Calbelia.StreamPoint.Source.Core.Presentation;
 using Calbelia.IO;
 using Calbelia.IO.Audio;
 using Calbelia.Runtime.Remoting;
@@ -19,7 +18,7 @@ namespace Calbelia.StreamPoint.Source.Engine
 	/// its mixer lines.
 	/// </summary>
 	public class AudioOutput : ItemBase,
-		IAudioOutput, IAudioOutputModifier
+		IAudioOutput, IAudioOutputModifier, IAudioSink
 	{
 		#region Members declaration
 		[NonSerialized]

@@ -9,7 +9,6 @@ namespace Calbelia.StreamPoint.Source.Engine
     using Calbelia.StreamPoint.Core;
 
     using Calbelia.StreamPoint.Device.Core;
-    using Calbelia.StreamPoint.IO;
     using Calbelia.StreamPoint.Source.Core;
     using Calbelia.StreamPoint.Source.Engine.Commands;
     using Calbelia.StreamPoint.Source.Engine.DataProviders;

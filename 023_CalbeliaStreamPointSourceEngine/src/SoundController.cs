@@ -10,7 +10,6 @@ using Calbelia.StreamPoint;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Core;
-using Calbelia.StreamPoint.Source.Core.Presentation;
 using Calbelia.StreamPoint.Source.Engine.DataProviders;
 
 namespace Calbelia.StreamPoint.Source.Engine
@@ -369,7 +368,7 @@ namespace Calbelia.StreamPoint.Source.Engine
 		{
 			IDeviceManager deviceManager = sender as IDeviceManager;
 			EventReceiver newDeviceSubscriber = EventReceiver.Get(deviceManager);
-			newDeviceSubscriber.SubscribeEvent((int)DeviceManager.Events.NewDevice, new EventHandler(OnNewDevice));
+			newDeviceSubscriber.SubscribeEvent(EventIDs.NEW_DEVICE, new EventHandler(OnNewDevice));
 		}
 
 		// We do not care about unplugged device cause this case is fully
@@ -393,7 +392,7 @@ namespace Calbelia.StreamPoint.Source.Engine
 			EventReceiver eventReceiverMixer = EventReceiver.Get(subscribeDevice);
 			// The Connected handler is hooked for every device. Mixer selection is hooked only for
 			// mixable ones.
-			eventReceiverMixer.SubscribeEvent((int)Device.Events.Connected, new EventHandler(OnConnected), false);
+			eventReceiverMixer.SubscribeEvent(EventIDs.CONNECTED, new EventHandler(OnConnected), false);
 			if (subscribeDevice is IMixable)
 			{
 				IMixer newDeviceMixer = (subscribeDevice as IMixable).Mixer;
@@ -416,7 +415,7 @@ namespace Calbelia.StreamPoint.Source.Engine
 			EventReceiver subscribeMixerReceiver = EventReceiver.Get(subscribeMixer);
 			// The true argument on this subscription differs from the false passed for Connected
 			// in OnDeviceSubscribe.
-			subscribeMixerReceiver.SubscribeEvent((int)Mixer.Events.Selected, new EventHandler(OnMixerSelected), true);
+			subscribeMixerReceiver.SubscribeEvent(EventIDs.MIXER_SELECTED, new EventHandler(OnMixerSelected), true);
 		}
 
 		private void OnConnected(object sender, EventArgs args)

@@ -8,5 +8,7 @@ namespace Calbelia.Resources
 		string GetString(string name);
 
 		object GetObject(string name);
+
+		string GetString(string name, System.Globalization.CultureInfo culture);
 	}
 }

@@ -56,5 +56,17 @@ namespace Calbelia.Resources
 			}
 			return null;
 		}
+
+		/// <summary>The string of that name in the given culture, or null where no table holds it.</summary>
+		public string GetString(string name, CultureInfo culture)
+		{
+			foreach (ResourceManager manager in m_managers)
+			{
+				string value = manager.GetString(name, culture);
+				if (value != null)
+					return value;
+			}
+			return null;
+		}
 	}
 }

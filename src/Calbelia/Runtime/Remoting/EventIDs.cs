@@ -15,5 +15,6 @@ namespace Calbelia.Runtime.Remoting
 		public const int GATEWAY_PAIRED = (int)BluetoothEvent.Paired;
 		public const int GATEWAY_UNPAIRED = (int)BluetoothEvent.Unpaired;
 		public const int VALUE_CHANGED = (int)MixerControlEvent.ValueChanged;
+		public const int MIXER_SELECTED = (int)MixerEvent.Selected;
 	}
 }
