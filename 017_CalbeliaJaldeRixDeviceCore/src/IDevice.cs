@@ -1,3 +1,5 @@
+using System;
+
 namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>
@@ -14,5 +16,9 @@ namespace Calbelia.StreamPoint.Device.Core
         /// Request power off
         /// </summary>
         void RequestPowerOff();
+
+        event EventHandler Idle;
+        event EventHandler PoweringOff;
+        event EventHandler PoweredOn;
     }
 }

@@ -275,7 +275,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
         {
             IDeviceManager deviceManager = (sender as IDeviceManager);
             EventReceiver receiver = EventReceiver.Get(deviceManager);
-            receiver.SubscribeEvent(IDeviceManagerEvents.NewDevice, OnNewDevice);
+            receiver.SubscribeEvent(EventIDs.NEW_DEVICE, OnNewDevice);
         }
 
         private void OnNewDevice(System.Object sender, System.EventArgs args)
@@ -292,7 +292,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
         {
             Calbelia.StreamPoint.IO.IDevice device = (sender as Calbelia.StreamPoint.IO.IDevice);
             EventReceiver receiver = EventReceiver.Get(device);
-            receiver.SubscribeEvent(IDeviceEvents.Disconnected, OnNavigatorDongleDisconnected, true);
+            receiver.SubscribeEvent(EventIDs.DISCONNECTED, OnNavigatorDongleDisconnected, true);
         }
 
         private void OnNavigatorDongleDisconnected(System.Object sender, System.EventArgs args)
