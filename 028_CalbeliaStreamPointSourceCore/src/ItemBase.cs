@@ -7,7 +7,7 @@ namespace Calbelia.StreamPoint.Source.Core
 	//--------------------------------------------------------------------------------
 	// ItemBase
 	//--------------------------------------------------------------------------------
-	public abstract class ItemBase
+	public abstract class ItemBase : IItem
 	{
 		// Properties
 		//-------------------------------

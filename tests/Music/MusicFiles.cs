@@ -18,9 +18,14 @@ namespace Calbelia.StreamPoint.Tests.Music
 		public static string Mp3(string folder, string fileName, string title, string artist, string album, string genre, uint track)
 		{
 			string path = Path.Combine(folder, fileName);
-			using (Stream sound = Assembly.GetExecutingAssembly().GetManifestResourceStream("Calbelia.StreamPoint.Tests.TestSound.mp3"))
+			// The 0.6 s sound repeated: a minute of audio, so that a track plays on while a test runs.
+			byte[] sound;
+			using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Calbelia.StreamPoint.Tests.TestSound.mp3"))
+			using (BinaryReader reader = new BinaryReader(stream))
+				sound = reader.ReadBytes((int)stream.Length);
 			using (FileStream file = File.Create(path))
-				sound.CopyTo(file);
+				for (int i = 0; i < 100; i++)
+					file.Write(sound, 0, sound.Length);
 			using (TagLib.File tags = TagLib.File.Create(path))
 			{
 				tags.Tag.Title = title;

@@ -63,6 +63,7 @@ namespace Calbelia.StreamPoint.Tests.Music
 		private string m_musicFolder;
 		private IMusic m_music;
 		private readonly AutoResetEvent m_aggregated = new AutoResetEvent(false);
+		private readonly ArrayList m_promptTitles = ArrayList.Synchronized(new ArrayList());
 
 		[OneTimeSetUp]
 		public void PublishEngine()
@@ -96,7 +97,7 @@ namespace Calbelia.StreamPoint.Tests.Music
 			MockStreamPoint streamPoint = new MockStreamPoint();
 			MockSourceCollection sources = new MockSourceCollection();
 			MockSourceEngine engine = new MockSourceEngine();
-			engine.SoundController = NullObject.ForType(typeof(ISoundController)) as ISoundController;
+			engine.SoundController = NullObject.ForType(typeof(ISoundController), true) as ISoundController;
 			sources["Engine"] = engine;
 			streamPoint.Sources = sources;
 
@@ -129,6 +130,68 @@ namespace Calbelia.StreamPoint.Tests.Music
 
 			Assert.AreEqual(2, repository.GetMusicTrackCount());
 			Assert.AreEqual(0, repository.SelectMusicTracks("Name = 'So What'", "").Count);
+		}
+	
+		/// <summary>The remote's prompts, each answering no button; the titles of the prompts are kept.</summary>
+		private MockPromptProvider Prompts()
+		{
+			MockPromptProvider prompts = new MockPromptProvider();
+			prompts.CreateNowPlayingStringCallBack = delegate(string message) { return new MockPromptBox(); };
+			prompts.CreatePromptStringStringPromptSubTypeCallBack = delegate(string title, string message, PromptSubType type)
+			{
+				m_promptTitles.Add(title);
+				return new MockPromptBox();
+			};
+			return prompts;
+		}
+
+		[Test]
+		public void AlbumsProviderAnswersAQuery()
+		{
+			IItemCollection albums = m_music.DataProviders["DataProviders.MusicAlbums"].SelectItems(new Query("Artist = 'Miles'"));
+
+			Assert.AreEqual(1, albums.Count);
+			Assert.AreEqual("Kind", ((IMusicAlbum)albums.GetItem(0)).Album);
+		}
+
+		[Test]
+		public void NextAndPreviousMoveThroughTheDJListAndClearEmptiesIt()
+		{
+			CommandManager commands = new CommandManager();
+			MockMediaRemoteControl remote = new MockMediaRemoteControl();
+			ArrayList marks = ArrayList.Synchronized(new ArrayList());
+			int djListCount = -1;
+			AutoResetEvent changed = new AutoResetEvent(false);
+			remote.RebuildMenuContentStringIItemCollectionCallBack = delegate(string menuId, IItemCollection items)
+			{
+				if (menuId == "DJList") { djListCount = items == null ? 0 : items.Count; changed.Set(); }
+			};
+			remote.UpdateDJListNowPlayingCheckMarkIntIntBoolCallBack = delegate(int key, int position, bool check)
+			{
+				if (check) { marks.Add(position); changed.Set(); }
+			};
+			m_music.RegisterDevice(NullObject.ForType(typeof(Calbelia.StreamPoint.Device.Core.IDevice)) as Calbelia.StreamPoint.Device.Core.IDevice,
+				commands, Prompts(), remote);
+
+			IItemCollection tracks = m_music.DataProviders["DataProviders.MusicTracks"].SelectItems(new Query());
+			for (int i = 0; i < tracks.Count; i++)
+			{
+				tracks.GetItem(i).Handle.Process(AppendToDJList.CommandId, commands, i);
+				Assert.IsTrue(changed.WaitOne(10000));
+			}
+			Assert.AreEqual(3, djListCount);
+
+			commands.GetRoutedCommand(Next.CommandId).Execute(new Query());
+			Assert.IsTrue(changed.WaitOne(10000));
+			commands.GetRoutedCommand(Next.CommandId).Execute(new Query());
+			Assert.IsTrue(changed.WaitOne(10000));
+			commands.GetRoutedCommand(Previous.CommandId).Execute(new Query());
+			Assert.IsTrue(changed.WaitOne(10000));
+			Assert.AreEqual(new object[] { 0, 1, 0 }, marks.ToArray());
+
+			commands.GetRoutedCommand(ClearDJList.CommandId).Execute(new Query());
+			Assert.IsTrue(changed.WaitOne(10000));
+			Assert.AreEqual(0, djListCount);
 		}
 	}
 }
