@@ -15,6 +15,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		FileSystem,
 		DirectX,
 		Rhapsody,
+		General, Memory, Radio,
 		None
 	}
 	#endregion

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Calbelia.Diagnostics;
 using Calbelia.Diagnostics.Log;
 using Calbelia.Diagnostics.DesignByContract;
-using Calbelia.StreamPoint.Plugin;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Threading;
 
@@ -236,7 +235,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 
 			public override void Run()
 			{
-				AggregationJob.Log.Info(string.Format("{0}", m_library.Id.ToString()));
+				Log.Info(string.Format("{0}", m_library.Id.ToString()));
 				
 				try
 				{

@@ -12,6 +12,7 @@ using Calbelia.Timers;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine
 {
+    using Configuration = Calbelia.StreamPoint.Core.Configuration; // not Calbelia.Configuration
 	/// <summary>
 	/// Represents the root of a library.
 	/// </summary>

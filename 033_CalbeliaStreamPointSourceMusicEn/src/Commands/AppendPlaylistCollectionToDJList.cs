@@ -1,6 +1,5 @@
 using System;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Base;
@@ -10,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Appends the tracks of every playlist matched by the query passed as the first parameter.
     /// </summary>
-    public class AppendPlaylistCollectionToDJList : MusicCommand
+    public class AppendPlaylistCollectionToDJList : MusicCommand, IRoutedCommand
     {        
         public AppendPlaylistCollectionToDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -2,7 +2,6 @@ using System;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
 using Calbelia.StreamPoint.Source.Music.Core;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Base;
 
@@ -11,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Stops any track that is playing and starts the internet radio station named by the handle.
     /// </summary>
-    public class PlayRadio : MusicCommand
+    public class PlayRadio : MusicCommand, IDirectCommand
     {        
         public PlayRadio(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 
