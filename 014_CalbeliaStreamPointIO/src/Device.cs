@@ -414,7 +414,7 @@ namespace Calbelia.StreamPoint.IO
         Stopped, // the device manager has stopped / restarted
         Restarting, // device manager is about to be restarted
         Restarted, // device manager has restarted
-        Modification,
+        Modification = NewDevice, // a device arrival, announced to NewDevice subscribers when its pre handler made a new device
         StopRequest = Stopping,
         StopPerformed = Stopped,
         RestartRequest = Restarting,
