@@ -40,6 +40,15 @@ namespace Calbelia.StreamPoint.Source.Engine.Tests
 			{
 				m_deviceManager.BeginRefresh();
 			}
+
+			protected override void Dispose(bool disposing)
+			{
+				if (disposing)
+				{
+					m_deviceManager.Dispose();
+				}
+				base.Dispose(disposing);
+			}
 		}
 
 		private static readonly Address ReceiverAddress = new Address("00:07:61:00:20:01");
@@ -87,6 +96,10 @@ namespace Calbelia.StreamPoint.Source.Engine.Tests
 			m_commandManager.ShutDown();
 			m_component.Dispose();
 			m_engine.Dispose();
+			IO.Server.Engine.Instance = null;
+			DocoDriver.Unpair(DocoDriver.DefaultDongleAddress, ReceiverAddress);
+			DocoDriver.RemoveReceiver(ReceiverAddress);
+			DocoDriver.RemoveReceiver(NewReceiverAddress);
 			File.Delete(m_configurationPath);
 		}
 
