@@ -288,6 +288,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			m_menuAccelerationFunction = MenuAccelerationFunction.CreateDefault();
 
 			this.InitializeStates();
+			this.InitializeActions();
 			this.InitAcceleration();
 
             m_statusBarText = string.Empty;

@@ -11,6 +11,10 @@ namespace Calbelia.StreamPoint.Threading
 		private string m_id;
 		private bool m_running;
 		protected bool m_cancelRequested;
+		protected Status m_status;
+
+		/// <summary>Where a job stands: waiting in its queue, running, or done (finished or cancelled).</summary>
+		public enum Status { Waiting, Running, Completed }
 
 		public event EventHandler Added;
 		public event EventHandler Started;
@@ -41,12 +45,14 @@ namespace Calbelia.StreamPoint.Threading
 		public void Start()
 		{
 			m_running = true;
+			m_status = Status.Running;
 			Raise(Started);
 		}
 
 		public void Finish()
 		{
 			m_running = false;
+			m_status = Status.Completed;
 			Raise(Finished);
 		}
 
@@ -63,6 +69,7 @@ namespace Calbelia.StreamPoint.Threading
 		private void Cancel(OperationCanceledEventArgs e)
 		{
 			m_running = false;
+			m_status = Status.Completed;
 			OperationCanceledEventHandler handler = Canceled;
 			if (handler != null)
 				handler(this, e);

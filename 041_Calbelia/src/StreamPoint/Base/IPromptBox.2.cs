@@ -15,7 +15,8 @@ namespace Calbelia.StreamPoint.Base
 		Cancel						= 6,
 		SkipSongSkipAllRetryStop	= 7,
 		RetryCancel					= 8,
-		RetryCancelSelectRoom		= 9
+		RetryCancelSelectRoom		= 9,
+		Default						= Unused
 	}
 
 	public enum PromptType : int
@@ -25,6 +26,7 @@ namespace Calbelia.StreamPoint.Base
 		Waiting		 = 2,
 		PCControlMode = 3,
 		NowPlaying   = 4,
+		Pass		 = Prompt,
 	}
 
 	public enum PromptAnswer : int
@@ -49,7 +51,8 @@ namespace Calbelia.StreamPoint.Base
 		/// button.
 		/// </summary>
 		Terminated	  = 12,
-		Interrupted	  = 13
+		Interrupted	  = 13,
+		Shutdown	  = Terminated
 	}
 	#endregion
 

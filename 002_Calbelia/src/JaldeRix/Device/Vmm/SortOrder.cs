@@ -6,6 +6,10 @@ namespace Calbelia.StreamPoint.Device.Vmm
     public enum SortOrder
     {
         Ascending,
-        Descending
+        Descending,
+        TopDown = Ascending,
+        BottomUp = Descending,
+        Offset = Ascending,
+        VirtualBaseAddress = Descending
     }
 }
