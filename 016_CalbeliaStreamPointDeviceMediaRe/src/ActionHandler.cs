@@ -33,7 +33,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 		#region Private fields
 
 		[NonSerialized]
-		static Log.Log Log = new Log.Log();
+		static Calbelia.Diagnostics.Log.Log Log = new Calbelia.Diagnostics.Log.Log();
 
 		CultureInfo uiCulture;
 		Component mediaRemote;

@@ -16,7 +16,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 	/// <summary>
 	/// This interface represents a media remote device on the base of a physical layer.
 	/// </summary>
-	public interface IMediaRemoteDevice : IDevice
+	public interface IMediaRemoteDevice : Calbelia.StreamPoint.Device.Core.IDevice
 	{
 		/// <summary>
 		/// Gets the <see cref="IStreamPoint"/> interface implementation instance bound to this device.

@@ -14,5 +14,17 @@ namespace Calbelia.StreamPoint.Device.Core
         /// Request power off
         /// </summary>
         void RequestPowerOff();
+
+        /// <summary>
+        /// Settings of the device
+        /// </summary>
+        DeviceConfiguration Configuration { get; }
+
+        /// <summary>
+        /// Raised when the device has been left unused, is about to power off, has powered on
+        /// </summary>
+        event System.EventHandler Idle;
+        event System.EventHandler PoweringOff;
+        event System.EventHandler PoweredOn;
     }
 }
