@@ -93,7 +93,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
         private IMenuTracking                                           m_menuTracker = null;
         private IMenuItem                                               m_selectedMenuItem = null;
         private Hashtable                                               m_mapItemKeyToMenuItems = null;
-        private MenuAccelerationFunction								m_menuAccelerationFunction = null;
+        private MenuAccelerationFunction								m_menuAccelerationFunction;
         private MenuAccelerationConfiguration							m_menuAccelerationConfiguration = null;
         private IMenuBuildInfoCollection                                m_menuBuildInfoCollection = null;
         private IMenuBase                                               m_goBackMenu = null;

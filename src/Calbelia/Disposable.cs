@@ -26,5 +26,11 @@ namespace Calbelia
 		protected virtual void Dispose(bool disposing)
 		{
 		}
+
+		/// <summary>True once <see cref="Dispose()"/> has been called.</summary>
+		public bool Disposed
+		{
+			get { return m_disposed; }
+		}
 	}
 }

@@ -1,6 +1,7 @@
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
 {
     using System;
+    using Attribute = Calbelia.StreamPoint.Device.MediaRemote.Attribute;
     using System.Collections.Generic;
     using System.Collections;
     using Calbelia.Menu;
@@ -51,7 +52,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
         )
         {
             ISubmenuMenuItem submenu = RootMenu.CreateSubmenu();
-            IMenuItemCollectionMemoryObject mo = new SubmenuMenuItemMemoryObject(submenu, new CalculateFastMenuItemDelegate(MenuMemoryBuilder.CalculateFastMenuItem));
+            IMenuItemCollectionMemoryObject mo = new SubmenuMenuItemMemoryObject(submenu, new CalculateFastMenuItemDelegate(base.CalculateFastMenuItem));
                         
             submenu.Tag = new MenuComponentTag(mo, characterMap, attributes, bindingList, stencil, null != sourceItem ? sourceItem.Handle : null, menuId, menuDepth);
             mo.Reserve(m_mediaRemote.VirtualMemoryManager, (submenu.Tag as MenuComponentTag).VmPriority);
@@ -501,12 +502,12 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
             if (menu is ILeafMenuItem)
             {
                 newMenu = RootMenu.CreateLeaf();
-                memoryObject = new LeafMenuItemMemoryObject(newMenu as ILeafMenuItem, new CalculateFastMenuItemDelegate(MenuMemoryBuilder.CalculateFastMenuItem));
+                memoryObject = new LeafMenuItemMemoryObject(newMenu as ILeafMenuItem, new CalculateFastMenuItemDelegate(base.CalculateFastMenuItem));
             }
             else
             {
                 newMenu = RootMenu.CreateSubmenu();
-                memoryObject = new SubmenuMenuItemMemoryObject(newMenu as ISubmenuMenuItem, new CalculateFastMenuItemDelegate(MenuMemoryBuilder.CalculateFastMenuItem));
+                memoryObject = new SubmenuMenuItemMemoryObject(newMenu as ISubmenuMenuItem, new CalculateFastMenuItemDelegate(base.CalculateFastMenuItem));
             }
 
             MenuComponentTag tag = menu.Tag as MenuComponentTag;

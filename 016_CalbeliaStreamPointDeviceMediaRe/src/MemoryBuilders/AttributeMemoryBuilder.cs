@@ -1,6 +1,7 @@
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
 {
     using System;
+    using Attribute = Calbelia.StreamPoint.Device.MediaRemote.Attribute;
     using System.Collections;
     using System.Xml;
     using Calbelia.Menu;

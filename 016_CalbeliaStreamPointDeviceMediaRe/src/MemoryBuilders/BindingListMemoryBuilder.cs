@@ -1,6 +1,7 @@
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
 {
     using System;
+    using Action = Calbelia.StreamPoint.Device.MediaRemote.Action;
     using System.Collections;
     using Calbelia.Menu;
     using Calbelia.StreamPoint.Base;

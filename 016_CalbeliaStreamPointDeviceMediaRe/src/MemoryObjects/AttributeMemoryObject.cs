@@ -85,12 +85,14 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 					int minSizeToAllocate = ResourceMemoryObject.GetMinSizeToAllocate(virtualMemory);
 					// The last argument gives the full size, attribute plus resource, that is
 					// wanted in the end.
-					this.Pointer = virtualMemory.Allocate(priority, Math.Min(virtualMemory.PageSize, Size + minSizeToAllocate), Size + ResourceMemoryObject.Size);
+					int availableSize;
+					this.Pointer = virtualMemory.Allocate(priority, Math.Min(virtualMemory.PageSize, Size + minSizeToAllocate), Size + ResourceMemoryObject.Size, out availableSize);
 				}
 				else
 				{
 					// Allocate space for this attribute and resource
-					this.Pointer = virtualMemory.Allocate(priority, Size + ResourceMemoryObject.Size);
+					int availableSize;
+					this.Pointer = virtualMemory.Allocate(priority, Size + ResourceMemoryObject.Size, out availableSize);
 				}
 
 				// Add the attribute memory object to the page

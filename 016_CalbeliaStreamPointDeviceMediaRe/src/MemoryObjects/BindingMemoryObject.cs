@@ -2,6 +2,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 {
 	using Calbelia.StreamPoint.Device.Vmm;
 	using System;
+	using Action = Calbelia.StreamPoint.Device.MediaRemote.Action;
 	using System.ComponentModel;
 
     /// <summary>

@@ -38,6 +38,50 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
         {
         }
 
+        /// <summary>
+        /// The font table of the character map as a data resource: a header (table flag, height
+        /// in pixels, first ASCII code, character count), then for each character of
+        /// <see cref="ICharacterMapResource.CharacterBitmaps"/> (controls, icons, ASCII) its width
+        /// in pixels and its columns, left to right, each column as the bytes of its pixels, top
+        /// pixel in the low bit of the first byte. A control has no bitmap and width 0.
+        /// </summary>
+        public CharacterMapResourceMemoryObject(ICharacterMapResource characterMapResource)
+            : base(BuildFontTable(characterMapResource))
+        {
+            m_characterMapResource = characterMapResource;
+        }
+
+        private static byte[] BuildFontTable(ICharacterMapResource characterMap)
+        {
+            System.Drawing.Bitmap[] bitmaps = characterMap.CharacterBitmaps;
+            int height = characterMap.FontHeightInPixels;
+            int bytesPerColumn = (height + 7) / 8;
+            System.IO.MemoryStream table = new System.IO.MemoryStream();
+            table.WriteByte((byte) FontTableFlag.Ascii);
+            table.WriteByte((byte) height);
+            table.WriteByte((byte) characterMap.AsciiOffset);
+            table.WriteByte((byte) bitmaps.Length);
+            foreach (System.Drawing.Bitmap bitmap in bitmaps)
+            {
+                int width = bitmap == null ? 0 : bitmap.Width;
+                table.WriteByte((byte) width);
+                for (int x = 0; x < width; x++)
+                {
+                    byte[] column = new byte[bytesPerColumn];
+                    for (int y = 0; y < Math.Min(height, bitmap.Height); y++)
+                    {
+                        System.Drawing.Color pixel = bitmap.GetPixel(x, y);
+                        if (pixel.A > 127 && pixel.GetBrightness() < 0.5f)
+                        {
+                            column[y / 8] |= (byte) (1 << (y % 8));
+                        }
+                    }
+                    table.Write(column, 0, column.Length);
+                }
+            }
+            return table.ToArray();
+        }
+
         #endregion
 
         #region Properties: Monitor

@@ -102,7 +102,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 			{
                 // Throws if the root menu has no tag or its tag is not a MenuComponentTag carrying
                 // the memory object.
-                return ((((IndexTable.RootMenu as Calbelia.Menu.IMenuBase).Tag)) as MemoryObjects.MenuComponentTag).MemoryObject as IMenuItemCollectionMemoryObject;
+                return ((((IndexTable.RootMenu as Calbelia.Menu.IMenuBase).Tag)) as MenuComponentTag).MemoryObject as IMenuItemCollectionMemoryObject;
 			}
 		}
 

@@ -158,7 +158,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 				// Allocation uses Size, so m_attribute0LengthInVM has to be set before this call.
 				// Priority 1 passes true for the third argument.
 				this.Pointer = virtualMemory.Allocate( priority, this.Size, priority == 
-					1, ref actualAllocationSize );
+					1, out actualAllocationSize );
 				this.Pointer.Page.Reserve( this );
 			}
 			
@@ -620,7 +620,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 			lock (virtualMemory.SyncRoot)
 			{
 				this.Pointer = virtualMemory.Allocate( priority, this.Size, priority == 
-					1, ref actualAllocationSize );
+					1, out actualAllocationSize );
 				this.Pointer.Page.Reserve( this );
 			}
 			

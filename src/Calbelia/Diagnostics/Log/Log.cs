@@ -146,6 +146,10 @@ namespace Calbelia.Diagnostics.Log
 		#region Timers
 
 		/// <summary>Starts (or restarts) the named timer.</summary>
+		public void StartTimer(string name) { StartTimer(name, string.Empty); }
+
+		public void ShowTimer(string name) { ShowTimer(name, string.Empty); }
+
 		public void StartTimer(string name, string comment)
 		{
 			s_timers[name] = Stopwatch.StartNew();
