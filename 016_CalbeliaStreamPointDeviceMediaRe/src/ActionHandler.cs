@@ -4,12 +4,8 @@ using System.Collections;
 using System.Threading;
 
 using Calbelia.Collections;
-using Calbelia.Collections.Math;
-using Calbelia.Device.Engine;
-using Calbelia.Device.HostController.Overlay;
 using Calbelia.Diagnostics.Log;
 using Calbelia.Menu;
-using Calbelia.Runtime.Loader;
 using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;

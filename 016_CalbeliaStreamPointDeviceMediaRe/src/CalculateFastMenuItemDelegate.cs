@@ -12,19 +12,13 @@ using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 using Calbelia.StreamPoint.Device.Vmm;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.IO.Atlanta;
-using Calbelia.StreamPoint.Runtime.Core;
-using Calbelia.StreamPoint.UX.MediaRemote;
 using Calbelia.StreamPoint.Xml;
 using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;
 
-using Calbelia.StreamPoint.Base.Management;
 using Calbelia.StreamPoint.Source.Core;
 
-using Calbelia.StreamPoint.Source.DJ;
-using Calbelia.StreamPoint.Source.AmazonMp3;
 
-using Calbelia.StreamPoint.Extensibility;
 
 #endregion
 

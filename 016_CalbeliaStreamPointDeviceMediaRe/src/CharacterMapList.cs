@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Calbelia.StreamPoint.Device.Vmm;
-using Calbelia.StreamPoint.Device.Engine;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote {
 	/// <summary>

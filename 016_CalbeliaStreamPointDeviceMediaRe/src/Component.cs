@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Text;
 
 using Calbelia.Diagnostics;
-using Calbelia.Diagnostics.Recorder;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.IO;
 using Calbelia.Runtime.Remoting;
@@ -23,9 +22,7 @@ using Calbelia.StreamPoint.Device.Core;
 using Calbelia.StreamPoint.Device.MediaRemote;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
-using Calbelia.StreamPoint.Device.Navigation;
 using Calbelia.StreamPoint.Device.Vmm;
-using Calbelia.StreamPoint.Device.Vmm.Actions;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.IO.Atlanta;
 using Calbelia.StreamPoint.Source.Core;
@@ -3261,7 +3258,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
             Calbelia.Win32.SystemEvents.QuerySuspend  += new Calbelia.Win32.SystemEvents.QuerySuspendEventHandler(this.OnQuerySuspend);
 
             // XP specific system event
-            EventReceiver.Get(m_device.Engine).AddEvent((int) StreamPointEngineEventArgs.EventType.ConsoleDisconnected, new EventHandler(this.OnConsoleDisconnect));
+            EventReceiver.Get(m_device.Engine).AddEvent((int) DeviceEngineEvent.ConsoleDisconnect, new EventHandler(this.OnConsoleDisconnect));
             Microsoft.Win32.SystemEvents.SessionEnded += new Microsoft.Win32.SessionEndedEventHandler(this.OnSessionEnded);
         }
 
@@ -3336,21 +3333,21 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
             Calbelia.StreamPoint.IO.IDevice device = sender as Calbelia.StreamPoint.IO.IDevice;
 
             EventReceiver eventReceiver = EventReceiver.Get(device);
-            eventReceiver.SubscribeEvent((int)DeviceEventType.Running,
+            eventReceiver.SubscribeEvent((int)DeviceEvent.Running,
                     new EventHandler(this.OnAtlantaMediaRemoteRunning), true);
-            eventReceiver.SubscribeEvent((int)DeviceEventType.Disconnected,
+            eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected,
                     new EventHandler(this.OnAtlantaMediaRemoteDisconnected), true);
-            eventReceiver.SubscribeEvent((int)DeviceEventType.Stopped,
+            eventReceiver.SubscribeEvent((int)DeviceEvent.Stopped,
                     new EventHandler(this.OnAtlantaMediaRemoteStopped), true);
-            eventReceiver.SubscribeEvent((int)DeviceEventType.Restarted,
+            eventReceiver.SubscribeEvent((int)DeviceEvent.Restarted,
                     new EventHandler(this.OnAtlantaMediaRemoteRestarted), true);
             eventReceiver.AddEvent((int)DeviceEventType.Disposing,
                     new EventHandler(this.OnAtlantaMediaRemoteDisposing));
-            eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEventType.PoweredOn,
+            eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.PoweredOn,
                     new EventHandler(this.OnAtlantaMediaRemotePoweredOn), true);
-            eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEventType.PageFault,
+            eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.PageFault,
                     new EventHandler(this.OnAtlantaMediaRemotePageFault), true);
-            eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEventType.EventReceived,
+            eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.EventReceived,
                     new EventHandler(this.OnAtlantaMediaRemoteEventReceived), true);
         }
 

@@ -8,7 +8,6 @@ using Calbelia.StreamPoint.IO.Atlanta;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;
 using Calbelia.StreamPoint.Device.Vmm;
-using Calbelia.StreamPoint.Extensibility;
 
 
 namespace Calbelia.StreamPoint.Device.MediaRemote

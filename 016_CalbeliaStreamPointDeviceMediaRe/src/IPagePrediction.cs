@@ -4,7 +4,6 @@ using System.Collections;
 #region Calbelia
 using Calbelia.Collections;
 using Calbelia.Menu;
-using Calbelia.StreamPoint.Source.Menu;
 #endregion
 
 namespace Calbelia.StreamPoint.Device.MediaRemote

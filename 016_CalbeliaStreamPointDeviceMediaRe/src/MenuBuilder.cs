@@ -4,9 +4,8 @@ using Calbelia.Menu;
 using Calbelia.StreamPoint.Xml;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;
-using Calbelia.StreamPoint.Vmm;
 using Device             = Calbelia.StreamPoint.Device;
-using Vmm                = Calbelia.StreamPoint.Vmm;
+using Vmm                = Calbelia.StreamPoint.Device.Vmm;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote
 {

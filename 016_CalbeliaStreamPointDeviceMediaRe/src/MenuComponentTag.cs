@@ -7,25 +7,12 @@ using Calbelia.Collections;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 using Calbelia.StreamPoint.Source.Core;
-using Calbelia.StreamPoint.Source.Menu.Core;
-using Calbelia.StreamPoint.Source.DJ;
-using Calbelia.StreamPoint.Source.PS3;
-using Calbelia.StreamPoint.Source.AmazonMp3;
-using Calbelia.StreamPoint.Source.InternetRadio;
-using Calbelia.StreamPoint.Source.Xbox360;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;
-using Calbelia.StreamPoint.Source.AmazonMp3.Handles;
 using Calbelia.StreamPoint.Xml;
-using Calbelia.Sdk.Utility.Misc;
 
 using Calbelia.Menu;
 using Calbelia.Diagnostics.Log;
 
-using Calbelia.StreamPoint.Source.DJ.Handles;
-using Calbelia.StreamPoint.Source.AmazonMp3.GroupHandles.Release;
-using Calbelia.StreamPoint.Source.AmazonMp3.Handles.Release;
-using Calbelia.StreamPoint.Source.DJ.GroupHandles.Release;
-using Calbelia.StreamPoint.Source.Menu.GroupHandles.Amazon.Mp3.Release;
 
 #endregion
 

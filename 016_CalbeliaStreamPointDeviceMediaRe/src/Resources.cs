@@ -6,11 +6,9 @@ using System.Reflection;
 #region Calbelia
 using Calbelia.Collections;
 using Calbelia.Runtime.Remoting;
-using Calbelia.Sdk.Resources;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Device.Core;
-using Calbelia.StreamPoint.Extensibility;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Core;
 using System.IO;

@@ -1,7 +1,6 @@
 using System;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Configuration;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 using Calbelia.StreamPoint.Xml;

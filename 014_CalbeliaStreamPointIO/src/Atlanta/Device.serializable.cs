@@ -155,7 +155,8 @@ namespace Calbelia.StreamPoint.IO.Atlanta
         RenderBitmap,
         Ping,
         DfuCommand,
-        Prompt
+        Prompt,
+        Response = Reply
     }
 
     [Serializable]
@@ -203,6 +204,8 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 
         // Commands for the Music Player's parameters
         CommandToPC_Emit = 0xA3,       // "Emit" a digital command
-        CommandToPC_Recv = 0xD3        // "Receive" an already scanned digital command
+        CommandToPC_Recv = 0xD3,       // "Receive" an already scanned digital command
+
+        MenuItemSelected = SelectedItem // parameters = action code, item virtual address
     }
 }

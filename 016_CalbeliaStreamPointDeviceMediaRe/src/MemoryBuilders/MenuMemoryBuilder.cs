@@ -1,7 +1,6 @@
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders {
     using Base;
     using Diagnostics;
-    using Init;
     using Menu;
     using MemoryObjects;
     using Calbelia.StreamPoint.Source.Core;

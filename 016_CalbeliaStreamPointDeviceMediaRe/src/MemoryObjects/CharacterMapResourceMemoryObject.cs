@@ -2,7 +2,6 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 {
     using Calbelia.StreamPoint.Device.Vmm;
     using Calbelia.Diagnostics.DesignByContract;
-    using Calbelia.Drawing;
     using System;
 
 

@@ -1,6 +1,5 @@
 using Calbelia.Menu;
 using Calbelia.StreamPoint.Device.Vmm;
-using Calbelia.StreamPoint.Utility;
 using Calbelia.StreamPoint.Xml;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects

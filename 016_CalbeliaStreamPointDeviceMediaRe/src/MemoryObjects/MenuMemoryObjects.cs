@@ -9,7 +9,6 @@ using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Device.Vmm;
 using Calbelia.Collections;
 using Calbelia.Menu;
-using Calbelia.TextMapping;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 {
