@@ -7,10 +7,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 	public sealed partial class Component
 	{
 		/// <summary>
-		/// Reads the fast-scroll settings of Device.xml: Acceleration @enabled, @goFastScrollingTime
-		/// (milliseconds the user must scroll) and @goFastScrollingSpeed (items a second), and the
-		/// item-jump function of its Function child (@c0, @c1, @c1Max). Without the node fast
-		/// scrolling is off and the default function stays.
+		/// Reads the fast-scroll settings of Device.xml: Acceleration @enabled, and its
+		/// GoFastThresholdScrollingTime (milliseconds the user must keep scrolling) and
+		/// GoFastThresholdScrollingSpeed (items a second) children. Without the node fast scrolling
+		/// is off.
 		/// </summary>
 		private void InitAcceleration()
 		{
@@ -22,19 +22,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			}
 
 			NumberFormatInfo format = CultureInfo.InvariantCulture.NumberFormat;
-			m_menuAccelerationConfiguration = new MenuAccelerationConfiguration(
-				Convert.ToBoolean(acceleration.GetVariable("@enabled", "false")),
-				TimeSpan.FromMilliseconds(Convert.ToDouble(acceleration.GetVariable("@goFastScrollingTime", "0"), format)),
-				Convert.ToSingle(acceleration.GetVariable("@goFastScrollingSpeed", "0"), format));
-
-			XmlVarNode function = acceleration.SelectSingleNode("Function");
-			if (function != null)
-			{
-				m_menuAccelerationFunction = new MenuAccelerationFunction(
-					Convert.ToSingle(function.GetVariable("@c0"), format),
-					Convert.ToSingle(function.GetVariable("@c1"), format),
-					Convert.ToSingle(function.GetVariable("@c1Max"), format));
-			}
+			bool enabled = Convert.ToBoolean(acceleration.GetVariable(XmlNodeNames.Attributes.Enabled, false.ToString()));
+			double time = Convert.ToDouble(acceleration.SelectSingleNode(XmlNodeNames.Elements.GoFastThresholdScrollingTime).InnerText, format);
+			float speed = Convert.ToSingle(acceleration.SelectSingleNode(XmlNodeNames.Elements.GoFastThresholdScrollingSpeed).InnerText, format);
+			m_menuAccelerationConfiguration = new MenuAccelerationConfiguration(enabled, TimeSpan.FromMilliseconds(time), speed);
 		}
 	}
 }
