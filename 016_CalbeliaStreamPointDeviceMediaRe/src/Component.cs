@@ -3341,7 +3341,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
                     new EventHandler(this.OnAtlantaMediaRemoteStopped), true);
             eventReceiver.SubscribeEvent((int)DeviceEvent.Restarted,
                     new EventHandler(this.OnAtlantaMediaRemoteRestarted), true);
-            eventReceiver.AddEvent((int)DeviceEventType.Disposing,
+            eventReceiver.AddEvent((int)BaseEvents.Disposing,
                     new EventHandler(this.OnAtlantaMediaRemoteDisposing));
             eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.PoweredOn,
                     new EventHandler(this.OnAtlantaMediaRemotePoweredOn), true);

@@ -6,6 +6,7 @@ namespace Calbelia.Runtime.Remoting
 	/// </summary>
 	public enum BaseEvents
 	{
-		PostConsoleDisconnect = -1
+		PostConsoleDisconnect = -1,
+		Disposing = -2
 	}
 }
