@@ -2285,7 +2285,8 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
                 physicalMemoryManager = new PhysicalMemoryManager(
                     vmCapabilities.MaximumNumberOfPages,
                     vmCapabilities.SupportedPageSizes[0],
-                    m_device);
+                    m_device,
+                    vmCapabilities.StartPhysicalBaseAddress);
 
                 m_virtualMemoryManager = new VirtualMemoryManager(physicalMemoryManager,
                     VirtualMemoryPageMaxCount,
@@ -3349,6 +3350,9 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
                     new EventHandler(this.OnAtlantaMediaRemotePageFault), true);
             eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.EventReceived,
                     new EventHandler(this.OnAtlantaMediaRemoteEventReceived), true);
+
+            // Subscribed to all it needs, this client starts the device.
+            device.Run();
         }
 
         private void OnAtlantaMediaRemoteRunning(object sender, EventArgs args)

@@ -17,10 +17,12 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 		/// Associates the physical memory with a device.
 		/// </summary>
 		/// <param name="pageMaxCount">There is a maximum number of pages available in physical memory.</param>
-		public PhysicalMemoryManager(int pageMaxCount, int pageSize, IAtlantaMediaRemote device) : base(pageMaxCount)
+		public PhysicalMemoryManager(int pageMaxCount, int pageSize, IAtlantaMediaRemote device, int startPhysicalBaseAddress) : base(pageMaxCount)
 		{
-			// pageSize is not stored; the base class only receives the page count.
+			// pageSize is not stored; the base class only receives the page count. Frame n is the
+			// device's physical page startPhysicalBaseAddress + n.
 			m_device = device;
+			m_startPhysicalBaseAddress = startPhysicalBaseAddress;
 
 		}
 
@@ -30,6 +32,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 
 		#region [rgn] Private fields
 		private IAtlantaMediaRemote m_device;
+		private int m_startPhysicalBaseAddress;
 		#endregion
 
 		#region [rgn] Public methods
@@ -43,7 +46,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 		{
 			// The Begin* device calls start the transfer and return without waiting for it to
 			// complete.
-			m_device.BeginWriteData(physicalBaseAddress, 0, byteContent); // Will write the whole content since the offset is 0.
+			m_device.BeginWriteData(m_startPhysicalBaseAddress + physicalBaseAddress, 0, byteContent); // Will write the whole content since the offset is 0.
 		}
 
 		/// <summary>
@@ -53,7 +56,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 		/// <param name="virtualBaseAddress"></param>
 		public override void DoValidatePage(int physicalBaseAddress, int virtualBaseAddress)
 		{
-			m_device.BeginValidatePhysicalPage(physicalBaseAddress, virtualBaseAddress);
+			m_device.BeginValidatePhysicalPage(m_startPhysicalBaseAddress + physicalBaseAddress, virtualBaseAddress);
 		}
 
 		/// <summary>
@@ -62,7 +65,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 		/// <param name="physicalBaseAddress"></param>
 		public override void DoInvalidatePage(int physicalBaseAddress)
 		{
-			m_device.BeginInvalidatePhysicalPage(physicalBaseAddress);
+			m_device.BeginInvalidatePhysicalPage(m_startPhysicalBaseAddress + physicalBaseAddress);
 		}
 
 		/// <summary>

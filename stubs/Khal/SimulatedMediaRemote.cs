@@ -68,6 +68,15 @@ namespace Calbelia.Stubs.Khal
 			SendPacket(new SagaPacket((byte)SagaToken.PageFault, (byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress));
 		}
 
+		/// <summary>
+		/// A menu item chosen with a key that its bindings turn into an action for the host: the
+		/// action code and the item's virtual address go to the host.
+		/// </summary>
+		public void SelectMenuItem(byte actionCode, int virtualAddress)
+		{
+			SendPacket(new SagaPacket((byte)SagaToken.SendEventVariable, new byte[] { (byte)SendEventToken.MenuItemSelected, actionCode, (byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress }));
+		}
+
 		public void SetBatteryLevel(int level)
 		{
 			lock (this) { BatteryLevel = level; }

@@ -1,43 +1,228 @@
+using System;
 using System.IO;
+using System.Threading;
+using Calbelia.Menu;
+using Calbelia.Stubs.Khal;
+using Calbelia.StreamPoint.Base;
+using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Device.Core;
 using Calbelia.StreamPoint.Device.MediaRemote;
+using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
+using Calbelia.StreamPoint.Device.Vmm;
+using Calbelia.StreamPoint.IO;
+using Calbelia.StreamPoint.Source.Core;
 using NUnit.Framework;
+using DeviceManager = Calbelia.StreamPoint.IO.Server.DeviceManager;
 
 namespace Calbelia.StreamPoint.Tests
 {
-	/// <summary>The media remote (016) with its Device.xml, on the simulated remote.</summary>
+	/// <summary>
+	/// The media remote (016) with its Device.xml, created as the engine does for the remote that
+	/// the IO server finds behind the simulated receiver.
+	/// </summary>
 	[TestFixture]
 	public class MediaRemoteTest
 	{
+		private const string JumpToHomeMenu = "Calbelia.StreamPoint.Source.Engine.Commands.JumpToHomeMenu";
+		private const byte GoHomeAction = 0x8A;
+		private const byte AnswerOkAction = 0xA0;
+
+		private DeviceManager m_manager;
+		private Component m_component;
+		private CountingCommand m_jumpToHome;
 		private string m_configurationPath;
 
-		[SetUp]
-		public void SetUp()
+		/// <summary>Items of any data provider: "&lt;provider&gt; n" in every property asked.</summary>
+		private class Provider : IDataProvider
 		{
-			m_configurationPath = Path.Combine(Path.GetTempPath(), "MediaRemoteTest-" + System.Guid.NewGuid().ToString("N") + ".xml");
+			private string m_name;
+			public Provider(string name) { m_name = name; }
+			public ISource Source { get { return null; } }
+			public string[] PropertyNames { get { return new string[0]; } }
+			public IItemCollection SelectItems(Query query)
+			{
+				SelectedItemCollection items = new SelectedItemCollection();
+				// One source of radios or playlists, so the flat menus are the active branches.
+				int count = m_name.EndsWith("Sources") ? 1 : 3;
+				for (int i = 0; i < count; i++)
+				{
+					SelectedItem item = new SelectedItem(m_name + " " + i, null);
+					foreach (string property in new string[] { "Name", "Artist", "Album", "Genre", "DisplayedName" })
+					{
+						item[property] = m_name + " " + i;
+					}
+					items.Add(item);
+				}
+				return items;
+			}
+		}
+
+		/// <summary>The device engine that the engine process publishes, holding the IO server.</summary>
+		private class DeviceEngine : Calbelia.Runtime.Remoting.EventSender, IDeviceEngine
+		{
+			private IDeviceManager m_deviceManager;
+			public DeviceEngine(IDeviceManager deviceManager) { m_deviceManager = deviceManager; }
+			public IDeviceManager DeviceManager { get { return m_deviceManager; } }
+			public ITest Test { get { return null; } }
+			public void Exit() {}
+		}
+
+		private class CountingCommand : IRoutedCommand
+		{
+			public int Executions;
+			public string Id { get { return JumpToHomeMenu; } }
+			public ICommandManager Manager { get { return null; } set {} }
+			public void Execute(params object[] parameters) { Interlocked.Increment(ref Executions); }
+			public void Execute() { Execute(new object[0]); }
+			public void Commit() {}
+			public void Rollback() {}
+			public void Dispose() {}
+		}
+
+		[OneTimeSetUp]
+		public void CreateComponent()
+		{
+			m_configurationPath = Path.Combine(Path.GetTempPath(), "MediaRemoteTest-" + Guid.NewGuid().ToString("N") + ".xml");
 			// As the engine does on first start: the embedded Device.xml becomes the device's file.
 			using (Stream stream = typeof(Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Device.MediaRemote.Device.xml"))
 			{
 				new DeviceConfiguration(m_configurationPath, new StreamReader(stream).ReadToEnd()).Save();
 			}
+
+			m_manager = new DeviceManager();
+			Calbelia.StreamPoint.IO.Server.Engine.Instance = new DeviceEngine(m_manager);
+			m_manager.BeginRefresh();
+			IAtlantaMediaRemote remote = WaitFor(delegate { foreach (Calbelia.StreamPoint.IO.IDevice device in m_manager.Devices) if (device is IAtlantaMediaRemote) return device; return null; }) as IAtlantaMediaRemote;
+
+			m_jumpToHome = new CountingCommand();
+			MockSource source = new MockSource();
+			source.RegisterDeviceIDeviceICommandManagerIPromptProviderIMediaRemoteControlCallBack = delegate(Device.Core.IDevice device, ICommandManager commandManager, IPromptProvider promptProvider, IMediaRemoteControl control)
+			{
+				commandManager.Add(JumpToHomeMenu, m_jumpToHome);
+			};
+			SourceCollection sources = new SourceCollection();
+			sources.Add("Engine", source);
+			MockStreamPoint streamPoint = new MockStreamPoint();
+			streamPoint.Sources = sources;
+			streamPoint.GetDataProviderStringCallBack = delegate(string name) { return new Provider(name); };
+
+			m_component = Component.Create(remote, streamPoint, new MediaRemoteDeviceConfiguration(m_configurationPath));
+			// The remote asks for its index table: the menus are built and sent.
+			KhalDriver.Remote.RaisePageFault(0);
+			WaitFor(delegate { return m_component.MainIndexTable != null && m_component.MainIndexTable.RootMenu != null && m_component.VirtualMemoryManager.GetPage((m_component.MainIndexTable.RootMenu.Tag as MenuComponentTag).MemoryObject.VirtualAddress >> 8).PhysicalBaseAddress != -1 ? this : null; });
 		}
 
-		[TearDown]
-		public void TearDown()
+		[OneTimeTearDown]
+		public void DisposeComponent()
 		{
+			if (m_component != null)
+				m_component.Dispose();
+			if (m_manager != null)
+				m_manager.Dispose();
+			Calbelia.StreamPoint.IO.Server.Engine.Instance = null;
 			File.Delete(m_configurationPath);
+		}
+
+		private static object WaitFor(Func<object> found)
+		{
+			DateTime deadline = DateTime.Now.AddSeconds(20);
+			while (DateTime.Now < deadline)
+			{
+				object result = found();
+				if (result != null)
+					return result;
+				Thread.Sleep(50);
+			}
+			Assert.Fail("timed out");
+			return null;
+		}
+
+		private static void AssertOnRemote(IMemoryPage page)
+		{
+			Assert.AreNotEqual(-1, page.PhysicalBaseAddress, "page 0x{0:X4} is in the remote's memory", page.VirtualBaseAddress);
+			byte[] content = page.GetContent();
+			WaitFor(delegate { return ArrayEquals(content, KhalDriver.Remote.GetPage(SimulatedMediaRemote.FirstPhysicalPage + page.PhysicalBaseAddress), content.Length) ? (object)page : null; });
+		}
+
+		private static bool ArrayEquals(byte[] expected, byte[] actual, int count)
+		{
+			for (int i = 0; i < count; i++)
+				if (expected[i] != actual[i])
+					return false;
+			return true;
+		}
+
+		[Test]
+		public void RootMenuPagesLandInTheRemotesMemory()
+		{
+			IMenuMemoryObject root = (m_component.MainIndexTable.RootMenu.Tag as MenuComponentTag).MemoryObject;
+			AssertOnRemote(m_component.VirtualMemoryManager.GetPage(0));
+			AssertOnRemote(m_component.VirtualMemoryManager.GetPage(root.VirtualAddress >> 8));
+		}
+
+		[Test]
+		public void PageFaultForAnUnloadedPageIsServed()
+		{
+			IMemoryPage unloaded = null;
+			foreach (IMemoryPage page in m_component.VirtualMemoryManager.Pages)
+				if (page.PhysicalMemoryState == PhysicalMemoryPageState.VirtualOnly && !page.IsEmpty)
+					unloaded = page;
+			Assert.IsNotNull(unloaded, "a built page waits in virtual memory only");
+
+			KhalDriver.Remote.RaisePageFault(unloaded.VirtualBaseAddress << 8);
+
+			WaitFor(delegate { return unloaded.PhysicalMemoryState == PhysicalMemoryPageState.Validated ? unloaded : null; });
+			AssertOnRemote(unloaded);
+		}
+
+		[Test]
+		public void KeyOnALeafRunsItsRoutedCommandOnce()
+		{
+			IMenuBase leaf = m_component.MenuBuildInfoCollection["PlayDJList"].Menu;
+			int before = m_jumpToHome.Executions;
+
+			KhalDriver.Remote.SelectMenuItem(GoHomeAction, (leaf.Tag as MenuComponentTag).MemoryObject.VirtualAddress);
+
+			WaitFor(delegate { return m_jumpToHome.Executions > before ? (object)this : null; });
+			Thread.Sleep(200);
+			Assert.AreEqual(before + 1, m_jumpToHome.Executions);
+		}
+
+		[Test]
+		public void PromptAnswerReturnsToTheCaller()
+		{
+			PromptAnswer answer = PromptAnswer.Undef;
+			Thread caller = new Thread(delegate() { answer = m_component.CreatePrompt("Title", "Message", PromptSubType.Ok).Show(); });
+			caller.Start();
+
+			// The prompt's answer row, once its pages are on the remote.
+			IMenuMemoryObject okRow = WaitFor(delegate
+			{
+				foreach (IMemoryPage page in m_component.PhysicalMemoryManager.Pages.ToArray())
+					foreach (IMemoryBlock block in page.MemoryBlocks.ToArray())
+					{
+						IMenuMemoryObject menu = block as IMenuMemoryObject;
+						if (menu != null && menu.MenuComponent.Tag is MenuComponentTag && (menu.MenuComponent.Tag as MenuComponentTag).Handle != null)
+							return menu;
+					}
+				return null;
+			}) as IMenuMemoryObject;
+
+			KhalDriver.Remote.SelectMenuItem(AnswerOkAction, okRow.VirtualAddress);
+
+			Assert.IsTrue(caller.Join(10000), "Show returned");
+			Assert.AreEqual(PromptAnswer.Ok, answer);
 		}
 
 		[Test]
 		public void ConfigurationSavesAChangedContrast()
 		{
 			MediaRemoteDeviceConfiguration configuration = new MediaRemoteDeviceConfiguration(m_configurationPath);
-			Assert.AreEqual(Calbelia.StreamPoint.Device.MediaRemote.Contrast.MediumContrast, configuration.Contrast);
 
-			configuration.Contrast = Calbelia.StreamPoint.Device.MediaRemote.Contrast.HighContrast;
+			configuration.Contrast = Contrast.HighContrast;
 
-			Assert.AreEqual(Calbelia.StreamPoint.Device.MediaRemote.Contrast.HighContrast, new MediaRemoteDeviceConfiguration(m_configurationPath).Contrast);
-			Assert.AreEqual(Calbelia.StreamPoint.Device.MediaRemote.Contrast.MediumContrast, configuration.DefaultContrast);
+			Assert.AreEqual(Contrast.HighContrast, new MediaRemoteDeviceConfiguration(m_configurationPath).Contrast);
+			Assert.AreEqual(Contrast.MediumContrast, configuration.DefaultContrast);
 		}
 	}
 }

@@ -241,6 +241,6 @@ namespace Calbelia.StreamPoint.IO.Atlanta
         MediaSetEnabled = SwitchMode,
         ChangeDirectory = OpenItem,
         HideStatusBarScrollMsg = ScrollNormal,
-        MenuItemSelected = SelectedItem // parameters = action code, item virtual address
+        MenuItemSelected = 0xD1       // parameters = action code, item virtual address
     }
 }

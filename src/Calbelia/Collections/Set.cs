@@ -20,13 +20,23 @@ namespace Calbelia.Collections
 
 		public int Count { get { return m_items.Count; } }
 
-		/// <summary>Adds an element; adding a <see cref="Set"/> adds each of its elements.</summary>
+		/// <summary>
+		/// Adds an element; adding a <see cref="Set"/> or a collection (such as a list of pages)
+		/// adds each of its elements.
+		/// </summary>
 		public void Add(object item)
 		{
 			Set other = item as Set;
 			if (other != null)
 			{
 				foreach (object element in other.ToArray())
+					Add(element);
+				return;
+			}
+			ICollection collection = item as ICollection;
+			if (collection != null)
+			{
+				foreach (object element in collection)
 					Add(element);
 				return;
 			}
