@@ -8,7 +8,6 @@ using Calbelia.StreamPoint.IO.Atlanta;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 using Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders;
 using Calbelia.StreamPoint.Device.Vmm;
-using Calbelia.StreamPoint.Extensibility;
 
 
 namespace Calbelia.StreamPoint.Device.MediaRemote
@@ -16,7 +15,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 	/// <summary>
 	/// This interface represents a media remote device on the base of a physical layer.
 	/// </summary>
-	public interface IMediaRemoteDevice : IDevice
+	public interface IMediaRemoteDevice : Calbelia.StreamPoint.Device.Core.IDevice
 	{
 		/// <summary>
 		/// Gets the <see cref="IStreamPoint"/> interface implementation instance bound to this device.
