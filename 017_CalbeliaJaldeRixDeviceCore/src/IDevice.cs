@@ -1,3 +1,5 @@
+using System;
+
 namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>
