@@ -26,7 +26,7 @@ namespace Calbelia.StreamPoint.IO
     /// <summary>
     /// The receiver the media remote is reached through.
     /// </summary>
-    public interface INavigatorDongle : IBluetoothMaster, IDevice, IEventSender, IRemoteObject
+    public interface INavigatorDongle : IDongle, IBluetoothMaster, IDevice, IEventSender, IRemoteObject
     {
     }
 
@@ -40,7 +40,14 @@ namespace Calbelia.StreamPoint.IO
     /// <summary>
     /// The music transmitter dongle that streams to the receivers.
     /// </summary>
-    public interface IGatewayDongle : IBluetoothMaster, IMixable, IDevice, IEventSender, IRemoteObject
+    public interface IGatewayDongle : IDongle, IBluetoothMaster, IMixable, IDevice, IEventSender, IRemoteObject
+    {
+    }
+
+    /// <summary>
+    /// A receiver or transmitter dongle plugged in the PC.
+    /// </summary>
+    public interface IDongle : IDevice, IEventSender, IRemoteObject
     {
     }
 }

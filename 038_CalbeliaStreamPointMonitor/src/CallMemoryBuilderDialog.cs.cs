@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Calbelia.StreamPoint.Xml;
 using Calbelia.StreamPoint.Text;
 using Calbelia.StreamPoint.Monitor.CustomUI;
-using Calbelia.StreamPoint.Monitor.Controls;
 
 namespace Calbelia.StreamPoint.Monitor
 {

@@ -92,45 +92,45 @@ namespace Calbelia.StreamPoint.Monitor
 
             // Only the provider types listed here get a default query; any other type keeps the
             // empty query set in InitializeComponent. The first matching "is" test wins.
-            if (m_dataProvider is Source.Music.Engine.DataProviders.MusicTracks)
+            if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.MusicTracks)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.MusicTracks\"><Query><Text/><Sort>Name ASC</Sort></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.MusicAlbums)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.MusicAlbums)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.MusicAlbums\"><Query><Text/><Sort>Album ASC</Sort></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.MusicArtists)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.MusicArtists)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.MusicArtists\"><Query><Text/><Sort>Artist ASC</Sort></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.MusicGenres)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.MusicGenres)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.MusicGenres\"><Query><Text/><Sort>Genre ASC</Sort></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.MusicPlaylists)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.MusicPlaylists)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.MusicPlaylists\"><Query><Text/><Sort/></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.Radios)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.Radios)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.Radios\"><Query><Text/><Sort>Name ASC</Sort></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.MusicTracksInPlaylists)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.MusicTracksInPlaylists)
             {
                 // This provider's default query filters by text on the playlist name rather than
                 // sorting.
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.MusicTracksInPlaylists\"><Query><Text>Name='DJList'</Text><Sort/></Query></Source>";
             }
-            else if (m_dataProvider is Source.Music.Engine.DataProviders.RadioSources)
+            else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.RadioSources)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.RadioSources\"><Query><Text>Name ASC</Text><Sort/></Query></Source>";
             }
-            else if (m_dataProvider is Source.Engine.DataProviders.AudioOutputs)
+            else if (m_dataProvider is StreamPoint.Source.Engine.DataProviders.AudioOutputs)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Engine.DataProviders.AudioOutputs\"><Query/></Source>";
             }
-            else if (m_dataProvider is Source.Engine.DataProviders.ChangeDynamicDisplayMenu)
+            else if (m_dataProvider is StreamPoint.Source.Engine.DataProviders.ChangeDynamicDisplayMenu)
             {
                 m_xmlQuery.OuterXml = "<Source dataProvider=\"Engine.DataProviders.ChangeDynamicDisplayMenu\"><Query>ViewBySongs</Query></Source>";
             }
@@ -732,7 +732,7 @@ namespace Calbelia.StreamPoint.Monitor
             // Tag holds the handle stored by DoRefresh.
             IHandle item = listItem.Tag as IHandle;
 
-            item.Process(Source.Music.Engine.Commands.AppendToDJList.CommandId, m_streamPoint);
+            item.Process(StreamPoint.Source.Music.Engine.Commands.AppendToDJList.CommandId, m_streamPoint);
         }
 
         private void OnClearRepository(object sender, EventArgs e)
@@ -784,13 +784,13 @@ namespace Calbelia.StreamPoint.Monitor
             }
         }
 
-        private Source.Music.Engine.Component MusicComponent
+        private StreamPoint.Source.Music.Engine.Component MusicComponent
         {
             get
             {
                 // Assumes the monitored source is the music component; any other source makes this
                 // cast throw InvalidCastException.
-                return (Source.Music.Engine.Component)m_source;
+                return (StreamPoint.Source.Music.Engine.Component)m_source;
             }
         }
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Monitor.CustomUI;
-using Calbelia.StreamPoint.Device.Base;
 using Calbelia.StreamPoint.Device.Core;
 
 namespace Calbelia.StreamPoint.Monitor

@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Xsl;
 
-using Calbelia.StreamPoint.UI.View;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Xml;
 using Calbelia.StreamPoint.Device.Core;

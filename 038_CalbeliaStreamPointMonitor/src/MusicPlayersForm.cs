@@ -12,7 +12,6 @@ namespace Calbelia.StreamPoint.Monitor
 	using Calbelia.StreamPoint.Source.Music.Engine;
 	using Calbelia.Timers;
 	using Calbelia.StreamPoint.Source.Engine;
-	using Calbelia.StreamPoint.Core.UI;
 
 	public class MusicPlayersForm : SourceForm
 	{

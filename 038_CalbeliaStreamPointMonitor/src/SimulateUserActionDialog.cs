@@ -8,13 +8,11 @@ namespace Calbelia.StreamPoint.Monitor
 	using Calbelia.StreamPoint.Text;
 	using Calbelia.StreamPoint.Device;
 	using Calbelia.StreamPoint.Device.Core;
-	using Calbelia.StreamPoint.Library.Base;
 	using Calbelia.StreamPoint.Device.Vmm;
 	using Calbelia.StreamPoint.Device.MediaRemote;
 	using Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects;
 	using Calbelia.StreamPoint.Monitor.CustomUI;
 
-	using Calbelia.StreamPoint.Menu;
 
 	using Action = Calbelia.StreamPoint.Device.MediaRemote.Action;
 

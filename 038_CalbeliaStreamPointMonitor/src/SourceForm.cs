@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using Calbelia.StreamPoint.Xml;
-using Calbelia.StreamPoint.MetadataSource;
-using Calbelia.StreamPoint.Data;
 using Calbelia.StreamPoint.Monitor.CustomUI;
 
 namespace Calbelia.StreamPoint.Monitor
@@ -17,7 +15,7 @@ namespace Calbelia.StreamPoint.Monitor
 	{
 		#region fields
 
-		protected Source.Core.ISource m_source;
+		protected StreamPoint.Source.Core.ISource m_source;
 
 		/// <summary>
 		/// Required designer variable.
@@ -85,7 +83,7 @@ namespace Calbelia.StreamPoint.Monitor
 			InitializeComponent();
 		}
 
-		public SourceForm(Core.IStreamPoint streamPoint, Source.Core.ISource source)
+		public SourceForm(Core.IStreamPoint streamPoint, StreamPoint.Source.Core.ISource source)
 			:base(streamPoint)
 		{
 			//

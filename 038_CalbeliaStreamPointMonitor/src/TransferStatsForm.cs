@@ -43,7 +43,7 @@ namespace Calbelia.StreamPoint.Monitor
 		/// This stays null when the device was unavailable during construction or the parameterless
 		/// constructor was used. Every read below checks it for null first.
 		/// </summary>
-		Device.MediaRemote.ITransferLog m_transferLog = null;
+		StreamPoint.Device.MediaRemote.ITransferLog m_transferLog = null;
 
 		/// <summary>
 		/// This constructor leaves m_device and m_transferLog null and never calls
@@ -87,7 +87,7 @@ namespace Calbelia.StreamPoint.Monitor
 				// TransferLog then throws NullReferenceException, which the catch below does not
 				// handle, so callers must pass a device whose client layer is a media remote
 				// device.
-				m_transferLog = (m_device.ClientLayer as Device.MediaRemote.IMediaRemoteDevice).TransferLog;
+				m_transferLog = (m_device.ClientLayer as StreamPoint.Device.MediaRemote.IMediaRemoteDevice).TransferLog;
 				// This is set after m_transferLog. If reading FriendlyName throws
 				// DeviceNotAvailableException, the log is still wired to the checkboxes and the
 				// label keeps the text loaded from resources.

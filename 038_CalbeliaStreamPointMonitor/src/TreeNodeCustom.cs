@@ -8,7 +8,6 @@ namespace Calbelia.StreamPoint.Monitor
 
 	using Calbelia.IO;
 	using Calbelia.StreamPoint.Text;
-	using Calbelia.StreamPoint.Library.Base;
 	using Calbelia.StreamPoint.Device.Core;
 	using Calbelia.StreamPoint.Device.Vmm;
 

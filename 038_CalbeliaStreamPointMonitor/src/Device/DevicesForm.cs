@@ -402,7 +402,7 @@ namespace Calbelia.StreamPoint.Monitor.Device {
 
             // Passes the form as owner so that EventReceiver.Close(this) in Dispose can release
             // this subscription.
-            receiver.SubscribeEvent(IDeviceManagerEventId.NewDevice,
+            receiver.SubscribeEvent((int)DeviceManagerEvent.NewDevice,
                                     new EventHandler(OnNewDevice),
                                     true, this);
         }
@@ -420,19 +420,19 @@ namespace Calbelia.StreamPoint.Monitor.Device {
 
             EventReceiver receiver = EventReceiver.Get(device);
 
-            receiver.SubscribeEvent(IDeviceEventId.Paired,
+            receiver.SubscribeEvent((int)BluetoothEvent.Paired,
                                     new EventHandler(OnDevicePaired),
                                     true, this);
 
-            receiver.SubscribeEvent(IDeviceEventId.Unpaired,
+            receiver.SubscribeEvent((int)BluetoothEvent.Unpaired,
                                     new EventHandler(OnDeviceUnpaired),
                                     true, this);
 
-            receiver.SubscribeEvent(IDeviceEventId.Connected,
+            receiver.SubscribeEvent((int)DeviceEvent.Connected,
                                     new EventHandler(OnDeviceConnected),
                                     true, this);
 
-            receiver.SubscribeEvent(IDeviceEventId.Disconnected,
+            receiver.SubscribeEvent((int)DeviceEvent.Disconnected,
                                     new EventHandler(OnDeviceDisconnected),
                                     true, this);
         }

@@ -225,9 +225,9 @@ namespace Calbelia.StreamPoint.Monitor.Device
 		private void OnDeviceSubscribe ()
 		{
 			Calbelia.Runtime.Remoting.EventReceiver events = Calbelia.Runtime.Remoting.EventReceiver.Get(m_dongle);
-			events.SubscribeEvent((int) DeviceEventType.Disposed, new EventHandler(OnDispose), true, this);
-			events.SubscribeEvent((int) IOEventType.DiscoveryStarted, new EventHandler(OnDiscoveryStarted), true, this);
-			events.SubscribeEvent((int) IOEventType.DiscoveryDone, new EventHandler(OnDiscoveryDone), true, this);
+			events.SubscribeEvent((int) Calbelia.Runtime.Remoting.BaseEvents.Disposing, new EventHandler(OnDispose), true, this);
+			events.SubscribeEvent((int) BluetoothEvent.DeviceDiscoveryStarted, new EventHandler(OnDiscoveryStarted), true, this);
+			events.SubscribeEvent((int) BluetoothEvent.DeviceDiscoveryDone, new EventHandler(OnDiscoveryDone), true, this);
 		}
 
 		/// <summary>

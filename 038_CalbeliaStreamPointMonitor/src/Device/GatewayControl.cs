@@ -124,8 +124,8 @@ namespace Calbelia.StreamPoint.Monitor.Device
 		private void OnDeviceSubscribe ()
 		{
 			Calbelia.Runtime.Remoting.EventReceiver events = Calbelia.Runtime.Remoting.EventReceiver.Get(m_gateway);
-			events.SubscribeEvent((int) DeviceEventType.Connected, new EventHandler(OnDeviceConnect), true, this);
-			events.SubscribeEvent((int) DeviceEventType.Disconnected, new EventHandler(OnDeviceDisconnect), true, this);
+			events.SubscribeEvent((int) DeviceEvent.Connected, new EventHandler(OnDeviceConnect), true, this);
+			events.SubscribeEvent((int) DeviceEvent.Disconnected, new EventHandler(OnDeviceDisconnect), true, this);
 		}
 
 		private void OnDeviceConnect (object sender, System.EventArgs args)
