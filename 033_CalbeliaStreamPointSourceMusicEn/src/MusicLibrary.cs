@@ -773,7 +773,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 // file changed after the last aggregation date.
                 return m_fileSystemSerializer.OneRepositoryHasChangedAfter(
                     LastAggregatedOn,
-                    Configuration.FileIndexFilePath, IncludeSubfolders, PlaylistsAggregationEnabled);
+                    StreamPoint.Core.Configuration.FileIndexFilePath, IncludeSubfolders, PlaylistsAggregationEnabled);
             }
         }
 
@@ -817,14 +817,14 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 if (AggregationMode == AggregationMode.Never)
                 {
                     // Get rid of the index file.
-                    File.Delete(Configuration.FileIndexFilePath);
+                    File.Delete(StreamPoint.Core.Configuration.FileIndexFilePath);
 
                     // Inherited method.
                     base.AggregationFinished();
                 }
                 else
                 {
-                    m_fileSystemSerializer.SaveIndex(Configuration.FileIndexFilePath);
+                    m_fileSystemSerializer.SaveIndex(StreamPoint.Core.Configuration.FileIndexFilePath);
                     // Inherited method.
                     base.AggregationFinished();
                 }
