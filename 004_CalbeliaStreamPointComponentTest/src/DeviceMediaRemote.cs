@@ -7,7 +7,6 @@ using Calbelia.StreamPoint;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Device.MediaRemote;
 using Calbelia.StreamPoint.IO;
-using Calbelia.StreamPoint.LCD;
 using Calbelia.StreamPoint.Source.Music.Engine;
 using Calbelia.StreamPoint.Xml;
 using Calbelia.Threading;
@@ -31,7 +30,7 @@ namespace Calbelia.StreamPoint.ComponentTesting {
 
 		[Test(TestType.Validation,"List what hardware devices are currently detected by StreamPoint.Device.Driver")]
 		public void DeviceDriver() {
-			foreach (IDevice device in StreamPointEngine.Instance.DeviceManager.Devices) {
+			foreach (IDevice device in Calbelia.StreamPoint.StreamPointEngine.Instance.DeviceManager.Devices) {
 				Log.Value(device.FriendlyName, device.ToString(), String.Empty);
 				// FirmwareVersion is read only for connected devices.
 				if (device.IsConnected)

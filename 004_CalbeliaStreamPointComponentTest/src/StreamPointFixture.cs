@@ -6,7 +6,6 @@ using Calbelia.StreamPoint;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Device.MediaRemote;
 using Calbelia.StreamPoint.IO;
-using Calbelia.StreamPoint.LCD;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Source.Music.Engine;
 using Calbelia.StreamPoint.Xml;

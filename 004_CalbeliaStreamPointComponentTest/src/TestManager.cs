@@ -23,9 +23,10 @@ namespace Calbelia.StreamPoint.ComponentTesting
         private Hashtable m_componentTests;
 
         /// <summary>
-        /// None runs without any form; ProgressBar and TestResults choose which form Execute shows.
+        /// None runs without any form; ProgressBar and TestResults choose which form Execute shows
+        /// (Colors and ColorsTable are the names the monitor gives them).
         /// </summary>
-        public enum Visualization {None, ProgressBar, TestResults};
+        public enum Visualization {None, ProgressBar, TestResults, Colors = ProgressBar, ColorsTable = TestResults};
 
 
         private SortedList m_testPlans; // the validation and performance tests results
