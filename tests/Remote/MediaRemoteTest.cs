@@ -213,16 +213,33 @@ namespace Calbelia.StreamPoint.Tests
 			Assert.IsTrue(caller.Join(10000), "Show returned");
 			Assert.AreEqual(PromptAnswer.Ok, answer);
 		}
+	}
 
+	/// <summary>The remote's settings in its Device.xml.</summary>
+	[TestFixture]
+	public class MediaRemoteDeviceConfigurationTest
+	{
 		[Test]
-		public void ConfigurationSavesAChangedContrast()
+		public void SavesAChangedContrast()
 		{
-			MediaRemoteDeviceConfiguration configuration = new MediaRemoteDeviceConfiguration(m_configurationPath);
+			string path = Path.Combine(Path.GetTempPath(), "MediaRemoteDeviceConfigurationTest-" + Guid.NewGuid().ToString("N") + ".xml");
+			using (Stream stream = typeof(Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Device.MediaRemote.Device.xml"))
+			{
+				new DeviceConfiguration(path, new StreamReader(stream).ReadToEnd()).Save();
+			}
+			try
+			{
+				MediaRemoteDeviceConfiguration configuration = new MediaRemoteDeviceConfiguration(path);
 
-			configuration.Contrast = Contrast.HighContrast;
+				configuration.Contrast = Contrast.HighContrast;
 
-			Assert.AreEqual(Contrast.HighContrast, new MediaRemoteDeviceConfiguration(m_configurationPath).Contrast);
-			Assert.AreEqual(Contrast.MediumContrast, configuration.DefaultContrast);
+				Assert.AreEqual(Contrast.HighContrast, new MediaRemoteDeviceConfiguration(path).Contrast);
+				Assert.AreEqual(Contrast.MediumContrast, configuration.DefaultContrast);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
 		}
 	}
 }
