@@ -15,7 +15,7 @@ namespace Calbelia.StreamPoint.Tests.IO
 		{
 			byte[] frame = SagaClient.Encode(new SagaPacket(0x39, 0x12, 0x20, 0x04));
 
-			CollectionAssert.AreEqual(new byte[] { 3, 0x39, 0x12, 0x20, 0x04, 0x8E }, frame);
+			CollectionAssert.AreEqual(new byte[] { 3, 0, 0x39, 0x12, 0x20, 0x04, 0x8E }, frame);
 			int sum = 0;
 			foreach (byte b in frame)
 			{

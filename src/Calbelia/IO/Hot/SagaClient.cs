@@ -8,8 +8,9 @@ namespace Calbelia.IO
 	public delegate void SagaPacketHandler(object sender, SagaPacket packet);
 
 	/// <summary>
-	/// Speaks the Saga protocol over a device's HotStream. A packet goes as its payload length,
-	/// its token, its payload and a checksum byte that brings the sum of all its bytes to zero
+	/// Speaks the Saga protocol over a device's HotStream. A packet goes as its payload length
+	/// (two bytes, low byte first: a page write carries a whole page and its header), its token,
+	/// its payload and a checksum byte that brings the sum of all its bytes to zero
 	/// (modulo 256). A received packet answers the oldest request waiting for it
 	/// (ResponseNotification), or else is a notification of the device (Notification); a packet
 	/// whose checksum fails is dropped.
@@ -19,6 +20,9 @@ namespace Calbelia.IO
 		private static Log Log = new Log();
 
 		private const int ReadTimeout = 100;
+
+		/// <summary>Bytes of a frame besides the payload: length (2), token, checksum.</summary>
+		private const int Overhead = 4;
 
 		private HotStream m_stream;
 		private ArrayList m_pending = new ArrayList();
@@ -120,14 +124,15 @@ namespace Calbelia.IO
 		public static byte[] Encode(SagaPacket packet)
 		{
 			byte[] payload = (byte[])packet;
-			if (payload.Length > 0xFF)
+			if (payload.Length > 0xFFFF)
 			{
-				throw new ArgumentException("A Saga packet carries at most 255 bytes", "packet");
+				throw new ArgumentException("A Saga packet carries at most 65535 bytes", "packet");
 			}
-			byte[] frame = new byte[payload.Length + 3];
+			byte[] frame = new byte[payload.Length + Overhead];
 			frame[0] = (byte)payload.Length;
-			frame[1] = packet.Token;
-			Array.Copy(payload, 0, frame, 2, payload.Length);
+			frame[1] = (byte)(payload.Length >> 8);
+			frame[2] = packet.Token;
+			Array.Copy(payload, 0, frame, 3, payload.Length);
 			int sum = 0;
 			for (int i = 0; i < frame.Length - 1; i++)
 			{
@@ -144,31 +149,31 @@ namespace Calbelia.IO
 		public static SagaPacket[] Decode(ArrayList received)
 		{
 			ArrayList packets = new ArrayList();
-			while (received.Count >= 3)
+			while (received.Count >= Overhead)
 			{
-				int length = (byte)received[0];
-				if (received.Count < length + 3)
+				int length = (byte)received[0] | ((byte)received[1] << 8);
+				if (received.Count < length + Overhead)
 				{
 					break;
 				}
 				int sum = 0;
-				for (int i = 0; i < length + 3; i++)
+				for (int i = 0; i < length + Overhead; i++)
 				{
 					sum += (byte)received[i];
 				}
 				if ((sum & 0xFF) != 0)
 				{
-					Log.Warning("Malformed Saga packet dropped: token 0x{0:X2}, {1} bytes", received[1], length);
-					received.RemoveRange(0, length + 3);
+					Log.Warning("Malformed Saga packet dropped: token 0x{0:X2}, {1} bytes", received[2], length);
+					received.RemoveRange(0, length + Overhead);
 					continue;
 				}
 				byte[] payload = new byte[length];
 				for (int i = 0; i < length; i++)
 				{
-					payload[i] = (byte)received[2 + i];
+					payload[i] = (byte)received[3 + i];
 				}
-				packets.Add(new SagaPacket((byte)received[1], payload));
-				received.RemoveRange(0, length + 3);
+				packets.Add(new SagaPacket((byte)received[2], payload));
+				received.RemoveRange(0, length + Overhead);
 			}
 			return (SagaPacket[])packets.ToArray(typeof(SagaPacket));
 		}
