@@ -56,5 +56,11 @@ namespace Calbelia.Resources
 			}
 			return null;
 		}
+
+		/// <summary>The resource managers searched, in turn.</summary>
+		protected ArrayList Managers
+		{
+			get { return m_managers; }
+		}
 	}
 }
