@@ -15,7 +15,7 @@ namespace Calbelia.StreamPoint.IO
         void StartNotifications();
         void Restart();
         void Prompt(Point location, string message);
-        void Prompt(TextItem[] items);
+        void Prompt(params TextItem[] items);
         void InvalidateAllPhysicalPages();
         /// <summary>
         /// Physical pages are addressed by their base address; ValidatePhysicalPage maps one onto a
