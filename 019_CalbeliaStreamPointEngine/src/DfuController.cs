@@ -27,7 +27,7 @@ namespace Calbelia.StreamPoint.Engine
 		// The remotes updated or whose user refused the update; they are not asked again.
 		private Hashtable m_finishedRemotes = new Hashtable();
 
-		public DfuController() : this(Calbelia.StreamPoint.Server.Engine.Instance.DeviceManager)
+		public DfuController() : this(Calbelia.StreamPoint.StreamPointEngine.Instance.DeviceManager)
 		{
 		}
 
