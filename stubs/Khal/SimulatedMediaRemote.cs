@@ -1,10 +1,13 @@
 // Stand-in for the media remote with an LCD behind the Bluetooth receiver (part of the Khal
 // host, see KhalDriver.cs). Its firmware side of the Saga protocol is simulated on its own
 // state: ping, device and virtual memory capabilities, global parameters, the physical memory
-// pages (written, read back, bound to virtual base addresses, validated and invalidated), and
-// the events it raises - keys pressed, page faults, battery and signal changes.
+// pages (written, read back, bound to virtual base addresses, validated and invalidated),
+// prompts, restarts (in DFU mode when its firmware is not marked valid), the firmware update
+// requests (SimulatedDfu), and the events it raises - keys pressed, page faults, battery and
+// signal changes.
 using System;
 using System.Collections;
+using System.Threading;
 using Calbelia.IO;
 using Calbelia.StreamPoint.IO.Atlanta;
 
@@ -18,12 +21,31 @@ namespace Calbelia.Stubs.Khal
 		/// <summary>Status events carry this first byte; the second tells what changed.</summary>
 		public const byte StatusEvent = 0xA0;
 		public const byte BatteryChanged = 0x03;
+		/// <summary>How long a restart keeps it out of reach, in milliseconds.</summary>
+		public const int RebootTime = 200;
 
 		public int BatteryLevel = 3;
 		public int RssiLevel = -10;
 		public bool IsCharging;
 		public bool IsDocked;
 		public bool NotificationsStarted;
+		/// <summary>Its flash and firmware valid flag; it starts in DFU mode when the flag is off.</summary>
+		public readonly SimulatedDfu Dfu = new SimulatedDfu();
+		private bool m_dfuMode;
+		private bool m_prompting;
+		private int m_restarts;
+
+		/// <summary>The number of restarts done (the link back after each).</summary>
+		public int Restarts
+		{
+			get { return m_restarts; }
+		}
+
+		/// <summary>Whether a prompt is shown, waiting for a key.</summary>
+		public bool IsPrompting
+		{
+			get { lock (this) return m_prompting; }
+		}
 
 		private byte[][] m_pages = new byte[PageCount][];
 		private int[] m_virtualBase = new int[PageCount];
@@ -53,10 +75,16 @@ namespace Calbelia.Stubs.Khal
 		}
 
 		/// <summary>
-		/// A key pressed: its code goes to the host as a one-byte event.
+		/// A key pressed: its code goes to the host as a one-byte event, or, while a prompt is
+		/// shown, after the KeyPressed token.
 		/// </summary>
 		public void PressKey(byte keyCode)
 		{
+			if (m_prompting)
+			{
+				SendPacket(new SagaPacket((byte)SagaToken.SendEventWord, (byte)SendEventToken.KeyPressed, keyCode));
+				return;
+			}
 			SendPacket(new SagaPacket((byte)SagaToken.SendEventByte, keyCode));
 		}
 
@@ -126,7 +154,23 @@ namespace Calbelia.Stubs.Khal
 					return new SagaPacket((byte)SagaToken.StartNotifications);
 				case SagaToken.Restart:
 					NotificationsStarted = false;
+					// It reboots, in DFU mode if its firmware is not marked valid: the link drops
+					// and comes back.
+					m_dfuMode = !Dfu.FwValid;
+					m_prompting = false;
+					ThreadPool.QueueUserWorkItem(delegate
+					{
+						KhalDriver.Detach(this);
+						Thread.Sleep(RebootTime);
+						KhalDriver.Attach(this);
+						Interlocked.Increment(ref m_restarts);
+					});
 					return null;
+				case SagaToken.Prompt:
+					m_prompting = p.Length > 0 && p[0] > 0;
+					return null;
+				case SagaToken.DfuCommand:
+					return Dfu.Answer(packet);
 				case SagaToken.InvalidateAllPhysicalPages:
 					Array.Clear(m_valid, 0, m_valid.Length);
 					return null;
@@ -211,8 +255,8 @@ namespace Calbelia.Stubs.Khal
 			payload.Add((byte)(FirmwareVersion.Build >> 8));
 			payload.Add((byte)FirmwareVersion.Build);
 			payload.Add((byte)1);
-			payload.Add((byte)0);
-			payload.Add((byte)1);
+			payload.Add((byte)(m_dfuMode ? 1 : 0));
+			payload.Add((byte)Dfu.DfuVersion);
 			return (byte[])payload.ToArray(typeof(byte));
 		}
 
