@@ -182,14 +182,15 @@ namespace Calbelia.StreamPoint.Dfu.Tests
 					Assert.IsFalse(done);
 					Assert.AreEqual(Engine.CancelErrorCode, failure);
 					Assert.IsFalse(m_simulated.Dfu.FwValid);
+					WaitRestarted(restarts, 2);
 				}
 			}
 			finally
 			{
-				WaitRestarted(restarts, 2);
+				restarts = m_simulated.Restarts;
 				m_remote.DfuSetFwValidFlag(true);
 				m_remote.Restart();
-				WaitRestarted(restarts, 3);
+				WaitRestarted(restarts, 1);
 			}
 		}
 	}
