@@ -117,7 +117,8 @@ namespace Calbelia.StreamPoint.Engine
 					dfuEngine.DfuFailed += new DfuFailedHandler(OnDfuFailed);
 					m_dfuEngine = dfuEngine;
 
-					Log.Info("Firmware update of {0}: {1}", atlanta.FirmwareVersion, dfuEngine.StartUpdate());
+					UpdateStatus status = dfuEngine.StartUpdate();
+					Log.Info("Firmware update of {0}: {1}", atlanta.FirmwareVersion, status);
 				}
 				catch (DeviceNotAvailableException)
 				{
