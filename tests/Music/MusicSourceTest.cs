@@ -64,6 +64,7 @@ namespace Calbelia.StreamPoint.Tests.Music
 		private IMusic m_music;
 		private readonly AutoResetEvent m_aggregated = new AutoResetEvent(false);
 		private readonly ArrayList m_promptTitles = ArrayList.Synchronized(new ArrayList());
+		private readonly AutoResetEvent m_prompted = new AutoResetEvent(false);
 
 		[OneTimeSetUp]
 		public void PublishEngine()
@@ -140,6 +141,7 @@ namespace Calbelia.StreamPoint.Tests.Music
 			prompts.CreatePromptStringStringPromptSubTypeCallBack = delegate(string title, string message, PromptSubType type)
 			{
 				m_promptTitles.Add(title);
+				m_prompted.Set();
 				return new MockPromptBox();
 			};
 			return prompts;
@@ -192,6 +194,21 @@ namespace Calbelia.StreamPoint.Tests.Music
 			commands.GetRoutedCommand(ClearDJList.CommandId).Execute(new Query());
 			Assert.IsTrue(changed.WaitOne(10000));
 			Assert.AreEqual(0, djListCount);
+		}
+	
+		[Test]
+		public void PlayingAFileThatIsGoneReportsThatTheSongCannotBeFound()
+		{
+			CommandManager commands = new CommandManager();
+			m_music.RegisterDevice(NullObject.ForType(typeof(Calbelia.StreamPoint.Device.Core.IDevice)) as Calbelia.StreamPoint.Device.Core.IDevice,
+				commands, Prompts(), new MockMediaRemoteControl());
+			IItem track = m_music.DataProviders["DataProviders.MusicTracks"].SelectItems(new Query()).GetItem(0);
+			File.Delete(track["Url"]);
+
+			track.Handle.Process(ReplaceDJListAndPlay.CommandId, commands, 0);
+
+			Assert.IsTrue(m_prompted.WaitOne(10000));
+			Assert.AreEqual(new object[] { "Cannot find song" }, m_promptTitles.ToArray());
 		}
 	}
 }
