@@ -15,7 +15,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		FileSystem,
 		DirectX,
 		Rhapsody,
-		General, Memory, Radio,
+		General, Memory, Radio, WindowsMediaPlayer, YahooMusicEngine, Tapper, Ksmedia1,
 		None
 	}
 	#endregion

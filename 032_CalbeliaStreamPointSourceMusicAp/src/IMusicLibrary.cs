@@ -15,7 +15,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		None,
 		Manual,
 		Automatic,
-		Never = None, OnDemand = Manual, Import = Manual, Synchro = Automatic, Enum = Automatic, Immediate = Automatic
+		Never = None, OnDemand = Manual, Import = Manual, LibraryOnly = Manual, Synchro = Automatic, Enum = Automatic, Immediate = Automatic
 	}
 	#endregion
 	

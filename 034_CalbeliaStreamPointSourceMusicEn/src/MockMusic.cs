@@ -7,7 +7,6 @@ using Calbelia.Testing;
 using Calbelia.StreamPoint.Source.Core;  
 using Calbelia.StreamPoint.Source.Music.Applications.Core;  
 using Calbelia.StreamPoint.Source.Music.Core;  
-using Calbelia.StreamPoint.Source.Music.Engine.Configuration; 
 #endregion  
  
 namespace Calbelia.StreamPoint.Source.Music.Engine 
@@ -156,7 +155,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 registerDeviceIDeviceICommandManagerIPromptProviderIMediaRemoteControlCallBack_(device,commandManager,promptProvider,mediaRemoteControl);
             }
 
-            AddExecutionStep( new ExecutionStep( "RegisterDevice", device, commandManager, promptProvider, mediaRemoteControl) );
+            AddExecutionStep( new ExecutionStep( "RegisterDevice", new object[] { device, commandManager, promptProvider, mediaRemoteControl }) );
         }
 
         #endregion RegisterDevice  

@@ -2,7 +2,6 @@ using System;
 
 using Calbelia.IO;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Audio;
 using Calbelia.Testing;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine

@@ -1,8 +1,8 @@
 using System.IO;
-using Calbelia.StreamPoint.Source.Music.Core;
+using Calbelia.StreamPoint.Tests.Music;
 using NUnit.Framework;
 
-namespace Calbelia.StreamPoint.Tests.Music
+namespace Calbelia.StreamPoint.Source.Music.Core
 {
 	/// <summary>The music repository as the music source makes it: DataSet saved as XML by XmlRepositorySerializer.</summary>
 	[TestFixture]

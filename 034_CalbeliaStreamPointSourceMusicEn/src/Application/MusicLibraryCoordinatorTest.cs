@@ -7,16 +7,13 @@ using NUnit.Framework.Extensions;
 
 using Calbelia;
 using Calbelia.Testing;
-using EasyMock;
 
 using Calbelia.StreamPoint;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Base;
 
-using Calbelia.StreamPoint.Source.Applications;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
-using Calbelia.StreamPoint.Source.Music.Applications.Library;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine.Application
 {

@@ -1,6 +1,7 @@
 using System ;
 using NUnit.Framework;
 using Calbelia.Runtime ;
+using Calbelia.Testing;
 using Calbelia.StreamPoint.Source.Music.Core ;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine.Application

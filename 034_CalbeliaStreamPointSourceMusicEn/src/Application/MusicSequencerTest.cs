@@ -182,7 +182,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Application {
 			m_filePersistence = m_mockFilePersistence.GetMock() as IFilePersistence;
 			// The streaming state is a null object, so these tests run the sequencer without any
 			// streaming behaviour.
-			m_sequencer = new MusicSequencer(m_repository, m_playerCoordinator, m_filePersistence, Runtime.NullObject.ForType(typeof(IStreamingState)) as IStreamingState);
+			m_sequencer = new MusicSequencer(m_repository, m_playerCoordinator, m_filePersistence, NullObject.ForType(typeof(IStreamingState)) as IStreamingState);
 			//
 			m_filePersistence.FileExists(m_track0.Url);
 			// Any FileExists call not recorded here returns true, so every track counts as present

@@ -8,6 +8,9 @@ namespace Calbelia.Testing
 	/// </summary>
 	public abstract class TestCase
 	{
+		/// <summary>The folder of the fixtures' working files, ending with a separator.</summary>
+		public static readonly string TestFolderPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "StreamPointTests") + System.IO.Path.DirectorySeparatorChar;
+
 		public virtual void FixtureSetUp()
 		{
 			Log.ErrorFeedback = false;
