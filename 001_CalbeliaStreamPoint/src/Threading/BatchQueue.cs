@@ -47,9 +47,10 @@ namespace Calbelia.StreamPoint.Threading
 				if (m_disposed)
 					throw new ObjectDisposedException(m_thread.Name);
 				m_jobs.Enqueue(job);
+				// Added is raised before the queue's thread can take the job, so it precedes Started.
+				job.Add();
 				Monitor.Pulse(m_jobs);
 			}
-			job.Add();
 		}
 
 		/// <summary>Cancels a job: removed if it waits, asked to stop if it runs.</summary>

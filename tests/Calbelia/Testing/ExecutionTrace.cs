@@ -6,6 +6,7 @@ namespace Calbelia.Testing
 	public interface IExecutionTrace : IBaseExecutionTrace
 	{
 		void Add(string method, params object[] parameters);
+		new void Add(string method, object[] parameters, object result);
 	}
 
 	/// <summary>
