@@ -1,7 +1,7 @@
 // Stand-in for the Windows input queue (user32 SendInput), which Mono lacks: the keystroke
 // commands' keys are recorded in the order they are asked to be sent, instead of being typed.
 using System.Collections;
-using Calbelia.Win32.Constants;
+using static Calbelia.Win32.Constants;
 
 namespace Calbelia.StreamPoint.Win32
 {
