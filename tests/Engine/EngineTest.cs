@@ -9,6 +9,7 @@ using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Engine.Commands;
 using Calbelia.StreamPoint.Source.Engine.DataProviders;
+using Calbelia.StreamPoint.Win32;
 using Calbelia.Stubs.Doco;
 using NUnit.Framework;
 
@@ -217,6 +218,17 @@ namespace Calbelia.StreamPoint.Source.Engine.Tests
 			Assert.IsTrue(receiver.Enabled);
 			Assert.IsFalse(local.Enabled);
 			Assert.IsTrue(DocoDriver.GetDongle(DocoDriver.DefaultDongleAddress).Connected.Contains(ReceiverAddress), "linked");
+		}
+
+		[Test]
+		public void AKeystrokeCommandSendsItsKey()
+		{
+			int sent = SendInput.SentKeys.Length;
+
+			Run(m_commandManager.GetRoutedCommand(KeystrokePlayPause.CommandId), null);
+
+			Assert.AreEqual(sent + 1, SendInput.SentKeys.Length);
+			Assert.AreEqual(Calbelia.Win32.Constants.VirtualKey.MEDIA_PLAY_PAUSE, SendInput.SentKeys[sent]);
 		}
 
 		[Test]
