@@ -1,5 +1,3 @@
-using System;
-
 namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>
@@ -17,8 +15,16 @@ namespace Calbelia.StreamPoint.Device.Core
         /// </summary>
         void RequestPowerOff();
 
-        event EventHandler Idle;
-        event EventHandler PoweringOff;
-        event EventHandler PoweredOn;
+        /// <summary>
+        /// Settings of the device
+        /// </summary>
+        DeviceConfiguration Configuration { get; }
+
+        /// <summary>
+        /// Raised when the device has been left unused, is about to power off, has powered on
+        /// </summary>
+        event System.EventHandler Idle;
+        event System.EventHandler PoweringOff;
+        event System.EventHandler PoweredOn;
     }
 }

@@ -9,7 +9,6 @@ using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Device.Vmm;
 using Calbelia.Collections;
 using Calbelia.Menu;
-using Calbelia.TextMapping;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 {
@@ -158,7 +157,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 				// Allocation uses Size, so m_attribute0LengthInVM has to be set before this call.
 				// Priority 1 passes true for the third argument.
 				this.Pointer = virtualMemory.Allocate( priority, this.Size, priority == 
-					1, ref actualAllocationSize );
+					1, out actualAllocationSize );
 				this.Pointer.Page.Reserve( this );
 			}
 			
@@ -620,7 +619,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
 			lock (virtualMemory.SyncRoot)
 			{
 				this.Pointer = virtualMemory.Allocate( priority, this.Size, priority == 
-					1, ref actualAllocationSize );
+					1, out actualAllocationSize );
 				this.Pointer.Page.Reserve( this );
 			}
 			

@@ -16,6 +16,7 @@ namespace Calbelia.StreamPoint.Base
 		SkipSongSkipAllRetryStop	= 7,
 		RetryCancel					= 8,
 		RetryCancelSelectRoom		= 9,
+		Default						= Unused,
 		OK = Ok, RetryDisabled = RetrySongStopAll, RetrySkipAvailable = SkipSongRetrySongStopAll, RetryOKAvailable = RetryCancel
 	}
 
@@ -26,6 +27,7 @@ namespace Calbelia.StreamPoint.Base
 		Waiting		 = 2,
 		PCControlMode = 3,
 		NowPlaying   = 4,
+		Pass		 = Prompt,
 		DialogBox = Prompt,
 	}
 
@@ -52,6 +54,7 @@ namespace Calbelia.StreamPoint.Base
 		/// </summary>
 		Terminated	  = 12,
 		Interrupted	  = 13,
+		Shutdown	  = Terminated,
 		NotAnswered = Undef, OK = Ok, Dismissed = Terminated
 	}
 	#endregion
