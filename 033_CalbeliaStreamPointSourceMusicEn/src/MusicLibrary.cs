@@ -12,7 +12,6 @@ using Calbelia.Timers;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine
 {
-    using Configuration = Calbelia.StreamPoint.Core.Configuration; // not Calbelia.Configuration
 	/// <summary>
 	/// Represents the root of a library.
 	/// </summary>
@@ -773,7 +772,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 // file changed after the last aggregation date.
                 return m_fileSystemSerializer.OneRepositoryHasChangedAfter(
                     LastAggregatedOn,
-                    StreamPoint.Core.Configuration.FileIndexFilePath, IncludeSubfolders, PlaylistsAggregationEnabled);
+                    Calbelia.StreamPoint.Core.Configuration.FileIndexFilePath, IncludeSubfolders, PlaylistsAggregationEnabled);
             }
         }
 
@@ -817,14 +816,14 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 if (AggregationMode == AggregationMode.Never)
                 {
                     // Get rid of the index file.
-                    File.Delete(StreamPoint.Core.Configuration.FileIndexFilePath);
+                    File.Delete(Calbelia.StreamPoint.Core.Configuration.FileIndexFilePath);
 
                     // Inherited method.
                     base.AggregationFinished();
                 }
                 else
                 {
-                    m_fileSystemSerializer.SaveIndex(StreamPoint.Core.Configuration.FileIndexFilePath);
+                    m_fileSystemSerializer.SaveIndex(Calbelia.StreamPoint.Core.Configuration.FileIndexFilePath);
                     // Inherited method.
                     base.AggregationFinished();
                 }

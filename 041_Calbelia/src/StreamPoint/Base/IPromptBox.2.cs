@@ -16,8 +16,8 @@ namespace Calbelia.StreamPoint.Base
 		SkipSongSkipAllRetryStop	= 7,
 		RetryCancel					= 8,
 		RetryCancelSelectRoom		= 9,
-		OK = Ok, RetryDisabled = RetrySongStopAll, RetrySkipAvailable = SkipSongRetrySongStopAll, RetryOKAvailable = RetryCancel,
-		Default						= Unused
+		Default						= Unused,
+		OK = Ok, RetryDisabled = RetrySongStopAll, RetrySkipAvailable = SkipSongRetrySongStopAll, RetryOKAvailable = RetryCancel
 	}
 
 	public enum PromptType : int
@@ -27,8 +27,8 @@ namespace Calbelia.StreamPoint.Base
 		Waiting		 = 2,
 		PCControlMode = 3,
 		NowPlaying   = 4,
-		DialogBox = Prompt,
 		Pass		 = Prompt,
+		DialogBox = Prompt,
 	}
 
 	public enum PromptAnswer : int
@@ -54,8 +54,8 @@ namespace Calbelia.StreamPoint.Base
 		/// </summary>
 		Terminated	  = 12,
 		Interrupted	  = 13,
-		NotAnswered = Undef, OK = Ok, Dismissed = Terminated,
-		Shutdown	  = Terminated
+		Shutdown	  = Terminated,
+		NotAnswered = Undef, OK = Ok, Dismissed = Terminated
 	}
 	#endregion
 
