@@ -3,7 +3,7 @@ namespace Calbelia.Win32
 	/// <summary>
 	/// Win32 constants.
 	/// </summary>
-	public sealed partial class Constants
+	public sealed class Constants
 	{
 		public const int ERROR_NO_MORE_FILES = 18;
 
