@@ -313,8 +313,8 @@ namespace Calbelia.Diagnostics
 		}
 		// ---------------------------------------------------------------------
 		private void ThrowExceptionOnError(){
-			// get the current winerror code
-			int hr = Marshal.GetHRForLastWin32Error();
+			// get the current winerror code as an HRESULT (Mono has no GetHRForLastWin32Error)
+			int hr = unchecked((int)0x80070000) | Marshal.GetLastWin32Error();
 			// Wraps the Win32 code as an HRESULT so it compares with GetHRForLastWin32Error, which
 			// applies the same wrapping.
 			const int ERROR_NO_MORE_FILES = unchecked((int)(0x80070000 | Win32.Constants.ERROR_NO_MORE_FILES));

@@ -1,0 +1,37 @@
+using NUnit.Framework;
+
+namespace Calbelia.Diagnostics.Tests
+{
+	/// <summary>
+	/// The process list and exit wait that 019's -i option uses to wait for the installer.
+	/// </summary>
+	[TestFixture]
+	public class ProcessTest
+	{
+		[Test]
+		public void ProcessIsFoundByItsPathUntilItExits()
+		{
+			System.Diagnostics.Process sleep = System.Diagnostics.Process.Start("sleep", "30");
+			using (Process found = Find(sleep.Id))
+			{
+				Assert.IsNotNull(found, "running process listed");
+				Assert.IsFalse(found.HasExited);
+
+				sleep.Kill();
+				sleep.WaitForExit();
+				Assert.IsTrue(found.HasExited);
+				Assert.IsNull(Find(sleep.Id), "exited process listed");
+			}
+		}
+
+		private static Process Find(int id)
+		{
+			foreach (Process process in Process.GetProcessesByPath("/usr/bin/sleep"))
+			{
+				if (process.Id == id)
+					return process;
+			}
+			return null;
+		}
+	}
+}
