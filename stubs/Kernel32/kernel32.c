@@ -6,12 +6,11 @@
  * (32-bit fields, strings of the default charset, which Mono passes as UTF-8). The main module of a
  * process is its program: for Mono the managed .exe it runs (the first argument ending in .exe),
  * else /proc/<pid>/exe. A failing call leaves its Windows error code where Mono reads the last
- * error (errno). Handles of the runtime's own (Cancel's event) are not seen by the waits here. */
+ * error. The waits see the processes opened here, not the runtime's own handles (Cancel's event). */
 #include <dirent.h>
 #include <errno.h>
 #include <limits.h>
 #include <pthread.h>
-#include <signal.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -55,7 +54,8 @@ typedef struct Handle {
 static Handle *handles;
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
-static void *fail(int code, void *result) { errno = code; return result; }
+/* Mono reads errno as the last error of a call declared with SetLastError. */
+static int fail(int code, int result) { errno = code; return result; }
 
 static Handle *add_handle(Handle *h)
 {
@@ -190,7 +190,8 @@ void *CreateToolhelp32Snapshot(uint32_t flags, uint32_t pid)
 	if (flags & TH32CS_SNAPPROCESS) snap_processes(&h->processes);
 	if ((flags & TH32CS_SNAPMODULE) && !snap_modules(&h->modules, pid ? (int)pid : getpid())) {
 		free(h);
-		return fail(ERROR_INVALID_PARAMETER, (void *)-1);
+		errno = ERROR_INVALID_PARAMETER;
+		return (void *)-1;
 	}
 	return add_handle(h);
 }
@@ -198,12 +199,12 @@ void *CreateToolhelp32Snapshot(uint32_t flags, uint32_t pid)
 static int walk(void *snapshot, int first, int processes, int32_t *entry)
 {
 	Handle *h = find_handle(snapshot, 0);
-	if (!h) return (int)(intptr_t)fail(ERROR_INVALID_HANDLE, 0);
+	if (!h) return fail(ERROR_INVALID_HANDLE, 0);
 	List *list = processes ? &h->processes : &h->modules;
 	if (entry[0] < (int32_t)(processes ? sizeof(PROCESSENTRY32) : sizeof(MODULEENTRY32)))
-		return (int)(intptr_t)fail(ERROR_BAD_LENGTH, 0);
+		return fail(ERROR_BAD_LENGTH, 0);
 	if (first) list->next = 0;
-	if (list->next >= list->count) return (int)(intptr_t)fail(ERROR_NO_MORE_FILES, 0);
+	if (list->next >= list->count) return fail(ERROR_NO_MORE_FILES, 0);
 	int32_t size = entry[0];
 	memcpy(entry, list->items + list->next++ * list->size, list->size);
 	entry[0] = size;
@@ -220,7 +221,10 @@ void *OpenProcess(uint32_t access, int inherit, int pid)
 	int ppid, threads;
 	unsigned long long started;
 	char state = read_stat(pid, &ppid, &threads, &started);
-	if (!state || state == 'Z' || state == 'X') return fail(ERROR_INVALID_PARAMETER, NULL);
+	if (!state || state == 'Z' || state == 'X') {
+		errno = ERROR_INVALID_PARAMETER;
+		return NULL;
+	}
 	Handle *h = calloc(1, sizeof *h);
 	h->pid = pid;
 	h->started = started;
@@ -241,7 +245,7 @@ int WaitForMultipleObjects(int count, void **objects, int all, int milliseconds)
 	struct timespec tick = { 0, 10 * 1000000 };
 	for (long waited = 0;; waited += 10) {
 		for (int i = 0; i < count; i++) {
-			if (!objects[i]) return (int)(intptr_t)fail(ERROR_INVALID_HANDLE, (void *)(intptr_t)WAIT_FAILED);
+			if (!objects[i]) return fail(ERROR_INVALID_HANDLE, WAIT_FAILED);
 			Handle *h = find_handle(objects[i], 0);
 			if (h && h->pid && exited(h)) return i;
 		}
@@ -253,7 +257,7 @@ int WaitForMultipleObjects(int count, void **objects, int all, int milliseconds)
 int CloseHandle(void *handle)
 {
 	Handle *h = find_handle(handle, 1);
-	if (!h) return (int)(intptr_t)fail(ERROR_INVALID_HANDLE, 0);
+	if (!h) return fail(ERROR_INVALID_HANDLE, 0);
 	free(h->processes.items);
 	free(h->modules.items);
 	free(h);
