@@ -134,7 +134,8 @@ static void snap_processes(List *list)
 	while (d && (e = readdir(d))) {
 		int pid = atoi(e->d_name), ppid, threads;
 		unsigned long long started;
-		if (pid <= 0 || !read_stat(pid, &ppid, &threads, &started)) continue;
+		char state = pid > 0 ? read_stat(pid, &ppid, &threads, &started) : 0;
+		if (!state || state == 'Z' || state == 'X') continue; /* gone, or exited and not yet reaped */
 		PROCESSENTRY32 *pe = append(list, sizeof *pe);
 		pe->th32ProcessID = pid;
 		pe->th32ParentProcessID = ppid;
