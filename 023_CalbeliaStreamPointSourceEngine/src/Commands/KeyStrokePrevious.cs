@@ -1,7 +1,7 @@
 using System;
 using Calbelia.Diagnostics.Log;
 using Calbelia.StreamPoint.Win32;
-using Calbelia.Win32.Constants;
+using static Calbelia.Win32.Constants;
 
 
 namespace Calbelia.StreamPoint.Source.Engine.Commands
