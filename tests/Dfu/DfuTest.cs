@@ -19,10 +19,15 @@ namespace Calbelia.StreamPoint.Dfu.Tests
 		private DeviceManager m_manager;
 		private SimulatedMediaRemote m_simulated = KhalDriver.Remote;
 		private IAtlantaMediaRemote m_remote;
+		private string m_image;
 
 		[OneTimeSetUp]
 		public void StartServer()
 		{
+			// 018 looks for the image beside the program; in a test run the program is the test host.
+			string program = Calbelia.Diagnostics.Process.GetCurrentProcess().MainModule.ExePath;
+			m_image = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(program), "Atlanta_60_2_0.hex");
+			System.IO.File.Copy(System.IO.Path.Combine(TestContext.CurrentContext.TestDirectory, "Atlanta_60_2_0.hex"), m_image, true);
 			m_manager = new DeviceManager();
 			Calbelia.StreamPoint.IO.Server.Engine.Instance = new DeviceEngine(m_manager);
 			m_manager.BeginRefresh();
@@ -42,6 +47,7 @@ namespace Calbelia.StreamPoint.Dfu.Tests
 		public void StopServer()
 		{
 			m_manager.Dispose();
+			System.IO.File.Delete(m_image);
 		}
 
 		private class DeviceEngine : Calbelia.Runtime.Remoting.EventSender, IDeviceEngine
