@@ -5,7 +5,6 @@ namespace Calbelia.StreamPoint.Core.UI
 	using System.Windows.Forms;
 	using Calbelia.Diagnostics.Log;
 	using System.Resources;
-	using Calbelia.StreamPoint.Main.Core;
 	using Calbelia.StreamPoint.Core;
 
 	/// <summary>

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Calbelia.StreamPoint.Core.Layout.Main;
 using Calbelia.Diagnostics.Log;
 
 namespace Calbelia.StreamPoint.Core.UI

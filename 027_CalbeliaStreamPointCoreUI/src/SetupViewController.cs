@@ -1,6 +1,5 @@
 using System;
 
-using Loli.Core;
 
 namespace Calbelia.StreamPoint.Core.UI
 {

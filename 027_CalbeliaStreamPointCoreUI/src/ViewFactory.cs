@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 
 using Calbelia.StreamPoint.Core;
-using Calbelia.StreamPoint.Core.Layout.Main;
 using Calbelia.Diagnostics.Log;
 
 namespace Calbelia.StreamPoint.Core.UI
