@@ -1,0 +1,392 @@
+#!/usr/bin/env python3
+"""Writes the .resx of each form and view from the keys its designer code reads.
+
+Every resources.GetObject/GetString key and every ApplyResources name of InitializeComponent gets
+a value: controls are stacked top-down in their container (base-class controls keep the place
+their base gave them), texts say what the control is for (from its name), images are ResXNullRef.
+Usage: genresx.py file.cs... (a base class's file before its subclasses'). Prints the csproj lines.
+"""
+import re
+import sys
+import os
+from xml.sax.saxutils import escape
+
+GEOM = {}      # class -> {control: [parent, x, y, w, h]}
+TYPES = {}     # class -> {control: type}
+BASES = {}     # class -> base class
+BOTTOM = {}    # class -> {parent: y where free room starts}
+
+WIZARD = dict(W=500, H=380, X=140, Y=104, CW=352)
+SETTINGS = dict(W=476, H=416, X=8, Y=8, CW=456)
+FORM = dict(W=400, H=200, X=12, Y=12, CW=376)
+PANEL = dict(W=484, H=36, X=0, Y=6, CW=484)
+
+# Geometry fixed by hand where a layout is not a plain stack.
+FIXED = {
+    'SetupView': {
+        '$this': ['', 0, 0, 500, 380],
+        'm_wizardPictureBox': ['$this', 8, 8, 120, 312],
+        'm_titleLabel': ['$this', 140, 8, 352, 24],
+        'm_messageLabel': ['$this', 140, 36, 352, 60],
+        'm_commandPanelGroupBox': ['$this', 4, 324, 492, 52],
+        'm_commandPanel': ['m_commandPanelGroupBox', 4, 12, 484, 36],
+    },
+    'SettingsDialog': {
+        '$this': ['', 0, 0, 628, 508],
+        'm_explorer': ['$this', 8, 8, 128, 452],
+        'm_titleLabel': ['$this', 144, 8, 476, 24],
+        'm_settingsView': ['$this', 144, 36, 476, 416],
+        'm_buttonPanel': ['$this', 0, 464, 628, 44],
+        'm_okButton': ['m_buttonPanel', 364, 10, 80, 24],
+        'm_cancelButton': ['m_buttonPanel', 452, 10, 80, 24],
+        'm_helpButton': ['m_buttonPanel', 540, 10, 80, 24],
+    },
+    'Explorer': {
+        '$this': ['', 0, 0, 128, 400],
+        'm_panel': ['$this', 2, 2, 124, 396],
+    },
+}
+
+TYPE_WORDS = ['Button', 'Label', 'CheckBox', 'Check', 'Box', 'RadioButton', 'Radio', 'GroupBox',
+              'Group', 'TextBox', 'ComboBox', 'Combo', 'ListView', 'List', 'PictureBox', 'Picture',
+              'LinkLabel', 'Link', 'Panel', 'ColumnHeader', 'Column', 'Header', 'MenuItem', 'Menu',
+              'Item', 'Bar', 'Image', 'Lbl', 'Txt', 'Btn', 'Tb', 'Gb', 'Pb', 'Cb', 'Chk', 'Lv', 'Col',
+              'Provider', 'View', 'Form', 'Setup', 'Configuration', 'Dialog', 'Edit']
+PREFIXES = ['lbl', 'btn', 'txt', 'chk', 'gb', 'cb', 'rb', 'lv', 'pb', 'tb', 'col', 'lnk', 'pic', 'mnu']
+
+
+def words(name, cls=False):
+    """'m_checkForUpdateButton' -> 'Check for update'."""
+    n = name[2:] if name.startswith('m_') else name
+    for p in PREFIXES:
+        if n.startswith(p) and len(n) > len(p) and n[len(p)].isupper():
+            n = n[len(p):]
+            break
+    n = n.replace('StreamPoint', 'Streampoint').replace('iTunes', 'Itunes').replace('ITunes', 'Itunes')
+    parts = re.findall(r'[A-Z]+(?=[A-Z][a-z]|$)|[A-Z]?[a-z]+|[A-Z]+|\d+', n)
+    while len(parts) > 1 and parts[-1].capitalize() in TYPE_WORDS:
+        parts.pop()
+    s = ' '.join(p.lower() if i else p.capitalize() for i, p in enumerate(parts))
+    return s.replace('streampoint', 'StreamPoint').replace('Streampoint', 'StreamPoint') \
+            .replace('itunes', 'iTunes').replace('Itunes', 'iTunes').replace(' pc', ' PC') \
+            .replace(' lcd', ' LCD').replace(' url', ' URL').replace('Url', 'URL')
+
+
+def size_for(ctype, name, cw):
+    t = ctype.split('.')[-1]
+    low = name.lower()
+    if t in ('Button',):
+        return 100, 24
+    if t in ('CheckBox', 'RadioButton', 'LinkLabel'):
+        return cw, 20
+    if t == 'Label':
+        if 'message' in low or 'description' in low or 'info' in low or 'warning' in low or 'text' in low:
+            return cw, 44
+        return cw, 20
+    if t == 'TextBox':
+        if 'status' in low or 'multi' in low or 'log' in low:
+            return cw, 60
+        return min(cw, 260), 20
+    if t == 'ComboBox':
+        return min(cw, 200), 21
+    if t in ('ListView', 'ListViewFixedHeader', 'ListBox', 'CheckedListBox', 'TreeView'):
+        return cw, 110
+    if t == 'PictureBox':
+        return 48, 48
+    if t in ('ProgressBar', 'GradientWaitingBar'):
+        return cw, 14
+    if t == 'NumericUpDown':
+        return 80, 20
+    if t == 'TrackBar':
+        return cw, 40
+    return cw, 24
+
+
+def parse(path):
+    src = open(path, encoding='utf-8-sig', errors='replace').read()
+    m = re.search(r'ResourceManager\(\s*typeof\s*\(\s*([\w.]+)\s*\)\s*\)', src)
+    cls = m.group(1).split('.')[-1]
+    ns = re.search(r'namespace\s+([\w.]+)', src).group(1)
+    bm = re.search(r'class\s+' + cls + r'\s*:\s*([\w.]+)', src)
+    base = bm.group(1).split('.')[-1] if bm else 'Form'
+    body = src[re.search(r'void\s+InitializeComponent\s*\(\s*\)', src).start():]
+    depth, i = 0, body.index('{')
+    for j in range(i, len(body)):
+        depth += {'{': 1, '}': -1}.get(body[j], 0)
+        if depth == 0:
+            break
+    body = re.sub(r'\(\s*"([^"]*)"\s*\)', r'("\1")', body[:j + 1])
+    body = body.replace('System.Boolean', 'bool').replace('System.Int32', 'int').replace('System.Char', 'char')
+    return cls, ns, base, body
+
+
+def emit(path):
+    cls, ns, base, body = parse(path)
+    BASES[cls] = base
+    types = {}
+    for b in chain(base):
+        types.update(TYPES.get(b, {}))
+    for name, t in re.findall(r'(?:this\.)?(\w+)\s*=\s*new\s+([\w.]+)\s*\(', body):
+        types[name] = t
+    TYPES[cls] = types
+
+    parents = {}
+    for p, c in re.findall(r'(?:this\.)?(\w+)?\.?Controls\.Add\(\s*this\.(\w+)\s*\)', body):
+        parents[c] = '$this' if p in ('', 'this', None) else p
+    for p, lst in re.findall(r'(?:this\.)?(\w*)\.?Controls\.AddRange\([^{]*\{([^}]*)\}', body):
+        for c in re.findall(r'this\.(\w+)', lst):
+            parents[c] = '$this' if p in ('', 'this') else p
+    for p, c in re.findall(r'this\.(\w+)\.Controls\.Add\(\s*this\.(\w+)\s*\)', body):
+        parents[c] = p
+
+    keys = []   # (key, type or None for string)
+    for t, k in re.findall(r'\(\(?\s*([\w.]+)\s*\)?\s*\(\s*resources\.GetObject\("([^"]+)"\)\)', body):
+        if '.' not in t and t not in ('bool', 'int', 'char', 'string'):
+            t = ('System.Drawing.' if t in ('Size', 'Point', 'Font', 'Image', 'Icon', 'Bitmap', 'Color', 'ContentAlignment')
+                 else 'System.Windows.Forms.') + t
+        keys.append((k, None if t in ('string', 'System.String') else t))
+    for k in re.findall(r'resources\.GetString\("([^"]+)"\)', body):
+        keys.append((k, None))
+    for c, k in re.findall(r'resources\.ApplyResources\(\s*this\.?(\w*)\s*,\s*"([^"]+)"\)', body):
+        if k == '$this':
+            keys += [('$this.ClientSize', 'System.Drawing.Size'), ('$this.Text', None)]
+        else:
+            keys += [(k + '.Location', 'System.Drawing.Point'), (k + '.Size', 'System.Drawing.Size'),
+                     (k + '.TabIndex', 'int'), (k + '.Text', None)]
+    seen = set()
+    keys = [k for k in keys if not (k[0] in seen or seen.add(k[0]))]
+
+    # Controls to place, in the order the designer code creates them.
+    placed = []
+    for k, t in keys:
+        c, _, prop = k.rpartition('.')
+        if prop in ('Location', 'Size', 'ClientSize') and c not in placed:
+            placed.append(c)
+    order = [n for n, _ in re.findall(r'(?:this\.)?(\w+)\s*=\s*new\s+([\w.]+)\s*\(', body)]
+    placed.sort(key=lambda c: (c != '$this', order.index(c) if c in order else -1))
+
+    geom = {}
+    for b in reversed(chain(base)):
+        for c, g in GEOM.get(b, {}).items():
+            geom[c] = list(g)
+    geom.update({c: list(g) for c, g in FIXED.get(cls, {}).items()})
+    kind = FORM
+    if 'SetupView' in chain(base) or cls == 'SetupView':
+        kind = WIZARD
+    elif 'SettingsView' in chain(base):
+        kind = SETTINGS
+    elif 'CommandPanelBase' in chain(base) or cls == 'CommandPanelBase':
+        kind = PANEL
+    bottom = {}
+    for b in chain(base):
+        for p, y in BOTTOM.get(b, {}).items():
+            bottom.setdefault(p, y)
+    if '$this' not in geom:
+        geom['$this'] = ['', 0, 0, kind['W'], kind['H']]
+
+    def content_width(parent):
+        if parent == '$this':
+            return kind['CW']
+        return geom[parent][3] - 16 if parent in geom else kind['CW']
+
+    def place(c):
+        if c in geom:
+            return
+        parent = parents.get(c, '$this')
+        if parent != '$this' and parent not in geom:
+            place(parent)
+        ctype = types.get(c, 'Control')
+        x0 = kind['X'] if parent == '$this' else 8
+        y0 = kind['Y'] if parent == '$this' else 20
+        cw = content_width(parent)
+        y = bottom.get(parent, y0)
+        w, h = size_for(ctype, c, cw)
+        if ctype.split('.')[-1] in ('GroupBox', 'Panel', 'TabControl', 'TabPage'):
+            h = 28
+        x = x0
+        last = bottom.get(('row', parent))
+        if ctype.endswith('Button') and last and last[1] + 8 + w <= x0 + cw:
+            x, y = last[1] + 8, last[0]
+        geom[c] = [parent, x, y, w, h]
+        bottom[('row', parent)] = (y, x + w) if ctype.endswith('Button') else None
+        if not (ctype.endswith('Button') and x != x0):
+            bottom[parent] = y + h + 6
+        grow(parent, y + h)
+
+    def grow(parent, need):
+        if parent not in geom:
+            return
+        g = geom[parent]
+        if parent == '$this':
+            if kind is not SETTINGS and kind is not PANEL and need + (56 if kind is WIZARD else 44) > g[4]:
+                g[4] = need + (56 if kind is WIZARD else 44)
+            return
+        if need + 8 > g[4]:
+            g[4] = need + 8
+            grow(g[0], g[2] + g[4])
+            if g[0] in bottom or True:
+                bottom[g[0]] = max(bottom.get(g[0], 0), g[2] + g[4] + 6)
+
+    for c in placed:
+        place(c)
+    # Form buttons sit at the bottom right.
+    if kind is PANEL:
+        x = PANEL['W'] - 4
+        for c in reversed([c for c in placed if c != '$this']):
+            x -= 84
+            geom[c][1:5] = [x, 6, 80, 24]
+        geom['$this'][3:5] = [PANEL['W'], PANEL['H']]
+    if kind is FORM and cls not in FIXED:
+        btns = [c for c in placed if types.get(c, '').endswith('Button') and parents.get(c, '$this') == '$this']
+        if btns:
+            y = bottom.get('$this', 12) + 4
+            x = geom['$this'][3] - 12
+            for c in reversed(btns):
+                x -= 100
+                geom[c][1:3] = [x, y]
+                x -= 8
+            geom['$this'][4] = max(geom['$this'][4], y + 24 + 12)
+    if kind is WIZARD and 'm_commandPanelGroupBox' in geom:
+        g = geom['$this']
+        geom['m_commandPanelGroupBox'][2] = g[4] - 56
+    GEOM[cls] = geom
+    BOTTOM[cls] = {p: y for p, y in bottom.items() if isinstance(p, str)}
+    TYPES[cls] = types
+
+    tab = {}
+    out = []
+    for k, t in keys:
+        c, _, prop = k.rpartition('.')
+        out.append(entry(cls, k, c, prop, t, types.get(c, 'Control'), geom, tab, parents, kind))
+    resx = os.path.join(os.path.dirname(path), cls + '.resx')
+    with open(resx, 'w', encoding='utf-8') as f:
+        f.write(HEADER + ''.join(out) + '</root>\n')
+    return resx, ns + '.' + cls
+
+
+def chain(base):
+    out = []
+    while base in BASES or base in GEOM or base in FIXED:
+        out.append(base)
+        if base not in BASES:
+            break
+        base = BASES[base]
+    return out
+
+
+def data(k, v, t=None):
+    if t is None:
+        return '  <data name="%s" xml:space="preserve">\n    <value>%s</value>\n  </data>\n' % (escape(k, {'"': '&quot;'}), escape(v))
+    return '  <data name="%s" type="%s">\n    <value>%s</value>\n  </data>\n' % (escape(k, {'"': '&quot;'}), t, escape(v))
+
+
+NULL = '  <data name="%s" type="System.Resources.ResXNullRef, System.Windows.Forms">\n    <value />\n  </data>\n'
+ASM = {'System.Drawing': 'System.Drawing', 'System.Windows.Forms': 'System.Windows.Forms'}
+
+
+def qualified(t):
+    t = {'bool': 'System.Boolean', 'int': 'System.Int32', 'char': 'System.Char', 'string': 'System.String'}.get(t, t)
+    for prefix, asm in ASM.items():
+        if t.startswith(prefix + '.'):
+            return '%s, %s' % (t, asm)
+    return '%s, mscorlib' % t
+
+
+def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
+    short = ctype.split('.')[-1]
+    if t is None:
+        if prop == 'Text':
+            if c == '$this':
+                return data(k, words(cls) if kind is not WIZARD else words(cls) + ' setup')
+            if c == 'm_titleLabel':
+                return data(k, words(cls) + (' setup' if 'Setup' in cls or 'Hardware' in cls else ''))
+            if c == 'm_messageLabel':
+                return data(k, 'Choose the options of this step, then click Next to go on.' if kind is WIZARD else words(cls))
+            if short in ('TextBox', 'ComboBox', 'ListView', 'ListViewFixedHeader', 'PictureBox', 'GradientWaitingBar', 'ProgressBar', 'Panel', 'Explorer'):
+                return data(k, '')
+            w = words(c)
+            if short == 'Label' and not w.endswith(':') and size_for(ctype, c, 100)[1] == 20:
+                w += ':'
+            return data(k, w)
+        if prop == 'ToolTip':
+            return data(k, words(c))
+        if prop == 'HelpNamespace':
+            return data(k, 'StreamPoint.chm')
+        return data(k, '')
+    g = geom.get(c)
+    if prop == 'Location':
+        return data(k, '%d, %d' % (g[1], g[2]), qualified(t))
+    if prop in ('Size', 'ClientSize'):
+        return data(k, '%d, %d' % (g[3], g[4]), qualified(t))
+    if t.endswith('Image') or t.endswith('Icon') or t.endswith('Bitmap') or t.endswith('ImageListStreamer'):
+        return NULL % k
+    if t == 'System.Drawing.Font':
+        if c == 'm_titleLabel':
+            return data(k, 'Microsoft Sans Serif, 9.75pt, style=Bold', qualified(t))
+        return data(k, 'Microsoft Sans Serif, 8.25pt', qualified(t))
+    if t == 'bool':
+        v = {'AutoSize': 'False', 'AutoScroll': 'True' if kind is SETTINGS and c == '$this' else 'False',
+             'Multiline': 'True' if short == 'TextBox' and size_for(ctype, c, 100)[1] > 20 else 'False',
+             'Checked': 'False'}.get(prop, 'True')
+        return data(k, v, qualified(t))
+    if t == 'int':
+        if prop == 'TabIndex':
+            p = parents.get(c, '$this')
+            tab[p] = tab.get(p, -1) + 1
+            return data(k, str(tab[p]), qualified(t))
+        v = {'ImageIndex': -1, 'Width': 140, 'MaxLength': 32767, 'MaxDropDownItems': 8, 'ItemHeight': 13}.get(prop, 0)
+        if prop.startswith('DockPadding'):
+            v = 2
+        return data(k, str(v), qualified(t))
+    if t == 'char':
+        return data(k, '*' if 'password' in c.lower() else '', qualified(t))
+    if t.endswith('AnchorStyles'):
+        if c == 'm_commandPanelGroupBox':
+            return data(k, 'Bottom, Left, Right', qualified(t))
+        return data(k, 'Top, Left', qualified(t))
+    if t.endswith('DockStyle'):
+        return data(k, 'Fill' if (cls, c) == ('Explorer', 'm_panel') else 'None', qualified(t))
+    if t.endswith('ContentAlignment'):
+        v = 'MiddleCenter' if prop == 'ImageAlign' or (prop == 'TextAlign' and short == 'Button') else 'MiddleLeft'
+        if prop == 'TextAlign' and short == 'Label':
+            v = 'TopLeft'
+        return data(k, v, qualified(t))
+    enums = {'RightToLeft': 'No', 'ImeMode': 'NoControl', 'HelpNavigator': 'AssociateIndex',
+             'FlatStyle': 'Standard', 'Appearance': 'Normal', 'HorizontalAlignment': 'Left', 'Shortcut': 'None',
+             'ListViewAlignment': 'Top', 'FormStartPosition': 'CenterScreen', 'ScrollBars': 'Vertical',
+             'PictureBoxSizeMode': 'CenterImage', 'BorderStyle': 'None'}
+    e = t.split('.')[-1]
+    if e in enums:
+        return data(k, enums[e], qualified(t))
+    if t == 'System.Drawing.Size':
+        return data(k, {'AutoScaleBaseSize': '5, 13', 'ImageSize': '16, 16'}.get(prop, '0, 0'), qualified(t))
+    if t.endswith('LinkArea'):
+        return data(k, '0, 0', qualified(t))
+    if t == 'System.Drawing.Point':
+        return data(k, '0, 0', qualified(t))
+    raise SystemExit('no value for %s (%s) in %s' % (k, t, cls))
+
+
+HEADER = '''<?xml version="1.0" encoding="utf-8"?>
+<root>
+  <resheader name="resmimetype">
+    <value>text/microsoft-resx</value>
+  </resheader>
+  <resheader name="version">
+    <value>2.0</value>
+  </resheader>
+  <resheader name="reader">
+    <value>System.Resources.ResXResourceReader, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value>
+  </resheader>
+  <resheader name="writer">
+    <value>System.Resources.ResXResourceWriter, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value>
+  </resheader>
+'''
+
+if __name__ == '__main__':
+    root = os.getcwd() + '/'
+    for p in sys.argv[1:]:
+        if 'ResourceManager(typeof' not in re.sub(r'\(\s*typeof\s*\(', '(typeof(', open(p, encoding='utf-8-sig', errors='replace').read()):
+            continue
+        resx, name = emit(p)
+        print('    <EmbeddedResource Include="$(Root)%s" LogicalName="%s.resources" />' % (os.path.relpath(resx, root), name))
