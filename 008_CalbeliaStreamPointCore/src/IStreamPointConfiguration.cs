@@ -17,5 +17,10 @@ namespace Calbelia.StreamPoint.Core
         Manual = 0,
         RemindeMe,
         Automatic,
+        // The names the updater (019) and the About view (026) use for the same two modes.
+        AutomaticallyCheck = Automatic,
+        UpdateAutomatic = Automatic,
+        DoNotCheck = Manual,
+        UpdateManually = Manual,
     }
 }

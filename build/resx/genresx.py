@@ -69,7 +69,7 @@ def words(name, cls=False):
     s = ' '.join(p.lower() if i else p.capitalize() for i, p in enumerate(parts))
     return s.replace('streampoint', 'StreamPoint').replace('Streampoint', 'StreamPoint') \
             .replace('itunes', 'iTunes').replace('Itunes', 'iTunes').replace(' pc', ' PC') \
-            .replace(' lcd', ' LCD').replace(' url', ' URL').replace('Url', 'URL')
+            .replace(' lcd', ' LCD').replace('Ok', 'OK').replace(' url', ' URL').replace('Url', 'URL')
 
 
 def size_for(ctype, name, cw):
@@ -296,6 +296,10 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
     short = ctype.split('.')[-1]
     if t is None:
         if prop == 'Text':
+            if cls == 'SetupView' and c in ('$this', 'm_titleLabel'):
+                return data(k, 'StreamPoint setup')
+            if c == 'm_commandPanelGroupBox':
+                return data(k, '')
             if c == '$this':
                 return data(k, words(cls) if kind is not WIZARD else words(cls) + ' setup')
             if c == 'm_titleLabel':
