@@ -1,7 +1,6 @@
 using System;
 using Calbelia.Diagnostics.Log;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Base;
 
@@ -10,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Opens the now-playing screen and changes nothing in playback.
     /// </summary>
-    public class EnterNowPlaying : MusicCommand
+    public class EnterNowPlaying : MusicCommand, IRoutedCommand
     {        
         public EnterNowPlaying(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

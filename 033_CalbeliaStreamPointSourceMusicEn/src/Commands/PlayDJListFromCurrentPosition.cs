@@ -1,6 +1,5 @@
 using System;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Base;
@@ -10,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 	/// <summary>
 	/// Plays the DJ list from the sequencer's current position.
 	/// </summary>
-	public class PlayDJListFromCurrentPosition : MusicCommand
+	public class PlayDJListFromCurrentPosition : MusicCommand, IRoutedCommand
 	{        
         public PlayDJListFromCurrentPosition(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -9,7 +9,7 @@ namespace Calbelia.Collections
 	/// equal when they hold the same elements, in any order.
 	/// </summary>
 	[Serializable]
-	public class Set : IEnumerable
+	public class Set : IEnumerable, IEquatable<Set>
 	{
 		private ArrayList m_items = new ArrayList();
 		private Hashtable m_index = new Hashtable();
@@ -20,13 +20,23 @@ namespace Calbelia.Collections
 
 		public int Count { get { return m_items.Count; } }
 
-		/// <summary>Adds an element; adding a <see cref="Set"/> adds each of its elements.</summary>
+		/// <summary>
+		/// Adds an element; adding a <see cref="Set"/> or a collection (such as a list of pages)
+		/// adds each of its elements.
+		/// </summary>
 		public void Add(object item)
 		{
 			Set other = item as Set;
 			if (other != null)
 			{
 				foreach (object element in other.ToArray())
+					Add(element);
+				return;
+			}
+			ICollection collection = item as ICollection;
+			if (collection != null)
+			{
+				foreach (object element in collection)
 					Add(element);
 				return;
 			}
@@ -58,7 +68,11 @@ namespace Calbelia.Collections
 
 		public override bool Equals(object obj)
 		{
-			Set other = obj as Set;
+			return Equals(obj as Set);
+		}
+
+		public bool Equals(Set other)
+		{
 			if (other == null || other.Count != Count)
 				return false;
 			foreach (object item in m_items)
