@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Calbelia.StreamPoint.Core;
-using Calbelia.StreamPoint.Device.MediaRemote.Engine;
 using Calbelia.StreamPoint.Core.UI;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote.UI

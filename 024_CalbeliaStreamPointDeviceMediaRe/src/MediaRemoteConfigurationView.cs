@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Calbelia.Delegates;
 using Calbelia.Diagnostics.Log;
 using Calbelia.IO;
 using Calbelia.Runtime.Remoting;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Calbelia.Diagnostics.Log;
-using Calbelia.Lang;
 using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.IO;
 

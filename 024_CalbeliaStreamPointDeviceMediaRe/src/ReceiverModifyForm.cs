@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Calbelia.StreamPoint.Main;
 using Calbelia.StreamPoint.Source.Engine;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote.UI

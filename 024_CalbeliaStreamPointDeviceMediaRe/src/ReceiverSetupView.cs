@@ -8,16 +8,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 
    using Calbelia.Diagnostics.Log;
    using Calbelia.Runtime.Remoting;
-   using Calbelia.Runtime.Remoting.UI;
 
-   using Calbelia.Keychain.Core;
    using Calbelia.StreamPoint.Core;
-   using Calbelia.StreamPoint.UI;
-   using Calbelia.StreamPoint.OOBE.UI;
-   using Calbelia.StreamPoint.Source.Engine.UI;
    using Calbelia.StreamPoint.IO;
    using Calbelia.StreamPoint.Source.Engine;
-   using Calbelia.StreamPoint.Device.MediaRemote.Engine;
 
    internal class ReceiverSetupView : HardwareSetupView   
    {

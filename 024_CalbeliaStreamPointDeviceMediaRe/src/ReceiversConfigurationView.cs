@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Calbelia.Delegates;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core.UI;
 using Calbelia.StreamPoint.IO;

@@ -5,7 +5,6 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 	using System.ComponentModel;
 	using System.Windows.Forms;
 
-	using Calbelia.Drawing;
 	using Calbelia.StreamPoint.Core.UI;
 	using Calbelia.StreamPoint.Source.Engine;
 	using Calbelia.StreamPoint.Source.Music.Engine;

@@ -8,8 +8,6 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 	using Calbelia.StreamPoint.Core.UI;
 	using Calbelia.StreamPoint.Source.Music.Applications.Core;
 	using Calbelia.StreamPoint.Source.Music.Engine;
-	using Calbelia.StreamPoint.Source.Music.Components;
-	using Calbelia.StreamPoint.Source.Music.Components.Aggregator;
 	using Calbelia.StreamPoint.Source.Engine;
 
 	public class MusicViewFactory : ViewFactory
