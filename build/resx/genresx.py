@@ -72,6 +72,10 @@ def words(name, cls=False):
             .replace(' lcd', ' LCD').replace('Ok', 'OK').replace(' url', ' URL').replace('Url', 'URL')
 
 
+def short_type(ctype):
+    return ctype.split('.')[-1]
+
+
 def size_for(ctype, name, cw):
     t = ctype.split('.')[-1]
     low = name.lower()
@@ -173,7 +177,7 @@ def emit(path):
     kind = FORM
     if 'SetupView' in chain(base) or cls == 'SetupView':
         kind = WIZARD
-    elif 'SettingsView' in chain(base):
+    elif 'SettingsView' in chain(base) or base == 'SettingsView':
         kind = SETTINGS
     elif 'CommandPanelBase' in chain(base) or cls == 'CommandPanelBase':
         kind = PANEL
@@ -205,11 +209,11 @@ def emit(path):
             h = 28
         x = x0
         last = bottom.get(('row', parent))
-        if ctype.endswith('Button') and last and last[1] + 8 + w <= x0 + cw:
+        if short_type(ctype) == 'Button' and last and last[1] + 8 + w <= x0 + cw:
             x, y = last[1] + 8, last[0]
         geom[c] = [parent, x, y, w, h]
-        bottom[('row', parent)] = (y, x + w) if ctype.endswith('Button') else None
-        if not (ctype.endswith('Button') and x != x0):
+        bottom[('row', parent)] = (y, x + w) if short_type(ctype) == 'Button' else None
+        if not (short_type(ctype) == 'Button' and x != x0):
             bottom[parent] = y + h + 6
         grow(parent, y + h)
 
@@ -218,7 +222,7 @@ def emit(path):
             return
         g = geom[parent]
         if parent == '$this':
-            if kind is not SETTINGS and kind is not PANEL and need + (56 if kind is WIZARD else 44) > g[4]:
+            if kind is not PANEL and need + (56 if kind is WIZARD else 44) > g[4]:
                 g[4] = need + (56 if kind is WIZARD else 44)
             return
         if need + 8 > g[4]:
@@ -237,7 +241,7 @@ def emit(path):
             geom[c][1:5] = [x, 6, 80, 24]
         geom['$this'][3:5] = [PANEL['W'], PANEL['H']]
     if kind is FORM and cls not in FIXED:
-        btns = [c for c in placed if types.get(c, '').endswith('Button') and parents.get(c, '$this') == '$this']
+        btns = [c for c in placed if short_type(types.get(c, '')) == 'Button' and parents.get(c, '$this') == '$this']
         if btns:
             y = bottom.get('$this', 12) + 4
             x = geom['$this'][3] - 12
