@@ -296,8 +296,34 @@ def qualified(t):
     return '%s, mscorlib' % t
 
 
+TEXTS = {
+    ('WelcomeSetupView', 'm_titleLabel.Text'): 'Welcome to StreamPoint',
+    ('WelcomeSetupView', 'm_messageLabel.Text'): 'This wizard sets StreamPoint up to play the music of this PC in the rooms of your home.',
+    ('WelcomeSetupView', 'm_message2Label.Text'): 'It finds your music libraries and the folders that hold your music.',
+    ('WelcomeSetupView', 'm_message5Label.Text'): 'It checks the media remote and the receivers of your rooms.',
+    ('WelcomeSetupView', 'm_message6Label.Text'): 'It lets you choose how your libraries are kept up to date.',
+    ('WelcomeSetupView', 'm_message3Label.Text'): 'You can change all of this later in the settings.',
+    ('WelcomeSetupView', 'm_message4Label.Text'): 'Click Next to begin.',
+    ('FinalSetupView', 'm_titleLabel.Text'): 'StreamPoint is ready',
+    ('FinalSetupView', 'm_messageLabel.Text'): 'The setup of StreamPoint is complete.',
+    ('FinalSetupView', 'm_message2Label.Text'): 'Pick up the media remote to play your music in any room.',
+    ('FinalSetupView', 'm_message3Label.Text'): 'Click Finish to close the wizard.',
+    ('AboutStreamPointConfigurationView', 'm_messageLabel.Text'): 'StreamPoint plays the music of this PC in the rooms of your home.',
+    ('AboutStreamPointConfigurationView', 'm_disclaimeGroupBox.Text'): 'Support',
+    ('AboutStreamPointConfigurationView', 'm_disclaimerLabel.Text'): 'For help with StreamPoint, see the support web site:',
+    ('AboutStreamPointConfigurationView', 'gbSupport.Text'): 'Updates and startup',
+    ('AboutStreamPointConfigurationView', 'chkStartup.Text'): 'Start StreamPoint with Windows',
+    ('AboutStreamPointConfigurationView', 'chkUpdateAutomatic.Text'): 'Check for updates automatically',
+    ('AboutStreamPointConfigurationView', 'm_versionLabel.Text'): 'is the version of StreamPoint.',
+    ('AdvancedConfigurationView', 'm_messageLabel.Text'): 'Advanced settings of the players, the navigation and the shuffle.',
+    ('AdvancedConfigurationView', 'm_message2Label.Text'): 'Players are used in the order of this list:',
+}
+
+
 def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
     short = ctype.split('.')[-1]
+    if (cls, k) in TEXTS:
+        return data(k, TEXTS[(cls, k)])
     if t is None:
         if prop == 'Text':
             if cls == 'SetupView' and c in ('$this', 'm_titleLabel'):
