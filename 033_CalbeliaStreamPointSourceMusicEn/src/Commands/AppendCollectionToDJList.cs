@@ -1,6 +1,5 @@
 using System;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Base;
@@ -10,7 +9,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Appends every track matched by the query passed as the first parameter.
     /// </summary>
-    public class AppendCollectionToDJList : MusicCommand
+    public class AppendCollectionToDJList : MusicCommand, IRoutedCommand
     {        
         public AppendCollectionToDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

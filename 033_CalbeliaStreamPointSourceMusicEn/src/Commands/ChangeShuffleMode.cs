@@ -1,7 +1,6 @@
 using System;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Engine;
 using Calbelia.StreamPoint.Base;
@@ -11,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Switches the shuffle mode from the name of the system handle that was selected.
     /// </summary>
-    public class ChangeShuffleMode : MusicCommand
+    public class ChangeShuffleMode : MusicCommand, IDirectCommand
     {    
         private IMusic m_musicComponent;
 

@@ -1,7 +1,6 @@
 using System;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Base;
@@ -11,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Jumps to a given position in the DJ list and plays from there.
     /// </summary>
-    public class PlayWithinDJList : MusicCommand
+    public class PlayWithinDJList : MusicCommand, IDirectCommand
     {        
         public PlayWithinDJList(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 

@@ -1,7 +1,6 @@
 using System;
 using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.Diagnostics.Log;
-using Calbelia.StreamPoint.Source.Music.Engine.Presentation;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Calbelia.StreamPoint.Base;
@@ -11,7 +10,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
     /// <summary>
     /// Replaces the whole DJ list with the tracks behind one handle and starts playing them.
     /// </summary>
-    public class ReplaceDJListAndPlay : MusicCommand
+    public class ReplaceDJListAndPlay : MusicCommand, IDirectCommand
     {        
         public ReplaceDJListAndPlay(IPromptProvider promptProvider,  IMediaRemoteControl mediaRemoteControl,
             IMusicRepository musicRepository, IMusicSequencer sequencer, IStreamingNotifier streamingNotifier) 
