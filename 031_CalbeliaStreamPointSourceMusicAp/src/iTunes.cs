@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using AutoResetEvent = System.Threading.AutoResetEvent;
 
 using Calbelia;
 using Calbelia.Configuration;
@@ -507,7 +508,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 				int start = executablePath.IndexOf("\"") + 1;
 				int end = executablePath.IndexOf("\"", start) - 1;
 				string path = executablePath.Substring(start, end);
-				return PathServices.ForceDirectory(Path.GetDirectoryName(path));
+				return PathServices.ForceDirectory(System.IO.Path.GetDirectoryName(path));
 			}
 		}
 
@@ -641,7 +642,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 
 		private void Initialize()
 		{
-			base.Initialize(new CreateProxyDelegate(CreateProxy), new DestroyProxyDelegate(DestroyProxy));
+			base.Initialize(new ApplicationManager.CreateProxyDelegate(CreateProxy), new ApplicationManager.DestroyProxyDelegate(DestroyProxy));
 			base.ExitEnabler = this;
 			m_librarySerializer = new iTunesLibrarySerializer(DatabaseFilePath, m_privatePlaylistName);
 			CreateTimer();

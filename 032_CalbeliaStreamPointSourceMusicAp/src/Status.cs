@@ -11,6 +11,8 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		Playing,
 		Finished,
 		Error,
+		Stopping,
+		Undefined,
 		IsStopped = Stopped, IsPaused = Paused, IsPlaying = Playing, Started = Playing, Ended = Finished, PlaybackError = Error
 	}
 }

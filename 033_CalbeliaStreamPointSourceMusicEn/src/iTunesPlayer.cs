@@ -10,7 +10,6 @@ using Log = Calbelia.Diagnostics.Log.Log;
 using Math = System.Math;
 
 
-using Calbelia.StreamPoint.Engine;
 namespace Calbelia.StreamPoint.Source.Music.Engine
 {
     /// <summary>

@@ -96,9 +96,16 @@ namespace Calbelia.StreamPoint.Runtime
 			{
 				if (m_proxy == null)
 					return;
-				m_proxy = null;
-				if (m_destroyProxy != null)
-					m_destroyProxy();
+				// The destroy delegate still reaches the program through the proxy.
+				try
+				{
+					if (m_destroyProxy != null)
+						m_destroyProxy();
+				}
+				finally
+				{
+					m_proxy = null;
+				}
 			}
 		}
 

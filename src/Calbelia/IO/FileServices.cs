@@ -21,5 +21,15 @@ namespace Calbelia.IO
 				return true;
 			}
 		}
+
+		/// <summary>Clears the read-only, hidden and system attributes that keep a file from being deleted or overwritten.</summary>
+		public static void EnableDeletion(string filePath)
+		{
+			if (filePath == null)
+				throw new ArgumentNullException("filePath");
+			if (!File.Exists(filePath))
+				throw new ArgumentException(string.Format("No file {0}", filePath), "filePath");
+			File.SetAttributes(filePath, File.GetAttributes(filePath) & ~(FileAttributes.ReadOnly | FileAttributes.Hidden | FileAttributes.System));
+		}
 	}
 }

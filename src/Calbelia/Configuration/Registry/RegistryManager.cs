@@ -1,0 +1,62 @@
+using System;
+
+namespace Calbelia.Configuration.Registry
+{
+	/// <summary>
+	/// Settings in the registry. A key is the full path of a value, hive first
+	/// ("HKEY_CURRENT_USER\Software\...\Name"); a path ending with a backslash names the key's
+	/// default value.
+	/// </summary>
+	public class RegistryManager : IConfiguration
+	{
+		public string GetString(string key, string defaultValue)
+		{
+			object value = GetValue(key);
+			return value == null ? defaultValue : value.ToString();
+		}
+
+		public bool GetBoolean(string key, bool defaultValue)
+		{
+			object value = GetValue(key);
+			if (value == null)
+				return defaultValue;
+			if (value is int)
+				return (int)value != 0;
+			bool result;
+			if (bool.TryParse(value.ToString(), out result))
+				return result;
+			int number;
+			return int.TryParse(value.ToString(), out number) ? number != 0 : defaultValue;
+		}
+
+		public int GetInteger(string key, int defaultValue)
+		{
+			object value = GetValue(key);
+			if (value is int)
+				return (int)value;
+			int result;
+			return value != null && int.TryParse(value.ToString(), out result) ? result : defaultValue;
+		}
+
+		public void SetInteger(string key, int value)
+		{
+			int separator = key.LastIndexOf('\\');
+			Microsoft.Win32.Registry.SetValue(key.Substring(0, separator), key.Substring(separator + 1), value, Microsoft.Win32.RegistryValueKind.DWord);
+		}
+
+		private static object GetValue(string key)
+		{
+			int separator = key.LastIndexOf('\\');
+			if (separator <= 0)
+				return null;
+			try
+			{
+				return Microsoft.Win32.Registry.GetValue(key.Substring(0, separator), key.Substring(separator + 1), null);
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+	}
+}
