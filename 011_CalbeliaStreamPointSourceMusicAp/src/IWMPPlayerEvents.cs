@@ -5,7 +5,6 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 	using System.Runtime.Remoting.Lifetime;
 	using Calbelia.Timers;
 	using Calbelia.Diagnostics.Log;
-	using Calbelia.Runtime.Timers;
 
 	using Calbelia.StreamPoint.Source.Music.Applications.Core;
 

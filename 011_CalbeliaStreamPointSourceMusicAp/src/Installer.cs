@@ -5,6 +5,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 	using System.ComponentModel;
 	using System.Configuration.Install;
 	using System.Diagnostics;
+	using Process = System.Diagnostics.Process;
 	using System.Reflection;
 
 	using Calbelia.Diagnostics;

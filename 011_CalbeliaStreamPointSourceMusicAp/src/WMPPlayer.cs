@@ -9,7 +9,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 	using Calbelia.Diagnostics.DesignByContract;
 	using Calbelia.Configuration.Registry;
 	using Calbelia.Configuration;
+	using IConfiguration = Calbelia.Configuration.IConfiguration;
 	using System.Threading;
+	using AutoResetEvent = System.Threading.AutoResetEvent;
 	using Calbelia.StreamPoint.Source.Music.Applications.Core;
 	using Calbelia.Timers;
 	using Calbelia.StreamPoint.Runtime;

@@ -177,22 +177,22 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 		{
 			// Events are forwarded to remote clients through BeginRaiseEvent, so the player's
 			// event thread does not wait on them.
-			BeginRaiseEvent((int)Events.Blocked, sender, args);
+			BeginRaiseEvent((int)WMPPlayerServerEvents.PlayerBlocked, sender, args);
 		}
 
 		private void OnError(object sender, ErrorEventArgs args)
 		{
-			BeginRaiseEvent((int)Events.Error, sender, args);
+			BeginRaiseEvent((int)WMPPlayerServerEvents.Error, sender, args);
 		}
 
 		private void OnFinished(object sender, EventArgs e)
 		{
-			BeginRaiseEvent((int)Events.Finished, sender, e);
+			BeginRaiseEvent((int)WMPPlayerServerEvents.Finished, sender, e);
 		}
 
 		private void OnStreaming(object sender, StreamingEventArgs e)
 		{
-			BeginRaiseEvent((int)Events.Streaming, sender, e);
+			BeginRaiseEvent((int)WMPPlayerServerEvents.Streaming, sender, e);
 		}
 		#endregion
 

@@ -305,7 +305,42 @@ namespace Calbelia.StreamPoint.Runtime
 				if (file == null || string.Compare(file, path, true) == 0)
 					found.Add(process);
 			}
+			if (Type.GetType("Mono.Runtime") != null)
+				foreach (string host in MonoHosts)
+					foreach (Process process in Process.GetProcessesByName(host))
+						if (RunsAssembly(process, path))
+							found.Add(process);
 			return (Process[])found.ToArray(typeof(Process));
+		}
+
+		private static readonly string[] MonoHosts = { "mono", "mono-sgen" };
+
+		/// <summary>
+		/// Under Mono a .NET program runs in the runtime's process: it is found by the assembly
+		/// named on that process's command line (by full path when the path is rooted).
+		/// </summary>
+		private static bool RunsAssembly(Process process, string path)
+		{
+			string[] arguments;
+			try
+			{
+				arguments = File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0');
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+			bool rooted = System.IO.Path.IsPathRooted(path);
+			for (int i = 1; i < arguments.Length; i++)
+			{
+				string argument = arguments[i];
+				if (argument.StartsWith("-"))
+					continue;
+				return rooted
+					? string.Compare(argument, path, true) == 0
+					: string.Compare(System.IO.Path.GetFileName(argument), System.IO.Path.GetFileName(path), true) == 0;
+			}
+			return false;
 		}
 
 		private static bool HasExited(Process process)
