@@ -18,7 +18,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
    /// <summary>
    /// Represents Windows MediaPlayer application.
    /// </summary>
-   public class WMPApplication: MusicApplicationBase
+   public class WMPApplication: MusicApplicationBase, IMusicApplication
    {
       /// <summary>
       /// Instantiates a new Windows MediaPlayer application object.

@@ -12,7 +12,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
    /// <summary>
    /// Represents the windows Media Player music applications part of type library.
    /// </summary>
-   public class WMPLibrary: MusicLibraryBase
+   public class WMPLibrary: MusicLibraryBase, IMusicLibrary, ICancelable
    {
       /// <summary>
       /// Semicolon-separated list of names.

@@ -9,7 +9,6 @@ using Calbelia.Diagnostics.Log;
 using Calbelia.Resources;
 using Calbelia.Configuration;
 using Calbelia.Configuration.Registry;
-using Calbelia.Reflection;
 using Calbelia.Runtime.Remoting;
 
 using Calbelia.StreamPoint;
@@ -30,7 +29,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 	/// Summary description for WMPPlayer.
 	/// </summary>
 
-	public class WMPPlayer : MusicPlayerBase
+	public class WMPPlayer : MusicPlayerBase, IMusicPlayer, IAudioSource, IVolume
 	{
 		private const int SuscribeTimeout    = 5000;
 		

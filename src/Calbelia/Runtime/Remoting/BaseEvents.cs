@@ -6,6 +6,10 @@ namespace Calbelia.Runtime.Remoting
 	/// </summary>
 	public enum BaseEvents
 	{
-		PostConsoleDisconnect = -1
+		PostConsoleDisconnect = -1,
+		/// <summary>The sender starts being disposed.</summary>
+		Disposing = -2,
+		/// <summary>A published object is withdrawn from its clients (its server ends).</summary>
+		ServerDisposed = -3
 	}
 }

@@ -232,6 +232,7 @@ namespace Calbelia.Runtime.Remoting
 			if (m_disposed)
 				return;
 			m_disposed = true;
+			RaiseEvent((int)BaseEvents.Disposing, this);
 			Dispose(true);
 			GC.SuppressFinalize(this);
 		}

@@ -69,6 +69,7 @@ namespace Calbelia.Runtime.Remoting
 		{
 			if (disposing && m_serviceType != null)
 			{
+				RaiseEvent((int)BaseEvents.ServerDisposed, this);
 				lock (s_published)
 				{
 					s_published.Remove(m_serviceType.Name);
