@@ -9,6 +9,7 @@ using Calbelia.Diagnostics.DesignByContract;
 using Calbelia.IO;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
+using Calbelia.StreamPoint.Source.Music.Applications.MusicMatch;
 using Calbelia.StreamPoint.Source.Music.Core;
 using Log = Calbelia.Diagnostics.Log.Log;
 

@@ -13,7 +13,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
    /// <summary>
    /// Represents the MusicMatchJukebox music applications part of type player.
    /// </summary>
-    public class MusicMatchPlayer: MusicPlayerBase
+    public class MusicMatchPlayer: MusicPlayerBase, IMusicPlayer, IAudioSource, IVolume
    {
       /// <summary>
       /// MusicMatchPlayer constructor.
@@ -28,7 +28,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          base(
             parent,
             configuration,
-            MusicApplicationIds.WMP,
+            MusicApplicationIds.MusicMatch,
             music)
       {
          // Event handlers are attached here, so the MusicMatch instance of the parent must already
@@ -130,7 +130,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
       /// </summary>
       public void SeekForward()
       {
-         MusicMatch.Post(Commands.Forward);
+         MusicMatch.Post(Applications.MusicMatch.Commands.Forward);
       }
 
       /// <summary>
@@ -138,7 +138,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
       /// </summary>
       public void SeekBackward()
       {
-         MusicMatch.Post(Commands.Rewind);
+         MusicMatch.Post(Applications.MusicMatch.Commands.Rewind);
       }
 
       /// <summary>
@@ -175,7 +175,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          Require.IsNotEmpty(track.Url);
          // The track is addressed only by its URL, so an empty URL is rejected before the command
          // is posted.
-         MusicMatch.Post(Commands.PlayTrack, track.Url);
+         MusicMatch.Post(Applications.MusicMatch.Commands.PlayTrack, track.Url);
       }
 
       /// <summary>
@@ -187,7 +187,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          Require.IsNotNull(radio);
          Require.IsNotEmpty(radio.Url);
          // Radio stations are played by URL through a separate command from tracks.
-         MusicMatch.Post(Commands.PlayRadio, radio.Url);
+         MusicMatch.Post(Applications.MusicMatch.Commands.PlayRadio, radio.Url);
       }
 
       /// <summary>
@@ -196,7 +196,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
       /// </summary>
       public void Pause()
       {
-         MusicMatch.Post(Commands.Pause);
+         MusicMatch.Post(Applications.MusicMatch.Commands.Pause);
       }
 
       /// <summary>
@@ -205,7 +205,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
       /// </summary>
       public void Stop()
       {
-         MusicMatch.Post(Commands.Stop);
+         MusicMatch.Post(Applications.MusicMatch.Commands.Stop);
       }
 
       /// <summary>
@@ -218,7 +218,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
       {
          // Posts the same command as Stop; completion is signalled later through the jukebox
          // events, not by this call.
-         MusicMatch.Post(Commands.Stop);
+         MusicMatch.Post(Applications.MusicMatch.Commands.Stop);
       }
 
       /// <summary>
@@ -268,7 +268,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          int mixerIndex = GetMixerIndex(mixerList, target.FriendlyName);
          // The call fails the contract when no mixer name prefixes the target's friendly name.
          Require.IsTrue(mixerIndex != -1);
-         MusicMatch.Post(Commands.SetOutputMixer, mixerIndex.ToString());
+         MusicMatch.Post(Applications.MusicMatch.Commands.SetOutputMixer, mixerIndex.ToString());
       }
 
       private void OnError(object sender, ErrorEventArgs e)
@@ -314,7 +314,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          // Sends Play again only when the last known status was Playing.
          if (Status == Status.Playing)
          {
-            MusicMatch.Post(Commands.Play);
+            MusicMatch.Post(Applications.MusicMatch.Commands.Play);
          }
       }
 
@@ -337,7 +337,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          {
             // The command is posted before the cached level is updated, so the getter returns the
             // requested value, not one read back from the jukebox.
-            MusicMatch.Post(Commands.Volume, value.ToString());
+            MusicMatch.Post(Applications.MusicMatch.Commands.Volume, value.ToString());
             m_level = value;
          }
       }
@@ -357,7 +357,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             // The assigned value is ignored; every set toggles both the cached flag and the
             // jukebox mute state.
             m_mute = !m_mute;
-            MusicMatch.Post(Commands.Mute);
+            MusicMatch.Post(Applications.MusicMatch.Commands.Mute);
          }
       }
 

@@ -6,7 +6,7 @@ namespace Calbelia.Win32
 	/// The handle of a native window; <see cref="NullWindow"/> when there is none.
 	/// </summary>
 	[Serializable]
-	public class NativeWindowHandle
+	public class NativeWindowHandle : System.Windows.Forms.IWin32Window
 	{
 		public static readonly NativeWindowHandle NullWindow = new NativeWindowHandle(IntPtr.Zero);
 
