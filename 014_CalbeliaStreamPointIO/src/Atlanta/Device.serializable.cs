@@ -163,7 +163,8 @@ namespace Calbelia.StreamPoint.IO.Atlanta
         DeviceEvent1Model = SendEventByte,
         DeviceEvent2Model = SendEventWord,
         DeviceEvent4Model = SendEventVariable,
-        DeviceEvent5Model = SendEventTriplet
+        DeviceEvent5Model = SendEventTriplet,
+        Response = Reply
     }
 
     // The Saga tokens by the device model they belong to, as the IO server sends them.
@@ -239,6 +240,7 @@ namespace Calbelia.StreamPoint.IO.Atlanta
         EventNonReported = PowerModeRequest,
         MediaSetEnabled = SwitchMode,
         ChangeDirectory = OpenItem,
-        HideStatusBarScrollMsg = ScrollNormal
+        HideStatusBarScrollMsg = ScrollNormal,
+        MenuItemSelected = 0xD1       // parameters = action code, item virtual address
     }
 }
