@@ -48,6 +48,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
         }
 
         [Test]
+        [Platform("Win", Reason = "file URLs of Windows drives: Mono's Uri reads them as Unix paths")]
         public void DecodingPath()
         {
             string path = @"file://localhost/D:/Dev/SampleMedia/Music/10k/1k/Butch%20Walker/Letters/04%20-%20%231%20Summer%20Jam%20-%20Butch%20Walker.mp3";
@@ -64,6 +65,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
         }
 
         [Test]
+        [Platform("Win", Reason = "file URLs of Windows drives: Mono's Uri reads them as Unix paths")]
         public void Tracks()
         {
             IMusicTrackCollection tracks = m_serializer.Tracks;
@@ -90,6 +92,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
         }
 
         [Test]
+        [Platform("Win", Reason = "file URLs of Windows drives: Mono's Uri reads them as Unix paths")]
         public void PlaylistsWithTrackCachePrefilled()
         {
             // Reading tracks first fills the track cache, so the playlist checks then run against

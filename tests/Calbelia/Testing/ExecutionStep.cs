@@ -21,7 +21,7 @@ namespace Calbelia.Testing
 		{
 		}
 
-		public ExecutionStep(string method, object[] parameters) : this(method, parameters, null)
+		public ExecutionStep(string method, params object[] parameters) : this(method, parameters, null)
 		{
 		}
 

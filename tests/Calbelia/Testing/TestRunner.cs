@@ -88,6 +88,27 @@ namespace Calbelia.Testing
 			get { return m_computeMemory; }
 			set { m_computeMemory = value; }
 		}
+
+		private DateTime m_start, m_step;
+		private long m_startMemory, m_stepMemory;
+
+		public void Start()
+		{
+			m_startMemory = m_stepMemory = GC.GetTotalMemory(true);
+			m_start = m_step = DateTime.Now;
+		}
+
+		/// <summary>Marks the end of the measured work.</summary>
+		public void Step()
+		{
+			m_step = DateTime.Now;
+			m_stepMemory = GC.GetTotalMemory(false);
+		}
+
+		public TimeSpan ElapsedSinceStart { get { return m_step - m_start; } }
+		public long UsedMemorySinceStart { get { return m_stepMemory - m_startMemory; } }
+		/// <summary>What is still held after a full collection.</summary>
+		public long LeakingMemorySinceStart { get { return GC.GetTotalMemory(true) - m_startMemory; } }
 	}
 
 	public sealed class Functions

@@ -1,5 +1,4 @@
 using NUnit.Framework;
-using EasyMock;
 
 namespace Calbelia.StreamPoint.Source.Music.Engine.Application.MusicApplications.MusicMatch.Library
 {
