@@ -1,6 +1,5 @@
 using System;
 using NUnit.Framework;
-using EasyMock;
 using WMPLib;
 using System.IO;
 using System.Threading;
