@@ -265,7 +265,7 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			{
 				try
 				{
-					return File.ReadAllText("/proc/" + process.Id + "/cmdline").Contains(ServerName);
+					return File.ReadAllText("/proc/" + process.Id + "/cmdline").Contains(Path.Combine(TestContext.CurrentContext.TestDirectory, ServerName));
 				}
 				catch (Exception)
 				{
