@@ -9,6 +9,7 @@ namespace Calbelia.Win32
 
 		public enum WindowMessage
 		{
+			WM_CLOSE = 0x0010,
 			WM_QUIT = 0x0012,
 		}
 

@@ -44,6 +44,12 @@ namespace Calbelia.Win32
 			return UnsafeNativeMethods.PostMessage(m_handle, (int)message, IntPtr.Zero, IntPtr.Zero);
 		}
 
+		/// <summary>Asks the window to close, as its close box does.</summary>
+		public bool Close()
+		{
+			return PostMessage(Constants.WindowMessage.WM_CLOSE);
+		}
+
 		/// <summary>
 		/// The visible top-level windows without owner of a process.
 		/// </summary>

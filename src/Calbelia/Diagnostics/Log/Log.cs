@@ -21,7 +21,7 @@ namespace Calbelia.Diagnostics.Log
 		private static bool s_errorFeedback = false;
 		private static Hashtable s_timers = Hashtable.Synchronized(new Hashtable());
 
-		private bool m_enabled = true;
+		private static bool s_enabled = true;
 
 		public Log()
 		{
@@ -34,16 +34,16 @@ namespace Calbelia.Diagnostics.Log
 			set { s_errorFeedback = value; }
 		}
 
-		/// <summary>Turns this instance's output on or off.</summary>
-		public bool Enabled
+		/// <summary>Turns the output of every instance on or off.</summary>
+		public static bool Enabled
 		{
-			get { return m_enabled; }
-			set { m_enabled = value; }
+			get { return s_enabled; }
+			set { s_enabled = value; }
 		}
 
-		public bool IsInfoEnabled { get { return m_enabled && s_level >= Level.Info; } }
+		public bool IsInfoEnabled { get { return s_enabled && s_level >= Level.Info; } }
 
-		public bool IsVerboseEnabled { get { return m_enabled && s_level >= Level.Verbose; } }
+		public bool IsVerboseEnabled { get { return s_enabled && s_level >= Level.Verbose; } }
 
 		private static Level ReadLevel()
 		{
@@ -106,10 +106,10 @@ namespace Calbelia.Diagnostics.Log
 		public void Info(object message) { if (IsInfoEnabled) Write("Info", message == null ? "" : message.ToString()); }
 		public void Info(string format, params object[] args) { if (IsInfoEnabled) Write("Info", Format(format, args)); }
 		public void LogInfo(string format, params object[] args) { Info(format, args); }
-		public void DoLog(string format, params object[] args) { if (m_enabled) Write("Log", Format(format, args)); }
+		public void DoLog(string format, params object[] args) { if (s_enabled) Write("Log", Format(format, args)); }
 
-		public void Warning(Exception exception) { if (m_enabled) Write("Warning", Describe(exception)); }
-		public void Warning(string format, params object[] args) { if (m_enabled) Write("Warning", Format(format, args)); }
+		public void Warning(Exception exception) { if (s_enabled) Write("Warning", Describe(exception)); }
+		public void Warning(string format, params object[] args) { if (s_enabled) Write("Warning", Format(format, args)); }
 		public void LogWarning(Exception exception) { Warning(exception); }
 		public void LogWarning(string format, params object[] args) { Warning(format, args); }
 
@@ -119,7 +119,7 @@ namespace Calbelia.Diagnostics.Log
 
 		private void WriteError(bool feedback, string text)
 		{
-			if (!m_enabled)
+			if (!s_enabled)
 				return;
 			Write("Error", text);
 			if (feedback && s_errorFeedback)

@@ -1,6 +1,5 @@
 using System;
 using NUnit.Framework;
-using EasyMock;
 
 using Calbelia.Diagnostics.Log;
 using Calbelia.StreamPoint.Runtime;
