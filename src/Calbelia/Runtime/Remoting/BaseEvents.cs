@@ -7,6 +7,9 @@ namespace Calbelia.Runtime.Remoting
 	public enum BaseEvents
 	{
 		PostConsoleDisconnect = -1,
-		Disposing = -2
+		/// <summary>The sender starts being disposed.</summary>
+		Disposing = -2,
+		/// <summary>A published object is withdrawn from its clients (its server ends).</summary>
+		ServerDisposed = -3
 	}
 }
