@@ -4,7 +4,6 @@ using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core.UI;
 using Calbelia.StreamPoint.Device.Core;
 using Calbelia.StreamPoint.Source.Core;
-using Calbelia.Util;
 using System.Reflection;
 using System.IO;
 using System.Xml;

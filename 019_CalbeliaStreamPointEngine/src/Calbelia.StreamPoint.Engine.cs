@@ -9,8 +9,7 @@ namespace Calbelia.StreamPoint.Engine
     using Core.UI;
     using Diagnostics.Log;
     using IO;
-    using Runtime.Remoting;
-    using ProcessExplorer;
+    using Calbelia.Runtime.Remoting;
     using StreamPoint.Source.Engine;
     using StreamPoint.Source.Music.Engine;
     using Timer = System.Windows.Forms.Timer;
@@ -85,7 +84,7 @@ namespace Calbelia.StreamPoint.Engine
 
         }
 
-        private StreamPoint.Component StreamPoint { get { return global::Calbelia.StreamPoint.Component.Instance; } }
+        private StreamPoint.Engine.Component StreamPoint { get { return global::Calbelia.StreamPoint.Engine.Component.Instance; } }
 
         private StreamPoint.Source.Music.Engine.IMusic MusicEngine { get { return StreamPoint.Sources["Music"] as StreamPoint.Source.Music.Engine.IMusic; } }
 

@@ -129,7 +129,7 @@ using Diagnostics.Log;
 
         private Timer m_afterLaunchUpdateTimer;
 
-        private StreamPoint.Component StreamPoint { get { return global::Calbelia.StreamPoint.Component.Instance; } }
+        private StreamPoint.Engine.Component StreamPoint { get { return global::Calbelia.StreamPoint.Engine.Component.Instance; } }
         private StreamPointConfiguration StreamPointConfiguration { get { return StreamPoint.Configuration as StreamPointConfiguration; } }
 
         /// <summary>

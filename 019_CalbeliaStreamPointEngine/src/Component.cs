@@ -4,18 +4,13 @@ using Calbelia.Diagnostics;
 using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core;
-using Calbelia.StreamPoint.Core.ExtensionProxies;
 using Calbelia.StreamPoint.Device.Core;
-using Calbelia.StreamPoint.Device.Engine;
-using Calbelia.StreamPoint.Device.Engine.Server;
 using Calbelia.StreamPoint.Device.MediaRemote.UI;
 using Calbelia.StreamPoint.Engine.Pluggable;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Source.Engine;
 using Calbelia.StreamPoint.Source.Music.Engine;
-using Calbelia.StreamPoint.UI;
-using Calbelia.StreamPoint.UI.Service;
 using Calbelia.UI.CommandLine;
 using Calbelia.Windows.Forms;
 using System;
@@ -32,7 +27,7 @@ namespace Calbelia.StreamPoint.Engine
 
         #region Fields
         [NonSerialized] static Component m_instance;
-        [NonSerialized] static Log.Log Log = new Log.Log();
+        [NonSerialized] static Diagnostics.Log.Log Log = new Diagnostics.Log.Log();
         const string ShowMonitorWindowOption = "m";
         const string ShowSettingsWindowOption = "c";
         const string DelayOption = "d";

@@ -6,7 +6,6 @@ namespace Calbelia.StreamPoint.Engine
 	using Calbelia.StreamPoint.IO;
 	using Calbelia.StreamPoint.IO.Server;
 	using Calbelia.StreamPoint.Device.MediaRemote;
-	using Calbelia.StreamPoint.Device.MediaRemote.Remoting;
 	using Calbelia.Runtime.Remoting;
 	using Calbelia.StreamPoint.Engine;
 	using Calbelia.Diagnostics.Log;
