@@ -22,6 +22,6 @@ namespace Calbelia.StreamPoint.Core
         public virtual void OnOpened() { }
         public virtual void OnClosing() { }
         public virtual void OnClosed() { }
-        public virtual void OnExecute(object[] args) { }
+        public virtual void OnExecute(params object[] args) { }
     }
 }

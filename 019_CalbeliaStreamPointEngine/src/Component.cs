@@ -5,7 +5,6 @@ using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Device.Core;
-using Calbelia.StreamPoint.Device.MediaRemote.UI;
 using Calbelia.StreamPoint.Engine.Pluggable;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Core;
@@ -318,7 +317,7 @@ namespace Calbelia.StreamPoint.Engine
 
         private void OnNewDevice(object sender, EventArgs args)
         {
-            IDevice newDevice = (args as NewDeviceArgs).Device;
+            IO.IDevice newDevice = (args as NewDeviceArgs).Device;
             if (newDevice is IAtlantaMediaRemote)
             {
                 // Only media remotes are tracked for firmware versions. Every device type is still
@@ -364,7 +363,7 @@ namespace Calbelia.StreamPoint.Engine
                 RegistryHelper.CurrentMediaRemote.FWVersion = atlanta.FirmwareVersion.ToString();
                 RegistryHelper.CurrentMediaRemote.DFUVersion = atlanta.GetDeviceCapabilities().DfuVersion;
             }
-            catch (DeviceNotAvailableException) {/*The device was disconnected*/}
+            catch (Calbelia.IO.DeviceNotAvailableException) {/*The device was disconnected*/}
             catch (Exception e) { Log.Error(e);}
         }
 

@@ -30,7 +30,7 @@ namespace Calbelia.StreamPoint.Engine
 
 			// Subscribes to the device manager's receiver; the NewDevice handler is attached only
 			// once the subscription callback fires.
-			EventReceiver.Get(Calbelia.StreamPoint.Engine.StreamPointEngine.Instance.DeviceManager).Subscribe(new EventHandler(OnDeviceManagerSubscribe));
+			EventReceiver.Get(Calbelia.StreamPoint.StreamPointEngine.Instance.DeviceManager).Subscribe(new EventHandler(OnDeviceManagerSubscribe));
 		}
 
 		protected override void Dispose(bool disposing)
@@ -89,7 +89,7 @@ namespace Calbelia.StreamPoint.Engine
 			Calbelia.StreamPoint.IO.IDeviceManager deviceManager = (sender as Calbelia.StreamPoint.IO.IDeviceManager);
 			EventReceiver deviceReceiver = EventReceiver.Get(deviceManager);
 			// NewDevice is the only event wired here; other device manager events are ignored.
-			deviceReceiver.SubscribeEvent((int) IO.DeviceManagerEvents.NewDevice, new EventHandler(OnNewDevice));
+			deviceReceiver.SubscribeEvent((int) IO.DeviceManagerEvent.NewDevice, new EventHandler(OnNewDevice));
 		}
 
 		private void OnNewDevice(object sender, EventArgs args)

@@ -30,6 +30,14 @@ namespace Calbelia.StreamPoint.Core.UI
             get { return m_resourceTable.GetString("HelpFileAccessError"); }
         }
 
+        /// <summary>
+        /// Message shown when the updater program cannot be started.
+        /// </summary>
+        public static string CalbeliaUpdaterFileAccessError
+        {
+            get { return m_resourceTable.GetString("CalbeliaUpdaterFileAccessError"); }
+        }
+
         private static IResourceTable m_resourceTable;
     }
 }
