@@ -36,10 +36,13 @@ namespace Calbelia.IO
 			return path;
 		}
 
-		/// <summary>Creates the folder of a file path (or the folder a path ending with a separator names).</summary>
+		/// <summary>
+		/// Creates the folder of a file path (or the folder a path ending with a separator names).
+		/// Backslashes separate folders too, as in the program's own paths.
+		/// </summary>
 		public static void EnsureFolderExists(string path)
 		{
-			string folder = Path.GetDirectoryName(path);
+			string folder = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
 			if (folder != null && folder.Length > 0 && !Directory.Exists(folder))
 				Directory.CreateDirectory(folder);
 		}
