@@ -15,9 +15,8 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		FileSystem,
 		DirectX,
 		Rhapsody,
-		General, Memory, Radio,
-		None,
-		ITunes = iTunes, WindowsMediaPlayer = WMP, LocalPlayer = DirectX, Unknown = None
+		General, Memory, Radio, WindowsMediaPlayer, YahooMusicEngine, Tapper, Ksmedia1,
+		None
 	}
 	#endregion
 	

@@ -772,7 +772,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 // file changed after the last aggregation date.
                 return m_fileSystemSerializer.OneRepositoryHasChangedAfter(
                     LastAggregatedOn,
-                    Configuration.FileIndexFilePath, IncludeSubfolders, PlaylistsAggregationEnabled);
+                    Calbelia.StreamPoint.Core.Configuration.FileIndexFilePath, IncludeSubfolders, PlaylistsAggregationEnabled);
             }
         }
 
@@ -816,14 +816,14 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                 if (AggregationMode == AggregationMode.Never)
                 {
                     // Get rid of the index file.
-                    File.Delete(Configuration.FileIndexFilePath);
+                    File.Delete(Calbelia.StreamPoint.Core.Configuration.FileIndexFilePath);
 
                     // Inherited method.
                     base.AggregationFinished();
                 }
                 else
                 {
-                    m_fileSystemSerializer.SaveIndex(Configuration.FileIndexFilePath);
+                    m_fileSystemSerializer.SaveIndex(Calbelia.StreamPoint.Core.Configuration.FileIndexFilePath);
                     // Inherited method.
                     base.AggregationFinished();
                 }

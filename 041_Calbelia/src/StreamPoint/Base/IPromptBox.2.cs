@@ -16,7 +16,8 @@ namespace Calbelia.StreamPoint.Base
 		SkipSongSkipAllRetryStop	= 7,
 		RetryCancel					= 8,
 		RetryCancelSelectRoom		= 9,
-		Default						= Unused
+		Default						= Unused,
+		OK = Ok, RetryDisabled = RetrySongStopAll, RetrySkipAvailable = SkipSongRetrySongStopAll, RetryOKAvailable = RetryCancel
 	}
 
 	public enum PromptType : int
@@ -27,6 +28,7 @@ namespace Calbelia.StreamPoint.Base
 		PCControlMode = 3,
 		NowPlaying   = 4,
 		Pass		 = Prompt,
+		DialogBox = Prompt,
 	}
 
 	public enum PromptAnswer : int
@@ -52,7 +54,8 @@ namespace Calbelia.StreamPoint.Base
 		/// </summary>
 		Terminated	  = 12,
 		Interrupted	  = 13,
-		Shutdown	  = Terminated
+		Shutdown	  = Terminated,
+		NotAnswered = Undef, OK = Ok, Dismissed = Terminated
 	}
 	#endregion
 
