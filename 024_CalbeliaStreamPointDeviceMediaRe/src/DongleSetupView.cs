@@ -243,7 +243,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			EventReceiver deviceManagerEventReceiver = EventReceiver.Get(deviceManager);
 			// Only new devices are watched; a receiver already known to the device manager before
 			// this point raises no NewDevice here, so the view keeps showing "not detected".
-			deviceManagerEventReceiver.SubscribeEvent(DeviceManagerEvents.NewDevice, new EventHandler(OnNewDevice));
+			deviceManagerEventReceiver.SubscribeEvent((int)DeviceManagerEvent.NewDevice, new EventHandler(OnNewDevice));
 		}
 
 		private void OnNewDevice(object sender, EventArgs args)
@@ -284,9 +284,9 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			// The extra arguments, true and this, are passed on each subscription; the existing
 			// comment above says the callback runs on the main thread, so the handlers below may
 			// touch controls directly.
-			deviceEventReceiver.SubscribeEvent(DeviceEvents.Connected,
+			deviceEventReceiver.SubscribeEvent((int)DeviceEvent.Connected,
 				new EventHandler(OnDeviceConnected), true, this);
-			deviceEventReceiver.SubscribeEvent(DeviceEvents.Disconnected,
+			deviceEventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected,
 				new EventHandler(OnDeviceDisconnected), true, this);
 		}
 

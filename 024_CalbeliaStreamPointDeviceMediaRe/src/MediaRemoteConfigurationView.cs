@@ -993,7 +993,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
       IDeviceManager deviceManager = sender as IDeviceManager;
 
       EventReceiver eventReceiver = EventReceiver.Get( deviceManager );
-      eventReceiver.SubscribeEvent( DeviceManagerEvents.NewDevice, new EventHandler( this.OnNewDevice ) );
+      eventReceiver.SubscribeEvent( (int)DeviceManagerEvent.NewDevice, new EventHandler( this.OnNewDevice ) );
     }
 
     /// <summary>
@@ -1022,8 +1022,8 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
       Calbelia.StreamPoint.IO.IDevice device = sender as Calbelia.StreamPoint.IO.IDevice;
     
       EventReceiver eventReceiver = EventReceiver.Get( device );
-      eventReceiver.SubscribeEvent( DeviceEvents.ConnectedEvent, new EventHandler( this.OnDeviceConnected ), true, this );
-      eventReceiver.SubscribeEvent( DeviceEvents.DisconnectedEvent, new EventHandler( this.OnDeviceDisconnected ), true, this );
+      eventReceiver.SubscribeEvent( (int)DeviceEvent.Connected, new EventHandler( this.OnDeviceConnected ), true, this );
+      eventReceiver.SubscribeEvent( (int)DeviceEvent.Disconnected, new EventHandler( this.OnDeviceDisconnected ), true, this );
     }
 
     /// <summary>

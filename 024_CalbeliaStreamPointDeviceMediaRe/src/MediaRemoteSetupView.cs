@@ -332,7 +332,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			EventReceiver er = EventReceiver.Get(dm);
 
 			// Listen for new devices
-			er.SubscribeEvent((int)IDeviceManager.Events.NewDevice, new EventHandler(OnNewDevice));
+			er.SubscribeEvent((int)DeviceManagerEvent.NewDevice, new EventHandler(OnNewDevice));
 		}
 
 		/// <summary>
@@ -368,8 +368,8 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			EventReceiver er = EventReceiver.Get(sender as IDevice);
 
 			// Listen for connected and disconnected events
-			er.SubscribeEvent((int) IDevice.Events.Connected,    new EventHandler(OnDeviceConnected),    true, this);
-			er.SubscribeEvent((int) IDevice.Events.Disconnected, new EventHandler(OnDeviceDisconnected), true, this);
+			er.SubscribeEvent((int) DeviceEvent.Connected,       new EventHandler(OnDeviceConnected),    true, this);
+			er.SubscribeEvent((int) DeviceEvent.Disconnected, new EventHandler(OnDeviceDisconnected), true, this);
 		}
 
 		/// <summary>

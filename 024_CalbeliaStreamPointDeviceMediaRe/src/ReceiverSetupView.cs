@@ -12,6 +12,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
    using Calbelia.StreamPoint.Core;
    using Calbelia.StreamPoint.IO;
    using Calbelia.StreamPoint.Source.Engine;
+   using IAudioOutput = Calbelia.StreamPoint.Source.Engine.IAudioOutput;
 
    internal class ReceiverSetupView : HardwareSetupView   
    {
@@ -413,7 +414,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
       {
          IDeviceManager deviceManager = sender as IDeviceManager;      
          EventReceiver er = EventReceiver.Get( deviceManager );
-         er.SubscribeEvent( DeviceManagerEvent.NewDevice , new EventHandler( OnNewDevice ) );      
+         er.SubscribeEvent( (int)DeviceManagerEvent.NewDevice , new EventHandler( OnNewDevice ) );      
       }
 
       private void OnNewDevice(object sender, EventArgs args)
@@ -435,9 +436,9 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
          // The extra arguments pass this view with each handler, so the paired, connected and
          // disconnected callbacks are bound to this page; Dispose closes its receiver through
          // EventReceiver.Close.
-         er.SubscribeEvent(DeviceEvent.Paired, new EventHandler(OnDevicePaired), true, this);
-         er.SubscribeEvent(DeviceEvent.Connected, new EventHandler(OnDeviceConnected), true, this);
-         er.SubscribeEvent(DeviceEvent.Disconnected, new EventHandler(OnDeviceDisconnected), true, this);
+         er.SubscribeEvent((int)BluetoothEvent.Paired, new EventHandler(OnDevicePaired), true, this);
+         er.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnDeviceConnected), true, this);
+         er.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnDeviceDisconnected), true, this);
       }
 
       private void OnDevicePaired(object sender, EventArgs args)

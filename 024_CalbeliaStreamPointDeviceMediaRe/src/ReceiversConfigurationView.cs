@@ -6,6 +6,7 @@ using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
 using Calbelia.StreamPoint.Source.Music.Engine;
 using Calbelia.StreamPoint.Source.Engine;
+using IAudioOutput = Calbelia.StreamPoint.Source.Engine.IAudioOutput;
 using Calbelia.Runtime.Remoting;
 
 namespace Calbelia.StreamPoint.Device.MediaRemote.UI
@@ -821,7 +822,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			// The warning appears only when the box is being checked and the application library
 			// is not in manual aggregation; cancelling it unchecks the box.
 			if (application != null && application.Available
-				&& application.Library.AggregationMode != AggregationMode.ManualAggregation
+				&& application.Library.AggregationMode != AggregationMode.Manual
 				&& chkLocalPlaybackWhileStreaming.Checked)
 			{
                 LocalPcPlaybackMessageBox message = new LocalPcPlaybackMessageBox();
@@ -837,7 +838,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 		{
 			IDeviceManager deviceManager = sender as IDeviceManager;
 			EventReceiver eventReceiver = EventReceiver.Get((IEventSender)deviceManager);
-			eventReceiver.SubscribeEvent(DeviceManagerEventIds.Plugged, new EventHandler(OnNewDevice));
+			eventReceiver.SubscribeEvent((int)DeviceManagerEvent.NewDevice, new EventHandler(OnNewDevice));
 		}
 
 		private void OnNewDevice(object sender, EventArgs args)
@@ -862,10 +863,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			IDevice device = sender as IDevice;
 			EventReceiver eventReceiver = EventReceiver.Get((IEventSender)device);
 
-			eventReceiver.SubscribeEvent(BluetoothMasterEventIds.BluetoothPeerPatternSynchronized, new EventHandler(OnDeviceRefresh), false, this);
-			eventReceiver.SubscribeEvent(BluetoothMasterEventIds.BluetoothPeerPatternSynchronizationFailed, new EventHandler(OnDeviceRefresh), false, this);
-			eventReceiver.SubscribeEvent(DeviceEventIds.DeviceConnectedEventID, new EventHandler(OnDeviceRefresh), false, this);
-			eventReceiver.SubscribeEvent(DeviceEventIds.DeviceDisconnectedEventID, new EventHandler(OnDeviceRefresh), false, this);
+			eventReceiver.SubscribeEvent((int)BluetoothEvent.Paired, new EventHandler(OnDeviceRefresh), false, this);
+			eventReceiver.SubscribeEvent((int)BluetoothEvent.PairingFailed, new EventHandler(OnDeviceRefresh), false, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnDeviceRefresh), false, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnDeviceRefresh), false, this);
 		}
 
 		private void OnGatewayDongleSubscribe(object sender, EventArgs args)
@@ -873,8 +874,8 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			IDevice device = sender as IDevice;
 			EventReceiver eventReceiver = EventReceiver.Get((IEventSender)device);
 
-			eventReceiver.SubscribeEvent(DeviceEventIds.DeviceConnectedEventID, new EventHandler(OnGatewayDongleConnected), false, this);
-			eventReceiver.SubscribeEvent(DeviceEventIds.DeviceDisconnectedEventID, new EventHandler(OnGatewayDongleDisconnectedConnected), false, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnGatewayDongleConnected), false, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnGatewayDongleDisconnectedConnected), false, this);
 		}
 
 		private void OnDeviceRefresh(object sender, EventArgs args)
