@@ -54,7 +54,7 @@ namespace Calbelia.StreamPoint.Views.Tests
 		}
 
 		/// <summary>Shows the view in a form and checks that every control lies inside it.</summary>
-		private static void AssertLaidOut(ViewBase view)
+		internal static void AssertLaidOut(ViewBase view)
 		{
 			using (Form form = new Form())
 			{
