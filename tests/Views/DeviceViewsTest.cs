@@ -94,6 +94,8 @@ namespace Calbelia.StreamPoint.Views.Tests
 			{
 				ViewBase view = factory.Make(ids[i]);
 				Assert.That(view.GetType().Name, Is.EqualTo(views[i]));
+				// As the dialog shows a page: entered, then laid out (a setup page shows its status image).
+				view.OnEnter();
 				ViewsTest.AssertLaidOut(view);
 			}
 			Assert.Throws<NotSupportedException>(delegate { factory.Make("Unknown"); });
