@@ -160,13 +160,13 @@ namespace Calbelia.StreamPoint.Monitor
             IMemoryPage memoryPage = ((IMemoryBlock)((MenuComponentTag)menuBase.Tag).MemoryObject).Pointer.Page;
 
             // Invalidate existing memory before we try to build a new menu item over existing memory
-            if (memoryPage.PhysicalMemoryState != PhysicalMemoryPageState.NotInPhysicalMemory)
+            if (memoryPage.PhysicalMemoryState != PhysicalMemoryPageState.VirtualOnly)
                 memoryPage.IsDirtyInPhysicalMemory = true;
 
             foreach (IMenuItem menuItem in menuBase.Items)
             {
                 memoryPage = ((IMemoryBlock)((MenuComponentTag)menuItem.Tag).MemoryObject).Pointer.Page;
-                if (memoryPage.PhysicalMemoryState != PhysicalMemoryPageState.NotInPhysicalMemory)
+                if (memoryPage.PhysicalMemoryState != PhysicalMemoryPageState.VirtualOnly)
                     memoryPage.IsDirtyInPhysicalMemory = true;
             }
 
@@ -250,7 +250,7 @@ namespace Calbelia.StreamPoint.Monitor
             IMemoryPage memoryPage = ((IMemoryBlock)(m_memoryObject as IMenuItemCollectionMemoryObject)).Pointer.Page;
             // The read happens only when the page is currently in physical memory. Otherwise
             // nothing is shown.
-            if (memoryPage.PhysicalMemoryState == PhysicalMemoryPageState.InPhysicalMemory)
+            if (memoryPage.PhysicalMemoryState == PhysicalMemoryPageState.Validated)
             {            
                 byte[] data = (m_device as IMediaRemoteDevice).AtlantaMediaRemote.ReadData(memoryPage.PhysicalBaseAddress, 
                     (m_memoryObject as IMenuItemCollectionMemoryObject).SelectedRowOffsetVirtualAddress & 0xFF, 1);
@@ -575,7 +575,7 @@ namespace Calbelia.StreamPoint.Monitor
         public void ExportVirtualMemory()
         {
             IMediaRemoteDevice imrd = m_memoryObject as IMediaRemoteDevice;
-            IVirtualMemoryManager ivmm = imrd.VirtualMemoryManager;
+            IVirtualMemoryManagement ivmm = imrd.VirtualMemoryManager;
 
             m_memoryDisplay.DumpVirtualMemory();
         }

@@ -201,7 +201,7 @@ namespace Calbelia.StreamPoint.Monitor
 		{
 			// The interface is found by assembly-qualified name, so renaming the type or the
 			// Devices.MediaRemote.Engine assembly makes this lookup return null.
-			Type memoryBlockType = Type.GetType("Calbelia.StreamPoint.Device.MediaRemote.IMemoryBlock,Devices.MediaRemote.Engine");
+			Type memoryBlockType = typeof(IMemoryBlock);
 			switch (memberInfo.MemberType)
 			{
 				case MemberTypes.Method:

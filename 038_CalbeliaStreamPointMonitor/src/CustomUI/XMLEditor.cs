@@ -261,7 +261,7 @@ namespace Calbelia.StreamPoint.Monitor.CustomUI
 			m_messageLabel.ForeColor = System.Drawing.Color.Black;
 			// Repaint now so the status shows while the check blocks the UI thread.
 			m_messageLabel.Refresh();
-			if (Xml.XmlUtils.CheckSyntax(m_contentRichTextBox.Text, out errorMessage))
+			if (Xml.XmlUtils.CheckSyntax(m_contentRichTextBox.Text, ref errorMessage))
 			{
 				m_messageLabel.Text = "Syntax OK";
 				m_messageLabel.ForeColor = System.Drawing.Color.Green;

@@ -755,22 +755,22 @@ namespace Calbelia.StreamPoint.Monitor.Device
 			// Set ComboBox Items
 			foreach (SendEventToken sendEvent in Enum.GetValues(typeof(SendEventToken)))
 			{
-				// Only tokens below Page_Fault_Ack_w_No_Page are offered in the send list. Typed
+				// Only tokens below NotifyParam1 (the commands) are offered in the send list. Typed
 				// hexadecimal values can still reach any token.
-				if ((Byte)sendEvent < (Byte)SendEventToken.Page_Fault_Ack_w_No_Page)
+				if ((Byte)sendEvent < (Byte)SendEventToken.NotifyParam1)
 					comboBoxSendEvent.Items.Add(sendEvent);			
 			}
 
 			m_filterTable = new Hashtable();
 			foreach (SendEventToken sendEvent in Enum.GetValues(typeof(SendEventToken)))
 			{
-				// Tokens at or above EVT_GOT_RAW_IR are the incoming event kinds, so the filter
+				// Tokens at or above NotifyParam1 are the incoming event kinds, so the filter
 				// table starts out with each of them enabled (value 1).
-				if ((Byte)sendEvent >= (Byte)SendEventToken.EVT_GOT_RAW_IR)
+				if ((Byte)sendEvent >= (Byte)SendEventToken.NotifyParam1)
 					m_filterTable.Add(sendEvent.ToString(), 1);
 			}
-			m_filterTable.Add(SagaToken.EVT_SAGA_POWERED_ON.ToString(), 1);
-			m_filterTable.Add(SagaToken.EVT_SAGA_PAGE_FAULT.ToString(), 1);
+			m_filterTable.Add(SagaToken.PoweredOn.ToString(), 1);
+			m_filterTable.Add(SagaToken.PageFault.ToString(), 1);
 		}
 
 		#endregion // Overrides
@@ -1251,7 +1251,7 @@ namespace Calbelia.StreamPoint.Monitor.Device
 			SendEventToken token = (SendEventToken)eventArgs.Packet[0];
 
 			// A token missing from the filter table is logged; one present is logged only while
-			// its value is 1. OnLoad fills the table with every token from EVT_GOT_RAW_IR upward,
+			// its value is 1. OnLoad fills the table with every token from NotifyParam1 upward,
 			// plus the powered-on and page-fault tokens, all set to 1, so every event starts out
 			// visible until the filter dialog changes a value.
 			if ( false == m_filterTable.ContainsKey(token.ToString()) || 
@@ -1264,16 +1264,16 @@ namespace Calbelia.StreamPoint.Monitor.Device
 			if (IsDisposed)
 				return;
 			PageFaultArgs eventArgs = args as PageFaultArgs; 
-            if ( false == m_filterTable.ContainsKey(SagaToken.EVT_SAGA_PAGE_FAULT.ToString()) || 
-					1 == (int)(m_filterTable[SagaToken.EVT_SAGA_PAGE_FAULT.ToString()]))
+            if ( false == m_filterTable.ContainsKey(SagaToken.PageFault.ToString()) || 
+					1 == (int)(m_filterTable[SagaToken.PageFault.ToString()]))
                 LogEvent( String.Format( "PageFault : 0x{0:X}", eventArgs.VirtualAddress ) );
 		}
 		private void OnPoweredOn( Object sender, EventArgs args )
 		{
 			if (IsDisposed)
 				return;
-            if ( false == m_filterTable.ContainsKey(SagaToken.EVT_SAGA_POWERED_ON.ToString()) || 
-					1 == (int)(m_filterTable[SagaToken.EVT_SAGA_POWERED_ON.ToString()]))
+            if ( false == m_filterTable.ContainsKey(SagaToken.PoweredOn.ToString()) || 
+					1 == (int)(m_filterTable[SagaToken.PoweredOn.ToString()]))
                 LogEvent( "Powered On" );
 		}
 		#endregion

@@ -78,7 +78,7 @@ namespace Calbelia.StreamPoint.Monitor.Driver
 
 		private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AskIdDialog));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AskIdDialog));
             this.m_descriptionLabel = new System.Windows.Forms.Label();
             this.m_hardwareIdTextBox = new System.Windows.Forms.TextBox();
             this.m_hardwareIdLabel = new System.Windows.Forms.Label();

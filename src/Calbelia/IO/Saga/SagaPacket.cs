@@ -41,7 +41,7 @@ namespace Calbelia.IO
 			get { return m_payload[index]; }
 		}
 
-		public static explicit operator byte[](SagaPacket packet)
+		public static implicit operator byte[](SagaPacket packet)
 		{
 			return packet == null ? null : packet.m_payload;
 		}

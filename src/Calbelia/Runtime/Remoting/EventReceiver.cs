@@ -98,6 +98,11 @@ namespace Calbelia.Runtime.Remoting
 			SubscribeEvent(id, handler, async);
 		}
 
+		public void AddEvent(int id, EventHandler handler, bool async, object owner)
+		{
+			SubscribeEvent(id, handler, async, owner);
+		}
+
 		/// <summary>Unsubscribes every handler of the owner, from every sender.</summary>
 		public static void Close(object owner)
 		{
