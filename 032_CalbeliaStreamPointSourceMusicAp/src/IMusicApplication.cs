@@ -16,7 +16,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		DirectX,
 		Rhapsody,
 		General, Memory, Radio,
-		None
+		None,
+		Winamp,
+		WindowsMedia = WMP
 	}
 	#endregion
 	

@@ -12,6 +12,8 @@ namespace Calbelia.StreamPoint.Monitor
 	using Calbelia.StreamPoint.Source.Music.Engine;
 	using Calbelia.Timers;
 	using Calbelia.StreamPoint.Source.Engine;
+	using Calbelia.StreamPoint.Core.UI;
+	using IAudioOutput = Calbelia.StreamPoint.Source.Engine.IAudioOutput;
 
 	public class MusicPlayersForm : SourceForm
 	{

@@ -46,7 +46,7 @@ namespace Calbelia.StreamPoint.Monitor {
 
         #region instance variables
         private IDevice m_device;
-        private IMediaRemoteDevice m_mediaremote;
+        private Calbelia.StreamPoint.Device.MediaRemote.Component m_mediaremote;
         private System.ComponentModel.IContainer components = null;
         #endregion
 
@@ -66,7 +66,7 @@ namespace Calbelia.StreamPoint.Monitor {
             {
                 lblDvName.Text = m_device.FriendlyName;
                 // The as cast yields null when the client layer is not a media remote device.
-                m_mediaremote = m_device.ClientLayer as IMediaRemoteDevice;
+                m_mediaremote = m_device.ClientLayer as Calbelia.StreamPoint.Device.MediaRemote.Component;
                 ConfigurationBase config = m_mediaremote.Configuration;
                 if (config == null)
                 {

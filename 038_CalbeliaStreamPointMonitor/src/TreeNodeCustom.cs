@@ -199,8 +199,6 @@ namespace Calbelia.StreamPoint.Monitor
 
 		private object RetrieveLinkedObject(MemberInfo memberInfo, object obj)
 		{
-			// The interface is found by assembly-qualified name, so renaming the type or the
-			// Devices.MediaRemote.Engine assembly makes this lookup return null.
 			Type memoryBlockType = typeof(IMemoryBlock);
 			switch (memberInfo.MemberType)
 			{

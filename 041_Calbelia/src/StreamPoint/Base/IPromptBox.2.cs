@@ -26,7 +26,8 @@ namespace Calbelia.StreamPoint.Base
 		Waiting		 = 2,
 		PCControlMode = 3,
 		NowPlaying   = 4,
-		Pass		 = Prompt, DialogBox = Prompt,
+		Pass		 = Prompt, DialogBox = Prompt, PCControl = PCControlMode,
+		FreeformEdit = NowPlaying + 1,
 	}
 
 	public enum PromptAnswer : int
