@@ -116,6 +116,7 @@ def parse(path):
         if depth == 0:
             break
     body = re.sub(r'\(\s*"([^"]*)"\s*\)', r'("\1")', body[:j + 1])
+    body = re.sub(r'\(\s+', '(', re.sub(r'\s+\)', ')', body))
     body = body.replace('System.Boolean', 'bool').replace('System.Int32', 'int').replace('System.Char', 'char')
     return cls, ns, base, body
 
@@ -280,6 +281,7 @@ def data(k, v, t=None):
     return '  <data name="%s" type="%s">\n    <value>%s</value>\n  </data>\n' % (escape(k, {'"': '&quot;'}), t, escape(v))
 
 
+TREENODE = 'AAEAAAD/////AQAAAAAAAAAMAgAAAFdTeXN0ZW0uV2luZG93cy5Gb3JtcywgVmVyc2lvbj00LjAuMC4wLCBDdWx0dXJlPW5ldXRyYWwsIFB1YmxpY0tleVRva2VuPWI3N2E1YzU2MTkzNGUwODkFAQAAAB1TeXN0ZW0uV2luZG93cy5Gb3Jtcy5UcmVlTm9kZQcAAAAEVGV4dAhwcm9wX2JhZwpJbWFnZUluZGV4ElNlbGVjdGVkSW1hZ2VJbmRleANUYWcHQ2hlY2tlZBBOdW1iZXJPZkNoaWxkcmVuAQQAAAIAAClTeXN0ZW0uV2luZG93cy5Gb3Jtcy5Pd25lckRyYXdQcm9wZXJ0eUJhZwIAAAAICAEIAgAAAAYDAAAACk1lbW9yeSBtYXAK//////////8KAAAAAAAL'
 NULL = '  <data name="%s" type="System.Resources.ResXNullRef, System.Windows.Forms">\n    <value />\n  </data>\n'
 ASM = {'System.Drawing': 'System.Drawing', 'System.Windows.Forms': 'System.Windows.Forms'}
 
@@ -324,6 +326,10 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
         return data(k, '%d, %d' % (g[3], g[4]), qualified(t))
     if t.endswith('Image') or t.endswith('Icon') or t.endswith('Bitmap') or t.endswith('ImageListStreamer'):
         return NULL % k
+    if t.endswith('TreeNode'):
+        # A node named after the tree, binary-serialized as Mono writes a TreeNode.
+        return ('  <data name="%s" mimetype="application/x-microsoft.net.object.binary.base64">\n    <value>%s</value>\n  </data>\n'
+                % (k, TREENODE))
     if t == 'System.Drawing.Font':
         if c == 'm_titleLabel':
             return data(k, 'Microsoft Sans Serif, 9.75pt, style=Bold', qualified(t))
@@ -342,6 +348,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
         if prop.startswith('DockPadding'):
             v = 2
         return data(k, str(v), qualified(t))
+    if t in ('System.Single', 'float') or t.endswith('.float'):
+        return data(k, '1', 'System.Single, mscorlib')
     if t == 'char':
         return data(k, '*' if 'password' in c.lower() else '', qualified(t))
     if t.endswith('AnchorStyles'):
@@ -359,6 +367,13 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
              'FlatStyle': 'Standard', 'Appearance': 'Normal', 'HorizontalAlignment': 'Left', 'Shortcut': 'None',
              'ListViewAlignment': 'Top', 'FormStartPosition': 'CenterScreen', 'ScrollBars': 'Vertical',
              'PictureBoxSizeMode': 'CenterImage', 'BorderStyle': 'None'}
+    enums.update({'RichTextBoxScrollBars': 'Both', 'View': 'Details', 'ColumnHeaderStyle': 'Clickable',
+                  'SelectionMode': 'One', 'ComboBoxStyle': 'DropDownList', 'TabAlignment': 'Top',
+                  'TabAppearance': 'Normal', 'TreeViewAction': 'Unknown', 'Orientation': 'Horizontal',
+                  'TickStyle': 'BottomRight', 'LeftRightAlignment': 'Right', 'CharacterCasing': 'Normal',
+                  'ImageLayout': 'Tile', 'SizeGripStyle': 'Auto', 'FormBorderStyle': 'Sizable',
+                  'FormWindowState': 'Normal', 'PropertySort': 'CategorizedAlphabetical',
+                  'ColorDepth': 'Depth8Bit', 'ScrollBar': 'None'})
     e = t.split('.')[-1]
     if e in enums:
         return data(k, enums[e], qualified(t))
