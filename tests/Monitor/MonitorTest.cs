@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Calbelia.Runtime.Remoting;
+using Calbelia.StreamPoint.Core;
+using Calbelia.StreamPoint.Device.MediaRemote;
+using Calbelia.StreamPoint.IO;
+using Calbelia.StreamPoint.Monitor;
+using Calbelia.StreamPoint.Source.Engine.Tests;
+using NUnit.Framework;
+
+namespace Calbelia.StreamPoint.Tests
+{
+	/// <summary>
+	/// The monitor plug-in (038) as the engine loads it, and its memory map of a media remote.
+	/// </summary>
+	[TestFixture]
+	public class MonitorTest
+	{
+		[Test]
+		public void PluggableLoadedAsTheEngineDoesOpensTheMainForm()
+		{
+			// As 019's MonitorAssemblyDetector: the monitor's file beside the program, its
+			// BasePluggable subclass created with the StreamPoint instance.
+			Assembly monitor = Assembly.LoadFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Main.Monitor.dll"));
+			BasePluggable pluggable = null;
+			foreach (Type type in monitor.GetTypes())
+			{
+				if (type.IsSubclassOf(typeof(BasePluggable)))
+				{
+					pluggable = Activator.CreateInstance(type, new object[] { new MockStreamPoint() }) as BasePluggable;
+					break;
+				}
+			}
+			Assert.IsNotNull(pluggable, "no pluggable in the monitor");
+
+			pluggable.OnExecute(new object[] { string.Empty });
+			Form mainForm = OpenForm("MainForm");
+			Assert.IsNotNull(mainForm, "the main form is not open");
+			Assert.IsTrue(mainForm.Visible);
+			Assert.Greater(mainForm.Menu.MenuItems.Count, 0);
+
+			pluggable.OnClosing();
+			Assert.IsNull(OpenForm("MainForm"), "closing the pluggable closes its form");
+		}
+
+		private static Form OpenForm(string typeName)
+		{
+			foreach (Form form in Application.OpenForms)
+			{
+				if (form.GetType().Name == typeName)
+					return form;
+			}
+			return null;
+		}
+
+		[Test]
+		public void MemoryMapTreeFollowsTheRemotesMonitorAttributes()
+		{
+			EngineTest.DeviceEngine engine = (EngineTest.DeviceEngine)PublishedObject.Create(StreamPointEngine.ServiceType, typeof(EngineTest.DeviceEngine));
+			string configurationPath = Path.Combine(Path.GetTempPath(), "MonitorTest-" + Guid.NewGuid().ToString("N") + ".xml");
+			Component component = null;
+			try
+			{
+				using (Stream stream = typeof(Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Device.MediaRemote.Device.xml"))
+				{
+					new Calbelia.StreamPoint.Device.Core.DeviceConfiguration(configurationPath, new StreamReader(stream).ReadToEnd()).Save();
+				}
+				MockStreamPoint streamPoint = new MockStreamPoint();
+				streamPoint.Sources = new Source.Core.SourceCollection();
+				// As 019's DeviceCoordinator: a media remote's device object is made when the
+				// device manager announces the remote; it builds its menus in the remote's memory.
+				Calbelia.StreamPoint.IO.Server.Engine.Instance = engine;
+				EventReceiver.Get(engine.DeviceManager).SubscribeEvent((int)DeviceManagerEvent.NewDevice, delegate(object sender, EventArgs args)
+				{
+					IAtlantaMediaRemote remote = ((NewDeviceArgs)args).Device as IAtlantaMediaRemote;
+					if (remote != null)
+						component = Component.Create(remote, streamPoint, new MediaRemoteDeviceConfiguration(configurationPath));
+				});
+				engine.Refresh();
+				for (int waited = 0; component == null; waited += 50)
+				{
+					Assert.Less(waited, 15000, "no remote served");
+					Thread.Sleep(50);
+				}
+				// The remote asks for its first page, as it does once powered on.
+				Calbelia.Stubs.Khal.KhalDriver.Remote.RaisePageFault(0);
+				for (int waited = 0; component.MainIndexTable == null; waited += 50)
+				{
+					Assert.Less(waited, 15000, "no menus built in the remote");
+					Thread.Sleep(50);
+				}
+
+				// As MemoryMapForm: the device is the root, each expanded node enumerates its
+				// object's monitor attributes.
+				TreeNodeCustom root = new TreeNodeCustom("Virtual Memory", component, component, null);
+				TreeNodeCustom indexTable = Child(root.Enumerate(), "Index Table [0x");
+				StringAssert.EndsWith("[0x" + ((Calbelia.StreamPoint.Device.Vmm.IMemoryBlock)component.MainIndexTableMemoryObject).VirtualAddress.ToString("X06") + "]", indexTable.Text);
+				TreeNodeCustom rootMenu = Child(indexTable.Enumerate(), "Root Menu");
+				Assert.IsNotNull(Child(rootMenu.Enumerate(), "Submenu Menu Item"), "the root menu lists its items");
+			}
+			finally
+			{
+				if (component != null)
+					component.Dispose();
+				engine.Dispose();
+				Calbelia.StreamPoint.IO.Server.Engine.Instance = null;
+				File.Delete(configurationPath);
+			}
+		}
+
+		private static TreeNodeCustom Child(TreeNodeCollection nodes, string textStart)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				if (node.Text.StartsWith(textStart))
+					return (TreeNodeCustom)node;
+			}
+			Assert.Fail("no node '{0}' among {1}", textStart, nodes.Count);
+			return null;
+		}
+	}
+}
