@@ -1,5 +1,3 @@
-using System;
-
 namespace Calbelia.StreamPoint.Device.Core
 {
     /// <summary>

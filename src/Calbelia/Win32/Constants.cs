@@ -23,6 +23,17 @@ namespace Calbelia.Win32
 			QS_ALLEVENTS = 0x04BF,
 		}
 
+		/// <summary>Virtual-key codes (VK_*) that the keystroke commands send.</summary>
+		public enum VirtualKey : ushort
+		{
+			VOLUME_MUTE = 0xAD,
+			VOLUME_DOWN = 0xAE,
+			VOLUME_UP = 0xAF,
+			MEDIA_NEXT_TRACK = 0xB0,
+			MEDIA_PREV_TRACK = 0xB1,
+			MEDIA_PLAY_PAUSE = 0xB3,
+		}
+
 		private Constants()
 		{
 		}

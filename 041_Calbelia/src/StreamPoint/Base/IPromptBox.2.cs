@@ -16,7 +16,8 @@ namespace Calbelia.StreamPoint.Base
 		SkipSongSkipAllRetryStop	= 7,
 		RetryCancel					= 8,
 		RetryCancelSelectRoom		= 9,
-		Default						= Unused, OK = Ok, RetryDisabled = RetrySongStopAll, RetrySkipAvailable = SkipSongRetrySongStopAll, RetryOKAvailable = RetryCancel
+		Default						= Unused,
+		OK = Ok, RetryDisabled = RetrySongStopAll, RetrySkipAvailable = SkipSongRetrySongStopAll, RetryOKAvailable = RetryCancel
 	}
 
 	public enum PromptType : int
@@ -26,7 +27,9 @@ namespace Calbelia.StreamPoint.Base
 		Waiting		 = 2,
 		PCControlMode = 3,
 		NowPlaying   = 4,
-		Pass		 = Prompt, DialogBox = Prompt, PCControl = PCControlMode,
+		Pass		 = Prompt,
+		DialogBox = Prompt,
+		PCControl = PCControlMode,
 		FreeformEdit = NowPlaying + 1,
 	}
 
@@ -53,7 +56,8 @@ namespace Calbelia.StreamPoint.Base
 		/// </summary>
 		Terminated	  = 12,
 		Interrupted	  = 13,
-		Shutdown	  = Terminated, NotAnswered = Undef, OK = Ok, Dismissed = Terminated
+		Shutdown	  = Terminated,
+		NotAnswered = Undef, OK = Ok, Dismissed = Terminated
 	}
 	#endregion
 
