@@ -70,6 +70,7 @@ namespace Calbelia.StreamPoint.Tests
 				}
 				MockStreamPoint streamPoint = new MockStreamPoint();
 				streamPoint.Sources = new Source.Core.SourceCollection();
+				streamPoint.GetDataProviderStringCallBack = delegate(string name) { return new MediaRemoteTest.Provider(name); };
 				// As 019's DeviceCoordinator: a media remote's device object is made when the
 				// device manager announces the remote; it builds its menus in the remote's memory.
 				Calbelia.StreamPoint.IO.Server.Engine.Instance = engine;
@@ -87,7 +88,7 @@ namespace Calbelia.StreamPoint.Tests
 				}
 				// The remote asks for its first page, as it does once powered on.
 				Calbelia.Stubs.Khal.KhalDriver.Remote.RaisePageFault(0);
-				for (int waited = 0; component.MainIndexTable == null; waited += 50)
+				for (int waited = 0; component.MainIndexTable == null || component.MainIndexTable.RootMenu == null; waited += 50)
 				{
 					Assert.Less(waited, 15000, "no menus built in the remote");
 					Thread.Sleep(50);
@@ -99,7 +100,11 @@ namespace Calbelia.StreamPoint.Tests
 				TreeNodeCustom indexTable = Child(root.Enumerate(), "Index Table [0x");
 				StringAssert.EndsWith("[0x" + ((Calbelia.StreamPoint.Device.Vmm.IMemoryBlock)component.MainIndexTableMemoryObject).VirtualAddress.ToString("X06") + "]", indexTable.Text);
 				TreeNodeCustom rootMenu = Child(indexTable.Enumerate(), "Root Menu");
-				Assert.IsNotNull(Child(rootMenu.Enumerate(), "Submenu Menu Item"), "the root menu lists its items");
+				TreeNodeCustom submenu = Child(rootMenu.Enumerate(), "Submenu Menu Item");
+				// Its context menu offers the actions that its memory object's type names.
+				ContextMenu actions = new ContextMenu();
+				submenu.ShowContextMenu(actions);
+				Assert.IsTrue(HasItem(actions, "Add a separator..."), "the submenu's monitor actions are offered");
 			}
 			finally
 			{
@@ -109,6 +114,16 @@ namespace Calbelia.StreamPoint.Tests
 				Calbelia.StreamPoint.IO.Server.Engine.Instance = null;
 				File.Delete(configurationPath);
 			}
+		}
+
+		private static bool HasItem(ContextMenu menu, string text)
+		{
+			foreach (MenuItem item in menu.MenuItems)
+			{
+				if (item.Text == text)
+					return true;
+			}
+			return false;
 		}
 
 		private static TreeNodeCustom Child(TreeNodeCollection nodes, string textStart)

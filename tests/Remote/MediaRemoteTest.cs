@@ -33,7 +33,7 @@ namespace Calbelia.StreamPoint.Tests
 		private string m_configurationPath;
 
 		/// <summary>Items of any data provider: "&lt;provider&gt; n" in every property asked.</summary>
-		private class Provider : IDataProvider
+		internal class Provider : IDataProvider
 		{
 			private string m_name;
 			public Provider(string name) { m_name = name; }
