@@ -40,6 +40,7 @@ namespace Calbelia.StreamPoint.Monitor
 				m_dataProvidersMenu });
 
 			MenuItem tools = new MenuItem("&Tools", new MenuItem[] {
+				new MenuItem("&Component testing...", new EventHandler(OnComponentTesting)),
 				new MenuItem("&Power management simulation...", new EventHandler(OnPowerManagement)),
 				new MenuItem("&Shut down simulation...", new EventHandler(OnShutDown)) });
 
@@ -162,6 +163,11 @@ namespace Calbelia.StreamPoint.Monitor
 			{
 				m_form.Open(new DataProviderForm(m_form.m_streamPoint, m_dataProvider));
 			}
+		}
+
+		private void OnComponentTesting(object sender, EventArgs e)
+		{
+			Open(new ComponentTestingForm(m_streamPoint));
 		}
 
 		private void OnPowerManagement(object sender, EventArgs e)

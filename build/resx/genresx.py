@@ -357,6 +357,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
             return data(k, 'Bottom, Left, Right', qualified(t))
         return data(k, 'Top, Left', qualified(t))
     if t.endswith('DockStyle'):
+        if short == 'Splitter':
+            return data(k, 'Left', qualified(t))
         return data(k, 'Fill' if (cls, c) == ('Explorer', 'm_panel') else 'None', qualified(t))
     if t.endswith('ContentAlignment'):
         v = 'MiddleCenter' if prop == 'ImageAlign' or (prop == 'TextAlign' and short == 'Button') else 'MiddleLeft'
