@@ -15,6 +15,7 @@ GEOM = {}      # class -> {control: [parent, x, y, w, h]}
 TYPES = {}     # class -> {control: type}
 BASES = {}     # class -> base class
 BOTTOM = {}    # class -> {parent: y where free room starts}
+DOCK = {}      # (class, control) -> DockStyle beside a splitter
 
 WIZARD = dict(W=500, H=380, X=140, Y=104, CW=352)
 SETTINGS = dict(W=476, H=416, X=8, Y=8, CW=456)
@@ -250,6 +251,28 @@ def emit(path):
     if kind is WIZARD and 'm_commandPanelGroupBox' in geom:
         g = geom['$this']
         geom['m_commandPanelGroupBox'][2] = g[4] - 56
+    # Beside a splitter, controls dock as the designer had them: the one added right after a
+    # splitter docks left (narrow), the first one added fills, the others dock on top.
+    added = {}
+    for p_, c_ in re.findall(r'(?:this\.)?(\w*)\.?Controls\.Add\(\s*this\.(\w+)\s*\)', body):
+        added.setdefault('$this' if p_ in ('', 'this') else p_, []).append(c_)
+    for p_, kids in added.items():
+        if not any(types.get(k, '').endswith('Splitter') for k in kids):
+            continue
+        for i, k in enumerate(kids):
+            if types.get(k, '').endswith('Splitter'):
+                d = 'Left'
+            elif i > 0 and types.get(kids[i - 1], '').endswith('Splitter'):
+                d = 'Left'
+            elif i == 0:
+                d = 'Fill'
+            else:
+                d = 'Top'
+            DOCK[(cls, k)] = d
+            if d == 'Left' and k in geom:
+                geom[k][3] = 4 if types.get(k, '').endswith('Splitter') else 260
+        if p_ == '$this':
+            geom['$this'][3:5] = [max(geom['$this'][3], 800), max(geom['$this'][4], 560)]
     GEOM[cls] = geom
     BOTTOM[cls] = {p: y for p, y in bottom.items() if isinstance(p, str)}
     TYPES[cls] = types
@@ -357,8 +380,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
             return data(k, 'Bottom, Left, Right', qualified(t))
         return data(k, 'Top, Left', qualified(t))
     if t.endswith('DockStyle'):
-        if short == 'Splitter':
-            return data(k, 'Left', qualified(t))
+        if (cls, c) in DOCK:
+            return data(k, DOCK[(cls, c)], qualified(t))
         return data(k, 'Fill' if (cls, c) == ('Explorer', 'm_panel') else 'None', qualified(t))
     if t.endswith('ContentAlignment'):
         v = 'MiddleCenter' if prop == 'ImageAlign' or (prop == 'TextAlign' and short == 'Button') else 'MiddleLeft'
