@@ -331,7 +331,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
                 return data(k, words(cls) + (' setup' if 'Setup' in cls or 'Hardware' in cls else ''))
             if c == 'm_messageLabel':
                 return data(k, 'Choose the options of this step, then click Next to go on.' if kind is WIZARD else words(cls))
-            if short in ('TextBox', 'ComboBox', 'ListView', 'ListViewFixedHeader', 'PictureBox', 'GradientWaitingBar', 'ProgressBar', 'Panel', 'Explorer'):
+            if short in ('TextBox', 'ComboBox', 'ListView', 'ListViewFixedHeader', 'PictureBox', 'GradientWaitingBar', 'ProgressBar', 'Panel', 'Explorer',
+                         'RichTextBox', 'TreeView', 'PropertyGrid', 'Splitter', 'ListBox', 'CheckedListBox', 'NumericUpDown', 'TabControl', 'SortableListView', 'StatusBar'):
                 return data(k, '')
             w = words(c)
             if short == 'Label' and not w.endswith(':') and size_for(ctype, c, 100)[1] == 20:
