@@ -16,6 +16,9 @@ TYPES = {}     # class -> {control: type}
 BASES = {}     # class -> base class
 BOTTOM = {}    # class -> {parent: y where free room starts}
 DOCK = {}      # (class, control) -> DockStyle beside a splitter
+# Docking fixed by hand where a panel shows controls that are made at run time.
+DOCK.update({('DevicesForm', 'm_lblMessage'): 'Top', ('DevicesForm', 'm_propertiesGroupBox'): 'Fill',
+             ('DevicesForm', 'm_propertiesPanel'): 'Fill'})
 
 WIZARD = dict(W=500, H=380, X=140, Y=104, CW=352)
 SETTINGS = dict(W=476, H=416, X=8, Y=8, CW=456)
