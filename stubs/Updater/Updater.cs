@@ -10,7 +10,9 @@ namespace Calbelia.StreamPoint.Updater
 	{
 		static void Main(string[] args)
 		{
-			string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Updater.log");
+			// The engine starts it by a path whose last separator is a backslash.
+			string location = typeof(Updater).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar);
+			string log = Path.Combine(Path.GetDirectoryName(location), "Updater.log");
 			File.AppendAllText(log, string.Join(" ", args) + System.Environment.NewLine);
 		}
 	}
