@@ -13,6 +13,9 @@ namespace Calbelia.StreamPoint.Main.Launcher
 		[STAThread]
 		static void Main(string[] args)
 		{
+			// The hidden main form is made on this thread first, so that commands handed on by a
+			// later start run here, once the message loop runs.
+			Calbelia.Windows.Forms.ControlServices.MainForm.Instance.ToString();
 			try
 			{
 				// Throws AlreadyPublishedException when an engine runs already.
