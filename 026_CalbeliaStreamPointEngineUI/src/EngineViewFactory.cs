@@ -6,8 +6,6 @@ namespace Calbelia.StreamPoint.Engine.UI
 	using	Calbelia.StreamPoint.Device.MediaRemote;
 	using	Calbelia.StreamPoint.Source.Music.Applications;
 	using	Calbelia.StreamPoint.Source.Music.Engine;
-	using	Calbelia.StreamPoint.Source.Music.Engine.UI;
-	using	Calbelia.StreamPoint.Source.Music.Devices;
 	
 	public class EngineViewFactory : ViewFactory
 	{

@@ -76,6 +76,10 @@ def words(name, cls=False):
             .replace(' lcd', ' LCD').replace('Ok', 'OK').replace(' url', ' URL').replace('Url', 'URL')
 
 
+def short_type(ctype):
+    return ctype.split('.')[-1]
+
+
 def size_for(ctype, name, cw):
     t = ctype.split('.')[-1]
     low = name.lower()
@@ -178,7 +182,7 @@ def emit(path):
     kind = FORM
     if 'SetupView' in chain(base) or cls == 'SetupView':
         kind = WIZARD
-    elif 'SettingsView' in chain(base):
+    elif 'SettingsView' in chain(base) or base == 'SettingsView':
         kind = SETTINGS
     elif 'CommandPanelBase' in chain(base) or cls == 'CommandPanelBase':
         kind = PANEL
@@ -210,11 +214,11 @@ def emit(path):
             h = 28
         x = x0
         last = bottom.get(('row', parent))
-        if ctype.endswith('Button') and last and last[1] + 8 + w <= x0 + cw:
+        if short_type(ctype) == 'Button' and last and last[1] + 8 + w <= x0 + cw:
             x, y = last[1] + 8, last[0]
         geom[c] = [parent, x, y, w, h]
-        bottom[('row', parent)] = (y, x + w) if ctype.endswith('Button') else None
-        if not (ctype.endswith('Button') and x != x0):
+        bottom[('row', parent)] = (y, x + w) if short_type(ctype) == 'Button' else None
+        if not (short_type(ctype) == 'Button' and x != x0):
             bottom[parent] = y + h + 6
         grow(parent, y + h)
 
@@ -223,7 +227,7 @@ def emit(path):
             return
         g = geom[parent]
         if parent == '$this':
-            if kind is not SETTINGS and kind is not PANEL and need + (56 if kind is WIZARD else 44) > g[4]:
+            if kind is not PANEL and need + (56 if kind is WIZARD else 44) > g[4]:
                 g[4] = need + (56 if kind is WIZARD else 44)
             return
         if need + 8 > g[4]:
@@ -242,7 +246,7 @@ def emit(path):
             geom[c][1:5] = [x, 6, 80, 24]
         geom['$this'][3:5] = [PANEL['W'], PANEL['H']]
     if kind is FORM and cls not in FIXED:
-        btns = [c for c in placed if types.get(c, '').endswith('Button') and parents.get(c, '$this') == '$this']
+        btns = [c for c in placed if short_type(types.get(c, '')) == 'Button' and parents.get(c, '$this') == '$this']
         if btns:
             y = bottom.get('$this', 12) + 4
             x = geom['$this'][3] - 12
@@ -320,8 +324,34 @@ def qualified(t):
     return '%s, mscorlib' % t
 
 
+TEXTS = {
+    ('WelcomeSetupView', 'm_titleLabel.Text'): 'Welcome to StreamPoint',
+    ('WelcomeSetupView', 'm_messageLabel.Text'): 'This wizard sets StreamPoint up to play the music of this PC in the rooms of your home.',
+    ('WelcomeSetupView', 'm_message2Label.Text'): 'It finds your music libraries and the folders that hold your music.',
+    ('WelcomeSetupView', 'm_message5Label.Text'): 'It checks the media remote and the receivers of your rooms.',
+    ('WelcomeSetupView', 'm_message6Label.Text'): 'It lets you choose how your libraries are kept up to date.',
+    ('WelcomeSetupView', 'm_message3Label.Text'): 'You can change all of this later in the settings.',
+    ('WelcomeSetupView', 'm_message4Label.Text'): 'Click Next to begin.',
+    ('FinalSetupView', 'm_titleLabel.Text'): 'StreamPoint is ready',
+    ('FinalSetupView', 'm_messageLabel.Text'): 'The setup of StreamPoint is complete.',
+    ('FinalSetupView', 'm_message2Label.Text'): 'Pick up the media remote to play your music in any room.',
+    ('FinalSetupView', 'm_message3Label.Text'): 'Click Finish to close the wizard.',
+    ('AboutStreamPointConfigurationView', 'm_messageLabel.Text'): 'StreamPoint plays the music of this PC in the rooms of your home.',
+    ('AboutStreamPointConfigurationView', 'm_disclaimeGroupBox.Text'): 'Support',
+    ('AboutStreamPointConfigurationView', 'm_disclaimerLabel.Text'): 'For help with StreamPoint, see the support web site:',
+    ('AboutStreamPointConfigurationView', 'gbSupport.Text'): 'Updates and startup',
+    ('AboutStreamPointConfigurationView', 'chkStartup.Text'): 'Start StreamPoint with Windows',
+    ('AboutStreamPointConfigurationView', 'chkUpdateAutomatic.Text'): 'Check for updates automatically',
+    ('AboutStreamPointConfigurationView', 'm_versionLabel.Text'): 'is the version of StreamPoint.',
+    ('AdvancedConfigurationView', 'm_messageLabel.Text'): 'Advanced settings of the players, the navigation and the shuffle.',
+    ('AdvancedConfigurationView', 'm_message2Label.Text'): 'Players are used in the order of this list:',
+}
+
+
 def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
     short = ctype.split('.')[-1]
+    if (cls, k) in TEXTS:
+        return data(k, TEXTS[(cls, k)])
     if t is None:
         if prop == 'Text':
             if cls == 'SetupView' and c in ('$this', 'm_titleLabel'):

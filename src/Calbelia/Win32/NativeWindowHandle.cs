@@ -6,7 +6,7 @@ namespace Calbelia.Win32
 	/// The handle of a native window; <see cref="NullWindow"/> when there is none.
 	/// </summary>
 	[Serializable]
-	public class NativeWindowHandle
+	public class NativeWindowHandle : System.Windows.Forms.IWin32Window
 	{
 		public static readonly NativeWindowHandle NullWindow = new NativeWindowHandle(IntPtr.Zero);
 
@@ -42,6 +42,12 @@ namespace Calbelia.Win32
 		public bool PostMessage(Constants.WindowMessage message)
 		{
 			return UnsafeNativeMethods.PostMessage(m_handle, (int)message, IntPtr.Zero, IntPtr.Zero);
+		}
+
+		/// <summary>Asks the window to close, as its close box does.</summary>
+		public bool Close()
+		{
+			return PostMessage(Constants.WindowMessage.WM_CLOSE);
 		}
 
 		/// <summary>
