@@ -17,8 +17,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		Rhapsody,
 		General, Memory, Radio, WindowsMediaPlayer, YahooMusicEngine, Tapper, Ksmedia1,
 		None,
-		Winamp,
-		WindowsMedia = WMP
+		Winamp
 	}
 	#endregion
 	

@@ -482,7 +482,7 @@ namespace Calbelia.StreamPoint.Monitor
 			// A player must be selected; the station address depends on which application it is.
 			MusicApplicationIds selectedApplicationId = SelectedPlayer.Parent.Id;
 			// Windows Media
-			if (selectedApplicationId == MusicApplicationIds.WindowsMedia)
+			if (selectedApplicationId == MusicApplicationIds.WMP)
 			{
 				this.txtFilePath.Text = "http://www.kixxnet.com/KIXXNET32k.asx";
 			}
