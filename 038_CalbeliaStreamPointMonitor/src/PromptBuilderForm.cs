@@ -794,7 +794,7 @@ namespace Calbelia.StreamPoint.Monitor {
                     responseCollection.BeginInvoke(new DisplayAnswerHandler(DisplayAnswer), parameters);
                 }
             }
-            else if (lstFormIds.SelectedItem.ToString().StartsWith(PromptType.PCControl.ToString()))
+            else if (lstFormIds.SelectedItem.ToString().StartsWith(PromptType.PCControlMode.ToString()))
             {
                 promptBox = m_mediaremote.CreatePCControlMode();
                 // Show() waits here for the user's answer, so the log line is only added after the

@@ -29,7 +29,6 @@ namespace Calbelia.StreamPoint.Base
 		NowPlaying   = 4,
 		Pass		 = Prompt,
 		DialogBox = Prompt,
-		PCControl = PCControlMode,
 		FreeformEdit = NowPlaying + 1,
 	}
 
