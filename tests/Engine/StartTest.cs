@@ -22,6 +22,19 @@ namespace Calbelia.StreamPoint.Engine.Tests
 			return Process.Start(info);
 		}
 
+		private static bool Listening(int port)
+		{
+			try
+			{
+				using (new System.Net.Sockets.TcpClient("localhost", port))
+					return true;
+			}
+			catch (System.Net.Sockets.SocketException)
+			{
+				return false;
+			}
+		}
+
 		[Test]
 		public void SecondStartHandsItsArgumentsToTheRunningEngine()
 		{
@@ -37,10 +50,10 @@ namespace Calbelia.StreamPoint.Engine.Tests
 			try
 			{
 				DateTime end = DateTime.Now.AddSeconds(60);
-				while (StreamPointEngine.Get() == null && !first.HasExited && DateTime.Now < end)
+				while (!Listening(StreamPointEngine.ServiceType.Port) && !first.HasExited && DateTime.Now < end)
 					Thread.Sleep(500);
 				Assert.IsFalse(first.HasExited, "the first start runs");
-				Assert.IsNotNull(StreamPointEngine.Get(), "the first start publishes the engine");
+				Assert.IsTrue(Listening(StreamPointEngine.ServiceType.Port), "the first start publishes the engine");
 
 				Process second = Start("-x");
 				Assert.IsTrue(second.WaitForExit(60000), "the second start ends once it has handed on its arguments");
