@@ -15,6 +15,10 @@ GEOM = {}      # class -> {control: [parent, x, y, w, h]}
 TYPES = {}     # class -> {control: type}
 BASES = {}     # class -> base class
 BOTTOM = {}    # class -> {parent: y where free room starts}
+DOCK = {}      # (class, control) -> DockStyle beside a splitter
+# Docking fixed by hand where a panel shows controls that are made at run time.
+DOCK.update({('DevicesForm', 'm_lblMessage'): 'Top', ('DevicesForm', 'm_propertiesGroupBox'): 'Fill',
+             ('DevicesForm', 'm_propertiesPanel'): 'Fill'})
 
 WIZARD = dict(W=500, H=380, X=140, Y=104, CW=352)
 SETTINGS = dict(W=476, H=416, X=8, Y=8, CW=456)
@@ -120,6 +124,7 @@ def parse(path):
         if depth == 0:
             break
     body = re.sub(r'\(\s*"([^"]*)"\s*\)', r'("\1")', body[:j + 1])
+    body = re.sub(r'\(\s+', '(', re.sub(r'\s+\)', ')', body))
     body = body.replace('System.Boolean', 'bool').replace('System.Int32', 'int').replace('System.Char', 'char')
     return cls, ns, base, body
 
@@ -253,6 +258,28 @@ def emit(path):
     if kind is WIZARD and 'm_commandPanelGroupBox' in geom:
         g = geom['$this']
         geom['m_commandPanelGroupBox'][2] = g[4] - 56
+    # Beside a splitter, controls dock as the designer had them: the one added right after a
+    # splitter docks left (narrow), the first one added fills, the others dock on top.
+    added = {}
+    for p_, c_ in re.findall(r'(?:this\.)?(\w*)\.?Controls\.Add\(\s*this\.(\w+)\s*\)', body):
+        added.setdefault('$this' if p_ in ('', 'this') else p_, []).append(c_)
+    for p_, kids in added.items():
+        if not any(types.get(k, '').endswith('Splitter') for k in kids):
+            continue
+        for i, k in enumerate(kids):
+            if types.get(k, '').endswith('Splitter'):
+                d = 'Left'
+            elif i > 0 and types.get(kids[i - 1], '').endswith('Splitter'):
+                d = 'Left'
+            elif i == 0:
+                d = 'Fill'
+            else:
+                d = 'Top'
+            DOCK[(cls, k)] = d
+            if d == 'Left' and k in geom:
+                geom[k][3] = 4 if types.get(k, '').endswith('Splitter') else 260
+        if p_ == '$this':
+            geom['$this'][3:5] = [max(geom['$this'][3], 800), max(geom['$this'][4], 560)]
     GEOM[cls] = geom
     BOTTOM[cls] = {p: y for p, y in bottom.items() if isinstance(p, str)}
     TYPES[cls] = types
@@ -284,6 +311,7 @@ def data(k, v, t=None):
     return '  <data name="%s" type="%s">\n    <value>%s</value>\n  </data>\n' % (escape(k, {'"': '&quot;'}), t, escape(v))
 
 
+TREENODE = 'AAEAAAD/////AQAAAAAAAAAMAgAAAFdTeXN0ZW0uV2luZG93cy5Gb3JtcywgVmVyc2lvbj00LjAuMC4wLCBDdWx0dXJlPW5ldXRyYWwsIFB1YmxpY0tleVRva2VuPWI3N2E1YzU2MTkzNGUwODkFAQAAAB1TeXN0ZW0uV2luZG93cy5Gb3Jtcy5UcmVlTm9kZQcAAAAEVGV4dAhwcm9wX2JhZwpJbWFnZUluZGV4ElNlbGVjdGVkSW1hZ2VJbmRleANUYWcHQ2hlY2tlZBBOdW1iZXJPZkNoaWxkcmVuAQQAAAIAAClTeXN0ZW0uV2luZG93cy5Gb3Jtcy5Pd25lckRyYXdQcm9wZXJ0eUJhZwIAAAAICAEIAgAAAAYDAAAACk1lbW9yeSBtYXAK//////////8KAAAAAAAL'
 NULL = '  <data name="%s" type="System.Resources.ResXNullRef, System.Windows.Forms">\n    <value />\n  </data>\n'
 ASM = {'System.Drawing': 'System.Drawing', 'System.Windows.Forms': 'System.Windows.Forms'}
 
@@ -336,7 +364,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
                 return data(k, words(cls) + (' setup' if 'Setup' in cls or 'Hardware' in cls else ''))
             if c == 'm_messageLabel':
                 return data(k, 'Choose the options of this step, then click Next to go on.' if kind is WIZARD else words(cls))
-            if short in ('TextBox', 'ComboBox', 'ListView', 'ListViewFixedHeader', 'PictureBox', 'GradientWaitingBar', 'ProgressBar', 'Panel', 'Explorer'):
+            if short in ('TextBox', 'ComboBox', 'ListView', 'ListViewFixedHeader', 'PictureBox', 'GradientWaitingBar', 'ProgressBar', 'Panel', 'Explorer',
+                         'RichTextBox', 'TreeView', 'PropertyGrid', 'Splitter', 'ListBox', 'CheckedListBox', 'NumericUpDown', 'TabControl', 'SortableListView', 'StatusBar'):
                 return data(k, '')
             w = words(c)
             if short == 'Label' and not w.endswith(':') and size_for(ctype, c, 100)[1] == 20:
@@ -354,6 +383,10 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
         return data(k, '%d, %d' % (g[3], g[4]), qualified(t))
     if t.endswith('Image') or t.endswith('Icon') or t.endswith('Bitmap') or t.endswith('ImageListStreamer'):
         return NULL % k
+    if t.endswith('TreeNode'):
+        # A node named after the tree, binary-serialized as Mono writes a TreeNode.
+        return ('  <data name="%s" mimetype="application/x-microsoft.net.object.binary.base64">\n    <value>%s</value>\n  </data>\n'
+                % (k, TREENODE))
     if t == 'System.Drawing.Font':
         if c == 'm_titleLabel':
             return data(k, 'Microsoft Sans Serif, 9.75pt, style=Bold', qualified(t))
@@ -372,6 +405,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
         if prop.startswith('DockPadding'):
             v = 2
         return data(k, str(v), qualified(t))
+    if t in ('System.Single', 'float') or t.endswith('.float'):
+        return data(k, '1', 'System.Single, mscorlib')
     if t == 'char':
         return data(k, '*' if 'password' in c.lower() else '', qualified(t))
     if t.endswith('AnchorStyles'):
@@ -379,6 +414,8 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
             return data(k, 'Bottom, Left, Right', qualified(t))
         return data(k, 'Top, Left', qualified(t))
     if t.endswith('DockStyle'):
+        if (cls, c) in DOCK:
+            return data(k, DOCK[(cls, c)], qualified(t))
         return data(k, 'Fill' if (cls, c) == ('Explorer', 'm_panel') else 'None', qualified(t))
     if t.endswith('ContentAlignment'):
         v = 'MiddleCenter' if prop == 'ImageAlign' or (prop == 'TextAlign' and short == 'Button') else 'MiddleLeft'
@@ -389,6 +426,13 @@ def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
              'FlatStyle': 'Standard', 'Appearance': 'Normal', 'HorizontalAlignment': 'Left', 'Shortcut': 'None',
              'ListViewAlignment': 'Top', 'FormStartPosition': 'CenterScreen', 'ScrollBars': 'Vertical',
              'PictureBoxSizeMode': 'CenterImage', 'BorderStyle': 'None'}
+    enums.update({'RichTextBoxScrollBars': 'Both', 'View': 'Details', 'ColumnHeaderStyle': 'Clickable',
+                  'SelectionMode': 'One', 'ComboBoxStyle': 'DropDownList', 'TabAlignment': 'Top',
+                  'TabAppearance': 'Normal', 'TreeViewAction': 'Unknown', 'Orientation': 'Horizontal',
+                  'TickStyle': 'BottomRight', 'LeftRightAlignment': 'Right', 'CharacterCasing': 'Normal',
+                  'ImageLayout': 'Tile', 'SizeGripStyle': 'Auto', 'FormBorderStyle': 'Sizable',
+                  'FormWindowState': 'Normal', 'PropertySort': 'CategorizedAlphabetical',
+                  'ColorDepth': 'Depth8Bit', 'ScrollBar': 'None'})
     e = t.split('.')[-1]
     if e in enums:
         return data(k, enums[e], qualified(t))
