@@ -863,10 +863,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			IDevice device = sender as IDevice;
 			EventReceiver eventReceiver = EventReceiver.Get((IEventSender)device);
 
-			eventReceiver.SubscribeEvent((int)BluetoothEvent.Paired, new EventHandler(OnDeviceRefresh), false, this);
-			eventReceiver.SubscribeEvent((int)BluetoothEvent.PairingFailed, new EventHandler(OnDeviceRefresh), false, this);
-			eventReceiver.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnDeviceRefresh), false, this);
-			eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnDeviceRefresh), false, this);
+			eventReceiver.SubscribeEvent((int)BluetoothEvent.Paired, new EventHandler(OnDeviceRefresh), true, this);
+			eventReceiver.SubscribeEvent((int)BluetoothEvent.PairingFailed, new EventHandler(OnDeviceRefresh), true, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnDeviceRefresh), true, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnDeviceRefresh), true, this);
 		}
 
 		private void OnGatewayDongleSubscribe(object sender, EventArgs args)
@@ -874,8 +874,8 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 			IDevice device = sender as IDevice;
 			EventReceiver eventReceiver = EventReceiver.Get((IEventSender)device);
 
-			eventReceiver.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnGatewayDongleConnected), false, this);
-			eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnGatewayDongleDisconnectedConnected), false, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Connected, new EventHandler(OnGatewayDongleConnected), true, this);
+			eventReceiver.SubscribeEvent((int)DeviceEvent.Disconnected, new EventHandler(OnGatewayDongleDisconnectedConnected), true, this);
 		}
 
 		private void OnDeviceRefresh(object sender, EventArgs args)
