@@ -26,6 +26,7 @@ namespace Calbelia.StreamPoint.Core.UI
         protected System.Windows.Forms.Label m_titleLabel;
         protected internal System.Windows.Forms.GroupBox m_commandPanelGroupBox;
         protected internal CommandPanelBase m_commandPanel;
+        protected System.Windows.Forms.PictureBox m_pictureBox = new System.Windows.Forms.PictureBox(), m_dockPictureBox = new System.Windows.Forms.PictureBox();
         private System.ComponentModel.IContainer components = null;
 
         public SetupView()

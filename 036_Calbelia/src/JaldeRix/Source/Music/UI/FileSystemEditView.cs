@@ -206,7 +206,6 @@ namespace Calbelia.StreamPoint.Source.Music.UI
       this.m_wizardPictureBox.AccessibleDescription = ((string)(resources.GetObject("m_wizardPictureBox.AccessibleDescription")));
       this.m_wizardPictureBox.AccessibleName = ((string)(resources.GetObject("m_wizardPictureBox.AccessibleName")));
       this.m_wizardPictureBox.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("m_wizardPictureBox.BackgroundImage")));
-      this.m_wizardPictureBox.ImageIndex = ((int)(resources.GetObject("m_wizardPictureBox.ImageIndex")));
       this.m_wizardPictureBox.Name = "m_wizardPictureBox";
       this.helpProvider.SetShowHelp(this.m_wizardPictureBox, ((bool)(resources.GetObject("m_wizardPictureBox.ShowHelp"))));
       // 
@@ -226,7 +225,6 @@ namespace Calbelia.StreamPoint.Source.Music.UI
       this.m_commandPanelGroupBox.AccessibleName = ((string)(resources.GetObject("m_commandPanelGroupBox.AccessibleName")));
       this.m_commandPanelGroupBox.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("m_commandPanelGroupBox.BackgroundImage")));
       this.m_commandPanelGroupBox.Font = ((System.Drawing.Font)(resources.GetObject("m_commandPanelGroupBox.Font")));
-      this.m_commandPanelGroupBox.ImageIndex = ((int)(resources.GetObject("m_commandPanelGroupBox.ImageIndex")));
       this.m_commandPanelGroupBox.Name = "m_commandPanelGroupBox";
       this.helpProvider.SetShowHelp(this.m_commandPanelGroupBox, ((bool)(resources.GetObject("m_commandPanelGroupBox.ShowHelp"))));
       // 

@@ -23,6 +23,7 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
+		protected System.Windows.Forms.ErrorProvider m_majorErrorProvider = new System.Windows.Forms.ErrorProvider();
 
 		public LibraryContentSetupView()
 		{
@@ -446,7 +447,7 @@ namespace Calbelia.StreamPoint.Source.Music.UI
             // chosen mode.
             if (m_automaticRadioButton.Checked)
             {
-                m_musicApplication.Library.AggregationMode = AggregationMode.Auto;
+                m_musicApplication.Library.AggregationMode = AggregationMode.Automatic;
             }
             else if (m_manualRadioButton.Checked)
             {

@@ -497,9 +497,9 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 
             if (musicApplication.Library != null && musicApplication.Available)
             {
-                // Only All and ShowMenu count as included. Any other mode leaves the box clear.
-                checkBox.Checked = (musicApplication.Library.AggregationMode == AggregationMode.All) ||
-                    (musicApplication.Library.AggregationMode == AggregationMode.ShowMenu);
+                // Only Automatic and Manual count as included. Any other mode leaves the box clear.
+                checkBox.Checked = (musicApplication.Library.AggregationMode == AggregationMode.Automatic) ||
+                    (musicApplication.Library.AggregationMode == AggregationMode.Manual);
 
                 // The file-system entry passes no label, hence the null checks.
                 if (notInstalledLabel != null)
@@ -533,13 +533,13 @@ namespace Calbelia.StreamPoint.Source.Music.UI
                 // The application comes from the Tag that LoadSettings set, so LoadSettings must
                 // run on this page before leaving it.
                 IMusicApplication musicApplication = checkBox.Tag as IMusicApplication;
-                // A checked box keeps an existing non-None mode, such as ShowMenu. Only None is
-                // promoted to All.
+                // A checked box keeps an existing non-None mode, such as Manual. Only None is
+                // promoted to Automatic.
                 if (checkBox.Checked)
                 {
-                    // check if we previously had aggregation mode set to None, and if so, set it to All
+                    // check if we previously had aggregation mode set to None, and if so, set it to Automatic
                     if (musicApplication.Library.AggregationMode == AggregationMode.None)
-                        musicApplication.Library.AggregationMode = AggregationMode.All;
+                        musicApplication.Library.AggregationMode = AggregationMode.Automatic;
                 }
                 else	// unchecked
                 {

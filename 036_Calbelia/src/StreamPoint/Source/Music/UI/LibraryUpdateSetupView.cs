@@ -937,8 +937,8 @@ namespace Calbelia.StreamPoint.Source.Music.UI
                 {
                     // Only libraries that are scannable or browseable are listed. Unavailable
                     // applications and applications without a library are skipped.
-                    if(current.Library.AggregationMode == AggregationMode.Aggregateable ||
-                        current.Library.AggregationMode == AggregationMode.Browseable)
+                    if(current.Library.AggregationMode == AggregationMode.Automatic ||
+                        current.Library.AggregationMode == AggregationMode.Manual)
                     {
                         AddLibraryItemToList(current);
                     }

@@ -44,11 +44,11 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 				case "WindowsMediaPlayerSetup":
 					// Each application view is handed only its own entry from the Applications
 					// collection, keyed by the application id.
-					return new WindowsMediaPlayerSetupView(m_musicComponent.Applications[MusicApplicationIds.WindowsMediaPlayer]);
+					return new WindowsMediaPlayerSetupView(m_musicComponent.Applications[MusicApplicationIds.WMP]);
 				case "iTunestSetup":					
-					return new ITunesSetupView(m_musicComponent.Applications[MusicApplicationIds.ITunes]);
+					return new ITunesSetupView(m_musicComponent.Applications[MusicApplicationIds.iTunes]);
 				case "MusicmatchSetup":
-					return new MusicmatchSetupView(m_musicComponent.Applications[MusicApplicationIds.Musicmatch]);
+					return new MusicmatchSetupView(m_musicComponent.Applications[MusicApplicationIds.MusicMatch]);
 				case "FileSystemSetup":
 					return new FileSystemSetupView(m_musicComponent.Applications[MusicApplicationIds.FileSystem]);
 				case "LibraryUpdateSetup":
