@@ -275,7 +275,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          get
          {
             // The most recently written database file is the current database.
-            DirectoryInfo databaseDirectoryInfo = new DirectoryInfo(Environment.LocalCurrentUserDataDirectory + @"Microsoft\Media Player\");
+            DirectoryInfo databaseDirectoryInfo = Directory.CreateDirectory(Environment.LocalCurrentUserDataDirectory + @"Microsoft\Media Player\");
 
             DateTime lastWriteTime = DateTime.MinValue;
             FileInfo currentDatabaseFileInfo = null;

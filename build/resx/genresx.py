@@ -317,6 +317,8 @@ TEXTS = {
     ('AboutStreamPointConfigurationView', 'm_versionLabel.Text'): 'is the version of StreamPoint.',
     ('AdvancedConfigurationView', 'm_messageLabel.Text'): 'Advanced settings of the players, the navigation and the shuffle.',
     ('AdvancedConfigurationView', 'm_message2Label.Text'): 'Players are used in the order of this list:',
+    ('LibraryContentSetupView', 'm_titleLabel.Text'): '%1 library',
+    ('LibraryContentSetupView', 'm_messageLabel.Text'): 'Choose what StreamPoint takes from this library and when it updates it.',
 }
 
 

@@ -1,10 +1,17 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.Core.UI;
 using Calbelia.StreamPoint.Engine.UI;
+using Calbelia.StreamPoint.IO;
+using Calbelia.StreamPoint.Source.Engine;
+using Calbelia.StreamPoint.Source.Music.Applications.Core;
+using Calbelia.StreamPoint.Source.Music.UI;
+using Calbelia.StreamPoint.Tests.Music;
+using MusicEngine = Calbelia.StreamPoint.Source.Music.Engine;
 using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Xml;
 using Microsoft.Win32;
@@ -39,7 +46,19 @@ namespace Calbelia.StreamPoint.Views.Tests
 			public bool IsAdminstrator() { return true; }
 		}
 
+		private class DialogInfo : IDialogInfo
+		{
+			public object Tag { get; set; }
+			public string DialogId { get { return "FileSystemSetup"; } }
+			public int Order { get { return 0; } }
+			public string AssemblyFile { get { return null; } }
+			public string FactoryTypeName { get { return null; } }
+			public string CommandPanelName { get { return null; } }
+			public bool Configured { get; set; }
+		}
+
 		private MockStreamPoint m_streamPoint;
+		private MusicEngine.IMusic m_music;
 
 		[SetUp]
 		public void SetUp()
@@ -51,6 +70,35 @@ namespace Calbelia.StreamPoint.Views.Tests
 			m_streamPoint.Configuration = new Configuration();
 			m_streamPoint.UpdateCoordinator = new UpdateCoordinator();
 			m_streamPoint.Sources = new SourceCollection();
+		}
+
+		[TearDown]
+		public void TearDown()
+		{
+			if (m_music != null)
+				m_music.Dispose();
+		}
+
+		/// <summary>Adds the engine and the music source (019's Sources["Engine"] and ["Music"]) over a
+		/// Music.xml of the given folder, as the music views' factory needs them.</summary>
+		private void AddMusicSources(string musicFolder)
+		{
+			string folder = MusicFiles.NewFolder("MusicViews");
+			string configuration;
+			using (StreamReader reader = new StreamReader(typeof(MusicEngine.Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Source.Music.Engine.Music.xml")))
+				configuration = reader.ReadToEnd();
+			string configurationPath = Path.Combine(folder, "Music.xml");
+			File.WriteAllText(configurationPath, configuration.Replace(@"%USERPROFILE%\My Documents\My Music", musicFolder));
+
+			MockSourceEngine engine = new MockSourceEngine();
+			engine.SoundController = Calbelia.Runtime.NullObject.ForType(typeof(ISoundController), true) as ISoundController;
+			m_streamPoint.Sources.Add("Engine", engine);
+			m_music = MusicEngine.Component.Create(configurationPath, Path.Combine(folder, "MusicRepository.xml"), new FilePersistence(), m_streamPoint);
+			System.Threading.AutoResetEvent aggregated = new System.Threading.AutoResetEvent(false);
+			m_music.AggregationFinished += delegate { aggregated.Set(); };
+			m_music.Initialize();
+			Assert.That(aggregated.WaitOne(30000), Is.True, "first aggregation");
+			m_streamPoint.Sources.Add("Music", (ISource)m_music);
 		}
 
 		/// <summary>Shows the view in a form and checks that every control lies inside it.</summary>
@@ -115,6 +163,45 @@ namespace Calbelia.StreamPoint.Views.Tests
 
 			Assert.That(view.Controls.Find("lblVersionText", true)[0].Text,
 				Is.EqualTo(typeof(AboutStreamPointConfigurationView).Assembly.GetName().Version.ToString()));
+		}
+
+		[Test]
+		public void MusicViewFactoryMakesEachView()
+		{
+			AddMusicSources(MusicFiles.NewFolder("MusicViewsLibrary"));
+			ViewFactory factory = (ViewFactory)Activator.CreateInstance(typeof(MusicViewFactory), new object[] { m_streamPoint });
+
+			Assert.That(factory.Make("MusicLibrarySteup").GetType().Name, Is.EqualTo("LibrarySetupView"));
+			Assert.That(factory.Make("WindowsMediaPlayerSetup").GetType().Name, Is.EqualTo("WindowsMediaPlayerSetupView"));
+			Assert.That(factory.Make("iTunestSetup").GetType().Name, Is.EqualTo("ITunesSetupView"));
+			Assert.That(factory.Make("MusicmatchSetup").GetType().Name, Is.EqualTo("MusicmatchSetupView"));
+			Assert.That(factory.Make("FileSystemSetup").GetType().Name, Is.EqualTo("FileSystemSetupView"));
+			Assert.That(factory.Make("LibraryUpdateSetup").GetType().Name, Is.EqualTo("LibraryUpdateSetupView"));
+			Assert.That(factory.Make("AudioOutputSetup").GetType().Name, Is.EqualTo("AudioOutputSetupView"));
+			Assert.That(factory.Make("MusicLibrarySettings").GetType().Name, Is.EqualTo("MusicLibraryConfigurationView"));
+			foreach (string id in new string[] { "MusicLibrarySteup", "WindowsMediaPlayerSetup", "iTunestSetup", "MusicmatchSetup",
+				"FileSystemSetup", "LibraryUpdateSetup", "AudioOutputSetup", "MusicLibrarySettings" })
+				AssertLaidOut(factory.Make(id));
+		}
+
+		[Test]
+		public void FileSystemSetupViewAddsAFolderToTheLibrary()
+		{
+			string first = MusicFiles.NewFolder("MusicViewsFirst");
+			AddMusicSources(first);
+			IMusicApplication fileSystem = m_music.Applications[MusicApplicationIds.FileSystem];
+			MusicEngine.IFileSystemLibrary library = (MusicEngine.IFileSystemLibrary)fileSystem.Library;
+			library.Repositories.Remove(first);
+			DialogInfo dialogInfo = new DialogInfo();
+			ViewBase view = new MusicViewFactory(m_streamPoint).Make("FileSystemSetup");
+			view.DialogInfo = dialogInfo;
+
+			// On the first visit the page offers the user's music folder; leaving it stores the list.
+			view.OnEnter();
+			view.OnLeave();
+
+			Assert.That(library.Repositories.Paths, Is.EqualTo(new string[] { FileUtils.GetMusicFolderPath() }));
+			Assert.That(dialogInfo.Configured, Is.True);
 		}
 	}
 }

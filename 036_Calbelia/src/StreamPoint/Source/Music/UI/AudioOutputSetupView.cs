@@ -86,8 +86,6 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 			this.m_commandPanel.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.m_wizardPictureBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_dockPictureBox)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.m_titleLabel)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.m_messageLabel)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// m_messageLabel
@@ -239,8 +237,6 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 			this.m_commandPanel.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.m_wizardPictureBox)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_dockPictureBox)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.m_titleLabel)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.m_messageLabel)).EndInit();
 			this.ResumeLayout(false);
 
 		}
