@@ -319,13 +319,118 @@ TEXTS = {
     ('AdvancedConfigurationView', 'm_message2Label.Text'): 'Players are used in the order of this list:',
     ('LibraryContentSetupView', 'm_titleLabel.Text'): '%1 library',
     ('LibraryContentSetupView', 'm_messageLabel.Text'): 'Choose what StreamPoint takes from this library and when it updates it.',
+    ('LibraryContentSetupView', 'm_songsCheckBox.Text'): 'Songs',
+    ('LibraryContentSetupView', 'm_radioStationsCheckBox.Text'): 'Radio stations',
+    ('LibraryContentSetupView', 'm_aggregationModeLabel.Text'): 'Update the library:',
+    ('LibraryContentSetupView', 'm_automaticRadioButton.Text'): 'Automatically, when it changes',
+    ('LibraryContentSetupView', 'm_manualRadioButton.Text'): 'Only when I ask for it',
+    ('LibraryContentSetupView', 'm_noneRadioButton.Text'): 'Never: do not use this library',
+    ('LibraryContentSetupView', 'm_message3Label.Text'): 'You can change this later in the settings.',
+    ('LibrarySetupView', 'm_messageLabel.Text'): 'Choose the music libraries StreamPoint plays your music from.',
+    ('LibrarySetupView', 'm_message3Label.Text'): 'StreamPoint reads the songs, playlists and radio stations of these players from their libraries.',
+    ('LibrarySetupView', 'm_fileSystemCheckBox.Text'): 'Music folders',
+    ('LibrarySetupView', 'm_message4Label.Text'): 'StreamPoint also finds the music files in the folders of this PC that you choose on a later page.',
+    ('LibrarySetupView', 'lbl1LibraryNotInstalledMessage.Text'): 'Not installed',
+    ('LibrarySetupView', 'lbl2LibraryNotInstalledMessage.Text'): 'Not installed',
+    ('LibrarySetupView', 'lbl3LibraryNotInstalledMessage.Text'): 'Not installed',
+    ('FileSystemSetupView', 'm_songsCheckBox.Visible'): ('bool', 'False'),
+    ('FileSystemSetupView', 'm_playlistsCheckBox.Visible'): ('bool', 'False'),
+    ('FileSystemSetupView', 'm_radioStationsCheckBox.Visible'): ('bool', 'False'),
+    ('FileSystemSetupView', 'm_message2Label.Text'): 'Folders that hold your music files:',
+    ('FileSystemSetupView', 'm_pathesColumnHeader.Text'): 'Folder',
+    ('FileSystemSetupView', 'm_addButton.Text'): 'Add...',
+    ('FileSystemSetupView', 'm_subFoldersCheckBox.Text'): 'Include subfolders',
+    ('LibraryUpdateSetupView', 'm_titleLabel.Text'): 'Update your music libraries',
+    ('LibraryUpdateSetupView', '$this.Text'): 'Update your music libraries',
+    ('LibraryUpdateSetupView', 'm_messageLabel.Text'): 'StreamPoint now reads your music libraries.',
+    ('LibraryUpdateSetupView', 'm_message2Label.Text'): 'This can take a few minutes; you can go on meanwhile.',
+    ('LibraryUpdateSetupView', 'm_summaryLabel.Text'): '',
+    ('LibraryUpdateSetupView', 'm_updateButton.Text'): 'Update now',
+    ('LibraryUpdateSetupView', 'm_cancelUpdateButton.Text'): 'Cancel',
+    ('LibraryUpdateSetupView', 'm_sourceColumnHeader.Text'): 'Library',
+    ('LibraryUpdateSetupView', 'gbAggregationProgress.Text'): 'Progress',
+    ('LibraryUpdateSetupView', 'm_totalSongsLabel.Text'): 'Songs:',
+    ('LibraryUpdateSetupView', 'm_radioLabel.Text'): 'Radios:',
+    ('AudioOutputSetupView', 'm_messageLabel.Text'): 'StreamPoint plays your music through the audio output of this PC.',
+    ('AudioOutputSetupView', 'm_message2Label.Text'): 'Click Test to play a short sound and check that you hear it.',
+    ('AudioOutputSetupView', 'm_updateButton.Text'): 'Test',
+    ('AudioOutputSetupView', 'm_message3Label.Text'): 'If you hear nothing, check the volume and the speakers.',
+    ('MusicLibraryConfigurationView', 'm_sourceColumnHeader.Text'): 'Library',
+    ('MusicLibraryConfigurationView', 'chHiddenStatus.Width'): ('int', '0'),
+    ('MusicLibraryConfigurationView', 'm_summaryLabel.Text'): '',
+    ('MusicLibraryConfigurationView', 'm_playersLabel.Text'): '',
+    ('MusicLibraryConfigurationView', 'm_cancelUpdateButton.Text'): 'Cancel',
+    ('MusicLibraryConfigurationView', 'gbAggregationProgress.Text'): 'Progress',
+    ('MusicLibraryConfigurationView', 'm_totalSongsLabel.Text'): 'Songs:',
+    ('MusicLibraryConfigurationView', 'm_radioLabel.Text'): 'Radios:',
 }
+
+# The music views: hand layouts, as their controls do not fit a plain stack in the wizard or settings page.
+def _grid(box, x0, cols, names):
+    g = {}
+    for i, (label, value) in enumerate(names):
+        col, row = i % cols, i // cols
+        g[label] = [box, x0[col], 16 + 20 * row, 56, 18]
+        g[value] = [box, x0[col] + 58, 16 + 20 * row, 50, 18]
+    return g
+
+_SUMMARY = [('m_totalSongsLabel', 'm_totalSongsTextLabel'), ('m_artistsLabel', 'm_artistsTextLabel'),
+            ('m_albumsLabel', 'm_albumsTextLabel'), ('m_genresLabel', 'm_genresTextLabel'),
+            ('m_playlistsLabel', 'm_playlistsTextLabel'), ('m_radioLabel', 'm_radioTextLabel')]
+FIXED.update({
+    'LibraryContentSetupView': {
+        '$this': ['', 0, 0, 500, 380],
+        'm_songsCheckBox': ['$this', 140, 100, 110, 20], 'm_playlistsCheckBox': ['$this', 252, 100, 110, 20],
+        'm_radioStationsCheckBox': ['$this', 364, 100, 128, 20],
+        'm_aggregationModeLabel': ['$this', 140, 132, 352, 20], 'm_automaticRadioButton': ['$this', 140, 156, 352, 20],
+        'm_manualRadioButton': ['$this', 140, 180, 352, 20], 'm_noneRadioButton': ['$this', 140, 204, 352, 20],
+        'm_message3Label': ['$this', 140, 236, 352, 40],
+    },
+    'FileSystemSetupView': {
+        'm_message2Label': ['$this', 140, 100, 352, 18], 'm_foldersListView': ['$this', 140, 120, 352, 88],
+        'm_addButton': ['$this', 140, 212, 80, 24], 'm_removeButton': ['$this', 226, 212, 80, 24],
+        'm_subFoldersCheckBox': ['$this', 316, 214, 176, 20],
+        'm_aggregationModeLabel': ['$this', 140, 242, 352, 18], 'm_automaticRadioButton': ['$this', 140, 262, 352, 18],
+        'm_manualRadioButton': ['$this', 140, 280, 176, 18], 'm_noneRadioButton': ['$this', 316, 280, 176, 18],
+        'm_message3Label': ['$this', 140, 300, 352, 18],
+    },
+    'LibrarySetupView': {
+        '$this': ['', 0, 0, 500, 380],
+        'm_iTunesCheckBox': ['$this', 140, 100, 200, 20], 'lbl2LibraryNotInstalledMessage': ['$this', 344, 102, 148, 18],
+        'm_musicMatchCheckBox': ['$this', 140, 124, 200, 20], 'lbl3LibraryNotInstalledMessage': ['$this', 344, 126, 148, 18],
+        'm_windowsMediaPlayerCheckBox': ['$this', 140, 148, 200, 20], 'lbl1LibraryNotInstalledMessage': ['$this', 344, 150, 148, 18],
+        'm_message3Label': ['$this', 140, 174, 352, 44], 'm_fileSystemCheckBox': ['$this', 140, 222, 352, 20],
+        'm_message4Label': ['$this', 140, 246, 352, 60],
+    },
+    # The progress and status boxes share the place under the list; the views hide them by moving them out of view.
+    'LibraryUpdateSetupView': dict({
+        '$this': ['', 0, 0, 500, 380],
+        'm_message2Label': ['$this', 140, 64, 352, 32],
+        'm_librariesListView': ['$this', 140, 100, 352, 64],
+        'gbAggregationProgress': ['$this', 140, 174, 352, 34], 'waitingBar': ['gbAggregationProgress', 8, 14, 336, 12],
+        'gbStatus': ['$this', 140, 169, 352, 40], 'txtStatus': ['gbStatus', 6, 14, 340, 22],
+        'm_updateButton': ['$this', 140, 214, 96, 24], 'm_cancelUpdateButton': ['$this', 240, 214, 96, 24],
+        'm_summaryLabel': ['$this', 340, 218, 152, 18],
+        'm_summaryGroupBox': ['$this', 140, 244, 352, 62],
+    }, **_grid('m_summaryGroupBox', [8, 124, 240], 3, _SUMMARY)),
+    'MusicLibraryConfigurationView': dict({
+        '$this': ['', 0, 0, 476, 416],
+        'm_musicLibraryListView': ['$this', 8, 8, 456, 100],
+        'gbAggregationProgress': ['$this', 8, 112, 456, 34], 'waitingBar': ['gbAggregationProgress', 8, 14, 440, 12],
+        'gbStatus': ['$this', 8, 112, 456, 60], 'txtStatus': ['gbStatus', 8, 16, 440, 38],
+        'm_updateAllButton': ['$this', 8, 176, 100, 24], 'm_modifyButton': ['$this', 116, 176, 100, 24],
+        'm_updateButton': ['$this', 224, 176, 100, 24], 'm_cancelUpdateButton': ['$this', 332, 176, 100, 24],
+        'm_summaryLabel': ['$this', 8, 206, 456, 18],
+        'm_summaryGroupBox': ['$this', 8, 228, 300, 82], 'm_playersLabel': ['$this', 316, 234, 148, 76],
+    }, **_grid('m_summaryGroupBox', [8, 152], 2, _SUMMARY)),
+})
 
 
 def entry(cls, k, c, prop, t, ctype, geom, tab, parents, kind):
     short = ctype.split('.')[-1]
     if (cls, k) in TEXTS:
-        return data(k, TEXTS[(cls, k)])
+        v = TEXTS[(cls, k)]
+        return data(k, v[1], qualified(v[0])) if isinstance(v, tuple) else data(k, v)
     if t is None:
         if prop == 'Text':
             if cls == 'SetupView' and c in ('$this', 'm_titleLabel'):

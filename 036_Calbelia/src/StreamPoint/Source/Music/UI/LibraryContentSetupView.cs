@@ -391,7 +391,7 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 		{
 			base.OnEnter();
 
-			// Any mode other than Manual or None, including Auto, selects the automatic button.
+			// Any mode other than Manual or None (Automatic) selects the automatic button.
 			if (m_musicApplication.Library.AggregationMode == AggregationMode.Manual)
 			{
 				m_manualRadioButton.Checked = true;
@@ -460,7 +460,7 @@ namespace Calbelia.StreamPoint.Source.Music.UI
 			m_musicApplication.Library.TracksAggregationEnabled = m_songsCheckBox.Checked;
 			m_musicApplication.Library.PlaylistsAggregationEnabled = m_playlistsCheckBox.Checked;
 			m_musicApplication.Library.RadiosAggregationEnabled = m_radioStationsCheckBox.Checked;
-			// Collapses to None when no content type is ticked, so a mode of Auto or Manual never
+			// Collapses to None when no content type is ticked, so a mode of Automatic or Manual never
 			// persists with nothing to bring in.
 			if (!m_musicApplication.Library.TracksAggregationEnabled
 				&& !m_musicApplication.Library.PlaylistsAggregationEnabled

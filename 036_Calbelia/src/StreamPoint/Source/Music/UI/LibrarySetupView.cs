@@ -452,7 +452,7 @@ namespace Calbelia.StreamPoint.Source.Music.UI
             // Clear Checkboxes
             ClearAllCheckBoxes();
 
-            LoadSettings(m_musicComponent.Applications[MusicApplicationIds.WindowsMediaPlayer], m_windowsMediaPlayerCheckBox, lbl1LibraryNotInstalledMessage);
+            LoadSettings(m_musicComponent.Applications[MusicApplicationIds.WMP], m_windowsMediaPlayerCheckBox, lbl1LibraryNotInstalledMessage);
             LoadSettings(m_musicComponent.Applications[MusicApplicationIds.iTunes], m_iTunesCheckBox, lbl2LibraryNotInstalledMessage);
             LoadSettings(m_musicComponent.Applications[MusicApplicationIds.MusicMatch], m_musicMatchCheckBox, lbl3LibraryNotInstalledMessage);
             LoadSettings(m_musicComponent.Applications[MusicApplicationIds.FileSystem], m_fileSystemCheckBox, null);
