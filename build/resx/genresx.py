@@ -262,6 +262,11 @@ def emit(path):
     for k, t in keys:
         c, _, prop = k.rpartition('.')
         out.append(entry(cls, k, c, prop, t, types.get(c, 'Control'), geom, tab, parents, kind))
+    # ApplyResources also sets properties that the code does not name (a column's Width).
+    named = set(k for k, _ in keys)
+    for (c, k), v in TEXTS.items():
+        if c == cls and k not in named:
+            out.append(data(k, v[1], qualified(v[0])) if isinstance(v, tuple) else data(k, v))
     resx = os.path.join(os.path.dirname(path), cls + '.resx')
     with open(resx, 'w', encoding='utf-8') as f:
         f.write(HEADER + ''.join(out) + '</root>\n')
@@ -351,6 +356,10 @@ TEXTS = {
     ('LibraryUpdateSetupView', 'gbAggregationProgress.Text'): 'Progress',
     ('LibraryUpdateSetupView', 'm_totalSongsLabel.Text'): 'Songs:',
     ('LibraryUpdateSetupView', 'm_radioLabel.Text'): 'Radios:',
+    ('LibraryUpdateSetupView', 'm_sourceColumnHeader.Width'): ('int', '240'),
+    ('LibraryUpdateSetupView', 'm_statusColumnHeader.Width'): ('int', '100'),
+    ('LibraryUpdateSetupView', 'chHiddenStatus.Width'): ('int', '0'),
+    ('FileSystemSetupView', 'm_pathesColumnHeader.Width'): ('int', '330'),
     ('AudioOutputSetupView', 'm_messageLabel.Text'): 'StreamPoint plays your music through the audio output of this PC.',
     ('AudioOutputSetupView', 'm_message2Label.Text'): 'Click Test to play a short sound and check that you hear it.',
     ('AudioOutputSetupView', 'm_updateButton.Text'): 'Test',
@@ -387,12 +396,12 @@ FIXED.update({
         'm_message3Label': ['$this', 140, 236, 352, 40],
     },
     'FileSystemSetupView': {
-        'm_message2Label': ['$this', 140, 100, 352, 18], 'm_foldersListView': ['$this', 140, 120, 352, 88],
-        'm_addButton': ['$this', 140, 212, 80, 24], 'm_removeButton': ['$this', 226, 212, 80, 24],
-        'm_subFoldersCheckBox': ['$this', 316, 214, 176, 20],
-        'm_aggregationModeLabel': ['$this', 140, 242, 352, 18], 'm_automaticRadioButton': ['$this', 140, 262, 352, 18],
-        'm_manualRadioButton': ['$this', 140, 280, 176, 18], 'm_noneRadioButton': ['$this', 316, 280, 176, 18],
-        'm_message3Label': ['$this', 140, 300, 352, 18],
+        'm_message2Label': ['$this', 140, 100, 352, 18], 'm_foldersListView': ['$this', 140, 120, 352, 70],
+        'm_addButton': ['$this', 140, 194, 80, 24], 'm_removeButton': ['$this', 226, 194, 80, 24],
+        'm_subFoldersCheckBox': ['$this', 316, 196, 176, 20],
+        'm_aggregationModeLabel': ['$this', 140, 222, 352, 18], 'm_automaticRadioButton': ['$this', 140, 240, 352, 18],
+        'm_manualRadioButton': ['$this', 140, 258, 352, 18], 'm_noneRadioButton': ['$this', 140, 276, 352, 18],
+        'm_message3Label': ['$this', 140, 298, 352, 18],
     },
     'LibrarySetupView': {
         '$this': ['', 0, 0, 500, 380],
