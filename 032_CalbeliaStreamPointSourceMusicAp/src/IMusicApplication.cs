@@ -16,7 +16,8 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.Core
 		DirectX,
 		Rhapsody,
 		General, Memory, Radio, WindowsMediaPlayer, YahooMusicEngine, Tapper, Ksmedia1,
-		None
+		None,
+		Winamp
 	}
 	#endregion
 	

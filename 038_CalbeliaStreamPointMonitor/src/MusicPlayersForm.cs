@@ -12,6 +12,8 @@ namespace Calbelia.StreamPoint.Monitor
 	using Calbelia.StreamPoint.Source.Music.Engine;
 	using Calbelia.Timers;
 	using Calbelia.StreamPoint.Source.Engine;
+	using Calbelia.StreamPoint.Core.UI;
+	using IAudioOutput = Calbelia.StreamPoint.Source.Engine.IAudioOutput;
 
 	public class MusicPlayersForm : SourceForm
 	{
@@ -480,7 +482,7 @@ namespace Calbelia.StreamPoint.Monitor
 			// A player must be selected; the station address depends on which application it is.
 			MusicApplicationIds selectedApplicationId = SelectedPlayer.Parent.Id;
 			// Windows Media
-			if (selectedApplicationId == MusicApplicationIds.WindowsMedia)
+			if (selectedApplicationId == MusicApplicationIds.WMP)
 			{
 				this.txtFilePath.Text = "http://www.kixxnet.com/KIXXNET32k.asx";
 			}

@@ -29,6 +29,7 @@ namespace Calbelia.StreamPoint.Base
 		NowPlaying   = 4,
 		Pass		 = Prompt,
 		DialogBox = Prompt,
+		FreeformEdit = NowPlaying + 1,
 	}
 
 	public enum PromptAnswer : int
