@@ -59,6 +59,7 @@ namespace Calbelia.StreamPoint.Views.Tests
 
 		private MockStreamPoint m_streamPoint;
 		private MusicEngine.IMusic m_music;
+		private Calbelia.StreamPoint.Source.Engine.Tests.EngineTest.DeviceEngine m_engine;
 
 		[SetUp]
 		public void SetUp()
@@ -77,6 +78,8 @@ namespace Calbelia.StreamPoint.Views.Tests
 		{
 			if (m_music != null)
 				m_music.Dispose();
+			if (m_engine != null)
+				m_engine.Dispose();
 		}
 
 		/// <summary>Adds the engine and the music source (019's Sources["Engine"] and ["Music"]) over a
@@ -90,6 +93,9 @@ namespace Calbelia.StreamPoint.Views.Tests
 			string configurationPath = Path.Combine(folder, "Music.xml");
 			File.WriteAllText(configurationPath, configuration.Replace(@"%USERPROFILE%\My Documents\My Music", musicFolder));
 
+			// The engine the music source asks for the device manager.
+			m_engine = (Calbelia.StreamPoint.Source.Engine.Tests.EngineTest.DeviceEngine)Calbelia.Runtime.Remoting.PublishedObject.Create(
+				StreamPointEngine.ServiceType, typeof(Calbelia.StreamPoint.Source.Engine.Tests.EngineTest.DeviceEngine));
 			MockSourceEngine engine = new MockSourceEngine();
 			engine.SoundController = Calbelia.Runtime.NullObject.ForType(typeof(ISoundController), true) as ISoundController;
 			m_streamPoint.Sources.Add("Engine", engine);
