@@ -48,6 +48,7 @@ namespace Calbelia.Testing
 				timer.Start(50);
 				Thread.Sleep(400);
 				timer.Stop();
+				Thread.Sleep(100); // a tick already under way when Stop came may still end
 				int stoppedAt = ticks;
 				Assert.GreaterOrEqual(stoppedAt, 2);
 				Assert.That(lastTime - StartTime, Is.InRange(0, Tolerance));
