@@ -1,14 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using NUnit.Framework;
 
 namespace Calbelia.StreamPoint.Engine.Tests
 {
 	/// <summary>
-	/// Streampoint.exe as a person starts it: the first start publishes the engine, a second start
-	/// hands its command line to it (-x closes the running engine).
+	/// Streampoint.exe as a person starts it: the first start publishes the engine and asks for the
+	/// setup wizard until StreamPoint is configured; a second start hands its command line to it,
+	/// whose options open the windows they name (-x closes the running engine).
 	/// </summary>
 	[TestFixture]
 	public class StartTest
@@ -35,35 +37,189 @@ namespace Calbelia.StreamPoint.Engine.Tests
 			}
 		}
 
+		/// <summary>
+		/// The names of the windows on the display the tests run on: under Mono every control is a
+		/// window named by its text, so a page's texts show that it is open.
+		/// </summary>
+		private static class Display
+		{
+			private delegate int ErrorHandler(IntPtr display, IntPtr error);
+
+			private const string X11 = "libX11.so.6";
+			[DllImport(X11)] private static extern IntPtr XOpenDisplay(IntPtr name);
+			[DllImport(X11)] private static extern int XCloseDisplay(IntPtr display);
+			[DllImport(X11)] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+			[DllImport(X11)] private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+			[DllImport(X11)] private static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+			[DllImport(X11)] private static extern int XFree(IntPtr data);
+			[DllImport(X11)] private static extern IntPtr XSetErrorHandler(ErrorHandler handler);
+			[DllImport(X11, EntryPoint = "XSetErrorHandler")] private static extern IntPtr XRestoreErrorHandler(IntPtr handler);
+
+			// A window may close while it is read; its error is ignored.
+			private static readonly ErrorHandler IgnoreErrors = delegate { return 0; };
+
+			public static bool Shows(string name)
+			{
+				IntPtr display = XOpenDisplay(IntPtr.Zero);
+				IntPtr previous = XSetErrorHandler(IgnoreErrors);
+				try
+				{
+					return Find(display, XDefaultRootWindow(display), name);
+				}
+				finally
+				{
+					XCloseDisplay(display);
+					XRestoreErrorHandler(previous);
+				}
+			}
+
+			private static bool Find(IntPtr display, IntPtr window, string name)
+			{
+				IntPtr text;
+				if (XFetchName(display, window, out text) != 0 && text != IntPtr.Zero)
+				{
+					bool found = Marshal.PtrToStringAnsi(text) == name;
+					XFree(text);
+					if (found)
+						return true;
+				}
+				IntPtr root, parent, children;
+				int count;
+				if (XQueryTree(display, window, out root, out parent, out children, out count) == 0)
+					return false;
+				try
+				{
+					for (int i = 0; i < count; i++)
+						if (Find(display, Marshal.ReadIntPtr(children, i * IntPtr.Size), name))
+							return true;
+					return false;
+				}
+				finally
+				{
+					if (children != IntPtr.Zero)
+						XFree(children);
+				}
+			}
+		}
+
+		private static bool Shows(string name, int seconds)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(seconds); !Display.Shows(name); Thread.Sleep(250))
+				if (DateTime.Now > end)
+					return false;
+			return true;
+		}
+
+		private string m_settings;
+
+		/// <summary>The engine's settings as the first start writes them, configured or not.</summary>
+		private void Configure(bool configured)
+		{
+			m_settings = Calbelia.StreamPoint.Core.Configuration.StreamPointConfigurationFilePath.Replace('\\', Path.DirectorySeparatorChar);
+			Calbelia.IO.PathServices.EnsureFolderExists(m_settings);
+			using (Stream input = typeof(Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Engine.StreamPoint.xml"))
+			{
+				string xml = new StreamReader(input).ReadToEnd().Replace("<OptIn>True", "<OptIn>False");
+				File.WriteAllText(m_settings, configured ? xml.Replace("<StreamPointConfigured>false", "<StreamPointConfigured>true") : xml);
+			}
+		}
+
+		private Process StartEngine(params string[] args)
+		{
+			Process first = Start(args);
+			DateTime end = DateTime.Now.AddSeconds(60);
+			while (!Listening(StreamPointEngine.ServiceType.Port) && !first.HasExited && DateTime.Now < end)
+				Thread.Sleep(500);
+			Assert.IsFalse(first.HasExited, "the first start runs");
+			Assert.IsTrue(Listening(StreamPointEngine.ServiceType.Port), "the first start publishes the engine");
+			return first;
+		}
+
+		private static void Automate(params string[] args)
+		{
+			Assert.IsTrue(Start(args).WaitForExit(60000), "the second start ends once it has handed on its arguments");
+		}
+
+		private static void Stop(Process first)
+		{
+			if (!first.WaitForExit(0))
+			{
+				Start("-x").WaitForExit(60000);
+				if (!first.WaitForExit(10000))
+					first.Kill();
+			}
+			first.WaitForExit();
+		}
+
+		[TearDown]
+		public void RemoveSettings()
+		{
+			File.Delete(m_settings);
+		}
+
 		[Test]
 		public void SecondStartHandsItsArgumentsToTheRunningEngine()
 		{
 			// A configured engine that asks nothing at start: no setup wizard, no update opt-in.
-			string settings = Calbelia.StreamPoint.Core.Configuration.StreamPointConfigurationFilePath.Replace('\\', Path.DirectorySeparatorChar);
-			Calbelia.IO.PathServices.EnsureFolderExists(settings);
-			using (Stream input = typeof(Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Engine.StreamPoint.xml"))
-			{
-				string xml = new StreamReader(input).ReadToEnd();
-				File.WriteAllText(settings, xml.Replace("<StreamPointConfigured>false", "<StreamPointConfigured>true").Replace("<OptIn>True", "<OptIn>False"));
-			}
-			Process first = Start("-s");
+			Configure(true);
+			Process first = StartEngine("-s");
 			try
 			{
-				DateTime end = DateTime.Now.AddSeconds(60);
-				while (!Listening(StreamPointEngine.ServiceType.Port) && !first.HasExited && DateTime.Now < end)
-					Thread.Sleep(500);
-				Assert.IsFalse(first.HasExited, "the first start runs");
-				Assert.IsTrue(Listening(StreamPointEngine.ServiceType.Port), "the first start publishes the engine");
-
-				Process second = Start("-x");
-				Assert.IsTrue(second.WaitForExit(60000), "the second start ends once it has handed on its arguments");
+				Automate("-x");
 				Assert.IsTrue(first.WaitForExit(60000), "-x reaches the running engine, which exits");
 			}
 			finally
 			{
-				if (!first.HasExited)
-					first.Kill();
-				File.Delete(settings);
+				Stop(first);
+			}
+		}
+
+		[Test]
+		public void CommandLineOptionsEachReachTheirHandler()
+		{
+			Configure(true);
+			Process first = StartEngine("-s", "-c=2");
+			try
+			{
+				Thread.Sleep(3000);
+				Assert.IsFalse(Display.Shows("Settings"), "-s keeps every window shut");
+				Assert.IsFalse(Display.Shows("Welcome to StreamPoint"), "a configured engine does not ask for the setup wizard");
+
+				Automate("-c=2");
+				Assert.IsTrue(Shows("Settings", 30), "-c opens the settings");
+				Assert.IsTrue(Shows("Rooms and their receivers:", 5), "on the page given");
+				Automate("-m");
+				Assert.IsTrue(Shows("StreamPoint Monitor", 30), "-m opens the monitor");
+				Automate("-hw");
+				Assert.IsTrue(Shows("Plug in the USB dongle", 30), "-hw opens the hardware wizard");
+				Automate("-w");
+				Assert.IsTrue(Shows("Welcome to StreamPoint", 30), "-w opens the setup wizard");
+			}
+			finally
+			{
+				Stop(first);
+			}
+		}
+
+		[Test]
+		public void FirstStartWithoutConfigurationAsksForTheWizardAndIsThenConfigured()
+		{
+			Configure(false);
+			Process first = Start();
+			try
+			{
+				Assert.IsTrue(Shows("Welcome to StreamPoint", 60), "the setup wizard");
+				StringAssert.Contains("<StreamPointConfigured>false", File.ReadAllText(m_settings));
+				// The engine takes a second start's arguments while the wizard is open; -x closes it.
+				Automate("-x");
+				for (DateTime end = DateTime.Now.AddSeconds(30); !File.ReadAllText(m_settings).Contains("<StreamPointConfigured>true") && DateTime.Now < end; )
+					Thread.Sleep(250);
+				StringAssert.Contains("<StreamPointConfigured>true", File.ReadAllText(m_settings), "the wizard is not asked for again");
+				Assert.IsFalse(Display.Shows("Welcome to StreamPoint"), "the wizard is closed");
+			}
+			finally
+			{
+				Stop(first);
 			}
 		}
 	}
