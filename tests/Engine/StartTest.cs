@@ -21,7 +21,14 @@ namespace Calbelia.StreamPoint.Engine.Tests
 			ProcessStartInfo info = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName,
 				"\"" + Path.Combine(TestContext.CurrentContext.TestDirectory, "Streampoint.exe") + "\" " + string.Join(" ", args));
 			info.UseShellExecute = false;
-			return Process.Start(info);
+			// The program's output is read and dropped: left to the test host's own output, it
+			// can fill that pipe, and a program that writes to a full pipe stops.
+			info.RedirectStandardOutput = true;
+			info.RedirectStandardError = true;
+			Process process = Process.Start(info);
+			process.BeginOutputReadLine();
+			process.BeginErrorReadLine();
+			return process;
 		}
 
 		private static bool Listening(int port)
