@@ -224,6 +224,7 @@ namespace Calbelia.StreamPoint.Tests.Apps
 		{
 			IMusicPlayer player = Player(MusicApplicationIds.WMP);
 			player.Launch();
+			Process[] servers = ServerProcesses();
 			try
 			{
 				Process second = Process.Start(new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName,
@@ -236,6 +237,8 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			{
 				player.Exit();
 			}
+			// A later launch must not reach this server while it ends.
+			Assert.IsTrue(servers[0].WaitForExit(10000), "server exited");
 		}
 
 		[Test]
