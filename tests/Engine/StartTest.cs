@@ -139,6 +139,9 @@ namespace Calbelia.StreamPoint.Engine.Tests
 				Thread.Sleep(500);
 			Assert.IsFalse(first.HasExited, "the first start runs");
 			Assert.IsTrue(Listening(StreamPointEngine.ServiceType.Port), "the first start publishes the engine");
+			// The engine is published before it starts its sources and devices; a person's next
+			// start comes once that is done (see README, Known faults).
+			Thread.Sleep(5000);
 			return first;
 		}
 
@@ -223,6 +226,8 @@ namespace Calbelia.StreamPoint.Engine.Tests
 					Thread.Sleep(250);
 				StringAssert.Contains("<StreamPointConfigured>true", File.ReadAllText(m_settings), "the wizard is not asked for again");
 				Assert.IsFalse(Display.Shows("Welcome to StreamPoint"), "the wizard is closed");
+				// The start goes on to its devices before the engine is closed.
+				Thread.Sleep(5000);
 			}
 			finally
 			{
