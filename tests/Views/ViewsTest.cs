@@ -203,6 +203,10 @@ namespace Calbelia.StreamPoint.Views.Tests
 		public void FileSystemSetupViewAddsAFolderToTheLibrary()
 		{
 			string first = MusicFiles.NewFolder("MusicViewsFirst");
+			// The user's music folder (Mono reads it from XDG_MUSIC_DIR) is one of the test's: the
+			// library watches it with its subfolders, and Mono's watcher under MONO_IOMAP=all can
+			// overflow its stack on a large home folder.
+			Environment.SetEnvironmentVariable("XDG_MUSIC_DIR", MusicFiles.NewFolder("MusicViewsUser"));
 			AddMusicSources(first);
 			IMusicApplication fileSystem = m_music.Applications[MusicApplicationIds.FileSystem];
 			MusicEngine.IFileSystemLibrary library = (MusicEngine.IFileSystemLibrary)fileSystem.Library;
