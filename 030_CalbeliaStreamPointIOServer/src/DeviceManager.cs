@@ -262,19 +262,23 @@ namespace Calbelia.StreamPoint.IO.Server {
         
         /// <summary>
         /// A late subscriber to NewDevice is sent one NewDevice event for each device already
-        /// known, so it does not miss devices that arrived earlier.
+        /// known, so it does not miss devices that arrived earlier. It subscribes under
+        /// SyncSubscribe, which an arrival holds from the taking of its handlers to the adding of
+        /// its device: it is told of that device either way, once.
         /// </summary>
         override public void SubscribeEvent(int id, RemoteEvent handler) {
-            base.SubscribeEvent(id, handler);
+            lock(SyncSubscribe) {
+                base.SubscribeEvent(id, handler);
 
-            switch((DeviceManagerEvent)id) {
-            case DeviceManagerEvent.NewDevice:
-                lock(SyncDevices) {
-                    foreach(Device device in m_devices.Values) {
-                        base.Invoke(SubscriptionQueue, handler, id, this, new NewDeviceArgs(device));
+                switch((DeviceManagerEvent)id) {
+                case DeviceManagerEvent.NewDevice:
+                    lock(SyncDevices) {
+                        foreach(Device device in m_devices.Values) {
+                            base.Invoke(SubscriptionQueue, handler, id, this, new NewDeviceArgs(device));
+                        }
                     }
+                    break;
                 }
-                break;
             }
         }
 #endregion

@@ -180,15 +180,18 @@ namespace Calbelia.Runtime.Remoting
 		private void Raise(RemoteInvokeContext context, PreInvokeHandler pre, PostInvokeHandler post)
 		{
 			Delegates.RemoteEvent[] handlers;
+			// The pre handler makes the state change that the event tells of; it runs under the
+			// lock with the taking of the handlers, so a subscriber that a subclass tells of the
+			// state reached (under the same lock) either is among them or sees that change.
 			lock (SyncSubscribe)
 			{
 				ArrayList list = (ArrayList)m_handlers[context.Id];
 				handlers = list == null ? new Delegates.RemoteEvent[0] : (Delegates.RemoteEvent[])list.ToArray(typeof(Delegates.RemoteEvent));
-			}
-			context.m_targets = handlers.Length;
-			if (pre != null)
-			{
-				context.m_eventDenied = !pre(context);
+				context.m_targets = handlers.Length;
+				if (pre != null)
+				{
+					context.m_eventDenied = !pre(context);
+				}
 			}
 			if (!context.EventDenied)
 			{
