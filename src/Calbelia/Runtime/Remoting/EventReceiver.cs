@@ -12,7 +12,8 @@ namespace Calbelia.Runtime.Remoting
 	/// handlers of this process. Each handler is subscribed on the sender by itself and belongs to
 	/// an owner (by default the handler's target); Close(owner) unsubscribes all its handlers.
 	/// A handler subscribed asynchronously runs on the owner's thread when the owner is a control
-	/// with a handle, else on a thread of the pool; otherwise it runs in the sender's call.
+	/// with a handle, else on a thread of the pool (not once the control is being disposed);
+	/// otherwise it runs in the sender's call.
 	/// </summary>
 	public sealed class EventReceiver
 	{
@@ -183,6 +184,20 @@ namespace Calbelia.Runtime.Remoting
 				return null;
 			}
 
+			/// <summary>
+			/// Whether the control or a control that holds it is being disposed: its handle is
+			/// gone then, and its handlers no longer run.
+			/// </summary>
+			private static bool Closing(Control control)
+			{
+				for (; control != null; control = control.Parent)
+				{
+					if (control.Disposing || control.IsDisposed)
+						return true;
+				}
+				return false;
+			}
+
 			public void OnEvent(int id, object sender, EventArgs args)
 			{
 				if (!m_async)
@@ -201,7 +216,8 @@ namespace Calbelia.Runtime.Remoting
 					{
 						try
 						{
-							m_handler(sender, args);
+							if (control == null || !Closing(control))
+								m_handler(sender, args);
 						}
 						catch (Exception e)
 						{
