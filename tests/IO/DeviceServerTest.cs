@@ -1,13 +1,16 @@
 using System;
 using System.Collections;
 using System.Threading;
+using System.Windows.Forms;
 using Calbelia.IO.Audio;
 using NUnit.Framework;
 using Calbelia.IO.Bluetooth;
 using Calbelia.StreamPoint.IO;
 using Calbelia.StreamPoint.IO.Atlanta;
+using Calbelia.Stubs.Audio;
 using Calbelia.Stubs.Doco;
 using Calbelia.Stubs.Khal;
+using Calbelia.Win32;
 using DeviceManager = Calbelia.StreamPoint.IO.Server.DeviceManager;
 
 namespace Calbelia.StreamPoint.Tests.IO
@@ -148,6 +151,40 @@ namespace Calbelia.StreamPoint.Tests.IO
 			CollectionAssert.Contains(dongle.PairedAddresses, address);
 			IGateway receiver = WaitFor<IGateway>(g => ((IBluetoothDevice)g).Address == address);
 			Assert.AreSame(dongle, receiver.Master);
+		}
+
+		/// <summary>
+		/// The transmitter's mixer comes back before its dongle and waits for it at its own seat;
+		/// the dongle's removal, told late by its driver, cancels only a dongle's wait, so the
+		/// dongle meets the waiting mixer on its return, before the meeting's 5 s timeout.
+		/// </summary>
+		[Test]
+		public void DongleRemovalLeavesItsMixerWaitingForTheDongleToReturn()
+		{
+			IGatewayDongle dongle = WaitFor<IGatewayDongle>(null);
+			ManualResetEvent connected = new ManualResetEvent(false);
+			Calbelia.Runtime.Remoting.EventReceiver.Get(dongle).SubscribeEvent((int)DeviceEvent.Connected, delegate { connected.Set(); });
+			Assert.IsTrue(connected.WaitOne(5000), "connected on subscription");
+			connected.Reset();
+			WinMM.RemoveDevice(WinMM.TransmitterName);
+			WaitForMessages();
+			WinMM.AddDevice(WinMM.TransmitterName, 0x46D, 0xC70A);
+			WaitForMessages();
+			// the mixer's arrival takes its seat and waits for the dongle
+			Thread.Sleep(500);
+
+			DocoDriver.UnplugDongle(DocoDriver.DefaultDongleAddress);
+			DocoDriver.PlugDongle(DocoDriver.DefaultDongleAddress, DocoDriver.TransmitterName);
+
+			Assert.IsTrue(connected.WaitOne(3000), "the returning dongle did not meet its waiting mixer");
+		}
+
+		/// <summary>
+		/// Returns once the message window has handled the messages posted so far.
+		/// </summary>
+		private static void WaitForMessages()
+		{
+			WindowMessageDispatcher.Invoke(delegate(ref Message m, ref bool callDefWndProc) { });
 		}
 
 		[Test]

@@ -120,7 +120,7 @@ namespace Calbelia.Threading
 		{
 			lock (SyncRoot)
 			{
-				if (m_meeting.Count > 0)
+				if (m_meeting.Members[seatNo] != null)
 				{
 					CancelCurrent();
 				}
