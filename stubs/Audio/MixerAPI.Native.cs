@@ -1,6 +1,6 @@
 // Stand-in for the native half of the mixer API (035's MixerWrapper: the WinMM mixer and
 // wave device calls its decompiled half lacks). The devices, their lines and controls and the
-// preferred device are those of the simulated WinMM in WinMM.cs.
+// preferred devices are those of the simulated WinMM in WinMM.cs.
 using System;
 using Calbelia.IO.Audio;
 using Calbelia.Stubs.Audio;
@@ -25,33 +25,37 @@ namespace Calbelia.MixerAPI
 	{
 		private static string GetMixerName(int mixerId)
 		{
-			return Device(mixerId).Name;
+			return Device(MixerObjectType.Mixer, mixerId).Name;
 		}
 
 		private static string GetWaveOutName(int waveOutId)
 		{
-			return Device(waveOutId).Name;
+			return Device(MixerObjectType.WaveOut, waveOutId).Name;
 		}
 
 		private static string GetWaveInName(int waveInId)
 		{
-			return Device(waveInId).Name;
+			return Device(MixerObjectType.WaveIn, waveInId).Name;
 		}
 
 		public static string[] GetAllWaveOutDevices()
 		{
-			SimulatedMixer[] devices = WinMM.Devices;
+			return Names(WinMM.Devices);
+		}
+
+		public static string[] GetAllWaveInDevices()
+		{
+			return Names(WinMM.GetDevices(MixerObjectType.WaveIn));
+		}
+
+		private static string[] Names(SimulatedMixer[] devices)
+		{
 			string[] names = new string[devices.Length];
 			for (int i = 0; i < devices.Length; i++)
 			{
 				names[i] = devices[i].Name;
 			}
 			return names;
-		}
-
-		public static string[] GetAllWaveInDevices()
-		{
-			return GetAllWaveOutDevices();
 		}
 
 		private static int GetPreferedWaveOutId()
@@ -69,12 +73,12 @@ namespace Calbelia.MixerAPI
 		/// </summary>
 		private static int GetControlValue(int deviceId, int objectType, int componentType, int controlType)
 		{
-			return Control(deviceId, componentType, controlType).Value;
+			return Control(deviceId, objectType, componentType, controlType).Value;
 		}
 
 		private static void SetControlValue(int deviceId, int objectType, int componentType, int controlType, int value)
 		{
-			WinMM.SetValue(Control(deviceId, componentType, controlType), value);
+			WinMM.SetValue(Control(deviceId, objectType, componentType, controlType), value);
 		}
 
 		/// <summary>
@@ -85,9 +89,9 @@ namespace Calbelia.MixerAPI
 			return (int)Module.waveOutGetNumDevs();
 		}
 
-		private static SimulatedMixer Device(int id)
+		private static SimulatedMixer Device(MixerObjectType objectType, int id)
 		{
-			SimulatedMixer device = WinMM.GetDevice(id);
+			SimulatedMixer device = WinMM.GetDevice(objectType, id);
 			if (device == null)
 			{
 				throw new Calbelia.IO.DeviceNotAvailableException("No audio device " + id);
@@ -95,10 +99,11 @@ namespace Calbelia.MixerAPI
 			return device;
 		}
 
-		private static SimulatedControl Control(int deviceId, int componentType, int controlType)
+		private static SimulatedControl Control(int deviceId, int objectType, int componentType, int controlType)
 		{
-			SimulatedLine line = WinMM.GetLine(Device(deviceId).Handle, (MixerLineType)componentType);
-			SimulatedControl control = line == null ? null : WinMM.GetControl(Device(deviceId).Handle, line.Id, (MixerControlType)controlType);
+			SimulatedMixer device = Device((MixerObjectType)objectType, deviceId);
+			SimulatedLine line = WinMM.GetLine(device.Handle, (MixerLineType)componentType);
+			SimulatedControl control = line == null ? null : WinMM.GetControl(device.Handle, line.Id, (MixerControlType)controlType);
 			if (control == null)
 			{
 				throw new Calbelia.IO.DeviceNotAvailableException("No such mixer control");

@@ -3,6 +3,8 @@
 // "Calbelia USB Music Transmitter" - each with a speakers line and a wave-out line carrying a
 // volume and a mute control. Values set are kept; a change posts MM_MIXM_CONTROL_CHANGE to the
 // message window, and a device arriving or leaving posts "winmm_devicechange", as the driver does.
+// The speakers' device also records (wave-in) and the transmitter only plays: the wave-in devices
+// are numbered apart and have a preferred one of their own.
 using System;
 using System.Collections;
 using Calbelia.IO.Audio;
@@ -34,6 +36,8 @@ namespace Calbelia.Stubs.Audio
 		public string Name;
 		public int ManufacturerId;
 		public int ProductId;
+		/// <summary>Whether it records too (a wave-in device).</summary>
+		public bool WaveIn;
 		public ArrayList Lines = new ArrayList();
 
 		public IntPtr Handle
@@ -48,12 +52,12 @@ namespace Calbelia.Stubs.Audio
 
 		private static object s_syncRoot = new object();
 		private static ArrayList s_devices = new ArrayList();
-		private static int s_preferred;
+		private static int s_preferred, s_preferredWaveIn;
 		private static int s_nextId = 1;
 
 		static WinMM()
 		{
-			AddDevice("Speakers (Onboard Audio)", 0x1, 0x64);
+			AddDevice("Speakers (Onboard Audio)", 0x1, 0x64).WaveIn = true;
 			AddDevice(TransmitterName, 0x46D, 0xC70A);
 		}
 
@@ -67,6 +71,26 @@ namespace Calbelia.Stubs.Audio
 		public static SimulatedMixer[] Devices
 		{
 			get { lock (s_syncRoot) { return (SimulatedMixer[])s_devices.ToArray(typeof(SimulatedMixer)); } }
+		}
+
+		/// <summary>
+		/// The devices of a kind in device order: every device has a mixer and a wave-out, only
+		/// some a wave-in. A device's index is its place here.
+		/// </summary>
+		public static SimulatedMixer[] GetDevices(MixerObjectType objectType)
+		{
+			ArrayList devices = new ArrayList();
+			lock (s_syncRoot)
+			{
+				foreach (SimulatedMixer mixer in s_devices)
+				{
+					if (objectType != MixerObjectType.WaveIn || mixer.WaveIn)
+					{
+						devices.Add(mixer);
+					}
+				}
+			}
+			return (SimulatedMixer[])devices.ToArray(typeof(SimulatedMixer));
 		}
 
 		/// <summary>
@@ -99,10 +123,15 @@ namespace Calbelia.Stubs.Audio
 					return;
 				}
 				int index = s_devices.IndexOf(mixer);
+				int waveInIndex = IndexOf(MixerObjectType.WaveIn, mixer);
 				s_devices.Remove(mixer);
 				if (s_preferred >= index && s_preferred > 0)
 				{
 					s_preferred--;
+				}
+				if (waveInIndex >= 0 && s_preferredWaveIn >= waveInIndex && s_preferredWaveIn > 0)
+				{
+					s_preferredWaveIn--;
 				}
 			}
 			WindowMessageDispatcher.Post("winmm_devicechange", IntPtr.Zero, IntPtr.Zero);
@@ -125,26 +154,18 @@ namespace Calbelia.Stubs.Audio
 
 		public static int GetDeviceCount(MixerObjectType objectType)
 		{
-			lock (s_syncRoot)
-			{
-				return s_devices.Count;
-			}
+			return GetDevices(objectType).Length;
 		}
 
-		public static SimulatedMixer GetDevice(int index)
+		public static SimulatedMixer GetDevice(MixerObjectType objectType, int index)
 		{
-			lock (s_syncRoot)
-			{
-				return index >= 0 && index < s_devices.Count ? (SimulatedMixer)s_devices[index] : null;
-			}
+			SimulatedMixer[] devices = GetDevices(objectType);
+			return index >= 0 && index < devices.Length ? devices[index] : null;
 		}
 
-		public static int IndexOf(SimulatedMixer mixer)
+		public static int IndexOf(MixerObjectType objectType, SimulatedMixer mixer)
 		{
-			lock (s_syncRoot)
-			{
-				return s_devices.IndexOf(mixer);
-			}
+			return Array.IndexOf(GetDevices(objectType), mixer);
 		}
 
 		public static SimulatedMixer GetMixer(IntPtr handle)
@@ -166,7 +187,7 @@ namespace Calbelia.Stubs.Audio
 		{
 			lock (s_syncRoot)
 			{
-				return s_preferred;
+				return objectType == MixerObjectType.WaveIn ? s_preferredWaveIn : s_preferred;
 			}
 		}
 
@@ -177,11 +198,18 @@ namespace Calbelia.Stubs.Audio
 		{
 			lock (s_syncRoot)
 			{
-				if (index < 0 || index >= s_devices.Count)
+				if (index < 0 || index >= GetDeviceCount(objectType))
 				{
 					throw new ArgumentOutOfRangeException("index");
 				}
-				s_preferred = index;
+				if (objectType == MixerObjectType.WaveIn)
+				{
+					s_preferredWaveIn = index;
+				}
+				else
+				{
+					s_preferred = index;
+				}
 			}
 			WindowMessageDispatcher.Post("winmm_devicechange", IntPtr.Zero, IntPtr.Zero);
 		}

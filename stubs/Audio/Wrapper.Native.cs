@@ -33,7 +33,7 @@ namespace Calbelia.IO.Audio.Wrapper
 		/// </summary>
 		public Mixer(MixerObjectType objectType, int objectIndex, IntPtr wnd)
 		{
-			m_device = WinMM.GetDevice(objectIndex);
+			m_device = WinMM.GetDevice(objectType, objectIndex);
 			if (m_device == null)
 			{
 				throw new DeviceNotAvailableException();
@@ -73,7 +73,7 @@ namespace Calbelia.IO.Audio.Wrapper
 		/// </summary>
 		public bool Selected
 		{
-			get { return WinMM.GetPreferredDevice(m_objectType) == WinMM.IndexOf(m_device); }
+			get { return WinMM.GetPreferredDevice(m_objectType) == WinMM.IndexOf(m_objectType, m_device); }
 		}
 
 		public int VendorId
