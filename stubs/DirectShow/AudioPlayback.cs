@@ -1,5 +1,6 @@
 // Stand-in for DirectShow playback of a short sound to a named audio device (no sound here):
-// the file is rendered by the GraphBuilder stand-in and Finished is raised at its end.
+// the device is one of the simulated WinMM's, the file is rendered by the GraphBuilder stand-in
+// and Finished is raised at its end.
 using System;
 
 namespace Calbelia.StreamPoint.DirectShow
@@ -19,8 +20,8 @@ namespace Calbelia.StreamPoint.DirectShow
 		/// <summary>Plays the file to the device of the given friendly name.</summary>
 		public void Play(string url, string deviceFriendlyName)
 		{
-			if (deviceFriendlyName == null || deviceFriendlyName.Length == 0)
-				throw new AudioPlaybackDeviceNotAvailableException("No audio device named");
+			if (Calbelia.Stubs.Audio.WinMM.Find(deviceFriendlyName) == null)
+				throw new AudioPlaybackDeviceNotAvailableException("No audio device named " + deviceFriendlyName);
 			Stop();
 			m_graph = new GraphBuilder();
 			m_graph.Finished += new EventHandler(OnGraphFinished);
