@@ -255,7 +255,7 @@ namespace iTunesLib
 			foreach (Track track in m_library.Items)
 				if (track.Location != null && string.Compare(track.Location, path, true) == 0)
 					return track;
-			Track added = new Track(this, Path.GetFileNameWithoutExtension(path), "", "", DurationOf(path), path, null);
+			Track added = FileTrack(path);
 			m_library.Items.Add(added);
 			return added;
 		}
@@ -294,16 +294,18 @@ namespace iTunesLib
 			}
 		}
 
-		private static int DurationOf(string path)
+		/// <summary>A file's track: its title (else the file's name), artist, genre and length from its tags.</summary>
+		private Track FileTrack(string path)
 		{
 			try
 			{
 				using (TagLib.File file = TagLib.File.Create(path))
-					return (int)Math.Ceiling(file.Properties.Duration.TotalSeconds);
+					return new Track(this, string.IsNullOrEmpty(file.Tag.Title) ? Path.GetFileNameWithoutExtension(path) : file.Tag.Title,
+						file.Tag.FirstPerformer, file.Tag.FirstGenre, (int)Math.Ceiling(file.Properties.Duration.TotalSeconds), path, null);
 			}
 			catch (Exception)
 			{
-				return 0;
+				return new Track(this, Path.GetFileNameWithoutExtension(path), "", "", 0, path, null);
 			}
 		}
 
