@@ -30,6 +30,8 @@ namespace Calbelia.Stubs.Khal
 		/// <summary>Whether it waits to be found by a discovery (its connect button pressed).</summary>
 		public bool Pairable;
 		public Version FirmwareVersion = new Version(1, 2, 34);
+		/// <summary>The vendor and product ids of its Bluetooth service record (SDP).</summary>
+		public int VendorId, ProductId;
 
 		private ArrayList[] m_subscribers = { new ArrayList(), new ArrayList(), new ArrayList() };
 
@@ -173,8 +175,8 @@ namespace Calbelia.Stubs.Khal
 					{
 						return ErrorCode.UnknownDevice;
 					}
-					data[0] = 0x04; data[1] = 0x6D;
-					data[2] = 0xB3; data[3] = 0x0A;
+					data[0] = (byte)(device.VendorId >> 8); data[1] = (byte)device.VendorId;
+					data[2] = (byte)(device.ProductId >> 8); data[3] = (byte)device.ProductId;
 					return ErrorCode.Success;
 				}
 			}
@@ -325,6 +327,8 @@ namespace Calbelia.Stubs.Khal
 			Remote.Model = 0x0200004F;
 			Remote.Name = "Media Remote";
 			Remote.Id = "00:07:61:A0:00:02";
+			Remote.VendorId = 0x046D;
+			Remote.ProductId = 0xB30A;
 			Remote.Parent = Receiver.Duid;
 			Receiver.Cables[2] = new Address(Remote.Id, ':').ToBeFormat();
 
