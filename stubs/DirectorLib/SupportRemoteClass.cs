@@ -4,7 +4,8 @@
 // with the data kept until RetrieveData. The jukebox's player is simulated: it loads the file's
 // length from its tags, keeps state, volume, mute and output mixer, counts the seconds silently
 // and notifies playing, streaming, paused, stopped and finished. The command numbers are the
-// wrapper's (Commands, Queries, Notifications).
+// wrapper's (Commands, Queries, Notifications). A radio's notifications give the name of the
+// station that was asked for, from the radio guide.
 using System;
 using System.Collections;
 using System.Threading;
@@ -50,7 +51,7 @@ namespace DirectorLib
 			switch (cmd)
 			{
 				case Commands.PlayTrack: Load(data); Start(); break;
-				case Commands.PlayRadio: m_duration = 0; m_artist = m_genre = ""; m_elapsed = 0; Start(); break;
+				case Commands.PlayRadio: m_duration = 0; m_artist = Station(data); m_genre = ""; m_elapsed = 0; Start(); break;
 				case Commands.Play: if (m_paused) Start(); break;
 				case Commands.Pause:
 					if (m_playing) { m_playing = false; m_paused = true; Notify(Notifications.Paused, null); }
@@ -92,6 +93,15 @@ namespace DirectorLib
 				return copy.OuterXml;
 			}
 			return radio.OuterXml;
+		}
+
+		/// <summary>The name of the radio guide's station of that id, which its notifications give.</summary>
+		private static string Station(string id)
+		{
+			foreach (XmlElement station in SupportLibraryClass.Database.SelectNodes("library/radio/category/station"))
+				if (station.GetAttribute("id") == id)
+					return station.GetAttribute("name");
+			return "";
 		}
 
 		private void Load(string path)
