@@ -258,7 +258,7 @@ namespace Calbelia.StreamPoint.Monitor
             this.btnBrowse.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnBrowse.Location = new System.Drawing.Point(725, 42);
             this.btnBrowse.Name = "btnBrowse";
-            this.btnBrowse.Size = new System.Drawing.Size(62, 20);
+            this.btnBrowse.Size = new System.Drawing.Size(62, 23);
             this.btnBrowse.TabIndex = 29;
             this.btnBrowse.Text = "&Browse";
             this.btnBrowse.Click += new System.EventHandler(this.OnBrowse);
@@ -319,7 +319,7 @@ namespace Calbelia.StreamPoint.Monitor
             // 
             this.m_volumeUpButton.Location = new System.Drawing.Point(8, 272);
             this.m_volumeUpButton.Name = "m_volumeUpButton";
-            this.m_volumeUpButton.Size = new System.Drawing.Size(68, 33);
+            this.m_volumeUpButton.Size = new System.Drawing.Size(68, 40);
             this.m_volumeUpButton.TabIndex = 40;
             this.m_volumeUpButton.Text = "Volume &Up";
             this.m_volumeUpButton.Click += new System.EventHandler(this.OnVolumeUp);
@@ -328,7 +328,7 @@ namespace Calbelia.StreamPoint.Monitor
             // 
             this.m_volumeDownButton.Location = new System.Drawing.Point(76, 272);
             this.m_volumeDownButton.Name = "m_volumeDownButton";
-            this.m_volumeDownButton.Size = new System.Drawing.Size(64, 33);
+            this.m_volumeDownButton.Size = new System.Drawing.Size(64, 40);
             this.m_volumeDownButton.TabIndex = 41;
             this.m_volumeDownButton.Text = "Volume &Down";
             this.m_volumeDownButton.Click += new System.EventHandler(this.OnVolumeDown);
