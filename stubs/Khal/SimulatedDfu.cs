@@ -51,6 +51,19 @@ namespace Calbelia.Stubs.Khal
 			}
 		}
 
+		/// <summary>
+		/// The version of the firmware in its flash: bank 1 from address 0 holds its major, minor,
+		/// build high and low bytes; null while they are erased.
+		/// </summary>
+		public Version FirmwareVersion
+		{
+			get
+			{
+				byte[] version = Read(1, 0, 4);
+				return Array.TrueForAll(version, delegate(byte b) { return b == Erased; }) ? null : new Version(version[0], version[1], version[2] << 8 | version[3]);
+			}
+		}
+
 		/// <summary>The answer to a DFU request (token DfuCommand), NotHandled for an unknown op code.</summary>
 		public SagaPacket Answer(SagaPacket request)
 		{

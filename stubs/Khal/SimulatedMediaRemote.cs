@@ -4,7 +4,9 @@
 // pages (written, read back, bound to virtual base addresses, validated and invalidated),
 // prompts, restarts (in DFU mode when its firmware is not marked valid), the firmware update
 // requests (SimulatedDfu), and the events it raises - keys pressed, page faults, battery and
-// signal changes.
+// signal changes. Like its firmware, it asks for its index table (a page fault at virtual address
+// 0) once its virtual memory management is enabled, and turns a key into the actions that the
+// bindings of its selected menu item give it in its memory.
 using System;
 using System.Collections;
 using System.Threading;
@@ -51,6 +53,8 @@ namespace Calbelia.Stubs.Khal
 		private int[] m_virtualBase = new int[PageCount];
 		private bool[] m_valid = new bool[PageCount];
 		private byte[] m_globalParameters = new byte[0x20];
+		/// <summary>The virtual address of the menu shown, 0 for the root menu of the index table.</summary>
+		private int m_openMenu;
 		private ArrayList m_received = new ArrayList();
 
 		public SimulatedMediaRemote()
@@ -75,8 +79,11 @@ namespace Calbelia.Stubs.Khal
 		}
 
 		/// <summary>
-		/// A key pressed: its code goes to the host as a one-byte event, or, while a prompt is
-		/// shown, after the KeyPressed token.
+		/// A key pressed. While a prompt is shown, its code goes to the host after the KeyPressed
+		/// token. Else the remote runs the actions that the first binding of the key gives in the
+		/// binding list of the selected item of the menu shown: navigation on the remote itself, the
+		/// other actions to the host as menu item selections. A key that no binding takes goes to
+		/// the host as a one-byte event.
 		/// </summary>
 		public void PressKey(byte keyCode)
 		{
@@ -85,7 +92,104 @@ namespace Calbelia.Stubs.Khal
 				SendPacket(new SagaPacket((byte)SagaToken.SendEventWord, (byte)SendEventToken.KeyPressed, keyCode));
 				return;
 			}
+			int menu = m_openMenu != 0 ? m_openMenu : ReadPointer(0);
+			int item = menu <= 0 ? -1 : ReadPointer(menu + 4);
+			int binding = item <= 0 ? -1 : ReadPointer(item + (IsSubmenu(item) ? 20 : 16));
+			for (; binding > 0; binding = ReadPointer(binding + 1))
+			{
+				byte[] data = Read(binding, 4 + PageSize);
+				if (data == null || data[0] != keyCode)
+				{
+					continue;
+				}
+				for (int i = 4; i < data.Length && data[i] != 0; i++)
+				{
+					RunAction(data[i], menu, item);
+				}
+				return;
+			}
 			SendPacket(new SagaPacket((byte)SagaToken.SendEventByte, keyCode));
+		}
+
+		/// <summary>
+		/// Opens the selected item's menu when its items are in memory (else the host is asked to
+		/// build them), or goes back to the parent menu; any other action is the host's.
+		/// </summary>
+		private void RunAction(byte action, int menu, int item)
+		{
+			switch ((SendEventToken)action)
+			{
+				case SendEventToken.OpenSelected:
+					if (!IsSubmenu(item))
+					{
+						return;
+					}
+					if (ReadPointer(item + 4) > 0)
+					{
+						m_openMenu = item;
+						return;
+					}
+					SendPacket(new SagaPacket((byte)SagaToken.SendEventVariable, new byte[] { (byte)SendEventToken.OpenSelectedFailed, (byte)(item >> 16), (byte)(item >> 8), (byte)item }));
+					return;
+				case SendEventToken.OpenParent:
+					int parent = ReadPointer(menu + 1);
+					if (parent > 0)
+					{
+						m_openMenu = parent;
+					}
+					return;
+				default:
+					SelectMenuItem(action, item);
+					return;
+			}
+		}
+
+		/// <summary>
+		/// Whether the item at a virtual address is a submenu (header 1; a leaf's is 2).
+		/// </summary>
+		private bool IsSubmenu(int item)
+		{
+			byte[] header = Read(item, 1);
+			return header != null && header[0] == 1;
+		}
+
+		/// <summary>
+		/// The three-byte pointer at a virtual address; -1 when its page does not come.
+		/// </summary>
+		private int ReadPointer(int virtualAddress)
+		{
+			byte[] data = Read(virtualAddress, 3);
+			return data == null ? -1 : data[0] << 16 | data[1] << 8 | data[2];
+		}
+
+		/// <summary>
+		/// Bytes from a virtual address to the end of its page at most. A page that no valid page
+		/// holds is asked for with a page fault and waited for a moment; null when it does not come.
+		/// </summary>
+		private byte[] Read(int virtualAddress, int length)
+		{
+			for (int wait = 0; wait < 40; wait++)
+			{
+				lock (this)
+				{
+					for (int page = 0; page < PageCount; page++)
+					{
+						if (m_valid[page] && m_virtualBase[page] == virtualAddress >> 8)
+						{
+							int offset = virtualAddress & 0xFF;
+							byte[] data = new byte[Math.Min(length, PageSize - offset)];
+							Array.Copy(m_pages[page], offset, data, 0, data.Length);
+							return data;
+						}
+					}
+				}
+				if (wait == 0)
+				{
+					RaisePageFault(virtualAddress);
+				}
+				Thread.Sleep(50);
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -136,6 +240,11 @@ namespace Calbelia.Stubs.Khal
 				{
 					SendPacket(answer);
 				}
+				if (packet.Token == (byte)SagaToken.StartNotifications && !m_dfuMode)
+				{
+					// Its page map starts afresh: no valid page holds the index table.
+					RaisePageFault(0);
+				}
 			}
 		}
 
@@ -160,12 +269,18 @@ namespace Calbelia.Stubs.Khal
 					return null;
 				case SagaToken.StartNotifications:
 					NotificationsStarted = true;
+					Array.Clear(m_valid, 0, m_valid.Length);
+					m_openMenu = 0;
 					return new SagaPacket((byte)SagaToken.StartNotifications);
 				case SagaToken.Restart:
 					NotificationsStarted = false;
-					// It reboots, in DFU mode if its firmware is not marked valid: the link drops
-					// and comes back.
+					// It reboots, in DFU mode if its firmware is not marked valid, else running the
+					// firmware in its flash: the link drops and comes back.
 					m_dfuMode = !Dfu.FwValid;
+					if (!m_dfuMode && Dfu.FirmwareVersion != null)
+					{
+						FirmwareVersion = Dfu.FirmwareVersion;
+					}
 					m_prompting = false;
 					ThreadPool.QueueUserWorkItem(delegate
 					{
@@ -241,6 +356,12 @@ namespace Calbelia.Stubs.Khal
 					Array.Copy(m_pages[page], p[1], data, 0, length);
 					return Reply(data);
 				}
+				case SagaToken.SendEventVariable:
+					if (p[0] == (byte)SendEventToken.OpenItem)
+					{
+						m_openMenu = p[1] << 16 | p[2] << 8 | p[3];
+					}
+					return null;
 				default:
 					// Drawing, prompts and the like change only what the LCD shows.
 					return null;

@@ -135,6 +135,12 @@ namespace Calbelia.StreamPoint.Dfu.Tests
 				Thread.Sleep(500);
 				Assert.IsFalse(m_simulated.IsPrompting);
 			}
+			// The remote runs the image's version now: its older firmware back for the other tests.
+			m_simulated.FirmwareVersion = new Version(1, 2, 34);
+			m_remote.DfuChipErase();
+			restarts = m_simulated.Restarts;
+			m_remote.Restart();
+			WaitRestarted(restarts, 1);
 		}
 
 		[Test]

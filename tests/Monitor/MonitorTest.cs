@@ -86,8 +86,7 @@ namespace Calbelia.StreamPoint.Tests
 					Assert.Less(waited, 15000, "no remote served");
 					Thread.Sleep(50);
 				}
-				// The remote asks for its first page, as it does once powered on.
-				Calbelia.Stubs.Khal.KhalDriver.Remote.RaisePageFault(0);
+				// The remote asks for its first page, as it does once connected.
 				for (int waited = 0; component.MainIndexTable == null || component.MainIndexTable.RootMenu == null; waited += 50)
 				{
 					Assert.Less(waited, 15000, "no menus built in the remote");
