@@ -3351,8 +3351,15 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
             eventReceiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.EventReceived,
                     new EventHandler(this.OnAtlantaMediaRemoteEventReceived), true);
 
-            // Subscribed to all it needs, this client starts the device.
-            device.Run();
+            // Subscribed to all it needs, this client starts the device, again each time it
+            // connects (a disconnection stops it).
+            eventReceiver.SubscribeEvent((int)DeviceEvent.Connected,
+                    new EventHandler(this.OnAtlantaMediaRemoteConnected), true);
+        }
+
+        private void OnAtlantaMediaRemoteConnected(object sender, EventArgs args)
+        {
+            (sender as Calbelia.StreamPoint.IO.IDevice).Run();
         }
 
         private void OnAtlantaMediaRemoteRunning(object sender, EventArgs args)
