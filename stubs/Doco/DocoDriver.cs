@@ -48,6 +48,8 @@ namespace Calbelia.Stubs.Doco
 		static DocoDriver()
 		{
 			PlugDongle(DefaultDongleAddress, TransmitterName);
+			// A person operates the simulated devices from the program's standard input.
+			DeviceConsole.Start();
 		}
 
 		private DocoDriver()

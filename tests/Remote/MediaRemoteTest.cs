@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using Calbelia.Menu;
+using Calbelia.Stubs;
 using Calbelia.Stubs.Khal;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core;
@@ -106,9 +107,8 @@ namespace Calbelia.StreamPoint.Tests
 			streamPoint.Sources = sources;
 			streamPoint.GetDataProviderStringCallBack = delegate(string name) { return new Provider(name); };
 
+			// Once connected, the remote asks for its index table: the menus are built and sent.
 			m_component = Component.Create(remote, streamPoint, new MediaRemoteDeviceConfiguration(m_configurationPath));
-			// The remote asks for its index table: the menus are built and sent.
-			KhalDriver.Remote.RaisePageFault(0);
 			WaitFor(delegate { return m_component.MainIndexTable != null && m_component.MainIndexTable.RootMenu != null && m_component.VirtualMemoryManager.GetPage((m_component.MainIndexTable.RootMenu.Tag as MenuComponentTag).MemoryObject.VirtualAddress >> 8).PhysicalBaseAddress != -1 ? this : null; });
 		}
 
@@ -186,6 +186,28 @@ namespace Calbelia.StreamPoint.Tests
 			WaitFor(delegate { return m_jumpToHome.Executions > before ? (object)this : null; });
 			Thread.Sleep(200);
 			Assert.AreEqual(before + 1, m_jumpToHome.Executions);
+		}
+
+		[Test]
+		public void ConsoleKeyReachesTheEngineThroughTheItemsBinding()
+		{
+			int before = m_jumpToHome.Executions;
+
+			DeviceConsole.Run(new StringReader("key Home"), TextWriter.Null);
+
+			WaitFor(delegate { return m_jumpToHome.Executions > before ? (object)this : null; });
+		}
+
+		[Test]
+		public void UnreadableConsoleLineChangesNothing()
+		{
+			StringWriter output = new StringWriter();
+			int level = KhalDriver.Remote.BatteryLevel;
+
+			DeviceConsole.Run(new StringReader("battery 9"), output);
+
+			Assert.AreEqual(1, output.ToString().Split('\n').Length - 1, output.ToString());
+			Assert.AreEqual(level, KhalDriver.Remote.BatteryLevel);
 		}
 
 		[Test]
