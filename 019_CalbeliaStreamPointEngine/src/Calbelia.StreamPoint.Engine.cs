@@ -34,6 +34,7 @@ namespace Calbelia.StreamPoint.Engine
         private int m_connectedMediaRemotes;
         private bool m_streaming;
         private bool m_aggregating;
+        private bool m_batteryLow;
 
         private object SyncState
         {
@@ -179,6 +180,12 @@ namespace Calbelia.StreamPoint.Engine
                 }
             }
 
+            // A connected remote whose battery is empty shows the battery icon of the state.
+            if (m_connectedMediaRemotes > 0 && m_batteryLow)
+            {
+                m_systemTrayIcon.Icon = m_streaming ? global::Calbelia.StreamPoint.Engine.Resources.StreamingBatteryIcon : global::Calbelia.StreamPoint.Engine.Resources.ConnectedBatteryIcon;
+                m_systemTrayIcon.Text = global::Calbelia.StreamPoint.Engine.Resources.MediaRemoteBatteryStatusTooltip;
+            }
         }
 
         private void HookupMusicAndEngineStateEvents()
@@ -305,6 +312,24 @@ namespace Calbelia.StreamPoint.Engine
             // count.
             receiver.SubscribeEvent(0, new EventHandler(OnDeviceConnected), true);
             receiver.SubscribeEvent(1, new EventHandler(OnDeviceDisconnected), true);
+            receiver.SubscribeEvent((int)AtlantaMediaRemoteEvent.EventReceived, new EventHandler(OnDeviceEventReceived), true);
+        }
+
+        /// <summary>
+        /// The remote's status event 0xA0 0x03 tells that its battery level changed.
+        /// </summary>
+        private void OnDeviceEventReceived(object sender, EventArgs args)
+        {
+            byte[] packet = (args as IO.Atlanta.EventReceivedArgs).Packet;
+            if (packet.Length > 1 && packet[0] == 0xA0 && packet[1] == 0x03)
+            {
+                bool batteryLow = (sender as IAtlantaMediaRemote).GetDeviceCapabilities().BatteryLevel == 0;
+                lock (SyncState)
+                {
+                    m_batteryLow = batteryLow;
+                    SetIconAndToolTip();
+                }
+            }
         }
 
         private void OnDeviceConnected(object sender, EventArgs args)
