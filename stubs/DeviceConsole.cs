@@ -10,6 +10,8 @@
 using System;
 using System.IO;
 using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Xml;
 using Calbelia.IO.Bluetooth;
@@ -27,10 +29,14 @@ namespace Calbelia.Stubs
 		}
 
 		/// <summary>
-		/// Reads the program's standard input on a thread of its own.
+		/// Reads the program's standard input on a thread of its own, when there is one.
 		/// </summary>
 		public static void Start()
 		{
+			if (!IsInputThere())
+			{
+				return;
+			}
 			Thread thread = new Thread(delegate() { Run(Console.In, Console.Out); });
 			thread.IsBackground = true;
 			thread.Name = "Device console";
@@ -58,6 +64,31 @@ namespace Calbelia.Stubs
 			}
 			catch (ObjectDisposedException)
 			{
+			}
+		}
+
+		[DllImport("libc")]
+		private static extern int readlink(string path, byte[] buffer, int size);
+
+		/// <summary>
+		/// Under Mono on Linux, a program started with its standard input closed finds there the
+		/// first file its runtime opened, mscorlib.dll: no input is there then.
+		/// </summary>
+		private static bool IsInputThere()
+		{
+			byte[] path = new byte[1024];
+			try
+			{
+				int length = readlink("/proc/self/fd/0", path, path.Length);
+				return length < 0 || Encoding.UTF8.GetString(path, 0, length) != typeof(object).Assembly.Location;
+			}
+			catch (DllNotFoundException)
+			{
+				return true;
+			}
+			catch (EntryPointNotFoundException)
+			{
+				return true;
 			}
 		}
 
