@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
-using Microsoft.Win32;
 using Calbelia.Runtime;
 using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.Core;
@@ -22,10 +21,10 @@ namespace Calbelia.StreamPoint.Tests.Apps
 {
 	/// <summary>
 	/// The music source (Component.Create, as the engine makes it) with iTunes, Windows Media
-	/// Player and Musicmatch installed: their program files stand in for the programs, their
-	/// libraries are files this fixture writes, read by the iTunesLib, WMPLib and DirectorLib
-	/// stand-ins; Windows Media Player plays in Streampoint.WMPServer.exe, registered by its
-	/// installer.
+	/// Player and Musicmatch installed by stubs/MusicPrograms/register.sh: the built program files
+	/// stand in for the programs, their libraries are files this fixture writes, read by the
+	/// iTunesLib, WMPLib and DirectorLib stand-ins; Windows Media Player plays in
+	/// Streampoint.WMPServer.exe, registered by its installer.
 	/// </summary>
 	[TestFixture]
 	public class MusicApplicationsTest
@@ -79,24 +78,17 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			using (FileStream file = File.Create(m_shortTrack))
 				sound.CopyTo(file);
 
-			string iTunes = HostProgram.Write(Path.Combine(m_folder, "iTunes"), "iTunes.exe", "7.0.2.16");
-			SetDefault(Registry.ClassesRoot, @"applications\iTunes.exe\shell\open\command", "\"" + iTunes + "\" \"%1\"");
+			Process register = Process.Start(new ProcessStartInfo("bash", Path.Combine(TestContext.CurrentContext.TestDirectory, "../stubs/MusicPrograms/register.sh"))
+				{ UseShellExecute = false, RedirectStandardOutput = true });
+			register.StandardOutput.ReadToEnd();
+			register.WaitForExit();
+			Assert.AreEqual(0, register.ExitCode, "register.sh");
+
 			Directory.CreateDirectory(Path.Combine(music, "iTunes"));
 			File.WriteAllText(Path.Combine(Path.Combine(music, "iTunes"), "iTunes Music Library.xml"), ITunesLibrary(a, b));
-
-			string wmplayer = HostProgram.Write(Path.Combine(m_folder, "Windows Media Player"), "wmplayer.exe", "11.0.5721.5145");
-			SetDefault(Registry.ClassesRoot, @"applications\wmplayer.exe\shell\open\command", wmplayer + " /Open \"%L\"");
 			string mediaPlayer = Path.Combine(Path.Combine(Path.Combine(local, "Microsoft"), "Media Player"), "CurrentDataBase_372.wmdb");
 			Directory.CreateDirectory(Path.GetDirectoryName(mediaPlayer));
 			File.WriteAllText(mediaPlayer, "");
-			Process installer = Process.Start(new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "installutil.exe"), ServerName)
-				{ UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = TestContext.CurrentContext.TestDirectory });
-			installer.StandardOutput.ReadToEnd();
-			installer.WaitForExit();
-			Assert.AreEqual(0, installer.ExitCode, "installer");
-
-			string jukebox = HostProgram.Write(Path.Combine(m_folder, "Musicmatch"), "mmjb.exe", "10.0.2.1041");
-			Registry.LocalMachine.CreateSubKey(@"SOFTWARE\MusicMatch\Musicmatch Jukebox\4.0\MainApp").SetValue("AppPath", Path.GetDirectoryName(jukebox));
 			string database = Path.Combine(local, @"Musicmatch/MIM/Database/Default.mdb");
 			Directory.CreateDirectory(Path.GetDirectoryName(database));
 			File.WriteAllText(database, "<library><track path='" + a + "'/><track path='" + b + "'/>"
@@ -133,12 +125,6 @@ namespace Calbelia.StreamPoint.Tests.Apps
 				m_engine.Dispose();
 			for (int i = 0; i < Variables.Length; i++)
 				Environment.SetEnvironmentVariable(Variables[i], m_savedVariables[i]);
-		}
-
-		private static void SetDefault(RegistryKey root, string key, string value)
-		{
-			using (RegistryKey created = root.CreateSubKey(key))
-				created.SetValue("", value);
 		}
 
 		/// <summary>The library iTunes exports: two files, a playlist of one of them and a radio.</summary>
