@@ -17,6 +17,7 @@ namespace Calbelia.StreamPoint.Runtime
 
 		[NonSerialized]
 		private static Log Log = new Log();
+		private const int LaunchTimeout = 30000;
 
 		private readonly string m_path;
 		private readonly string[] m_auxiliaryPaths;
@@ -72,7 +73,10 @@ namespace Calbelia.StreamPoint.Runtime
 
 		public string Name { get { return System.IO.Path.GetFileNameWithoutExtension(m_path); } }
 
-		/// <summary>Made on first use while the program runs; null without a create delegate.</summary>
+		/// <summary>
+		/// Made on first use; null without a create delegate. As with the program's automation
+		/// server, that use starts the program when it does not run (its launch makes the proxy).
+		/// </summary>
 		public object Proxy
 		{
 			get
@@ -82,8 +86,9 @@ namespace Calbelia.StreamPoint.Runtime
 					if (m_proxy == null && m_createProxy != null)
 					{
 						if (!Running)
-							throw new ApplicationNotAvailableException(string.Format("{0} is not running", Name));
-						m_proxy = m_createProxy();
+							Launch(LaunchTimeout);
+						if (m_proxy == null)
+							m_proxy = m_createProxy();
 					}
 					return m_proxy;
 				}
