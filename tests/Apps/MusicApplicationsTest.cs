@@ -169,10 +169,11 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			IMusicPlayer player = Player(MusicApplicationIds.iTunes);
 			AutoResetEvent finished = new AutoResetEvent(false);
 			player.Finished += delegate { finished.Set(); };
-			player.Launch();
 			try
 			{
+				// Not launched first: the play's use of the automation object starts the program.
 				player.Play(tracks[0]);
+				Assert.IsTrue(player.IsRunning);
 				Assert.AreEqual(Status.Playing, player.Status);
 				Assert.IsTrue(finished.WaitOne(15000), "finished");
 			}
