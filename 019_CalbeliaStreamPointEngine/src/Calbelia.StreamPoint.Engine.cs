@@ -126,10 +126,18 @@ namespace Calbelia.StreamPoint.Engine
         /// <summary>
         /// Picks an icon and tooltip from three flags. Streaming wins over connection state;
         /// aggregating only changes the icon while streaming but also sets the sync tooltip when
-        /// not streaming.
+        /// not streaming. The state events come on other threads, while the icon is a window of
+        /// the user-interface thread, which paints the bitmap that a new icon replaces: the
+        /// change is handed to that thread through the hidden main form.
         /// </summary>
         private void SetIconAndToolTip()
         {
+            System.Windows.Forms.Form mainForm = Calbelia.Windows.Forms.ControlServices.MainForm.Instance;
+            if (!mainForm.IsDisposed && mainForm.InvokeRequired)
+            {
+                mainForm.BeginInvoke(new Calbelia.Delegates.Void(SetIconAndToolTip));
+                return;
+            }
             if (m_streaming)
             {
                 if (m_aggregating)
@@ -206,8 +214,8 @@ namespace Calbelia.StreamPoint.Engine
         }
 
         /// <summary>
-        /// State events can arrive on other threads, so the flag update and icon refresh run under
-        /// the shared lock.
+        /// State events can arrive on other threads, so the flag update runs under the shared lock;
+        /// the icon refresh runs on the user-interface thread.
         /// </summary>
         private void OnStreamingStateChanged(BaseState state)
         {

@@ -3,6 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Windows.Forms;
+using Calbelia.Runtime.Remoting;
+using Calbelia.StreamPoint.Source.Music.Engine;
 using NUnit.Framework;
 
 namespace Calbelia.StreamPoint.Engine.Tests
@@ -10,11 +13,28 @@ namespace Calbelia.StreamPoint.Engine.Tests
 	/// <summary>
 	/// Streampoint.exe as a person starts it: the first start publishes the engine and asks for the
 	/// setup wizard until StreamPoint is configured; a second start hands its command line to it,
-	/// whose options open the windows they name (-x closes the running engine).
+	/// whose options open the windows they name (-x closes the running engine). A system tray runs
+	/// on the display, as for a person, so that the tray icon is shown and painted.
 	/// </summary>
 	[TestFixture]
 	public class StartTest
 	{
+		private Process m_tray;
+
+		[OneTimeSetUp]
+		public void StartTray()
+		{
+			m_tray = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right") { UseShellExecute = false });
+			Thread.Sleep(1000);
+		}
+
+		[OneTimeTearDown]
+		public void StopTray()
+		{
+			if (!m_tray.HasExited)
+				m_tray.Kill();
+		}
+
 		private static Process Start(params string[] args)
 		{
 			// The runtime that runs the tests (mono) runs the program too.
@@ -142,6 +162,7 @@ namespace Calbelia.StreamPoint.Engine.Tests
 			// The engine is published before it starts its sources and devices; a person's next
 			// start comes once that is done (see README, Known faults).
 			Thread.Sleep(5000);
+			Assert.IsFalse(first.HasExited, "the engine stays up once its tray icon is shown");
 			return first;
 		}
 
@@ -232,6 +253,41 @@ namespace Calbelia.StreamPoint.Engine.Tests
 			finally
 			{
 				Stop(first);
+			}
+		}
+
+		[Test, Apartment(ApartmentState.STA)]
+		public void TrayIconFollowsTheLibraryUpdateThatTheMusicSourceChangesOnItsOwnThread()
+		{
+			// The engine Component with a published engine, as Streampoint.exe makes them, and its
+			// tray icon made on this thread, the user-interface thread of the hidden main form.
+			Configure(true);
+			Component.Start();
+			PublishedObject engine = (PublishedObject)PublishedObject.Create(StreamPointEngine.ServiceType, typeof(Source.Engine.Tests.EngineTest.DeviceEngine));
+			Calbelia.Windows.Forms.ControlServices.MainForm.Instance.ToString();
+			IDisposable tray = (IDisposable)Activator.CreateInstance(typeof(Component).Assembly.GetType("Calbelia.StreamPoint.Engine.TrayIcon"), true);
+			NotifyIcon icon = (NotifyIcon)tray.GetType().GetField("m_systemTrayIcon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tray);
+			Exception thrown = null;
+			ThreadExceptionEventHandler onException = delegate(object sender, ThreadExceptionEventArgs e) { thrown = e.Exception; };
+			Application.ThreadException += onException;
+			try
+			{
+				// The music source's aggregator starts and ends updates on its own thread, while
+				// the tray paints the icon.
+				SynchronizingState updating = ((MusicStates)Component.Instance.Sources["Music"].States).SynchronizingState;
+				Thread aggregator = new Thread(delegate() { for (int i = 0; i <= 400; i++) { updating.Synchronizing = i % 2 == 0; Thread.Sleep(1); } });
+				aggregator.Start();
+				for (DateTime end = DateTime.Now.AddSeconds(2); aggregator.IsAlive || DateTime.Now < end; Thread.Sleep(1))
+					Application.DoEvents();
+				Assert.IsNull(thrown, "the icon is painted while it changes");
+				Assert.AreEqual(Resources.MusicAggregationTooltip, icon.Text, "the icon shows the update");
+			}
+			finally
+			{
+				Application.ThreadException -= onException;
+				tray.Dispose();
+				engine.Dispose();
+				Component.Instance.Dispose();
 			}
 		}
 	}
