@@ -53,7 +53,7 @@ namespace Calbelia.StreamPoint.Views.Tests
 			public int Order { get { return 0; } }
 			public string AssemblyFile { get { return null; } }
 			public string FactoryTypeName { get { return null; } }
-			public string CommandPanelName { get { return null; } }
+			public string CommandPanelName { get; set; }
 			public bool Configured { get; set; }
 		}
 
@@ -161,6 +161,37 @@ namespace Calbelia.StreamPoint.Views.Tests
 				Assert.That(first.Visible, Is.False);
 				Assert.That(dialog.Controls.Find("m_titleLabel", false)[0].Text, Is.EqualTo("Second page"));
 			}
+		}
+
+		[Test]
+		public void SetupWizardClosedOnItsFirstPageAbortsThatPageAlone()
+		{
+			// The wizard's first page and the audio output page, which makes its sound tester when
+			// it is entered and drops it when it is left or aborted.
+			AddMusicSources(MusicFiles.NewFolder("MusicViewsLibrary"));
+			SetupViewController controller = new SetupViewController();
+			foreach (ViewBase page in new ViewBase[] { new EngineViewFactory(m_streamPoint).Make("WelcomeSteup"), new MusicViewFactory(m_streamPoint).Make("AudioOutputSetup") })
+			{
+				page.DialogInfo = new DialogInfo { CommandPanelName = "NextCancelHelpCommandPanel" };
+				controller.Attach(page);
+			}
+			StringWriter log = new StringWriter();
+			System.Diagnostics.TextWriterTraceListener listener = new System.Diagnostics.TextWriterTraceListener(log);
+			System.Diagnostics.Trace.Listeners.Add(listener);
+			try
+			{
+				using (Calbelia.StreamPoint.Base.UI.SetupDialog wizard = new Calbelia.StreamPoint.Base.UI.SetupDialog(controller))
+				{
+					wizard.Show();
+					Assert.That(wizard.CurrentView, Is.InstanceOf<WelcomeSetupView>());
+					wizard.Close();
+				}
+			}
+			finally
+			{
+				System.Diagnostics.Trace.Listeners.Remove(listener);
+			}
+			Assert.That(log.ToString(), Does.Not.Contain("Exception"));
 		}
 
 		[Test]
