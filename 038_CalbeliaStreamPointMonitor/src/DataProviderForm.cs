@@ -732,7 +732,7 @@ namespace Calbelia.StreamPoint.Monitor
             // Tag holds the handle stored by DoRefresh.
             IHandle item = listItem.Tag as IHandle;
 
-            item.Process(StreamPoint.Source.Music.Engine.Commands.AppendToDJList.CommandId, m_streamPoint);
+            item.Process(StreamPoint.Source.Music.Engine.Commands.AppendToDJList.CommandId, MusicComponent.CommandManager, listItem.Index);
         }
 
         private void OnClearRepository(object sender, EventArgs e)

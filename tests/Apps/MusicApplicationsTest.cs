@@ -78,11 +78,7 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			using (FileStream file = File.Create(m_shortTrack))
 				sound.CopyTo(file);
 
-			Process register = Process.Start(new ProcessStartInfo("bash", Path.Combine(TestContext.CurrentContext.TestDirectory, "../stubs/MusicPrograms/register.sh"))
-				{ UseShellExecute = false, RedirectStandardOutput = true });
-			register.StandardOutput.ReadToEnd();
-			register.WaitForExit();
-			Assert.AreEqual(0, register.ExitCode, "register.sh");
+			Assert.AreEqual(0, Register(RegisterScript), "register.sh");
 
 			Directory.CreateDirectory(Path.Combine(music, "iTunes"));
 			File.WriteAllText(Path.Combine(Path.Combine(music, "iTunes"), "iTunes Music Library.xml"), ITunesLibrary(a, b));
@@ -125,6 +121,20 @@ namespace Calbelia.StreamPoint.Tests.Apps
 				m_engine.Dispose();
 			for (int i = 0; i < Variables.Length; i++)
 				Environment.SetEnvironmentVariable(Variables[i], m_savedVariables[i]);
+		}
+
+		private static string RegisterScript
+		{
+			get { return Path.Combine(TestContext.CurrentContext.TestDirectory, "../stubs/MusicPrograms/register.sh"); }
+		}
+
+		/// <summary>Runs a register.sh in a process of its own; gives its exit code.</summary>
+		private static int Register(string script)
+		{
+			Process register = Process.Start(new ProcessStartInfo("bash", script) { UseShellExecute = false, RedirectStandardOutput = true });
+			register.StandardOutput.ReadToEnd();
+			register.WaitForExit();
+			return register.ExitCode;
 		}
 
 		/// <summary>The library iTunes exports: two files, a playlist of one of them and a radio.</summary>
@@ -247,6 +257,32 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			{
 				musicMatch.Exit();
 			}
+		}
+
+		/// <summary>
+		/// register.sh of another clone, then of this one, each in a process of its own after this
+		/// process read the registry: the programs are looked for where the last run put them.
+		/// </summary>
+		[Test]
+		public void ProgramsAreFoundWhereTheLastRegistrationPutThem()
+		{
+			string clone = Path.Combine(m_folder, "Clone");
+			Directory.CreateDirectory(Path.Combine(clone, "bin"));
+			Directory.CreateDirectory(Path.Combine(clone, "stubs/MusicPrograms"));
+			File.Copy(RegisterScript, Path.Combine(clone, "stubs/MusicPrograms/register.sh"));
+			try
+			{
+				// Its bin/ holds no program: the registry names them, and its installer fails.
+				Register(Path.Combine(clone, "stubs/MusicPrograms/register.sh"));
+				Assert.IsFalse(MusicMatch.Installed, "Musicmatch in the other clone");
+				Assert.IsFalse(Source.Music.Applications.iTunes.iTunes.Installed, "iTunes in the other clone");
+			}
+			finally
+			{
+				Assert.AreEqual(0, Register(RegisterScript), "register.sh");
+			}
+			Assert.IsTrue(MusicMatch.Installed, "Musicmatch");
+			Assert.IsTrue(Source.Music.Applications.iTunes.iTunes.Installed, "iTunes");
 		}
 
 		private static Process[] ServerProcesses()

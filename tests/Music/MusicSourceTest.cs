@@ -1,12 +1,15 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Calbelia.Runtime;
 using Calbelia.Runtime.Remoting;
 using Calbelia.StreamPoint.Base;
 using Calbelia.StreamPoint.Core;
 using Calbelia.StreamPoint.IO;
+using Calbelia.StreamPoint.Monitor;
 using Calbelia.StreamPoint.Source.Core;
 using Calbelia.StreamPoint.Source.Engine;
 using Calbelia.StreamPoint.Source.Music.Applications.Core;
@@ -196,6 +199,34 @@ namespace Calbelia.StreamPoint.Tests.Music
 			Assert.AreEqual(0, djListCount);
 		}
 	
+		[Test]
+		public void MonitorsPlayAppendsTheSelectedTrackToTheDJList()
+		{
+			CommandManager commands = new CommandManager();
+			MockMediaRemoteControl remote = new MockMediaRemoteControl();
+			IItemCollection djList = null;
+			AutoResetEvent changed = new AutoResetEvent(false);
+			remote.RebuildMenuContentStringIItemCollectionCallBack = delegate(string menuId, IItemCollection items)
+			{
+				if (menuId == "DJList") { djList = items; changed.Set(); }
+			};
+			m_music.RegisterDevice(NullObject.ForType(typeof(Calbelia.StreamPoint.Device.Core.IDevice)) as Calbelia.StreamPoint.Device.Core.IDevice,
+				commands, Prompts(), remote);
+
+			// As the monitor's Sources > Data providers > Music > MusicTracks... opens it.
+			using (DataProviderForm form = new DataProviderForm(new MockStreamPoint(), m_music.DataProviders["DataProviders.MusicTracks"]))
+			{
+				form.Show();
+				ListView list = (ListView)typeof(DataProviderForm).GetField("m_listItemCollection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+				list.Items[1].Selected = true;
+				list.ContextMenu.MenuItems[0].MenuItems[0].PerformClick(); // Item > Play
+
+				Assert.IsTrue(changed.WaitOne(10000), "the DJ list changed");
+				Assert.AreEqual(1, djList.Count);
+				Assert.AreEqual(list.Items[1].SubItems[1].Text, djList.GetItem(0)["Name"]);
+			}
+		}
+
 		[Test]
 		public void PlayingAFileThatIsGoneReportsThatTheSongCannotBeFound()
 		{

@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Win32;
 
 namespace Calbelia.Configuration.Registry
 {
@@ -44,14 +45,22 @@ namespace Calbelia.Configuration.Registry
 			Microsoft.Win32.Registry.SetValue(key.Substring(0, separator), key.Substring(separator + 1), value, Microsoft.Win32.RegistryValueKind.DWord);
 		}
 
+		/// <remarks>
+		/// The key is closed once read, as Windows' Registry.GetValue does. Mono's leaves it open,
+		/// and an open key keeps the values that the process first read of it, whatever another
+		/// process (register.sh) writes there afterwards.
+		/// </remarks>
 		private static object GetValue(string key)
 		{
+			int hive = key.IndexOf('\\');
 			int separator = key.LastIndexOf('\\');
-			if (separator <= 0)
+			if (hive <= 0 || separator <= hive)
 				return null;
 			try
 			{
-				return Microsoft.Win32.Registry.GetValue(key.Substring(0, separator), key.Substring(separator + 1), null);
+				RegistryHive hiveName = (RegistryHive)Enum.Parse(typeof(RegistryHive), key.Substring(0, hive).Replace("HKEY_", "").Replace("_", ""), true);
+				using (RegistryKey subKey = RegistryKey.OpenBaseKey(hiveName, RegistryView.Default).OpenSubKey(key.Substring(hive + 1, separator - hive - 1)))
+					return subKey == null ? null : subKey.GetValue(key.Substring(separator + 1));
 			}
 			catch (Exception)
 			{
