@@ -71,7 +71,7 @@ namespace Calbelia.StreamPoint.IO
 
 			// Stored before reconfiguring so the Raise filters compare against the new path as
 			// soon as events flow.
-			m_filePath = filePath;
+			m_filePath = Path.GetFullPath(filePath);
 
 			// Events are switched off before reconfiguring, and Watch does not switch them back
 			// on; the caller must set EnableRaisingEvents again.
@@ -191,8 +191,12 @@ namespace Calbelia.StreamPoint.IO
 			// needless events.
 			m_fileSystemWatcher.IncludeSubdirectories = false;
 
-			// Each Watch call adds these handlers again without removing earlier ones, so repeated
-			// Watch calls on one instance deliver each event more than once.
+			// Handlers from an earlier Watch call are removed first, so each event is delivered
+			// once however often Watch is called on one instance.
+			m_fileSystemWatcher.Changed -= new FileSystemEventHandler(OnChanged);
+			m_fileSystemWatcher.Created -= new FileSystemEventHandler(OnCreated);
+			m_fileSystemWatcher.Deleted -= new FileSystemEventHandler(OnDeleted);
+			m_fileSystemWatcher.Renamed -= new RenamedEventHandler(OnRenamed);
 			m_fileSystemWatcher.Changed += new FileSystemEventHandler(OnChanged);
 			m_fileSystemWatcher.Created += new FileSystemEventHandler(OnCreated);
 			m_fileSystemWatcher.Deleted += new FileSystemEventHandler(OnDeleted);
