@@ -188,6 +188,11 @@ namespace Calbelia.StreamPoint.IO
 			// and forwarded too.
 			m_fileSystemWatcher.IncludeSubdirectories = true;
 
+			m_fileSystemWatcher.Changed -= new FileSystemEventHandler(OnChanged);
+			m_fileSystemWatcher.Created -= new FileSystemEventHandler(OnCreated);
+			m_fileSystemWatcher.Deleted -= new FileSystemEventHandler(OnDeleted);
+			m_fileSystemWatcher.Renamed -= new RenamedEventHandler(OnRenamed);
+
 			m_fileSystemWatcher.Changed += new FileSystemEventHandler(OnChanged);
 			m_fileSystemWatcher.Created += new FileSystemEventHandler(OnCreated);
 			m_fileSystemWatcher.Deleted += new FileSystemEventHandler(OnDeleted);
