@@ -36,13 +36,12 @@ namespace Calbelia.StreamPoint.Source.WMF
 		private TagLib.File m_file;
 		private string m_path;
 
-		public uint Open(string pwszFilename)
+		public void Open(string pwszFilename)
 		{
 			try
 			{
 				m_file = TagLib.File.Create(pwszFilename);
 				m_path = pwszFilename;
-				return 0;
 			}
 			catch (Exception e)
 			{

@@ -12,7 +12,7 @@ namespace Calbelia.StreamPoint.Source.WMF
 	]
 	public interface IWMMetadataEditor
 	{
-		uint Open([In, MarshalAs(UnmanagedType.LPWStr)] string pwszFilename);
+		void Open([In, MarshalAs(UnmanagedType.LPWStr)] string pwszFilename);
 		uint Close();
 		uint Flush();
 	}
