@@ -257,7 +257,7 @@ namespace Calbelia.StreamPoint.Xml
 			Input = Input.Replace("&", "&amp;");
 			Input = Input.Replace("<", "&lt;");
 			Input = Input.Replace(">", "&gt;");
-			Input = Input.Replace("'", "&quot;");
+			Input = Input.Replace("'", "&apos;");
 			Input = Input.Replace("\n\r", "<br/>");
 
 			// Each character outside 32..127 becomes a decimal reference, e.g. tab (9) becomes
@@ -599,6 +599,8 @@ namespace Calbelia.StreamPoint.Xml
 			:
 			base(GetNode(xparent,name))
 		{
+			m_XPath   = name;
+			m_Default = "";
 		}
 
 		public string OuterXml
