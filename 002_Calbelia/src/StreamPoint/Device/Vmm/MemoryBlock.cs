@@ -120,7 +120,7 @@ namespace Calbelia.StreamPoint.Device.Vmm
             lock (virtualMemory.SyncRoot)
             {
                 if (IsMapped == false)
-                    Pointer = virtualMemory.Allocate(priority, Size, out offsetInHeap);
+                    Pointer = virtualMemory.Allocate(priority, GetMinSizeToAllocate(virtualMemory), out offsetInHeap);
 
                 Pointer.Page.Reserve(this);
             }
