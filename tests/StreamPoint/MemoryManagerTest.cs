@@ -14,13 +14,19 @@ namespace Calbelia.StreamPoint.Tests
 		private class Remote : PhysicalMemoryManager
 		{
 			public string Trace = "";
+			public bool Unavailable;
 
 			public Remote() : base(2)
 			{
 			}
 
 			public override void DoTransferPage(int physicalBaseAddress, byte[] byteContent) { Trace += "T" + physicalBaseAddress + ";"; }
-			public override void DoValidatePage(int physicalBaseAddress, int virtualBaseAddress) { Trace += "V" + physicalBaseAddress + "=" + virtualBaseAddress + ";"; }
+			public override void DoValidatePage(int physicalBaseAddress, int virtualBaseAddress)
+			{
+				if (Unavailable)
+					throw new Calbelia.IO.DeviceNotAvailableException();
+				Trace += "V" + physicalBaseAddress + "=" + virtualBaseAddress + ";";
+			}
 			public override void DoInvalidatePage(int physicalBaseAddress) { Trace += "I" + physicalBaseAddress + ";"; }
 			public override void DoInvalidateAllPages() { Trace += "IA;"; }
 		}
@@ -61,6 +67,32 @@ namespace Calbelia.StreamPoint.Tests
 			Assert.AreEqual("I0;T0;V0=2;", remote.Trace);
 			Assert.AreEqual(PhysicalMemoryPageState.VirtualOnly, pages[0].PhysicalMemoryState);
 			Assert.AreEqual(PhysicalMemoryPageState.Validated, pages[2].PhysicalMemoryState);
+		}
+
+		[Test]
+		public void FreesTheFrameOfAPageTheRemoteDidNotValidate()
+		{
+			Remote remote = new Remote();
+			Memory memory = new Memory(remote);
+			int available;
+			memory.Allocate(0, 16, out available);
+			memory.Allocate(0, 8, 16, true, out available);
+			memory.Allocate(0, 8, 16, true, out available);
+			IMemoryPage[] pages = memory.Pages;
+
+			Set useful = new Set();
+			useful.Add(pages[0]);
+			remote.Unavailable = true;
+			remote.EnsurePagesAreInPhysicalMemory(useful, SortOrder.Ascending);
+
+			// Back in range: both frames are free for the next pages.
+			remote.Unavailable = false;
+			remote.Trace = "";
+			useful = new Set();
+			useful.Add(pages[1]);
+			useful.Add(pages[2]);
+			remote.EnsurePagesAreInPhysicalMemory(useful, SortOrder.Ascending);
+			Assert.AreEqual("T0;V0=1;T1;V1=2;", remote.Trace);
 		}
 	}
 }

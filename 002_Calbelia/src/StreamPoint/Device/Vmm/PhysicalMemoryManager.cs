@@ -238,6 +238,7 @@ public abstract class PhysicalMemoryManager : IPhysicalMemoryManagement
                 try { Validate(memoryPage, false); }
                 catch (DeviceNotAvailableException)
                 {
+                    Pages.Remove(memoryPage);
                     memoryPage.IsDirtyInPhysicalMemory = false;
                     memoryPage.PhysicalMemoryState = PhysicalMemoryPageState.VirtualOnly;
                     memoryPage.PhysicalBaseAddress = -1;
@@ -328,6 +329,7 @@ public abstract class PhysicalMemoryManager : IPhysicalMemoryManagement
             try { Validate(page, true); }
             catch (DeviceNotAvailableException)
             {
+                Pages.Remove(page);
                 page.PhysicalMemoryState = PhysicalMemoryPageState.VirtualOnly;
                 page.PhysicalBaseAddress = -1;
                 throw;
