@@ -40,15 +40,22 @@ namespace Calbelia.StreamPoint.Tests
 			protected override IMemoryPage GetPageToOverwrite() { return null; }
 		}
 
+		/// <summary>Pages 0 to 2: the first 16 bytes, then 8 bytes twice, each on a page of its own.</summary>
+		private static int AllocateThreePages(Memory memory)
+		{
+			int available;
+			memory.Allocate(0, 16, out available);
+			memory.Allocate(0, 8, 16, true, out available);
+			memory.Allocate(0, 8, 16, true, out available);
+			return available;
+		}
+
 		[Test]
 		public void AllocatesPagesAndPagesThemIntoFrames()
 		{
 			Remote remote = new Remote();
 			Memory memory = new Memory(remote);
-			int available;
-			memory.Allocate(0, 16, out available);
-			memory.Allocate(0, 8, 16, true, out available);
-			memory.Allocate(0, 8, 16, true, out available);
+			int available = AllocateThreePages(memory);
 			IMemoryPage[] pages = memory.Pages;
 			Assert.AreEqual(3, pages.Length);
 			Assert.AreEqual(2, pages[2].VirtualBaseAddress);
@@ -70,14 +77,27 @@ namespace Calbelia.StreamPoint.Tests
 		}
 
 		[Test]
+		public void ReusesTheNumberOfAFreedFirstPage()
+		{
+			Memory memory = new Memory(new Remote());
+			AllocateThreePages(memory);
+			memory.Free(memory.Pages[0]);
+
+			int available;
+			memory.Allocate(0, 8, 16, true, out available);
+			IMemoryPage[] pages = memory.Pages;
+			Assert.AreEqual(3, pages.Length);
+			Assert.AreEqual(0, pages[0].VirtualBaseAddress);
+			Assert.AreEqual(1, pages[1].VirtualBaseAddress);
+			Assert.AreEqual(2, pages[2].VirtualBaseAddress);
+		}
+
+		[Test]
 		public void FreesTheFrameOfAPageTheRemoteDidNotValidate()
 		{
 			Remote remote = new Remote();
 			Memory memory = new Memory(remote);
-			int available;
-			memory.Allocate(0, 16, out available);
-			memory.Allocate(0, 8, 16, true, out available);
-			memory.Allocate(0, 8, 16, true, out available);
+			AllocateThreePages(memory);
 			IMemoryPage[] pages = memory.Pages;
 
 			Set useful = new Set();

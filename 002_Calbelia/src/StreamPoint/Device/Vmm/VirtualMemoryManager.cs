@@ -218,6 +218,11 @@ public abstract class VirtualMemoryManager : IVirtualMemoryManagement
                         }
                         newPageVirtualBaseAddress = m_pages[fromIndex].VirtualBaseAddress + 1;
                         newPageIndex = fromIndex + 1;
+                        if (m_pages[0].VirtualBaseAddress > 0)
+                        {
+                            newPageVirtualBaseAddress = 0;
+                            newPageIndex = 0;
+                        }
                     }
                 }
                 IMemoryPage createdPage = new MemoryPage(newPageVirtualBaseAddress, priority, this);
@@ -458,11 +463,11 @@ internal sealed class VirtualMemoryPageList : IVirtualMemoryPageList
     public int Add(IMemoryPage page)
     {
         // Places the page before the first page whose base number is greater than this page's
-        // VirtualAddress.
+        // base number.
         int index = 0;
         foreach(IMemoryPage p in m_pages)
         {
-            if(p.VirtualBaseAddress > page.VirtualAddress)
+            if(p.VirtualBaseAddress > page.VirtualBaseAddress)
                 break;
             index++;
         }
