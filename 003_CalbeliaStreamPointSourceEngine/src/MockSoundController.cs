@@ -377,9 +377,9 @@ namespace Calbelia.StreamPoint.Source.Engine
 		{
 			set
 			{
-				// This step carries the field's value as it stands when the setter is entered,
-				// before the assignment below runs.
-				AddExecutionStep(new ExecutionStep("set_GlobalVolumeLevel", globalVolumeLevel_));
+				// This step carries the new value as its argument, recorded before the assignment
+				// below runs.
+				AddExecutionStep(new ExecutionStep("set_GlobalVolumeLevel", new object[] { value }));
 				globalVolumeLevel_ = value;
 			}
 			get
