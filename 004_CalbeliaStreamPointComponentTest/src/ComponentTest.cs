@@ -76,6 +76,8 @@ namespace Calbelia.StreamPoint.ComponentTesting
             m_fixture.Log = m_log;
             try
             {
+                try
+                {
                 // 
                 // Initialization
                 //
@@ -93,7 +95,9 @@ namespace Calbelia.StreamPoint.ComponentTesting
                 // Run the test method
                 //
                 m_testMethodInfo.Invoke(m_fixture, null);
-
+                }
+                finally
+                {
                 //
                 // Uninitialize
                 //
@@ -106,6 +110,7 @@ namespace Calbelia.StreamPoint.ComponentTesting
                     // RunTestCount is 2.
                     if (m_fixtureTearDownMethodInfo != null && m_fixture.RunTestCount == m_fixture.TestCount - 1)
                         m_fixtureTearDownMethodInfo.Invoke(m_fixture, null);
+                }
                 }
             }
             catch (Exception exc)
