@@ -155,10 +155,9 @@ namespace Calbelia.StreamPoint.ComponentTesting {
 				return;
 			}
 			object val = branchRegistryKey.GetValue(key); 
-			// A missing value is logged as Passed, not Failed, even though the failure message is
-			// appended.
+			// A missing value is logged as Failed, with the failure message appended.
 			if (val == null) {
-				Result(name, "missing", Log.Test.Passed,  "(registry key " + registryKey + " is missing). " + failureMessage);  
+				Result(name, "missing", Log.Test.Failed,  "(registry key " + registryKey + " is missing). " + failureMessage);  
 			} else if (val.ToString() == expectedValue) {
 				Result(name, val.ToString(), Log.Test.Passed,  "(registry key " + registryKey + ")");  
 			} else {
