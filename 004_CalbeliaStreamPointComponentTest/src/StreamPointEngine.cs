@@ -41,9 +41,9 @@ namespace Calbelia.StreamPoint.ComponentTesting
                 if (Path.GetExtension(fileName) == ".exe" | Path.GetExtension(fileName) == ".dll")
                 {
                     fileVersionInfo = FileVersionInfo.GetVersionInfo(fileName);
-                    // Throws when a file has no version resource; ComponentTest.Execute then logs
-                    // the whole test as CRASHED and stops listing the remaining files.
-                    Log.Value ("Version of " + Path.GetFileName (fileName), fileVersionInfo.FileVersion.ToString(), fileVersionInfo.Comments );
+                    // A file without a version resource has no FileVersion and no Comments; empty
+                    // values are logged for it and the remaining files are still listed.
+                    Log.Value ("Version of " + Path.GetFileName (fileName), fileVersionInfo.FileVersion ?? "", fileVersionInfo.Comments ?? "" );
                 }
         }
 	}

@@ -153,6 +153,30 @@ namespace Calbelia.StreamPoint.Tests.Diagnostics
 			StringAssert.Contains(" na        " + Environment.MachineName, lines[2]);
 		}
 
+		/// <summary>
+		/// A file of the program's folder without a version resource is listed with an empty
+		/// version; the test does not crash on it.
+		/// </summary>
+		[Test]
+		public void ApplicationConfigListsAFileWithoutAVersion()
+		{
+			string file = Path.Combine(Path.GetDirectoryName(typeof(TestManager).Assembly.Location), "NoVersion.dll");
+			File.WriteAllText(file, "no version resource");
+			TestManager testManager = new TestManager(m_streamPoint);
+			try
+			{
+				ComponentTest test = (ComponentTest)testManager.ComponentTests["StreamPointEngine.ApplicationConfig"];
+				test.Execute();
+				Assert.IsNull(test.XmlResult.Xml.SelectSingleNode("Result[@result='Failed']"), test.Result);
+				Assert.AreEqual("", test.XmlResult.Xml.SelectSingleNode("Result[@name='Version of NoVersion.dll']").InnerText);
+			}
+			finally
+			{
+				testManager.Dispose();
+				File.Delete(file);
+			}
+		}
+
 		/// <summary>Runs the tests in order; the names of those with a failed result.</summary>
 		private static string Failures(TestManager testManager, params string[] names)
 		{
