@@ -47,9 +47,8 @@ namespace Calbelia.StreamPoint.ComponentTesting
             m_testPlans.Add(TestType.Functional, TestPlan(TestType.Functional, streamPoint));
             m_testPlans.Add(TestType.Validation, TestPlan(TestType.Validation, streamPoint));
 
-            // The Interface plan document is not kept, but its tests are still registered and can
-            // be run through Execute.
-            TestPlan(TestType.Interface, streamPoint);
+            // The Interface plan document is kept as well, and its tests can be run through Execute.
+            m_testPlans.Add(TestType.Interface, TestPlan(TestType.Interface, streamPoint));
 
             m_xmlFunctionalTestResults = m_xmlFunctionalTestResults;
             m_xmlValidationTestResults = m_xmlValidationTestResults;
@@ -274,8 +273,8 @@ namespace Calbelia.StreamPoint.ComponentTesting
             // Sends two reports to the web service: first the machine details, then the result
             // document of the selected plan.
             log.ComponentTest ("StreamPoint", fullVersion, "SystemInfo", userInfo, systemInfo.InnerXml);
-            // Requires the test type to have a stored plan; only Functional and Validation have
-            // one.
+            // Requires the test type to have a stored plan; Functional, Validation and Interface
+            // have one.
             log.ComponentTest ("StreamPoint", fullVersion, testType.ToString(), userInfo, ((XmlVarDocument)m_testPlans[testType] ).InnerXml);
 
             if (formProgress != null)
