@@ -211,15 +211,17 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 		private void Walk(DirectoryInfo directoryInfo, DateTime startDate, bool includeSubfolders, bool playlistsAggregationEnabled)
 		{
 			// Don't Index Items Older Than Start Date
-			if (directoryInfo.LastWriteTime < startDate)
-			{
-				return;
-			}
+			bool folderIsOlder = directoryInfo.LastWriteTime < startDate;
 
 			// Index Files
 			foreach (System.IO.FileInfo files in directoryInfo.GetFiles())
 			{
 				CheckCancellation();
+
+				if (folderIsOlder && files.LastWriteTime < startDate)
+				{
+					continue;
+				}
 
 				string fileType = GetFileType(files.Extension);
 				// Playlists are read only when aggregation is on; otherwise an M3U file is treated
