@@ -48,9 +48,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public override int GetHashCode()
         {
-            // Keeps the reference-based hash from the base class, so it does not follow the path
-            // equality above.
-            return base.GetHashCode();
+            // Follows the path equality above.
+            return Path == null ? 0 : Path.GetHashCode();
         }
 
         //-----------------------------------------------------------------

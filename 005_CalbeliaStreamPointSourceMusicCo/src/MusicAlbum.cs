@@ -76,8 +76,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public override int GetHashCode()
         {
-            // Keeps the reference-based hash, so it does not follow the value equality above.
-            return base.GetHashCode();
+            // Follows the album equality above.
+            return Album == null ? 0 : Album.GetHashCode();
         }
 
         #endregion Object overrides

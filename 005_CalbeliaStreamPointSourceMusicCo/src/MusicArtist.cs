@@ -67,8 +67,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public override int GetHashCode()
         {
-            // Keeps the reference-based hash, so it does not follow the value equality above.
-            return base.GetHashCode();
+            // Follows the artist equality above.
+            return Artist == null ? 0 : Artist.GetHashCode();
         }
 
         #endregion Object overrides

@@ -66,8 +66,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public override int GetHashCode()
         {
-            // Keeps the reference-based hash, so it does not follow the value equality above.
-            return base.GetHashCode();
+            // Follows the genre equality above.
+            return Genre == null ? 0 : Genre.GetHashCode();
         }
 
         #endregion Object overrides

@@ -98,7 +98,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Name.GetHashCode() ^ Source.GetHashCode();
         }
 
         #endregion Object overrides
