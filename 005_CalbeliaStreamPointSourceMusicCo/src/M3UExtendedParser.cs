@@ -21,7 +21,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 		{
 			// Pair c uses matches 2c-1 (info) and 2c (path), so c=1 reads entries 1 and 2,
 			// skipping the header at 0.
-			for (int c = 1; c <= matches.Count/2; c++)
+			for (int c = 1; c <= (matches.Count - 1)/2; c++)
 			{
 				// format:    #EXTINF:91,Aerodynamic sunspot -  Video Effects Volume 4
 
