@@ -43,9 +43,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			file.Close();
 
 			IMusicPlaylist playlist = MusicPlaylist.Create(null, Path.GetFileNameWithoutExtension(filePath), m_applicationId, string.Empty);
-			// Only lines ending in CRLF are captured; a final line without a line break, or a file
-			// with LF-only endings, is not matched.
-			MatchCollection matches = Regex.Matches(content, @"(?<LINE>.+)\r\n");
+			// Lines ending in CRLF or LF are captured, as is a final line without a line break.
+			MatchCollection matches = Regex.Matches(content, @"(?<LINE>[^\r\n]+)(\r\n|\n|$)");
 			if (matches.Count == 0)
 			{
 				return playlist;

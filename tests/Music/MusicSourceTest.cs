@@ -135,6 +135,19 @@ namespace Calbelia.StreamPoint.Tests.Music
 			Assert.AreEqual(2, repository.GetMusicTrackCount());
 			Assert.AreEqual(0, repository.SelectMusicTracks("Name = 'So What'", "").Count);
 		}
+
+		[Test]
+		public void AnM3UPlaylistWithLineFeedEndingsKeepsItsTracks()
+		{
+			File.WriteAllText(Path.Combine(m_musicFolder, "late.m3u"),
+				Path.Combine(m_musicFolder, "b.mp3") + "\n" + Path.Combine(m_musicFolder, "c.mp3"));
+			m_music.Aggregate(MusicApplicationIds.FileSystem);
+			Assert.IsTrue(m_aggregated.WaitOne(30000), "second aggregation");
+
+			IMusicPlaylistCollection playlists = m_music.Repository.SelectMusicPlaylists("Name = 'late'", "");
+			Assert.AreEqual(1, playlists.Count);
+			Assert.AreEqual(2, playlists[0].Tracks.Count);
+		}
 	
 		/// <summary>The remote's prompts, each answering no button; the titles of the prompts are kept.</summary>
 		private MockPromptProvider Prompts()
