@@ -89,11 +89,12 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public void AddRange(IMusicAlbumCollection tracks)
         {
-            // Only m_items is filled here; the added albums are not indexed, so Find and Contains
-            // do not see them.
+            // Both m_items and the index are filled here, so Find and Contains
+            // see the added albums.
             foreach (IMusicAlbum track in tracks)
             {
                 m_items.Add(track);
+                m_index[KeyForIndex(track)] = track;
             }
         }
 
@@ -104,6 +105,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
             foreach (IMusicAlbum track in tracks)
             {
                 m_items.Add(track);
+                m_index[KeyForIndex(track)] = track;
             }
         }
 
