@@ -89,11 +89,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public void AddRange(IMusicArtistCollection tracks)
         {
-            // Only m_items is filled here; the added artists are not indexed, so Find and Contains
-            // do not see them.
+            // Each artist goes through Add, so it is both listed and indexed for Find and
+            // Contains.
             foreach (IMusicArtist track in tracks)
             {
-                m_items.Add(track);
+                Add(track);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         {
             foreach (IMusicArtist track in tracks)
             {
-                m_items.Add(track);
+                Add(track);
             }
         }
 
