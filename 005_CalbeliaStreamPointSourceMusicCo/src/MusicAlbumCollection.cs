@@ -79,10 +79,9 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public void Add(IMusicAlbum album)
         {
-            m_items.Add(album);
-            // Hashtable.Add throws on a duplicate key, and m_items has already received the album
-            // at that point.
+            // Hashtable.Add throws on a duplicate key, before m_items receives the album.
             m_index.Add(KeyForIndex(album), album);
+            m_items.Add(album);
         }
 
         //-----------------------------------------------------------------

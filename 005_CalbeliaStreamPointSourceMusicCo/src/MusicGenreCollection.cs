@@ -77,21 +77,19 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public void Add(IMusicGenre genre)
         {
-            m_items.Add(genre);
-            // Hashtable.Add throws on a duplicate genre name, and m_items has already received the
-            // genre at that point.
+            // Hashtable.Add throws on a duplicate genre name, before m_items receives the genre.
             m_index.Add(genre.Genre, genre);
+            m_items.Add(genre);
         }
 
         //-----------------------------------------------------------------
 
         public void AddRange(IMusicGenreCollection tracks)
         {
-            // Only m_items is filled here; the added genres are not indexed, so Find and Contains
-            // do not see them.
+            // Each genre goes through Add, so it is both listed and indexed.
             foreach (IMusicGenre track in tracks)
             {
-                m_items.Add(track);
+                Add(track);
             }
         }
 
@@ -101,7 +99,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         {
             foreach (IMusicGenre track in tracks)
             {
-                m_items.Add(track);
+                Add(track);
             }
         }
 
