@@ -172,14 +172,14 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 					else if (254 == Convert.ToInt16(value[0])
 						&& 255 == Convert.ToInt16(value[1]))
 					{
-						attribValue = "UTF-16LE BOM";
+						attribValue = string.Empty;
 						
 						if (valueLength >= 4)
 						{
-							// Characters are read in two-byte steps and the last two bytes are
-							// skipped as the terminator; "AB" stored as 6 bytes gives 2
-							// characters.
-							for(int i = 0; i < value.Length - 2; i+=2)
+							// Characters are read in two-byte steps after the two-byte mark, and
+							// the last two bytes are skipped as the terminator; "AB" stored as 8
+							// bytes gives 2 characters.
+							for(int i = 2; i < value.Length - 2; i+=2)
 							{
 								attribValue += Convert.ToString(BitConverter.ToChar(value,i));
 							}
@@ -188,11 +188,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 					else if (255 == Convert.ToInt16(value[0])
 						&& 254 == Convert.ToInt16(value[1]))
 					{
-						attribValue = "UTF-16BE BOM";
+						attribValue = string.Empty;
 
 						if (valueLength >= 4)
 						{
-							for(int i = 0; i < value.Length - 2; i+=2)
+							for(int i = 2; i < value.Length - 2; i+=2)
 							{
 								attribValue += Convert.ToString(BitConverter.ToChar(value,i));
 							}
