@@ -133,7 +133,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
             // The type is the extension without its dot, upper-cased, e.g. ".mp3" gives "MP3", the
             // form MusicTagHelper.Fill checks for.
             return new MusicTrack(-1, Path.GetFileNameWithoutExtension(fileInfo.FullName), String.Empty, String.Empty, String.Empty,
-                0, fileInfo.FullName, fileInfo.Extension.Substring(1).ToUpper(), 0, "1", source, null);
+                0, fileInfo.FullName, fileInfo.Extension.TrimStart('.').ToUpper(), 0, "1", source, null);
         }
 
 
@@ -254,13 +254,13 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
 
         /// <summary>
-        /// Gets the hash code for this instance. Returns the same hash code as the underlying key.
+        /// Gets the hash code for this instance. Returns the hash code of the normalized url, or of the
+        /// underlying key when there is no url.
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash follows the key while Equals follows the url, so equal tracks with
-            // different keys can hash differently.
-            return base.GetHashCode();
+            // The hash follows the normalized url, as Equals does, so equal tracks hash alike.
+            return Object.ReferenceEquals(this.Url, null) ? base.GetHashCode() : this.NormalizedUrl.GetHashCode();
         }
 
 
