@@ -65,9 +65,9 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         /// </summary>        
         public override string ToString()
         {
-            // Throws when the playlist is null, which is the case for the instance returned by
+            // Uses an empty string when the playlist is null, which is the case for the instance returned by
             // Empty.
-            return base.ToString() + ":" + m_playlist.ToString();
+            return base.ToString() + ":" + (m_playlist == null ? string.Empty : m_playlist.ToString());
         }
 
 
