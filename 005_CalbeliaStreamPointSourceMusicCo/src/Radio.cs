@@ -116,8 +116,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash follows the key, while Equals follows source and url.
-            return base.GetHashCode();
+            // The hash follows source and url, as Equals does.
+            return this.Source.GetHashCode() ^ this.Url.GetHashCode();
         }
 
 
