@@ -65,8 +65,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         /// </summary>        
         public override string ToString()
         {
-            // Throws when the radio is null, which is the case for the instance returned by Empty.
-            return base.ToString() + ":" + m_radio.ToString();
+            // The radio is null for the instance returned by Empty.
+            return base.ToString() + ":" + (m_radio == null ? string.Empty : m_radio.ToString());
         }
 
 
