@@ -65,8 +65,8 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         /// </summary>        
         public override string ToString()
         {
-            // Throws when the track is null, which is the case for the instance returned by Empty.
-            return base.ToString() + ":" + m_track.ToString();
+            // The track may be null, which is the case for the instance returned by Empty.
+            return base.ToString() + ":" + (m_track == null ? string.Empty : m_track.ToString());
         }
 
 
