@@ -14,6 +14,7 @@ namespace Calbelia.StreamPoint.Base
         private ICommandManager m_commandManager ;
 
         private string			m_trace ;
+        private readonly object	m_traceLock = new object() ;
         private int				m_nbCommandsExecuted ;
         private bool			m_shutDownCommandManager ;
         private int				m_nbCommandsToExecuteBeforeShutDown ;
@@ -68,12 +69,20 @@ namespace Calbelia.StreamPoint.Base
 		        m_commandManager.GetDirectCommand( idCommand.ToString() );
 	        }
 
-	        // A bit of waiting before checking result
-	        System.Threading.Thread.Sleep(10000);
+	        // Wait until command 9 has begun; it then runs about a second more before ending
+	        int waitStart = Environment.TickCount;
+	        string trace;
+	        lock (m_traceLock) { trace = m_trace; }
+	        while (!trace.EndsWith("b9;", StringComparison.Ordinal) &&
+		        Environment.TickCount - waitStart < 20000)
+	        {
+		        System.Threading.Thread.Sleep(10);
+		        lock (m_traceLock) { trace = m_trace; }
+	        }
 
 	        // The trace ends at "b9;": command 9 has begun but not yet ended when the wait is
 	        // over.
-	        Assert.AreEqual(m_trace, "b0;e0;b1;e1;b2;e2;b3;e3;b4;e4;b5;e5;b6;e6;b7;e7;b8;e8;b9;");
+	        Assert.AreEqual(trace, "b0;e0;b1;e1;b2;e2;b3;e3;b4;e4;b5;e5;b6;e6;b7;e7;b8;e8;b9;");
         }
 
         [Test, Ignore("GetDirectCommand only looks a command up; nothing here queues the commands")]
@@ -116,12 +125,12 @@ namespace Calbelia.StreamPoint.Base
 
         private void OnCommandBeginExecution( string ID )
         {
-	        m_trace += String.Format( "b{0};", ID );
+	        lock (m_traceLock) { m_trace += String.Format( "b{0};", ID ); }
         }
 
         private void OnCommandEndExecution( string ID )
         {
-	        m_trace += String.Format( "e{0};", ID );
+	        lock (m_traceLock) { m_trace += String.Format( "e{0};", ID ); }
 
 	        // The count is shared by all commands and is checked only in the end handler.
 	        m_nbCommandsExecuted++ ;
