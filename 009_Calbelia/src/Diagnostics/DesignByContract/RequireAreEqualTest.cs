@@ -45,9 +45,9 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			
 			// "A" and "B" differ, so this call raises a precondition violation.
-			try { Require.AreEqual("A", "B"); }
+			try { Require.AreEqual("A", "B"); NUnit.Framework.Assert.Fail("PreconditionException expected"); }
 			catch(PreconditionException) {}
-			catch(Exception) {}
+			catch(Exception) { NUnit.Framework.Assert.Fail("PreconditionException expected"); }
 		}
 
 		[Test]
@@ -87,9 +87,9 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			// Passing typeof(ArgumentException) picks the type of exception raised in place of
 			// PreconditionException.
-			try { Require.AreEqual("A", "B", "String are differents", typeof(ArgumentException)); }
+			try { Require.AreEqual("A", "B", "String are differents", typeof(ArgumentException)); NUnit.Framework.Assert.Fail("ArgumentException expected"); }
 			catch(ArgumentException) {}
-			catch(Exception) {}
+			catch(Exception) { NUnit.Framework.Assert.Fail("ArgumentException expected"); }
 		}
 
 
