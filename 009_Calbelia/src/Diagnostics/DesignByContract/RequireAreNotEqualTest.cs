@@ -44,9 +44,10 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			
 			// Two equal values break the "not equal" rule and raise a precondition violation.
-			try { Require.AreNotEqual( "A", "A"); }
+			try { Require.AreNotEqual( "A", "A"); NUnit.Framework.Assert.Fail( "No exception raised"); }
 			catch(PreconditionException) {}
-			catch(Exception) {}
+			catch(AssertionException) { throw; }
+			catch(Exception e) { NUnit.Framework.Assert.Fail( "Unexpected exception type: " + e.GetType()); }
 		}
 
 		[Test]
@@ -85,9 +86,10 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			// typeof(ArgumentException) picks the exception type raised instead of the default
 			// one.
-			try { Require.AreNotEqual( "A", "A", "String are equals", typeof( ArgumentException)); }
+			try { Require.AreNotEqual( "A", "A", "String are equals", typeof( ArgumentException)); NUnit.Framework.Assert.Fail( "No exception raised"); }
 			catch(ArgumentException) {}
-			catch(Exception) {}
+			catch(AssertionException) { throw; }
+			catch(Exception e) { NUnit.Framework.Assert.Fail( "Unexpected exception type: " + e.GetType()); }
 		}
 
 
@@ -97,9 +99,10 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			// The chosen type, ArgumentException, and the inner ArithmeticException differ on
 			// purpose.
-			try { Require.AreNotEqual( "A", "A", "String are equals", typeof( ArgumentException), new ArithmeticException( INNER_EXCEPTION_MESSAGE)); }
-			catch(ArgumentException) {}
-			catch( Exception) {}
+			try { Require.AreNotEqual( "A", "A", "String are equals", typeof( ArgumentException), new ArithmeticException( INNER_EXCEPTION_MESSAGE)); NUnit.Framework.Assert.Fail( "No exception raised"); }
+			catch(ArgumentException e) { NUnit.Framework.Assert.IsTrue( e.InnerException is ArithmeticException, "Inner exception not kept"); }
+			catch(AssertionException) { throw; }
+			catch( Exception e) { NUnit.Framework.Assert.Fail( "Unexpected exception type: " + e.GetType()); }
 		}
 
 	}
