@@ -90,9 +90,9 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			// typeof(ArgumentException) picks the exception type raised instead of the default
 			// one.
-			try { Require.AreNotSame( anObject, anObject, "String are equals", typeof( ArgumentException)); }
+			try { Require.AreNotSame( anObject, anObject, "String are equals", typeof( ArgumentException)); Assert.Fail( "ArgumentException expected"); }
 			catch(ArgumentException) {}
-			catch(Exception) {}
+			catch(Exception) { Assert.Fail( "ArgumentException expected"); }
 		}
 
 
