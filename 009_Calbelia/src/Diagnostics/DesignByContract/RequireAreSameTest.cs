@@ -91,7 +91,7 @@ namespace Calbelia.Diagnostics.DesignByContract
 			// one.
 			try { Require.AreSame( anObject, anotherObject, "String are differents", typeof( ArgumentException)); }
 			catch(ArgumentException) {}
-			catch(Exception) {}
+			catch(Exception ex) { Assert.Fail( "ArgumentException expected but " + ex.GetType().Name + " was thrown"); }
 		}
 
 
