@@ -23,9 +23,9 @@ namespace Calbelia.Diagnostics.DesignByContract
 		public void Violation() {
 			
 			// Fail raises a violation with no condition at all.
-			try { Require.Fail();  }
+			try { Require.Fail(); NUnit.Framework.Assert.Fail("Require.Fail did not raise a PreconditionException"); }
 			catch(PreconditionException) {}
-			catch(Exception) {}
+			catch(Exception) { NUnit.Framework.Assert.Fail("Require.Fail did not raise a PreconditionException"); }
 		}
 
 		[Test]
