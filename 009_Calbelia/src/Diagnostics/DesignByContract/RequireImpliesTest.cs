@@ -85,9 +85,9 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			// typeof(ArgumentException) picks the exception type raised instead of the default
 			// one.
-			try { Require.Implies( true, false, "Bad implication", typeof( ArgumentException)); }
+			try { Require.Implies( true, false, "Bad implication", typeof( ArgumentException)); Assert.Fail( "ArgumentException expected"); }
 			catch(ArgumentException) {}
-			catch(Exception) {}
+			catch(Exception) { Assert.Fail( "ArgumentException expected"); }
 		}
 
 
