@@ -89,8 +89,9 @@ namespace Calbelia.Diagnostics.DesignByContract
 			
 			// typeof(string) is not an exception type; ArgumentException is the case caught first.
 			try { Require.InRange(10, "index", 15, 20, VIOLATION_MESSAGE, typeof(string)); }
-			catch(ArgumentException) {}
+			catch(ArgumentException) { return; }
 			catch(Exception) {}
+			Assert.Fail("ArgumentException expected");
 		}
 
 
