@@ -45,11 +45,11 @@ namespace Calbelia.Diagnostics.DesignByContract
 		public void Violation() {
 			
 			
-			// A non-empty string breaks the rule; ArgumentOutOfRangeException is the case caught
-			// first.
+			// A non-empty string breaks the rule and raises a precondition violation.
 			try { Require.IsEmpty(m_notEmptyString); }
-			catch(ArgumentOutOfRangeException) {}
+			catch(PreconditionException) { return; }
 			catch(Exception) {}
+			NUnit.Framework.Assert.Fail("Require.IsEmpty did not throw PreconditionException for a non-empty string.");
 		}
 
 		[Test]
