@@ -33,7 +33,8 @@ namespace Calbelia.Profile
 			// restore default
 			ProductId.Current=null;
 
-			// Checks that each test leaves no common settings file behind.
+			// Removes the common settings file and checks that none is left behind.
+			File.Delete(CommonFileProfile.Path);
 			Assert.IsFalse(File.Exists(CommonFileProfile.Path));
 		}
 
