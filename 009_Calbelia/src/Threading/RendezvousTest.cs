@@ -8,7 +8,7 @@ namespace Calbelia.Threading
   public class RendezvousTest
   {
     /// <summary>
-    /// Static because worker threads read it; each test replaces it, and TearDown disposes
+    /// Static because worker threads capture it when created; each test replaces it, and TearDown disposes
     /// whichever one was last created.
     /// </summary>
     private static Rendezvous m_rendezvous = null;
@@ -150,6 +150,7 @@ namespace Calbelia.Threading
       {
         m_seatNo = seatNo;
         m_memberId = memberId;
+        m_meeting = m_rendezvous;
         m_thread = new Thread(new ThreadStart(Run));
       }
 
@@ -184,7 +185,7 @@ namespace Calbelia.Threading
           Member member = new Member(m_memberId);
           // A null result is reported as a cancelled meeting; otherwise the array holds one member
           // per seat.
-          object[] members = m_rendezvous.Meet(member, m_seatNo);
+          object[] members = m_meeting.Meet(member, m_seatNo);
           if (members == null)
           {
             System.Console.WriteLine("[{0}].Meet({1}) => Current Canceled", Id, m_memberId);
@@ -192,7 +193,7 @@ namespace Calbelia.Threading
           }
           else
           {
-            Assert.AreEqual(m_rendezvous.Seats, members.Length);
+            Assert.AreEqual(m_meeting.Seats, members.Length);
             foreach (Member seat in members)
             {
               Assert.IsNotNull(seat);
@@ -213,6 +214,7 @@ namespace Calbelia.Threading
       private int m_seatNo;
       private int m_memberId;
       private Thread m_thread;
+      private Rendezvous m_meeting;
     }
 
     private WorkThread[] StartMeetN(int seats, int baseId)
