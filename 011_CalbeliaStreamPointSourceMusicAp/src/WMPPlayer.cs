@@ -300,6 +300,14 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 
 			try
 			{
+				// An engine that is already stopped sends no further state change to wait for.
+				if ( WMP.playState == WMPPlayState.wmppsStopped )
+				{
+					m_stopRequested = false;
+					m_status = Status.Stopped;
+					return;
+				}
+
 				WMP.controls.stop();
 
 				int eventIndex = WaitHandle.WaitAny

@@ -85,6 +85,7 @@ namespace WMPLib
 	{
 		string URL { get; set; }
 		string versionInfo { get; }
+		WMPPlayState playState { get; }
 		IWMPControls controls { get; }
 		IWMPSettings settings { get; }
 		IWMPMedia currentMedia { get; }
@@ -112,6 +113,7 @@ namespace WMPLib
 		public event _WMPOCXEvents_MediaErrorEventHandler MediaError;
 
 		public string versionInfo { get { return "11.0"; } }
+		public WMPPlayState playState { get { return m_state; } }
 		public IWMPControls controls { get { return this; } }
 		public IWMPSettings settings { get { return this; } }
 		public IWMPMediaCollection mediaCollection { get { return this; } }
