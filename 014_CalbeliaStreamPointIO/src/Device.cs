@@ -322,7 +322,7 @@ namespace Calbelia.StreamPoint.IO
         /// stay unique across DeviceEvent, BluetoothEvent, HidppDeviceEvent, HotDeviceEvent,
         /// SagaDeviceEvent and this enum. Adding a member before Next shifts every later enum.
         /// </summary>
-        PoweredOn = SagaDeviceEvent.Next,
+        PoweredOn = (int)SagaDeviceEvent.Next,
         PageFault,
         EventReceived,
         Next,
@@ -343,7 +343,7 @@ namespace Calbelia.StreamPoint.IO
         /// <summary>
         /// Starts at DeviceEvent.Next, which is 5, so this is 5.
         /// </summary>
-        DeviceDiscoveryStarted = DeviceEvent.Next,
+        DeviceDiscoveryStarted = (int)DeviceEvent.Next,
         DeviceDiscoveryDone,
         DeviceDiscoveryBusySeeking,
         PairingFailed,
@@ -426,7 +426,7 @@ namespace Calbelia.StreamPoint.IO
         /// <summary>
         /// Continues after BluetoothEvent.Next, which is 13, so this is 13.
         /// </summary>
-        HidppNotification = BluetoothEvent.Next,
+        HidppNotification = (int)BluetoothEvent.Next,
         HidppResponseNotification,
         HidppRequestNotification,
         Next,
@@ -438,7 +438,7 @@ namespace Calbelia.StreamPoint.IO
 
     public enum HotDeviceEvent
     {
-        HotRequestNotification = HidppDeviceEvent.Next,
+        HotRequestNotification = (int)HidppDeviceEvent.Next,
         HotNotification,
         Next,
         Count = Next,
@@ -459,7 +459,7 @@ namespace Calbelia.StreamPoint.IO
 
     public enum SagaDeviceEvent
     {
-        SagaRequestNotification = HotDeviceEvent.Next,
+        SagaRequestNotification = (int)HotDeviceEvent.Next,
         SagaResponseNotification,
         SagaNotification,
         Next,
