@@ -297,17 +297,15 @@ namespace Calbelia.StreamPoint.IO
             return false;
          }
 
-         // Locations must be the same instance, not equal values, while data is compared by
-         // content.
-         return object.ReferenceEquals(other.MemoryLocation, this.MemoryLocation) && ArrayServices.AreEqual(other.Data, Data);
+         // Locations are compared by value equality, and data is compared by content.
+         return object.Equals(other.MemoryLocation, this.MemoryLocation) && ArrayServices.AreEqual(other.Data, Data);
       }
 
 
       public override int GetHashCode()
       {
-         // The hash is per instance, so two blocks that compare equal can hash differently; they
-         // do not behave as equal keys in a hash table.
-         return base.GetHashCode ();
+         // The hash depends only on the location, so blocks that compare equal hash alike.
+         return object.ReferenceEquals(m_memoryLocation, null) ? 0 : m_memoryLocation.GetHashCode();
       }
 
       public override string ToString()
