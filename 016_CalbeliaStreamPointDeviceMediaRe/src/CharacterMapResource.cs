@@ -187,7 +187,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			// The lower bound allows codes below AsciiOffset, one for each control id and icon
 			// slot.
 			Assert.InRange((int)c, AsciiOffset - ControlIds.Length - IconBitmaps.Length, AsciiOffset + AsciiCharCount);
-			return (GetCharBitmap(c, LeftMargin, RightMargin).Width);
+			using (Bitmap characterBitmap = GetCharBitmap(c, LeftMargin, RightMargin))
+			{
+				return (characterBitmap.Width);
+			}
 		}
 
 		public int GetWidthInPixels(string s)
@@ -200,7 +203,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			byte[] characters = Encoding.Default.GetBytes(s);
 			for (int charIndex = 0; charIndex < characters.Length; charIndex++)
 			{
-				width += GetCharBitmap((char)characters[charIndex], LeftMargin, RightMargin).Width;
+				using (Bitmap characterBitmap = GetCharBitmap((char)characters[charIndex], LeftMargin, RightMargin))
+				{
+					width += characterBitmap.Width;
+				}
 			}
 
 			return (width);
@@ -241,16 +247,24 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			Rectangle bitmapRectangle = new Rectangle(0, 0, bitmapWidth, FontHeightInPixels);
 
 			Bitmap characterBitmap = new Bitmap(bitmapRectangle.Width, bitmapRectangle.Height);
-			Graphics characterBitmapGraphics = Graphics.FromImage(characterBitmap);
-
-			characterBitmapGraphics.PageUnit = GraphicsUnit.Pixel;
-			characterBitmapGraphics.FillRectangle(new SolidBrush(Color.White), bitmapRectangle);
-			characterBitmapGraphics.DrawString(new string(new char[] { character }), Font, new SolidBrush(Color.Black), new PointF(0, 0));
+			using (Graphics characterBitmapGraphics = Graphics.FromImage(characterBitmap))
+			using (SolidBrush whiteBrush = new SolidBrush(Color.White))
+			using (SolidBrush blackBrush = new SolidBrush(Color.Black))
+			{
+				characterBitmapGraphics.PageUnit = GraphicsUnit.Pixel;
+				characterBitmapGraphics.FillRectangle(whiteBrush, bitmapRectangle);
+				characterBitmapGraphics.DrawString(new string(new char[] { character }), Font, blackBrush, new PointF(0, 0));
+			}
 
 			// trim the bitmap in case of non fixed font
 			if (character != ' ' && !FontIsFixed)
 			{
-				characterBitmap = this.Trim(characterBitmap, leftMargin, rightMargin);
+				Bitmap trimmedBitmap = this.Trim(characterBitmap, leftMargin, rightMargin);
+				if (!Object.ReferenceEquals(trimmedBitmap, characterBitmap))
+				{
+					characterBitmap.Dispose();
+				}
+				characterBitmap = trimmedBitmap;
 			}
 
 			return (characterBitmap);
@@ -262,12 +276,14 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			// NOT with any specific format. All we need is a Graphics
 			// object, and we can't get one from a 0 by 0 pixel
 			// bitmap.
-			Bitmap characterBitmap = new Bitmap(1, 1);
-			Graphics characterBitmapGraphics = Graphics.FromImage(characterBitmap);
+			SizeF characterSize;
+			using (Bitmap characterBitmap = new Bitmap(1, 1))
+			using (Graphics characterBitmapGraphics = Graphics.FromImage(characterBitmap))
+			{
+				characterBitmapGraphics.PageUnit = GraphicsUnit.Pixel;
 
-			characterBitmapGraphics.PageUnit = GraphicsUnit.Pixel;
-
-			SizeF characterSize = characterBitmapGraphics.MeasureString(new string(character, 1), Font);
+				characterSize = characterBitmapGraphics.MeasureString(new string(character, 1), Font);
+			}
 
 			// Fractional sizes are rounded up, so 7.2 by 13.01 pixels becomes 8 by 14.
 			return (new Size(GetMinSupInteger(characterSize.Width), GetMinSupInteger(characterSize.Height)));
