@@ -3481,6 +3481,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
                     // reset below works on fresh structures.
                     if(m_coldResetNeeded && (virtualBaseAddress == 0))
                     {
+                        // A running build is joined here, before the physical memory lock is
+                        // taken, because the build thread needs that lock to finish.
+                        this.CancelMenuConstruction();
+
                         if(m_promptManager != null)
                         {
                             Log.LogInfo("before m_promptManager.ShutDown()");
