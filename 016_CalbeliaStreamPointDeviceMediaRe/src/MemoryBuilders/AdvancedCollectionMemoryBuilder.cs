@@ -229,7 +229,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
                 string shortcutName = string.Empty;
 
                 // Attributes are built for every item only to read the display name from attribute
-                // 0; an empty name with no shortcut name fails on indexing [0].
+                // 0; an empty name yields no initial letter.
                 XmlVarNode attributeListNode = menuItemNode.SelectSingleNode("AttributeList");
 
                 IAttributeList attributes;
@@ -240,7 +240,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
                 }
 
                 shortcutName = this.GetShortcutName(attributes[0].Value as string, shortcutCharactersCount);
-                char firstCharName = (shortcutName.Length > 0) ? shortcutName[0] : (attributes[0].Value as string)[0];
+                char firstCharName = (shortcutName.Length > 0) ? shortcutName[0] : ((attributes[0].Value as string).Length > 0 ? (attributes[0].Value as string)[0] : '\0');
                 
                 int nextShortcutIndex = indexOffset + shortcutsCount;
                 // The first and last items always start a new shortcut if their name differs from
@@ -321,7 +321,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryBuilders
 
             // With one character the label is always cut and upper-cased, for example "beatles"
             // becomes "B…"; with more characters only names longer than the limit are cut.
-            if (shortcutName.Length >= shortcutCharactersCount + 1 || 1 == shortcutCharactersCount)
+            if (shortcutName.Length >= shortcutCharactersCount + 1 || (1 == shortcutCharactersCount && shortcutName.Length > 0))
             {
                 shortcutName = shortcutName.Substring(0, shortcutCharactersCount);
                 if (1 == shortcutCharactersCount)
