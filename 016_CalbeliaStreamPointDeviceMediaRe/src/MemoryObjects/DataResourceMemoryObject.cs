@@ -161,11 +161,22 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
         public override void Free()
         {
             // Continuations are freed first, down the chain, before this page slot is released.
+            DataResourceMemoryObject continuation = ContinuationMemoryObject as DataResourceMemoryObject;
             if (ContinuationMemoryObject != null)
                 ContinuationMemoryObject.Free();
 
             Pointer.Page.Free(this);
             Pointer = Pointer.Null;
+
+            // The split pieces are joined back so a later Reserve starts from the whole payload.
+            if (continuation != null)
+            {
+                byte[] payload = new byte[Payload.Length + continuation.Payload.Length];
+                System.Buffer.BlockCopy(Payload, 0, payload, 0, Payload.Length);
+                System.Buffer.BlockCopy(continuation.Payload, 0, payload, Payload.Length, continuation.Payload.Length);
+                Payload = payload;
+                ContinuationMemoryObject = null;
+            }
         }
         #endregion
 
