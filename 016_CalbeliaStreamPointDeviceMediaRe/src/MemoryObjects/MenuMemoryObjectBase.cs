@@ -163,7 +163,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.MemoryObjects
             {
                 // Before reservation there is no virtual address, so -1 is returned instead of an
                 // invalid sum.
-                if (!IsReserved)
+                if (!IsReserved || Attribute0Offset < 0)
                 {
                     return -1;
                 }
