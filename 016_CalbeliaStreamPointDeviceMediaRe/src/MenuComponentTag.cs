@@ -294,15 +294,16 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 		}
 
 		/// <summary>
-		/// Each child's memory object is freed before the item leaves the collection. Unlike Add
-		/// and Insert, this method does not mark the parent dirty; only the remaining siblings are
-		/// marked.
+		/// Each child's memory object is freed before the item leaves the collection. Like Add
+		/// and Insert, this method marks the parent dirty as well as the remaining siblings.
 		/// </summary>
 		public void DeleteChildMenuItem(IMenuItem childMenuItemToDelete, IMediaRemoteDevice mediaRemote)
 		{
 			Log.MethodEntryId(this.MemoryObject.MenuComponent, childMenuItemToDelete, mediaRemote);
 
 			IMenuItemCollection menuItemCollection = this.MemoryObject.MenuComponent.Items;
+
+			this.MemoryObject.SetDirty();
 
 			(childMenuItemToDelete.Tag as MenuComponentTag).MemoryObject.Free();
 			RemoveFromCollections(childMenuItemToDelete, mediaRemote);
