@@ -56,10 +56,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 
 		private ArrayList		m_menuPositionTimeSeries;
 		/// <summary>
-		/// This constructor reads as 800 seconds, not milliseconds: the fourth argument counts
-		/// seconds.
+		/// This constructor reads as 800 milliseconds: the fifth argument counts
+		/// milliseconds.
 		/// </summary>
-		private static TimeSpan DefaultTimeOut = new TimeSpan(0, 0, 0, 800);
+		private static TimeSpan DefaultTimeOut = new TimeSpan(0, 0, 0, 0, 800);
 		private DateTime		m_scrollingStartTime;
 		private TimeSpan		m_timeOut;
 
@@ -232,7 +232,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 							float instantSpeed			= (GetEstimatedScrollingSpeed(Count-1)+speedAtPreviousPoint)/2;
 							TimeSpan interval			= this[Count-1].Time-this[Count-2].Time;
 							float period				= Convert.ToSingle(interval.TotalMilliseconds/1000);
-							scrollingAcceleration		= (instantSpeed - speedAtPreviousPoint)/period;
+							scrollingAcceleration		= (period > 0F) ? (instantSpeed - speedAtPreviousPoint)/period : 0F;
 							break;
 						case 0:
 						case 1:
@@ -245,8 +245,8 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 							TimeSpan timeInterval			= this[Count-1].Time-this[Count-2].Time;
 							float timePeriod				= Convert.ToSingle(timeInterval.TotalMilliseconds/1000);
 							// Speeds change in items per second over the last interval in seconds;
-							// a zero interval divides by zero and yields infinity or NaN.
-							scrollingAcceleration			= (instantSpeedAtPoint-instantSpeedAtBeforePoint)/timePeriod;
+							// a zero interval gives 0.
+							scrollingAcceleration			= (timePeriod > 0F) ? (instantSpeedAtPoint-instantSpeedAtBeforePoint)/timePeriod : 0F;
 							break;
 					}
 

@@ -210,6 +210,23 @@ namespace Calbelia.StreamPoint.Tests
 			Assert.AreEqual(level, KhalDriver.Remote.BatteryLevel);
 		}
 
+		/// <summary>
+		/// A scroll after a pause of seconds is a new scroll: its time, which the remote's fast
+		/// scrolling waits for, starts again.
+		/// </summary>
+		[Test]
+		public void ScrollAfterAPauseStartsItsTimeAgain()
+		{
+			IMenuItemCollection items = m_component.MainIndexTable.RootMenu.Items;
+			MenuPositionTimeRecord record = new MenuPositionTimeRecord(3);
+			DateTime now = DateTime.Now;
+
+			record.Add(new MenuPositionTimeData(items[0], now.AddSeconds(-5)));
+			record.Add(new MenuPositionTimeData(items[1], now));
+
+			Assert.AreEqual(TimeSpan.Zero, record.ScrollingTime);
+		}
+
 		[Test]
 		public void PromptAnswerReturnsToTheCaller()
 		{
