@@ -253,7 +253,7 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			{
 				// CurrentPrompt is cleared before the next prompt takes over, so ShutDown skips a
 				// prompt that has already completed.
-				m_currentPrompt = null;
+				if (m_currentPrompt == prompt) m_currentPrompt = null;
 				Log.Info("Notify completion of prompt of index " + prompt.Index);
 				((IPrompt) m_pendingPrompts[prompt.Index]).PromptSemaphore.Set();
 			}
