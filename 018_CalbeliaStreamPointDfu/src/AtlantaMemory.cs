@@ -50,6 +50,7 @@ namespace Calbelia.StreamPoint.Dfu
 			m_mapping.Add( new BankMapping( (Byte)3, 0x0000, 0x7FFF, 2, 0x8000));
 			m_mapping.Add( new BankMapping( (Byte)3, 0x8000, 0xFFFF));
 			m_mapping.Add( new BankMapping( (Byte)4, 0x0000, 0x7FFF, 3, 0x8000));
+			m_mapping.Add( new BankMapping( (Byte)4, 0x8000, 0xFFFF));
 			m_mapping.Add( new BankMapping( (Byte)5, 0x0000, 0x7FFF, 4, 0x8000));
 			// From bank 5 up, the high range starts at 0xA000 and then at 0xB000 from bank 8, so
 			// addresses below those and above 0x7FFF are invalid in these banks.
