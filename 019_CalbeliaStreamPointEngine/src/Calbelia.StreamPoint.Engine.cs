@@ -449,6 +449,7 @@ namespace Calbelia.StreamPoint.Engine
                 // Marks the double click so the second mouse up does not restart the single-click
                 // timer, and starts the cancel timer that stops the pending menu.
                 isDoubleClicked = true;
+                singleClickTimer.Stop();
                 cancelSingleClickTimer.Start();
                 StreamPoint.ShowSettingsDialog();
         }
