@@ -81,6 +81,7 @@ namespace Calbelia.StreamPoint.Engine {
 
       }
       catch (Exception e) {
+        m_setupDialogIsLoading = 0;
         Log.Error(e);
       }
     }
@@ -109,6 +110,7 @@ namespace Calbelia.StreamPoint.Engine {
         }
       }
       catch (Exception e) {
+        m_hardwareSetupDialogIsLoading = 0;
         Log.Error(e);
       }
     }
