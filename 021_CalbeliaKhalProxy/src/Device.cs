@@ -236,12 +236,12 @@ namespace Calbelia.Khal.Proxy
             }
 
             // Only the low 32 bits of the handle are compared, matching GetHashCode.
-            return Duid.ToInt32() == other.Duid.ToInt32();
+            return unchecked((int)Duid.ToInt64()) == unchecked((int)other.Duid.ToInt64());
         }
 
         public override int GetHashCode()
         {
-            return Duid.ToInt32();
+            return unchecked((int)Duid.ToInt64());
         }
 
         public override string ToString()
