@@ -121,7 +121,33 @@ namespace Calbelia.Khal.Proxy
                 Log.LogInfo("Waiting...");
 				// Blocks until every queued stop has run and disposed its device before the
 				// wrapper stops.
-				m_queue.WaitEmpty();
+				if (m_control != null && m_control.IsHandleCreated && !m_control.InvokeRequired)
+				{
+					// On the control's thread the wait runs on another thread while messages are
+					// pumped here, so queued events marshalled to this thread can still run.
+					using (System.Threading.ManualResetEvent emptied = new System.Threading.ManualResetEvent(false))
+					{
+						System.Threading.ThreadPool.QueueUserWorkItem(delegate
+						{
+							try
+							{
+								m_queue.WaitEmpty();
+							}
+							finally
+							{
+								emptied.Set();
+							}
+						});
+						while (!emptied.WaitOne(10))
+						{
+							Application.DoEvents();
+						}
+					}
+				}
+				else
+				{
+					m_queue.WaitEmpty();
+				}
 				base.Stop(devicesOnly);
 			}
 			finally

@@ -161,7 +161,22 @@ namespace Calbelia.Doco.Proxy
 
 		public override void Stop()
 		{
-			WindowMessageDispatcher.Invoke(new WindowMessageHandler(DoStop));
+			if (m_control != null && m_control.IsHandleCreated && !m_control.InvokeRequired)
+			{
+				// On the control's thread the stop runs on another thread while messages are
+				// pumped here, so queued events marshalled to this thread can still run.
+				System.Threading.ThreadStart stop = delegate { WindowMessageDispatcher.Invoke(new WindowMessageHandler(DoStop)); };
+				IAsyncResult stopped = stop.BeginInvoke(null, null);
+				while (!stopped.AsyncWaitHandle.WaitOne(10))
+				{
+					Application.DoEvents();
+				}
+				stop.EndInvoke(stopped);
+			}
+			else
+			{
+				WindowMessageDispatcher.Invoke(new WindowMessageHandler(DoStop));
+			}
 		}
 
 		public override void Restart()
