@@ -72,8 +72,9 @@ namespace Calbelia.Doco.Proxy {
                 if (properties == null) {
                     lock (SyncRoot) {
                         if (m_properties == null) {
-                            properties = m_properties = Hashtable.Synchronized(new Hashtable());
+                            m_properties = Hashtable.Synchronized(new Hashtable());
                         }
+                        properties = m_properties;
                     }
                 }
                 return properties;
