@@ -48,6 +48,8 @@ namespace Calbelia.StreamPoint.Source.Engine
 				{
 					// Values above Maximum are clamped. Negative values are passed through
 					// unchanged.
+					if (m_volumeControl == null)
+						return;
 					m_volumeControl.Value = Math.Min(value, Maximum);
 				}
 				catch (DeviceNotAvailableException error)
@@ -59,6 +61,8 @@ namespace Calbelia.StreamPoint.Source.Engine
 			{
 				try
 				{
+					if (m_volumeControl == null)
+						return Maximum;
 					return m_volumeControl.Value;
 				}
 				catch (DeviceNotAvailableException error)
@@ -82,6 +86,8 @@ namespace Calbelia.StreamPoint.Source.Engine
 				try
 				{
 					// true maps to 1 and false maps to 0.
+					if (m_muteControl == null)
+						return;
 					m_muteControl.Value = Convert.ToInt32(value);
 				}
 				catch (DeviceNotAvailableException error)
@@ -94,6 +100,8 @@ namespace Calbelia.StreamPoint.Source.Engine
 			{
 				try
 				{
+					if (m_muteControl == null)
+						return false;
 					return Convert.ToBoolean(m_muteControl.Value);
 				}
 				catch (DeviceNotAvailableException error)
