@@ -51,17 +51,17 @@ namespace Calbelia.StreamPoint.Source.Engine
                         {
                             // Raising spreads the change by each member's remaining headroom
                             // relative to the group's, so members nearer their maximum move less.
-                            percentageDelta = (System.Convert.ToDouble(volume.Maximum) - System.Convert.ToDouble(volume.Level)) / (System.Convert.ToDouble(this.Maximum) - currentLevel);
+                            percentageDelta = ((System.Convert.ToDouble(volume.Maximum) - System.Convert.ToDouble(volume.Level)) / System.Convert.ToDouble(volume.Maximum)) / ((System.Convert.ToDouble(this.Maximum) - currentLevel) / System.Convert.ToDouble(this.Maximum));
                         }
                         else
                         {
                             // Lowering spreads the change in proportion to each member's current
                             // level, so quieter members drop less.
-                            percentageDelta = System.Convert.ToDouble(volume.Level) / System.Convert.ToDouble(currentLevel);
+                            percentageDelta = (System.Convert.ToDouble(volume.Level) / System.Convert.ToDouble(volume.Maximum)) / (System.Convert.ToDouble(currentLevel) / System.Convert.ToDouble(this.Maximum));
                         }
 
                         // Example: 65535 max, current 32767, target 49151 gives delta 0.25; a
-                        // member at 0 of 100 gets headroom ratio 100/32768, adding about 0.
+                        // member at 0 of 100 gets headroom ratio 1/0.5 = 2, adding about 50.
                         volume.Level += System.Convert.ToInt32(percentageDelta * delta * System.Convert.ToDouble(volume.Maximum));
                     }
                 }
@@ -119,7 +119,7 @@ namespace Calbelia.StreamPoint.Source.Engine
             double middleVolume = 0;
             foreach (IVolume volume in this.List)
             {
-                middleVolume += System.Convert.ToDouble(volume.Level) / System.Convert.ToDouble(this.Maximum);
+                middleVolume += System.Convert.ToDouble(volume.Level) / System.Convert.ToDouble(volume.Maximum);
             }
 
             // An empty group has level 0 rather than dividing by zero.
