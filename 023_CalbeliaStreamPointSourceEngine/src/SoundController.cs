@@ -465,7 +465,11 @@ namespace Calbelia.StreamPoint.Source.Engine
 					// by selecting the default audio output first
 					if (m_pcControlMode && eventMixer != m_audioOutputManager.Mixer)
 					{
-						SetOutput(DefaultAudioOutput(), true);
+						IAudioOutput defaultAudioOutput = DefaultAudioOutput();
+						if (defaultAudioOutput != null)
+						{
+							SetOutput(defaultAudioOutput, true);
+						}
 						m_defaultUserMixer = m_audioOutputManager.Mixer;
 					}
 
