@@ -684,19 +684,19 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
         // Everything inside the lock runs under the configuration's SyncRoot, so the unsubscribe
         // and the write-back happen as one step for anyone else taking that lock. The handler is
         // removed before writing, so change events raised by these writes no longer reach this
-        // view. Each value is written back only when it differs from the combo's value.
+        // view. Each value is written back only when its combo has a selection that differs from it.
         lock( m_mediaRemoteDeviceConfiguration.SyncRoot )
         {
           m_mediaRemoteDeviceConfiguration.MediaRemoteDeviceConfigurationChanged -= new MediaRemoteDeviceConfigurationEventHandler( this.OnMediaRemoteDeviceConfigurationChanged );
-          if( m_mediaRemoteDeviceConfiguration.KeypadBacklight != this.KeypadBacklight )
+          if( m_keypadBacklightDurationComboBox.SelectedItem != null && m_mediaRemoteDeviceConfiguration.KeypadBacklight != this.KeypadBacklight )
           {
             m_mediaRemoteDeviceConfiguration.KeypadBacklight = this.KeypadBacklight;
           }
-          if( m_mediaRemoteDeviceConfiguration.SleepTimeout != this.SleepTimeout )
+          if( m_sleepTimeoutComboBox.SelectedItem != null && m_mediaRemoteDeviceConfiguration.SleepTimeout != this.SleepTimeout )
           {
             m_mediaRemoteDeviceConfiguration.SleepTimeout = this.SleepTimeout;
           }
-          if( m_mediaRemoteDeviceConfiguration.LcdDisplayLightDuration != this.LcdDisplayLightDuration )
+          if( m_lcdDisplayLightDurationComboBox.SelectedItem != null && m_mediaRemoteDeviceConfiguration.LcdDisplayLightDuration != this.LcdDisplayLightDuration )
           {
             m_mediaRemoteDeviceConfiguration.LcdDisplayLightDuration = this.LcdDisplayLightDuration;
           }
