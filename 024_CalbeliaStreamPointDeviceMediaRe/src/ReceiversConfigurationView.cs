@@ -629,6 +629,10 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
 						m_receiverListView.Items[0].Selected = true;
 					}
 				}
+				else
+				{
+					OnReceiverSelection(this, EventArgs.Empty);
+				}
 
 				// The add button is enabled only when nothing is streaming, fewer than four
 				// gateways are listed and a gateway dongle is currently connected; m_gatewayDongle
