@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Threading;
 using System.ComponentModel;
+using Microsoft.Win32.SafeHandles;
 using Calbelia.IO;
 using Calbelia.Threading;
 using Calbelia.Win32;
@@ -423,9 +424,9 @@ namespace Calbelia.Diagnostics
 			NativeWindowHandle[] hwnds = this.GetProcessMainWindows();
 			foreach (NativeWindowHandle hwnd in hwnds){
 				try{
-					// Every top-level window of the process gets WM_QUIT, not WM_CLOSE, so the
-					// application gets no chance to ask the user.
-					hwnd.PostMessage(Calbelia.Win32.Constants.WindowMessage.WM_QUIT);			
+					// Every top-level window of the process gets WM_CLOSE, so the application
+					// gets a chance to ask the user.
+					hwnd.PostMessage(Calbelia.Win32.Constants.WindowMessage.WM_CLOSE);			
 				}
 				catch (COMException){
 					throw new ProcessNotAvailableException();
@@ -451,6 +452,16 @@ namespace Calbelia.Diagnostics
 			// effect.
 			Cancel.Reset();
 			int result = UnsafeNativeMethods.WaitForMultipleObjects(handlesToWaitFOr.Length, handlesToWaitFOr, false, timeout);
+
+			// A failed wait is an error while the process still runs, e.g. when it could not be
+			// opened for lack of access; a process that is gone has exited.
+			if (result == unchecked((int)0xFFFFFFFF)){
+				int error = Marshal.GetLastWin32Error();
+				foreach (Process process in GetProcesses()){
+					if (process.Id == Id)
+						throw new Win32Exception(error);
+				}
+			}
 
 			if (result == (int)Win32.Constants.WaitStatus.WAIT_OBJECT_0 + 1){
 				// Cancel Signalled
@@ -666,7 +677,7 @@ namespace Calbelia.Diagnostics
 		{
 			public ProcessWaitHandle(IntPtr handle)
 			{
-				this.Handle = handle;
+				this.SafeWaitHandle = new SafeWaitHandle(handle, false);
 			}
 				
 			/// <summary>

@@ -24,6 +24,18 @@ namespace Calbelia.Diagnostics.Tests
 			}
 		}
 
+		[Test]
+		public void ProcessGoneBeforeItIsFirstAskedHasExited()
+		{
+			System.Diagnostics.Process sleep = System.Diagnostics.Process.Start("sleep", "30");
+			using (Process found = Find(sleep.Id))
+			{
+				sleep.Kill();
+				sleep.WaitForExit();
+				Assert.IsTrue(found.HasExited);
+			}
+		}
+
 		private static Process Find(int id)
 		{
 			foreach (Process process in Process.GetProcessesByPath("/usr/bin/sleep"))
