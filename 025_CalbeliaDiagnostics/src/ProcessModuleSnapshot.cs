@@ -21,6 +21,9 @@ namespace Calbelia.Diagnostics
 				// Get the next module.
 				pm = ths.ModuleNext(p);
 			}
+
+			// Release the snapshot.
+			ths.Dispose();
 		}
 	}
 	// =========================================================================

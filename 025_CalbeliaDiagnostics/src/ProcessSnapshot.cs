@@ -20,6 +20,9 @@ namespace Calbelia.Diagnostics{
 				// Get the next running process.
 				ssp = ths.ProcessNext();
 			}
+
+			// Release the snapshot.
+			ths.Dispose();
 		}
 	}
 	// =========================================================================
