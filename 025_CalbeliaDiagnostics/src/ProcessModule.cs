@@ -26,8 +26,8 @@ namespace Calbelia.Diagnostics
 			// ---------------------------------------------------------------------
 			public int BaseAddress{
 				get{
-					// The address is held as a 32-bit int, so on 64-bit processes it is truncated.
-					return m_entry.BaseAddr;
+					// The address is returned as a 32-bit int, so on 64-bit processes it is truncated.
+					return unchecked((int)m_entry.BaseAddr.ToInt64());
 				}
 			}
 

@@ -25,9 +25,9 @@ namespace Calbelia.Diagnostics
 			public int GlblcntUsage;
 			public int ProccntUsage;	
 			/// <summary>
-			/// Address and size are 32-bit, so this layout matches only the 32-bit structure.
+			/// The address is pointer-sized and the size is 32-bit, as in the native structure.
 			/// </summary>
-			public int BaseAddr;
+			public IntPtr BaseAddr;
 			public int BaseSize;
 			public IntPtr hModule;
 			/// <summary>
@@ -46,7 +46,7 @@ namespace Calbelia.Diagnostics
 			public int dwSize;
 			public int cntUsage;		
 			public int th32ProcessID;		
-			public int th32DefaultHeapID;	
+			public IntPtr th32DefaultHeapID;	
 			public int th32ModuleID;	
 			public int cntThreads;		
 			public int th32ParentProcessID;

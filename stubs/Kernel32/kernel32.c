@@ -3,9 +3,9 @@
  * module, 019's -i option lists the installer processes), GetCurrentProcessId, and OpenProcess,
  * WaitForMultipleObjects and CloseHandle for a process's exit. Written for Linux from /proc; Mono
  * maps kernel32.dll here (Calbelia.StreamPoint.dll.config). The entries follow 025's declarations
- * (32-bit fields, strings of the default charset, which Mono passes as UTF-8). The main module of a
- * process is its program: for Mono the managed .exe it runs (the first argument ending in .exe),
- * else /proc/<pid>/exe. A failing call leaves its Windows error code where Mono reads the last
+ * (32-bit counts, pointer-sized addresses, strings of the default charset, which Mono passes as
+ * UTF-8). The main module of a process is its program: for Mono the managed .exe it runs (the
+ * first argument ending in .exe), else /proc/<pid>/exe. A failing call leaves its Windows error code where Mono reads the last
  * error. The waits see the processes opened here, not the runtime's own handles (Cancel's event). */
 #include <dirent.h>
 #include <errno.h>
@@ -29,13 +29,16 @@
 #define WAIT_FAILED (-1)
 
 typedef struct {
-	int32_t dwSize, cntUsage, th32ProcessID, th32DefaultHeapID, th32ModuleID, cntThreads,
-		th32ParentProcessID, pcPriClassBase, dwFlags;
+	int32_t dwSize, cntUsage, th32ProcessID;
+	intptr_t th32DefaultHeapID;
+	int32_t th32ModuleID, cntThreads, th32ParentProcessID, pcPriClassBase, dwFlags;
 	char szExeFile[260];
 } PROCESSENTRY32;
 
 typedef struct {
-	int32_t dwSize, th32ModuleID, th32ProcessID, GlblcntUsage, ProccntUsage, modBaseAddr, modBaseSize;
+	int32_t dwSize, th32ModuleID, th32ProcessID, GlblcntUsage, ProccntUsage;
+	void *modBaseAddr;
+	int32_t modBaseSize;
 	void *hModule;
 	char szModule[256];
 	char szExePath[260];
@@ -176,7 +179,7 @@ static int snap_modules(List *list, int pid)
 		file[strcspn(file, "\n")] = 0;
 		MODULEENTRY32 *me = module_of(list, pid, file);
 		if (!me->hModule) me->hModule = (void *)(uintptr_t)start;
-		me->modBaseAddr = (int32_t)(uintptr_t)me->hModule;
+		me->modBaseAddr = me->hModule;
 		me->modBaseSize = (int32_t)(end - (uintptr_t)me->hModule);
 	}
 	if (f) fclose(f);
