@@ -616,14 +616,15 @@ namespace Calbelia.StreamPoint.Engine.UI
 			ListViewItem selectedItem = m_preferedPlayersOrderedListView.SelectedItems[0];
 			int selectedItemIndex = selectedItem.Index;
 			Key selectedItemKey = (Key) selectedItem.Tag;
-			// Up and down swap the priorities of two neighbours by one step each. For example,
+			// Up and down swap the priorities of two neighbours. For example,
 			// priorities 2 and 1 become 1 and 2. The swapped numbers are what OnLeave saves.
-			selectedItemKey.AssignedPriority--;
+			int selectedItemPriority = selectedItemKey.AssignedPriority;
+			selectedItemKey.AssignedPriority = ((Key) m_preferedPlayersOrderedListView.Items[selectedItemIndex - 1].Tag).AssignedPriority;
 			selectedItem.SubItems[1].Text = selectedItemKey.AssignedPriority.ToString();
 
 			ListViewItem previousItem = m_preferedPlayersOrderedListView.Items[selectedItemIndex - 1];
 			Key previousItemKey = (Key) previousItem.Tag;
-			previousItemKey.AssignedPriority++;
+			previousItemKey.AssignedPriority = selectedItemPriority;
 			previousItem.SubItems[1].Text = previousItemKey.AssignedPriority.ToString();
 
 			// The item is taken out and put back one place higher, so the row order matches the
@@ -637,12 +638,13 @@ namespace Calbelia.StreamPoint.Engine.UI
 			ListViewItem selectedItem = m_preferedPlayersOrderedListView.SelectedItems[0];
 			int selectedItemIndex = selectedItem.Index;
 			Key selectedItemKey = (Key) selectedItem.Tag;
-			selectedItemKey.AssignedPriority++;
+			int selectedItemPriority = selectedItemKey.AssignedPriority;
+			selectedItemKey.AssignedPriority = ((Key) m_preferedPlayersOrderedListView.Items[selectedItemIndex + 1].Tag).AssignedPriority;
 			selectedItem.SubItems[1].Text = selectedItemKey.AssignedPriority.ToString();
 
 			ListViewItem nextItem = m_preferedPlayersOrderedListView.Items[selectedItemIndex + 1];
 			Key nextItemKey = (Key) nextItem.Tag;
-			nextItemKey.AssignedPriority--;
+			nextItemKey.AssignedPriority = selectedItemPriority;
 			nextItem.SubItems[1].Text = nextItemKey.AssignedPriority.ToString();
 
 			m_preferedPlayersOrderedListView.Items.RemoveAt(selectedItemIndex);
