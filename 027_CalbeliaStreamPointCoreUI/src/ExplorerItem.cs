@@ -324,12 +324,16 @@ namespace Calbelia.StreamPoint.Core.UI
 		}
 
 		/// <summary>
-		/// Clears only the inner list; items keep their parent and handlers, and the item controls
-		/// stay until the next CalculateSize.
+		/// Detaches every item from its parent and handlers, clears the selection and recalculates
+		/// the layout.
 		/// </summary>
 		public void Clear()
 		{
+			foreach ( ExplorerItem explorerItem in m_innerList )
+				Detach(explorerItem, false);
 			m_innerList.Clear();
+			m_selectedItem = null;
+			explorer.CalculateSize();
 		}
 
 		public int IndexOf(object value)
