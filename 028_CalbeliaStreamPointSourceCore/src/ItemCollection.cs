@@ -73,8 +73,8 @@ namespace Calbelia.StreamPoint.Source.Core
 					string valueX = x[sortData.FieldName];
 					string valueY = y[sortData.FieldName];
 					// Ordinal-culture string comparison is used throughout, so "10" sorts before
-					// "9". A null value on x throws here.
-					cumulativeComparison = valueX.CompareTo(valueY);
+					// "9". A null value sorts before any other value.
+					cumulativeComparison = string.Compare(valueX, valueY);
 					cumulativeComparison *= sortData.Direction;
 					// The first non-zero field decides, and later criteria only break ties.
 					if (cumulativeComparison != 0)
