@@ -648,6 +648,8 @@ namespace Calbelia.StreamPoint.IO.Server {
                     m_mixerRendezvous.Meet(mixerProxy);
                 } catch(Calbelia.OperationCanceledException) {
                     // nothing to do
+                } catch(Calbelia.TimeoutException exception) {
+                    Log.LogWarning(exception);
                 }
             } else {
                 RaiseEvent(EventsQueue, (int)DeviceManagerEvent.Modification, this, PreMixerArrival, PostDeviceArrival, mixerProxy);
@@ -1083,7 +1085,9 @@ namespace Calbelia.StreamPoint.IO.Server {
             // Matches by name because an update may carry a new proxy object for a mixer already
             // known.
             Mixer device = GetMixer(mixerProxy.Name);
-            device.MixerProxy = mixerProxy;
+            if(device != null) {
+                device.MixerProxy = mixerProxy;
+            }
 
             Log.LogMethodExit();
         }
