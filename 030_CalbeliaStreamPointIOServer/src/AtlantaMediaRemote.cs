@@ -60,9 +60,7 @@ namespace Calbelia.StreamPoint.IO.Server
 
 					case BluetoothEvent.Unpaired:
 					{
-						// Unpaired is replayed based on IsDisconnected, not on !IsPaired, so the
-						// two replays can both fire or both be skipped.
-						if ( this.IsDisconnected )
+						if ( !this.IsPaired )
 						{
 							Invoke( SubscriptionQueue, handler, id, this );
 						}

@@ -56,7 +56,7 @@ namespace Calbelia.StreamPoint.IO.Server
 						Invoke(SubscriptionQueue, handler, id, this);
 					break;
 				case BluetoothEvent.Unpaired:
-					if (IsDisconnected)  
+					if (!IsPaired)  
 						Invoke(SubscriptionQueue, handler, id, this);
 					break;
 				}
@@ -208,7 +208,7 @@ namespace Calbelia.StreamPoint.IO.Server
 		private const int ConnectionRetries = 1;
 		private IBluetoothMaster m_btMaster = null;
 		[NonSerialized] private int  m_paired;
-		[NonSerialized] private int  m_connectionRetries;
+		[NonSerialized] private int  m_connectionRetries = ConnectionRetries;
 		#endregion Fields and Constants
     }
 }
