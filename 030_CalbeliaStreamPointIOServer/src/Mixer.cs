@@ -151,16 +151,15 @@ namespace Calbelia.StreamPoint.IO.Server
 			lock (SyncRoot)
 			{
 				if (m_lines == null) {return null;}
-				try
+				foreach (MixerLine line in m_lines.Values) 
 				{
-					foreach (MixerLine line in m_lines.Values) 
+					try
 					{
-						// A line without a proxy throws here, which ends the whole search with no
-						// match.
+						// A line without a proxy throws here, which skips only that line.
 						if (line.LineProxy.Id == lineId) {return line;}
 					}
+					catch (DeviceNotAvailableException) {}
 				}
-				catch (DeviceNotAvailableException) {return null;}
 			}
 			return null;
 		}
