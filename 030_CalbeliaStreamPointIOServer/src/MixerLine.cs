@@ -187,16 +187,16 @@ namespace Calbelia.StreamPoint.IO.Server
 			lock (SyncRoot)
 			{
 				if (m_controls == null) {return null;}
-				try
+				foreach (MixerControl control in m_controls.Values) 
 				{
-					foreach (MixerControl control in m_controls.Values) 
+					// An unbound control throws here and is skipped, so a later control can
+					// still match.
+					try
 					{
-						// An unbound control throws here and the search ends with no match, even
-						// if a later control would match.
 						if (control.ControlProxy.Id == controlId) {return control;}
 					}
+					catch (DeviceNotAvailableException) {}
 				}
-				catch (DeviceNotAvailableException) {return null;}
 			}
 			return null;
 		}
