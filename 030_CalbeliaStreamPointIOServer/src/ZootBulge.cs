@@ -46,6 +46,7 @@ namespace Calbelia.StreamPoint.IO.Server {
 			// Queued, not run inline, so any DeviceDiscoveryDone is raised later from the events
 			// queue.
 			CancelDiscovery();
+			Microsoft.Win32.SystemEvents.PowerModeChanged -= new Microsoft.Win32.PowerModeChangedEventHandler(OnPowerModeChanged);
 			base.Dispose(disposing);
 		}
 		
