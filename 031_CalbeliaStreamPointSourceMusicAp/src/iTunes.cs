@@ -338,6 +338,12 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 				}
 				iTunesApp.Stop();
 				m_processingRadio = false;
+				if (Status == Status.Stopping)
+				{
+					m_stopRequested = false;
+					m_status = Status.Stopped;
+					return;
+				}
 				bool succeeded = m_stoppedReceived.WaitOne(m_operationTimeout, false);
 				if (!succeeded)
 				{
@@ -356,7 +362,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 
 		/// <summary>
 		/// Same as Stop, except that it does not wait for the tick to confirm. The status becomes
-		/// Stopped only on a later tick.
+		/// Stopped on a later tick, or at once after a finished track, when no tick comes.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void BeginStop()
@@ -379,6 +385,11 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 				m_stopRequested = true;
 				iTunesApp.Stop();
 				m_processingRadio = false;
+				if (Status == Status.Stopping)
+				{
+					m_stopRequested = false;
+					m_status = Status.Stopped;
+				}
 			}
 			catch (COMException exception)
 			{
@@ -614,7 +625,6 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 					Log.Verbose(String.Format("FORGET {0}/{1}", m_remainingSeconds, m_currentTrackDuration));
 					return;
 				}
-				m_treatingTimerTick = No;
 				Log.Verbose(String.Format("RaiseStreaming {0}/{1}", m_remainingSeconds, m_currentTrackDuration));
 				RaiseStreaming(this, new StreamingEventArgs(m_currentTrackArtist, m_currentTrackGenre, m_currentTrackDuration, m_remainingSeconds));
 				if (EndOfTrackReached())
@@ -767,16 +777,17 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 		}
 
 		/// <summary>
-		/// Locations are compared case-insensitively through ToLower. Every library track is cast
-		/// to a file track here.
+		/// Locations are compared case-insensitively through ToLower. Only the library tracks that
+		/// are file tracks are compared.
 		/// </summary>
 		private bool ExistsInLibrary(string path)
 		{
 			iTunesLib.IITLibraryPlaylist libraryPlaylist = iTunesApp.LibraryPlaylist;
 			iTunesLib.IITTrackCollection tracks = libraryPlaylist.Tracks;
-			foreach (iTunesLib.IITFileOrCDTrack track in tracks)
+			foreach (iTunesLib.IITTrack item in tracks)
 			{
-				if (track.Location.ToLower() == path.ToLower())
+				iTunesLib.IITFileOrCDTrack track = item as iTunesLib.IITFileOrCDTrack;
+				if (track != null && track.Location.ToLower() == path.ToLower())
 				{
 					return true;
 				}
@@ -788,9 +799,10 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 		{
 			iTunesLib.IITLibraryPlaylist libraryPlaylist = iTunesApp.LibraryPlaylist;
 			iTunesLib.IITTrackCollection tracks = libraryPlaylist.Tracks;
-			foreach (iTunesLib.IITFileOrCDTrack track in tracks)
+			foreach (iTunesLib.IITTrack item in tracks)
 			{
-				if (track.Location.ToLower() == path.ToLower())
+				iTunesLib.IITFileOrCDTrack track = item as iTunesLib.IITFileOrCDTrack;
+				if (track != null && track.Location.ToLower() == path.ToLower())
 				{
 					track.Delete();
 				}

@@ -195,6 +195,25 @@ namespace Calbelia.StreamPoint.Tests.Apps
 		}
 
 		[Test]
+		public void ITunesStopsAfterATrackFinished()
+		{
+			IMusicPlayer player = Player(MusicApplicationIds.iTunes);
+			AutoResetEvent finished = new AutoResetEvent(false);
+			player.Finished += delegate { finished.Set(); };
+			try
+			{
+				player.Play(MusicTrack.Create(new FileInfo(m_shortTrack), "Tests"));
+				Assert.IsTrue(finished.WaitOne(15000), "finished");
+				player.Stop();
+				Assert.AreEqual(Status.Stopped, player.Status);
+			}
+			finally
+			{
+				player.Exit();
+			}
+		}
+
+		[Test]
 		public void WmpPlayerPlaysAFileInTheServerProcessAndHearsItFinish()
 		{
 			IMusicPlayer player = Player(MusicApplicationIds.WMP);
