@@ -283,6 +283,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 		private void LoadFile()
 		{
 			StreamReader reader = new StreamReader(m_path, Encoding.UTF8);
+			reader.Close();
 			// With no resolver, external references such as the plist DOCTYPE are not fetched
 			// while loading.
 			m_xmlDocument.XmlResolver = null;
@@ -302,7 +303,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.iTunes
 			// Decode the encoded URI to use the plain local representation
 			XmlNode locationNode = node.SelectSingleNode("key[.='Location']/following-sibling::string");
 			string location = (locationNode==null?string.Empty:locationNode.InnerText);
-			location = DecodePath(location);
+			location = (location.Length == 0 ? location : DecodePath(location));
 
 			// A missing file is only logged. The track is still created, so a library on a drive
 			// that is not present still lists its tracks.
