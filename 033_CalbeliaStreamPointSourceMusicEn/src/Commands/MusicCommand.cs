@@ -36,6 +36,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 		protected IMusicRepository m_repository;
 		protected IMusicSequencer m_sequencer;
 		protected IStreamingNotifier m_streamingNotifier;
+		private bool m_nowPlayingDescribesNextTrack;
 
 		// Static variables
 
@@ -635,6 +636,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 					else if( MediaRemoteControl.UserIsInDJList() == false &&
 							!m_nowPlayingManuallyExited )
 					{
+						m_nowPlayingDescribesNextTrack = true;
 						this.CreateAndDisplayNowPlayingTrack();
 					}
 
@@ -675,6 +677,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 				}
 				else if( MediaRemoteControl.UserIsInDJList() == false )
 				{
+					m_nowPlayingDescribesNextTrack = true;
 					this.CreateAndDisplayNowPlayingTrack();
 				}
 
@@ -1198,9 +1201,10 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Commands
 				IMusicTrack musicTrack = null;
 				lock(m_sequencer.SyncRoot)
 				{
-					// The message describes NextTrack, not CurrentTrack. A null NextTrack here
-					// would throw on Time.
-					musicTrack	= m_sequencer.NextTrack;
+					// Before Play the message describes NextTrack. Otherwise it describes
+					// CurrentTrack.
+					musicTrack	= m_nowPlayingDescribesNextTrack ? m_sequencer.NextTrack : m_sequencer.CurrentTrack;
+					m_nowPlayingDescribesNextTrack = false;
 				}
 
 				// Time 245 shows as "4:05". At 60 minutes or more both parts drop to zero, so Time
