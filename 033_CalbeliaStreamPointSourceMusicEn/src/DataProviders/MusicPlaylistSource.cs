@@ -61,7 +61,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.DataProviders
 
 		public override int GetHashCode ()
 		{
-			return base.GetHashCode ();
+			return (Id == null) ? 0 : Id.GetHashCode ();
 		}
 
 		#region IMusicPlaylistSource Members
