@@ -63,9 +63,10 @@ namespace Calbelia.StreamPoint.Source.Music.Engine {
         public Boolean StreamTo(IMixer mixer) {
 			Int32 position = 0;
 			position = CurrentPosition;
+			Status status = m_status;
 			StopGraph();
 			m_currentRenderer = mixer.Name;
-			switch (m_status) {
+			switch (status) {
 				case Status.Playing:
 					GraphBuilder.RenderFile(m_currentUrl, m_currentRenderer);
 					// PlayGraph below sets the position back to zero, so in the playing case this
