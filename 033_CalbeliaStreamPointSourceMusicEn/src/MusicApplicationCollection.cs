@@ -95,14 +95,17 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             #region Membres de IComparer<IMusicApplication>
 
             /// <summary>
-            /// Applications without a library compare equal to everything, so their place in the
-            /// sorted list is not defined and the ordering may be inconsistent.
+            /// Applications without a library are placed after all applications that have one.
             /// </summary>
             public int Compare(IMusicApplication x, IMusicApplication y)
             {
                 if ((x.Library == null) || (y.Library == null))
                 {
-                    return 0;
+                    if (x.Library != null)
+                    {
+                        return -1;
+                    }
+                    return (y.Library != null) ? 1 : 0;
                 }
 
                 return x.Library.AggregationOrder.CompareTo(y.Library.AggregationOrder);
@@ -139,14 +142,17 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             #region Membres de IComparer<IMusicApplication>
 
             /// <summary>
-            /// Applications without a player compare equal to everything, so their place in the
-            /// sorted list is not defined.
+            /// Applications without a player are placed after all applications that have one.
             /// </summary>
             public int Compare(IMusicApplication x, IMusicApplication y)
             {
                 if ((x.Player == null) || (y.Player == null))
                 {
-                    return 0;
+                    if (x.Player != null)
+                    {
+                        return -1;
+                    }
+                    return (y.Player != null) ? 1 : 0;
                 }
 
                 return x.Player.Priority.CompareTo(y.Player.Priority);

@@ -234,6 +234,30 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Application
 		}
 
 		[Test]
+		public void RestoreDefaultPreferredPlayers_WithAnApplicationWithoutPlayer()
+		{
+			// As in Music.xml: the file system has a library and no player, DirectX a player only.
+			MockMusicApplication fileSystem = new MockMusicApplication();
+			fileSystem.Id = MusicApplicationIds.FileSystem;
+			m_applications.Add(MusicApplicationIds.FileSystem, fileSystem);
+			MockMusicPlayer directXPlayer = new MockMusicPlayer();
+			directXPlayer.DefaultPriority = 3;
+			MockMusicApplication directX = new MockMusicApplication();
+			directX.Available = true;
+			directX.Id = MusicApplicationIds.DirectX;
+			directX.Player = directXPlayer;
+			m_applications.Add(MusicApplicationIds.DirectX, directX);
+			m_mockMusicApplication1.Player = m_mockMusicPlayer1;
+			m_mockMusicApplication2.Player = m_mockMusicPlayer2;
+			m_mockMusicPlayer1.DefaultPriority = 1;
+			m_mockMusicPlayer2.DefaultPriority = 2;
+
+			m_playerCoordinator.RestoreDefaultPreferredPlayers();
+
+			Assert.AreEqual(new int[] { 1, 2, 3 }, new int[] { m_mockMusicPlayer1.Priority, m_mockMusicPlayer2.Priority, directXPlayer.Priority });
+		}
+
+		[Test]
 		public void PlayerForRadio_NoPlayer()
 		{
 			Assert.IsNull(m_playerCoordinator.PlayerFor(m_radio1));
