@@ -649,9 +649,10 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 		{
             Log.StartTimer(String.Format("UpdateRepository({0})", Id.ToString()),"");
 
-			// The finally block runs even when CheckCancellation throws. Save and EndWrite
-			// therefore always follow BeginWrite. LastAggregatedOn is only stamped when every item
-			// was added, so a cancelled run is retried.
+			// The finally block runs even when CheckCancellation throws. EndWrite therefore always
+			// follows BeginWrite, and Save only a run that added every item. LastAggregatedOn is only
+			// stamped when every item was added, so a cancelled run is retried.
+			bool completed = false;
 			try
 			{
 			    Music.Repository.BeginWrite();
@@ -661,13 +662,17 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 
 			    LastAggregatedOn = DateTime.Now;
                 Music.Repository.InvalidateCache();
+			    completed = true;
 			}
 			finally
 			{
                 // This runs before Save, so the mode backup written by AggregationFinished is
                 // persisted in the same write.
                 AggregationFinished();
-		        Music.Repository.Save();
+		        if (completed)
+		        {
+		            Music.Repository.Save();
+		        }
 		        Music.Repository.EndWrite();
 			}
 
@@ -838,10 +843,13 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 		{
 			get
 			{
-				// The collection is rebuilt from configuration on every read, and the Changed
+				// The collection is built from configuration on first read, and the Changed
 				// handler is subscribed on the new instance.
-				m_repositories = new Calbelia.StreamPoint.Source.Music.Core.FolderCollection(m_configuration.FolderConfigurations);
-				RegisterToRepositoryChanges();
+				if (m_repositories == null)
+				{
+					m_repositories = new Calbelia.StreamPoint.Source.Music.Core.FolderCollection(m_configuration.FolderConfigurations);
+					RegisterToRepositoryChanges();
+				}
 				return m_repositories;
 			}
 			set
@@ -1052,13 +1060,13 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 			{
 				if (!Directory.Exists(folder.Path))
 				{
-					return;
+					continue;
 				}
 
 				// Folders that cannot be accessed are not handed to the watcher.
 				if (FileServices.IsAccessRefused(folder.Path))
 				{
-					return;
+					continue;
 				}
 
 				m_fileSystemWatcher.AddFolder(
