@@ -339,6 +339,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 		{
 			int defautValue = 1;
 			// Takes the part before '/', so "3/12" gives 3; empty or non-numeric text gives 1.
+			if (trackNumber == null) return defautValue;
 			int slashPosition = trackNumber.IndexOf('/');
 			string number = (slashPosition == -1) ? trackNumber : trackNumber.Substring(0, slashPosition);
 			if (number == null || number.Length == 0) return defautValue;
