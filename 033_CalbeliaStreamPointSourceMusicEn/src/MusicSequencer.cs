@@ -347,11 +347,12 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 				return;
 			}
 
-			// Check if track really exists.
-			if (CurrentTrack != null && !m_filePersistence.FileExists(CurrentTrack.Url))
+			// Check if track really exists except OnDemand tracks.
+			IMusicTrack track = CurrentTrack;
+			if (track != null && (track.Type != "OnDemand") && !m_filePersistence.FileExists(track.Url))
 			{
 				m_currentTrack = null;
-				throw new TrackMissingException(CurrentTrack.Name);
+				throw new TrackMissingException(track.Name);
 			}
 
 

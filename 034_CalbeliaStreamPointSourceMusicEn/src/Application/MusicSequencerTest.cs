@@ -647,6 +647,26 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Application {
 		}
 
 		[Test]
+		public void AppendOneTrack_PlayDeletePause() {
+			m_sequencer.Append(MusicDataProvider.GetMusicTracks(m_repository, new Query("Key = '0'")));
+			Assert.IsTrue(m_sequencer.Next());
+			m_sequencer.Play();
+			m_mockPlayerCoordinator.CurrentPlayer = m_musicPlayer1;
+			m_mockMusicPlayer1.Status = Status.Playing;
+			// The file is gone while it plays.
+			m_mockFilePersistence.Reset();
+			m_filePersistence.FileExists(m_track0.Url);
+			m_mockFilePersistence.SetDefaultReturnValue(false);
+			m_mockFilePersistence.Activate();
+			//
+			try {
+				m_sequencer.Pause();
+				Assert.Fail("TrackMissingException not raised");
+			} catch (TrackMissingException) {
+			}
+		}
+
+		[Test]
 		public void AppendTwoTracks_PlayPausePauseStop() {
 			m_playerCoordinatorSpecification.Clear();
 			m_playerCoordinatorSpecification.Add("Play", m_track0);
