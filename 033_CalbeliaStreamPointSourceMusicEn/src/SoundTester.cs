@@ -60,14 +60,15 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 
             try
             {
-                // Normal playback is suspended first and resumed only by the Finished handler.
+                // Normal playback is suspended first and resumed by the Finished handler.
                 m_soundController.SuspendPlay();
-                // If the output device is unavailable, the error is swallowed and playback stays
-                // suspended, because Finished never fires.
+                // If the output device is unavailable, Finished never fires, so normal playback
+                // is resumed in the catch block.
                 m_audioPlayback.Play(url, audioOutput.AudioSink.FriendlyName);
             }
             catch (AudioPlaybackDeviceNotAvailableException)
             {
+                m_soundController.ResumePlay();
             }
         }
 
