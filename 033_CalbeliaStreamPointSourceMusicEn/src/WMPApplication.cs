@@ -113,11 +113,19 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
                return null;
             }
 
-            // The minus one drops the character before "/Open". When "/Open" is absent, IndexOf
-            // returns -1, the delimiter becomes -2 and Substring throws.
-            int delimiter = commandString.IndexOf("/Open") - 1;
-
-            string path = commandString.Substring(0, delimiter);
+            // A quoted path ends at its closing quote; a plain path ends before the first switch,
+            // or at the end of the command when no switch follows.
+            string path;
+            if (commandString.StartsWith("\""))
+            {
+               int closingQuote = commandString.IndexOf('"', 1);
+               path = closingQuote > 0 ? commandString.Substring(1, closingQuote - 1) : commandString.Substring(1);
+            }
+            else
+            {
+               int delimiter = commandString.IndexOf(" /");
+               path = delimiter >= 0 ? commandString.Substring(0, delimiter) : commandString;
+            }
 
             // The directory is returned with a trailing separator, so the executable name can be
             // appended directly.
