@@ -234,7 +234,11 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 		public string CurrentAudioSink
 		{
 			// Empty until StreamTo has chosen a mixer, and Exit clears it again.
-			get { return m_mixer.Name; }
+			get
+			{
+				IMixer mixer = m_mixer;
+				return (mixer == null) ? string.Empty : mixer.Name;
+			}
 		}
 
         public void StreamToDefault()
