@@ -87,7 +87,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
             IFolderConfiguration configuration = m_configuration.Add(path);
             IFolder              info          = new Folder(configuration);
-            m_folders.Add(path, info);
+            m_folders.Add(info.Path, info);
 
             // Raised only after both the configuration and the table hold the new folder.
             RaiseChanged();

@@ -34,9 +34,12 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             foreach (XmlVarNode node in folderNodes)
             {
                 XmlFolderConfiguration folderConfiguration = new XmlFolderConfiguration(node);
-                // The key is the expanded path. Two Folder elements that expand to the same path
-                // throw ArgumentException here.
-                m_folderConfigurations.Add(folderConfiguration.Path, folderConfiguration);
+                // The key is the expanded path. Only the first of several Folder elements that
+                // expand to the same path is kept.
+                if (!m_folderConfigurations.Contains(folderConfiguration.Path))
+                {
+                    m_folderConfigurations.Add(folderConfiguration.Path, folderConfiguration);
+                }
             }
         }
         #endregion
@@ -74,11 +77,10 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             Require.IsFalse(Contains(path), string.Format("{0}", path), typeof (ExistingItemException));
 
             XmlVarNode folderNode = m_configurationNode.CreateNode("Folder");
-            // The path is stored as given, but it is keyed by the raw string. A path with
-            // variables will be keyed differently after the collection is reloaded.
+            // The path is stored as given and keyed by its expanded form, as on load.
             folderNode.SetVariable("@path", path);
             XmlFolderConfiguration folderConfiguration = new XmlFolderConfiguration(folderNode);
-            m_folderConfigurations.Add(path, folderConfiguration);
+            m_folderConfigurations.Add(folderConfiguration.Path, folderConfiguration);
             return folderConfiguration;
         }
 
@@ -87,10 +89,15 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
             Require.IsTrue(Contains(path), string.Format("{0}", path), typeof (InexistentItemException));
 
             m_folderConfigurations.Remove(path);
-            // The XML match uses the stored attribute text, not the expanded path. A path
-            // containing a double quote breaks this XPath.
-            XmlVarNode folderNode = m_configurationNode.SelectSingleNode(string.Format("Folder[@path=\"{0}\"]", path));
-            m_configurationNode.RemoveNode(folderNode);
+            // The XML nodes are found by comparing the expanded path of each Folder element; all
+            // that expand to the path go, so a duplicate does not come back on the next load.
+            foreach (XmlVarNode folderNode in m_configurationNode.SelectNodes("Folder"))
+            {
+                if (new XmlFolderConfiguration(folderNode).Path == path)
+                {
+                    m_configurationNode.RemoveNode(folderNode);
+                }
+            }
         }
         #endregion
 
