@@ -465,15 +465,14 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Application.Commands
     }
     
     /// <summary>
-    /// Despite the helper's name, this sends ReplaceDJListAndPlay, the same command as
-    /// CallReplaceDJListAndPlayCommand but without passing the stream point.
+    /// Sends AppendToDJList through the track handle, without passing the stream point.
     /// </summary>
     protected void CallAppendToDJListCommand(IMusicTrack track)
     {
       // The returned command is discarded; the track handle then processes the command through the
       // manager.
-      m_music.CommandManager.GetDirectCommand(Engine.Commands.ReplaceDJListAndPlay.CommandId);
-      track.Handle.Process(Engine.Commands.ReplaceDJListAndPlay.CommandId, m_music.CommandManager);
+      m_music.CommandManager.GetDirectCommand(Engine.Commands.AppendToDJList.CommandId);
+      track.Handle.Process(Engine.Commands.AppendToDJList.CommandId, m_music.CommandManager);
 
       WaitForCommandCompletion();
     }
