@@ -260,16 +260,16 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Application.Commands.Direct
             m_mediaRemoteControlSpecification.Add("RebuildMenuContent", 0,"DJList", m_tracks);
 
             //The tracks in the playlist menu, when the dj list begin to play
-            m_mediaRemoteControlSpecification.Add("CreateNowPlaying",new object[]{0,";Preparing to play;with DirectX;;"},m_promptBox);
-            // Here the prompt and remote-control specifications are used the other way round from
+            m_promptProviderSpecification.Add("CreateNowPlaying",new object[]{0,";Preparing to play;with DirectX;;"},m_promptBox);
+            // Here the prompt and remote-control specifications are used in the same way as in
             // the other tests.
-            m_promptProviderSpecification.Add("UpdatePlayStatus",0,Convert.ToInt32(Status.Paused));
+            m_mediaRemoteControlSpecification.Add("UpdatePlayStatus",0,Convert.ToInt32(Status.Paused));
             //Post the prompt to show that the playing has started
-            m_mediaRemoteControlSpecification.Add("CreateNowPlaying",new object[]{0,"Title1;Artist1;Album1;1:40;1"},m_promptBox);
+            m_promptProviderSpecification.Add("CreateNowPlaying",new object[]{0,"Title1;Artist1;Album1;1:40;1"},m_promptBox);
             //After streaming error
-            m_promptProviderSpecification.Add("UpdatePlayStatus",0,Convert.ToInt32(Status.Stopped));
+            m_mediaRemoteControlSpecification.Add("UpdatePlayStatus",0,Convert.ToInt32(Status.Stopped));
             //Ask the player if he wants to cancel the process
-            m_mediaRemoteControlSpecification.Add("CreatePrompt",new object[]{0,"Streaming error",Resources.CannotPlaySong,PromptSubType.YesNoCancel},m_promptBox);
+            m_promptProviderSpecification.Add("CreatePrompt",new object[]{0,"Streaming error",Resources.CannotPlaySong,PromptSubType.YesNoCancel},m_promptBox);
 
             CallReplaceDJListAndPlayCommand(m_track1);
 
