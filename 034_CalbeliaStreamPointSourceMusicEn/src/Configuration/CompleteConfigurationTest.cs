@@ -33,7 +33,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Configuration
 		private static readonly string Repository3Name = "MyMusic3";
 		private static readonly string Repository3Path = TestCase.TestFolderPath + Repository3Name;
 
-		private static DateTime LastAggregatedOnDate = System.DateTime.Parse("17.08.2005 12:17:52");
+		private static DateTime LastAggregatedOnDate = new System.DateTime(2005, 8, 17, 12, 17, 52);
 
 		private IMusic m_music;
 		private Component m_musicComponent;
