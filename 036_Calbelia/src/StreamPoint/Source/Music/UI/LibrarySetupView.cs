@@ -433,7 +433,7 @@ namespace Calbelia.StreamPoint.Source.Music.UI
             IMusicApplication iTunes = m_musicComponent.Applications[MusicApplicationIds.iTunes];
             // Local PC playback is only switched off here, never back on. Clearing the iTunes box
             // sets its mode to None, so local playback is left as it was.
-            if (iTunes != null && iTunes.Available && iTunes.Library.AggregationMode != AggregationMode.None)
+            if (iTunes != null && iTunes.Available && iTunes.Library != null && iTunes.Library.AggregationMode != AggregationMode.None)
                 m_soundController.LocalPcPlaybackEnabled = false;
 
             SaveSettings(m_musicMatchCheckBox);
