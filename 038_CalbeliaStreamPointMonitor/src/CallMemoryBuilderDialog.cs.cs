@@ -161,7 +161,16 @@ namespace Calbelia.StreamPoint.Monitor
 		/// </summary>
 		public override void OnOK()
 		{
-			m_xmlDoc = new XmlVarDocument(null, txtXmlDestination.Text);
+			try
+			{
+				m_xmlDoc.LoadXml(txtXmlDestination.Text);
+			}
+			catch (XmlException ex)
+			{
+				Display.Error("Xml syntax error: " + ex.Message);
+				// The OK is withdrawn, so no build uses the earlier document.
+				FindForm().DialogResult = DialogResult.None;
+			}
 		}
 
 		public void AutoIncrement()
