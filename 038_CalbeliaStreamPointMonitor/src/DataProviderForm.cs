@@ -711,7 +711,7 @@ namespace Calbelia.StreamPoint.Monitor
 
         private void OnRefresh(object sender, EventArgs e)
         {
-            Refresh();
+            DoRefresh();
         }
 
         private void OnAdd(object sender, EventArgs e)
