@@ -53,7 +53,13 @@ namespace Calbelia.StreamPoint.Monitor.Device
 		{
 			if (disposing)
 			{
-				(m_dongle as IBluetoothMaster).CancelDiscovery();
+				try
+				{
+					if (m_dongle is IBluetoothMaster)
+						(m_dongle as IBluetoothMaster).CancelDiscovery();
+				}
+				catch (Calbelia.IO.DeviceNotAvailableException)
+				{}
 
 				if (components != null)
 				{
