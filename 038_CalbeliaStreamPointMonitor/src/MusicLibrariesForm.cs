@@ -483,6 +483,11 @@ namespace Calbelia.StreamPoint.Monitor
 
         private void OnEnumerateMusic(object sender, EventArgs e)
         {
+            if (m_cmbMusicLibraries.SelectedItem == null)
+            {
+                return;
+            }
+
             // Clearing LastAggregatedOn to DateTime.MinValue before reading Tracks, then putting
             // the saved value back, leaves the library's aggregation timestamp as it was once the
             // grid is filled. If SetCollection throws, the restore on the last line is skipped and
@@ -499,6 +504,11 @@ namespace Calbelia.StreamPoint.Monitor
 
         private void OnEnumerateRadio(object sender, EventArgs e)
         {
+            if (m_cmbMusicLibraries.SelectedItem == null)
+            {
+                return;
+            }
+
             m_itemCollection.SetCollection(
                 m_source.DataProviders["DataProviders.Radios"].PropertyNames,
                 SelectedLibrary.Radios);
@@ -506,6 +516,11 @@ namespace Calbelia.StreamPoint.Monitor
 
         private void OnEnumeratePlaylists(object sender, EventArgs e)
         {
+            if (m_cmbMusicLibraries.SelectedItem == null)
+            {
+                return;
+            }
+
             m_itemCollection.SetCollection(
                 m_source.DataProviders["DataProviders.MusicPlaylists"].PropertyNames,
                 SelectedLibrary.Playlists);
