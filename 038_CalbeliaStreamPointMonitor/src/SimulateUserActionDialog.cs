@@ -89,24 +89,24 @@ namespace Calbelia.StreamPoint.Monitor
 					m_commandBuffer[commandIndex + 2] = (byte) (address >> 8);
 					m_commandBuffer[commandIndex + 3] = (byte) (m_leafMenuItemMemoryObject.Offset);
 
-					// Each executable action starts its own thread that reads the shared
-					// m_commandBuffer. A later action in the same loop replaces the buffer, so a
-					// thread that has not started copying yet may send the later action's bytes.
-					System.Threading.ThreadStart executeThread = new System.Threading.ThreadStart(LaunchAction);
+					// Each executable action starts its own thread that is handed this action's
+					// own buffer, so a later action in the same loop cannot change its bytes.
+					System.Threading.ParameterizedThreadStart executeThread = new System.Threading.ParameterizedThreadStart(LaunchAction);
 					System.Threading.Thread thread = new System.Threading.Thread(executeThread);
-					thread.Start();
+					thread.Start(m_commandBuffer);
 				}
 			}
 		}
 
-		private void LaunchAction()
+		private void LaunchAction(object state)
 		{
+			byte[] commandBuffer = (byte[]) state;
 			// Byte 0 becomes the packet command and the remaining bytes become its payload, so the
 			// payload is always parameters plus three address bytes.
-			int len = m_commandBuffer.Length - 1;
+			int len = commandBuffer.Length - 1;
 			byte[] cmd = new byte[len];
-			Array.Copy(m_commandBuffer, 1, cmd, 0, len);
-			SagaPacket packet = new SagaPacket(m_commandBuffer[0], cmd);
+			Array.Copy(commandBuffer, 1, cmd, 0, len);
+			SagaPacket packet = new SagaPacket(commandBuffer[0], cmd);
 
 			// This runs on a worker thread, not the UI thread.
 			m_device.AtlantaMediaRemote.BeginRaiseEventReceived(packet);
