@@ -137,7 +137,7 @@ namespace Calbelia.StreamPoint.Monitor
 
 					PropertySpec prop;
 
-					if( memberInfo.MemberType.GetType().IsSubclassOf(typeof(IMemoryBlock)) )
+					if( linkedObject is IMemoryBlock )
 					{
 						prop = new PropertySpec(name, typeof(string), propertyAttr.Category, null, null, typeof(TypeEditorPtrObjectBase), typeof(PtrObjectBaseTypeConverter));
 					}
@@ -204,7 +204,7 @@ namespace Calbelia.StreamPoint.Monitor
 			{
 				case MemberTypes.Method:
 					MethodInfo methodInfo = (MethodInfo) memberInfo;
-					if( methodInfo.ReturnType.IsSubclassOf(memoryBlockType))
+					if( memoryBlockType.IsAssignableFrom(methodInfo.ReturnType))
 					{
 						return methodInfo.Invoke(obj, null);
 					}
@@ -246,23 +246,30 @@ namespace Calbelia.StreamPoint.Monitor
 
 			object linkedObject = RetrieveLinkedObject(memberInfo, m_object);
 			
-			// Only fields and properties can be written. The grid value is passed on unchanged, so
-			// the member must accept the value that arrives.
+			// Only fields and properties can be written. The grid value is converted to the
+			// member's type when it is not already of that type.
 			switch (memberInfo.MemberType)
 			{
 				case MemberTypes.Field:
 					FieldInfo fieldInfo = (FieldInfo) memberInfo;
-					fieldInfo.SetValue(m_object, e.Value);
+					fieldInfo.SetValue(m_object, ConvertToMemberType(e.Value, fieldInfo.FieldType));
 					break;
 				case MemberTypes.Property:
 					PropertyInfo propertyInfo = (PropertyInfo) memberInfo;
-					propertyInfo.SetValue(m_object, e.Value, null);
+					propertyInfo.SetValue(m_object, ConvertToMemberType(e.Value, propertyInfo.PropertyType), null);
 					break;
 			}
 		}
+
+		private static object ConvertToMemberType(object value, Type type)
+		{
+			if (value == null || type.IsInstanceOfType(value))
+				return value;
+			return System.ComponentModel.TypeDescriptor.GetConverter(type).ConvertFrom(value);
+		}
 	}
 
-	public abstract class TypeEditorPtrObjectBase : UITypeEditor
+	public class TypeEditorPtrObjectBase : UITypeEditor
 	{
 		public TypeEditorPtrObjectBase()
 		{

@@ -115,6 +115,24 @@ namespace Calbelia.StreamPoint.Tests
 			}
 		}
 
+		private class Setting
+		{
+			[Calbelia.StreamPoint.Device.Vmm.MonitorProperty("Properties", true)]
+			public int Level;
+		}
+
+		[Test]
+		public void APropertyEditedInTheGridIsSetInItsMembersType()
+		{
+			Setting setting = new Setting();
+			using (PropertyGrid grid = new PropertyGrid())
+			{
+				new TreeNodeCustom("Setting", setting, null, null).ShowProperties(grid, null);
+				System.ComponentModel.TypeDescriptor.GetProperties(grid.SelectedObject)["Level"].SetValue(grid.SelectedObject, "5");
+			}
+			Assert.AreEqual(5, setting.Level);
+		}
+
 		private static bool HasItem(ContextMenu menu, string text)
 		{
 			foreach (MenuItem item in menu.MenuItems)
