@@ -24,6 +24,7 @@ namespace Calbelia.StreamPoint.Base
 			XmlDocument xDoc = new XmlDocument();
 			// A null resolver stops external DTDs and entities from being fetched while loading.
 			xDoc.XmlResolver = null;
+			xDoc.PreserveWhitespace = true;
 			// Only this file-based constructor subscribes to session events. The xmlContent
 			// constructor never reloads on user switch.
 			xDoc.Load(filePath);
