@@ -62,9 +62,19 @@ namespace Calbelia.StreamPoint.Base
 			get	{ return ((BaseState)(states[index])); }
 			set		
 			{
-				// Replacing by index does not move handlers. The old state keeps forwarding and
-				// the new one does not, and no change event is raised.
+				// Replacing by index moves the handler from the old state to the new one and
+				// raises a change event.
+				BaseState old = (BaseState)states[index];
+				if (old != null)
+				{
+					RemoveHandler(old);
+				}
 				states[index] = value; 
+				if (value != null)
+				{
+					AddHandler(value);
+				}
+				RaiseCollectionChanged();
 			}
 		}
 
