@@ -140,8 +140,8 @@ namespace Calbelia.StreamPoint.Base
 		}
 
 		/// <summary>
-		/// Compares element by element with the left side's Equals, so a null parameter in this
-		/// step throws rather than returning false.
+		/// Compares element by element with object.Equals, so a null parameter compares without
+		/// throwing.
 		/// </summary>
 		private bool ParametersAreEqual(object[] parameters)
 		{
@@ -152,7 +152,7 @@ namespace Calbelia.StreamPoint.Base
 
 			for(int i = 0; i < parameters.Length; i++)
 			{
-				if(!this.Parameters[i].Equals(parameters[i]))
+				if(!object.Equals(this.Parameters[i], parameters[i]))
 				{
 					return false;
 				}
