@@ -79,21 +79,21 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
         public void Add(IMusicAlbum album)
         {
-            m_items.Add(album);
-            // Hashtable.Add throws on a duplicate key, and m_items has already received the album
-            // at that point.
+            // Hashtable.Add throws on a duplicate key, before m_items receives the album.
             m_index.Add(KeyForIndex(album), album);
+            m_items.Add(album);
         }
 
         //-----------------------------------------------------------------
 
         public void AddRange(IMusicAlbumCollection tracks)
         {
-            // Only m_items is filled here; the added albums are not indexed, so Find and Contains
-            // do not see them.
+            // Both m_items and the index are filled here, so Find and Contains
+            // see the added albums.
             foreach (IMusicAlbum track in tracks)
             {
                 m_items.Add(track);
+                m_index[KeyForIndex(track)] = track;
             }
         }
 
@@ -104,6 +104,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
             foreach (IMusicAlbum track in tracks)
             {
                 m_items.Add(track);
+                m_index[KeyForIndex(track)] = track;
             }
         }
 
