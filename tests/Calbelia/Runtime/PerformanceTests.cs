@@ -178,6 +178,8 @@ namespace Calbelia.Runtime
   /// </summary>
   public sealed class Class : MarshalByRefObject, IInterface
   {
+    public Class() {}
+    public Class(string name) {}
     public void VoidMethod() {}
     public IInterface InterfaceMethod() { return null; }
     public AnEnum EnumMethod() { return AnEnum.E1; }
