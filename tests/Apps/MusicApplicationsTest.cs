@@ -236,6 +236,27 @@ namespace Calbelia.StreamPoint.Tests.Apps
 		}
 
 		[Test]
+		public void WmpSeekForwardOnARadioAfterATrackKeepsItsPosition()
+		{
+			IMusicPlayer player = Player(MusicApplicationIds.WMP);
+			AutoResetEvent finished = new AutoResetEvent(false);
+			player.Finished += delegate { finished.Set(); };
+			try
+			{
+				player.Play(MusicTrack.Create(new FileInfo(m_shortTrack), "Tests"));
+				Assert.IsTrue(finished.WaitOne(15000), "finished");
+				player.Play(Radio.Create("Jazz Radio", "Jazz", "http://radio.invalid/jazz", "Tests"));
+				player.CurrentPosition = 10;
+				player.SeekForward();
+				Assert.GreaterOrEqual(player.CurrentPosition, 10);
+			}
+			finally
+			{
+				player.Exit();
+			}
+		}
+
+		[Test]
 		public void SecondServerStartRunsAsClientAndExits()
 		{
 			IMusicPlayer player = Player(MusicApplicationIds.WMP);

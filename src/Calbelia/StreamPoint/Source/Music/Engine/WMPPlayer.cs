@@ -174,8 +174,9 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 
         public void SeekForward()
         {
-            // Seeks in steps of 5 and never past the current track length; this needs a track
-            // started through Play(IMusicTrack), since radio playback leaves CurrentTrack unset.
+            // Seeks in steps of 5 and never past the current track length; a radio has no
+            // length, so nothing happens while one plays.
+            if (CurrentTrack == null) return;
             Engine.CurrentPosition = Math.Min(CurrentTrack.Time, Engine.CurrentPosition + 5);
         }
 
@@ -200,8 +201,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 			Require.IsNotNull(track);
 			Require.IsNotEmpty(track.Url);
 
-            // Only tracks set the current track; playing a radio keeps the previous one, which
-            // SeekForward still uses as its limit.
+            // Only tracks set the current track; playing a radio clears it.
             m_currentTrack = track;
 			Engine.Play(track.Url);
 		}
@@ -212,6 +212,7 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 			Require.IsNotNull(radio);
 			Require.IsNotEmpty(radio.Url);
 
+			m_currentTrack = null;
 			Engine.Play(radio.Url);
 		}
 
