@@ -299,6 +299,31 @@ namespace Calbelia.StreamPoint.Tests.Apps
 			}
 		}
 
+		[Test]
+		public void MusicmatchPlayerStatusFollowsPlayAndPause()
+		{
+			IMusicPlayer player = Player(MusicApplicationIds.MusicMatch);
+			player.Launch();
+			try
+			{
+				player.Play(Radio.Create("Jazz FM", "Jazz", "17", "Tests"));
+				WaitForStatus(player, Status.Playing);
+				player.Pause();
+				WaitForStatus(player, Status.Paused);
+			}
+			finally
+			{
+				player.Exit();
+			}
+		}
+
+		private static void WaitForStatus(IMusicPlayer player, Status status)
+		{
+			for (int i = 0; i < 100 && player.Status != status; i++)
+				Thread.Sleep(100);
+			Assert.AreEqual(status, player.Status);
+		}
+
 		/// <summary>
 		/// register.sh of another clone, then of this one, each in a process of its own after this
 		/// process read the registry: the programs are looked for where the last run put them.

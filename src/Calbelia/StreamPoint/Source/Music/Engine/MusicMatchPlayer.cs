@@ -427,10 +427,11 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
 
       private void RegisterEvents()
       {
-         // Only Error, Finished, Streaming and Closed are subscribed, so OnPaused, OnPlaying and
-         // OnStopped never update the status through these registrations.
          MusicMatch.Error += new ErrorEventHandler(OnError);
          MusicMatch.Finished += new EventHandler(OnFinished);
+         MusicMatch.Paused += new EventHandler(OnPaused);
+         MusicMatch.Playing += new EventHandler(OnPlaying);
+         MusicMatch.Stopped += new EventHandler(OnStopped);
          MusicMatch.Streaming += new StreamingEventHandler(OnStreaming);
          MusicMatch.Closed += new EventHandler(OnClosed);
       }
@@ -440,6 +441,9 @@ namespace Calbelia.StreamPoint.Source.Music.Engine
          // Removal works because delegates built from the same instance method compare equal.
          MusicMatch.Error -= new ErrorEventHandler(OnError);
          MusicMatch.Finished -= new EventHandler(OnFinished);
+         MusicMatch.Paused -= new EventHandler(OnPaused);
+         MusicMatch.Playing -= new EventHandler(OnPlaying);
+         MusicMatch.Stopped -= new EventHandler(OnStopped);
          MusicMatch.Streaming -= new StreamingEventHandler(OnStreaming);
          MusicMatch.Closed -= new EventHandler(OnClosed);
       }

@@ -20,5 +20,8 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.MusicMatch
 		event ErrorEventHandler Error;
 		event EventHandler Finished;
 		event StreamingEventHandler Streaming;
+		event EventHandler Playing;
+		event EventHandler Paused;
+		event EventHandler Stopped;
 	}
 }

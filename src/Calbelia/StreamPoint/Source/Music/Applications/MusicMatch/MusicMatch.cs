@@ -110,6 +110,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.MusicMatch
 		public event ErrorEventHandler Error;
 		public event EventHandler Finished;
 		public event StreamingEventHandler Streaming;
+		public event EventHandler Playing;
+		public event EventHandler Paused;
+		public event EventHandler Stopped;
 
 		private IDirector Director
 		{
@@ -124,6 +127,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.MusicMatch
 			director.Error += new ErrorEventHandler(OnError);
 			director.Finished += new EventHandler(OnFinished);
 			director.Streaming += new StreamingEventHandler(OnStreaming);
+			director.Playing += new EventHandler(OnPlaying);
+			director.Paused += new EventHandler(OnPaused);
+			director.Stopped += new EventHandler(OnStopped);
 			director.Register();
 			return director;
 		}
@@ -134,6 +140,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.MusicMatch
 			director.Error -= new ErrorEventHandler(OnError);
 			director.Finished -= new EventHandler(OnFinished);
 			director.Streaming -= new StreamingEventHandler(OnStreaming);
+			director.Playing -= new EventHandler(OnPlaying);
+			director.Paused -= new EventHandler(OnPaused);
+			director.Stopped -= new EventHandler(OnStopped);
 			director.Dispose();
 		}
 
@@ -153,6 +162,24 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.MusicMatch
 		{
 			if (Streaming != null)
 				Streaming(this, e);
+		}
+
+		private void OnPlaying(object sender, EventArgs e)
+		{
+			if (Playing != null)
+				Playing(this, e);
+		}
+
+		private void OnPaused(object sender, EventArgs e)
+		{
+			if (Paused != null)
+				Paused(this, e);
+		}
+
+		private void OnStopped(object sender, EventArgs e)
+		{
+			if (Stopped != null)
+				Stopped(this, e);
 		}
 		#endregion
 
