@@ -44,5 +44,20 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			Assert.AreEqual(1, loaded.GetMusicAlbumCount());
 			Assert.AreEqual("Automatic", loaded.GetAggregationMode("FileSystem"));
 		}
+
+		[Test]
+		public void PlaylistLineWithUnknownLengthAndNoArtistIsRead()
+		{
+			string folder = MusicFiles.NewFolder("M3UInfo");
+			string path = MusicFiles.Mp3(folder, "a.mp3", "Blue", "Miles", "Kind", "Jazz", 3);
+			File.WriteAllText(Path.Combine(folder, "Mix.m3u"), "#EXTM3U\n#EXTINF:-1,Blue in Green\n" + path + "\n");
+
+			IMusicTrack track;
+			using (MusicTagHelper tags = new MusicTagHelper())
+				track = new M3USerializer(tags, "FileSystem").Load(Path.Combine(folder, "Mix.m3u")).Tracks[0];
+
+			Assert.AreEqual(new object[] { "Blue in Green", "Miles" }, new object[] { track.Name, track.Artist });
+			Assert.Greater(track.Time, 0);
+		}
 	}
 }

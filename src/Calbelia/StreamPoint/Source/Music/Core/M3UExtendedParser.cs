@@ -37,13 +37,19 @@ namespace Calbelia.StreamPoint.Source.Music.Core
                     m_musicTagHelper.Fill(track);
 
                     // Tag values are overwritten by the info line. The greedy artist group ends at
-                    // the last hyphen, so "A-B - C" gives artist "A-B" and name "C".
-                    Match match = Regex.Match(sourceLine, string.Format(@"{0}:(?<TIME>\d+),(?<ARTIST>.+)-(?<NAME>.+)", TrackPrefix));
+                    // the last hyphen, so "A-B - C" gives artist "A-B" and name "C"; a title with no
+                    // hyphen is the name alone, and the artist of the tags stays.
+                    Match match = Regex.Match(sourceLine, string.Format(@"{0}:(?<TIME>-?\d+),((?<ARTIST>.+)-)?(?<NAME>.+)", TrackPrefix));
                     track.Name = match.Groups["NAME"].Value.TrimStart().TrimEnd();
                     track.Artist = match.Groups["ARTIST"].Value.TrimStart().TrimEnd();
                     // A missing or non-numeric duration leaves the group empty, Convert throws,
-                    // and the exception leaves this method.
-                    track.Time = Convert.ToInt32(match.Groups["TIME"].Value);
+                    // and the exception leaves this method. A negative one (length unknown) keeps
+                    // the time of the tags.
+                    int time = Convert.ToInt32(match.Groups["TIME"].Value);
+                    if (time >= 0)
+                    {
+                        track.Time = time;
+                    }
 
 					playlist.Tracks.Add(track);
 				}
