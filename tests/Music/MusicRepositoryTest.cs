@@ -59,5 +59,16 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			Assert.AreEqual(new object[] { "Blue in Green", "Miles" }, new object[] { track.Name, track.Artist });
 			Assert.Greater(track.Time, 0);
 		}
+
+		[Test]
+		public void PlaylistPathsAreTakenFromThePlaylistFolder()
+		{
+			string folder = MusicFiles.NewFolder("M3URelative");
+			MusicFiles.Mp3(folder, "a.mp3", "Blue", "Miles", "Kind", "Jazz", 3);
+			File.WriteAllText(Path.Combine(folder, "Mix.m3u"), "a.mp3\n");
+
+			using (MusicTagHelper tags = new MusicTagHelper())
+				Assert.AreEqual(1, new M3USerializer(tags, "FileSystem").Load(Path.Combine(folder, "Mix.m3u")).Tracks.Count);
+		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 		{
 		}
 
-		public override void Parse(MatchCollection matches, IMusicPlaylist playlist)
+		public override void Parse(MatchCollection matches, IMusicPlaylist playlist, string folderPath)
 		{
 			// Pair c uses matches 2c-1 (info) and 2c (path), so c=1 reads entries 1 and 2,
 			// skipping the header at 0.
@@ -28,7 +28,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 				string sourceLine = matches[c * 2 - 1].Groups["LINE"].Value; 
 				string audioLine = matches[c * 2].Groups["LINE"].Value; 
 
-				FileInfo fileInfo = new FileInfo(audioLine);
+				FileInfo fileInfo = new FileInfo(Path.Combine(folderPath, audioLine));
 				if(fileInfo.Exists)
 				{
                     IMusicTrack track = MusicTrack.Create(fileInfo, m_applicationId);

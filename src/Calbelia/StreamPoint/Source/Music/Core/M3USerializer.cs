@@ -54,11 +54,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			Match match = Regex.Match(matches[0].Value, Header);
 			if (match.Success)
 			{				
-				m_m3UExtendedParser.Parse(matches,playlist);
+				m_m3UExtendedParser.Parse(matches,playlist,Path.GetDirectoryName(filePath));
 			}
 			else   // simple playlist (WinAmp ?)
 			{
-				m_m3USimpleParser.Parse(matches,playlist);
+				m_m3USimpleParser.Parse(matches,playlist,Path.GetDirectoryName(filePath));
 
 			}
 

@@ -23,13 +23,13 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			m_applicationId = applicationId;			
 		}
 
-		public virtual void Parse(MatchCollection matches, IMusicPlaylist playlist)
+		public virtual void Parse(MatchCollection matches, IMusicPlaylist playlist, string folderPath)
 		{
 			for (int i = 0; i < matches.Count; i++)
 			{
 				string line = matches[i].Groups["LINE"].Value; 
 
-				FileInfo fileInfo = new FileInfo(line);
+				FileInfo fileInfo = new FileInfo(Path.Combine(folderPath, line));
 				if(fileInfo.Exists)
 				{
 					// The track is built from the file and then filled from its tags, so each
