@@ -70,5 +70,24 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			using (MusicTagHelper tags = new MusicTagHelper())
 				Assert.AreEqual(1, new M3USerializer(tags, "FileSystem").Load(Path.Combine(folder, "Mix.m3u")).Tracks.Count);
 		}
+
+		[Test]
+		public void SavedPlaylistLoadsBackWithHyphenatedName()
+		{
+			string folder = MusicFiles.NewFolder("M3URoundTrip");
+			IMusicPlaylist playlist = MusicPlaylist.Create(null, "Mix", "FileSystem", "");
+			playlist.Tracks.Add(MusicTrack.Create("Take the A Train - Live", "Live", "Duke", "Jazz", 60,
+				MusicFiles.Mp3(folder, "a.mp3", "A Train", "Duke", "Live", "Jazz", 1), "MP3", 128, "1", "FileSystem", null));
+
+			IMusicTrack track;
+			using (MusicTagHelper tags = new MusicTagHelper())
+			{
+				M3USerializer serializer = new M3USerializer(tags, "FileSystem");
+				serializer.Save(playlist, folder);
+				track = serializer.Load(Path.Combine(folder, "Mix.M3U")).Tracks[0];
+			}
+
+			Assert.AreEqual(new object[] { "Take the A Train - Live", "Duke" }, new object[] { track.Name, track.Artist });
+		}
 	}
 }

@@ -36,10 +36,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
                     m_musicTagHelper.Fill(track);
 
-                    // Tag values are overwritten by the info line. The greedy artist group ends at
-                    // the last hyphen, so "A-B - C" gives artist "A-B" and name "C"; a title with no
-                    // hyphen is the name alone, and the artist of the tags stays.
-                    Match match = Regex.Match(sourceLine, string.Format(@"{0}:(?<TIME>-?\d+),((?<ARTIST>.+)-)?(?<NAME>.+)", TrackPrefix));
+                    // Tag values are overwritten by the info line. The artist ends at the first
+                    // " - ", else at the last hyphen, so "A-B - C - D" gives artist "A-B" and name
+                    // "C - D"; a title with no hyphen is the name alone, and the artist of the tags
+                    // stays.
+                    Match match = Regex.Match(sourceLine, string.Format(@"{0}:(?<TIME>-?\d+),((?<ARTIST>.+?) - |(?<ARTIST>.+)-)?(?<NAME>.+)", TrackPrefix));
                     track.Name = match.Groups["NAME"].Value.TrimStart().TrimEnd();
                     track.Artist = match.Groups["ARTIST"].Value.TrimStart().TrimEnd();
                     // A missing or non-numeric duration leaves the group empty, Convert throws,

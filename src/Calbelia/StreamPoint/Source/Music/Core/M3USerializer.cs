@@ -85,7 +85,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			{
 				// Writes the extended format that M3UExtendedParser reads back: one info line with
 				// duration, artist and name, then the track location.
-				file.WriteLine(string.Format("{0}:{1},{2}-{3}",M3UExtendedParser.TrackPrefix, track.Time, track.Artist.TrimStart().TrimEnd(), track.Name.TrimStart().TrimEnd()));
+				file.WriteLine(string.Format("{0}:{1},{2} - {3}",M3UExtendedParser.TrackPrefix, track.Time, track.Artist.TrimStart().TrimEnd(), track.Name.TrimStart().TrimEnd()));
 				file.WriteLine(string.Format("{0}",track.Url));
 			}
 
