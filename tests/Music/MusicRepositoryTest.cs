@@ -89,5 +89,14 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 
 			Assert.AreEqual(new object[] { "Take the A Train - Live", "Duke" }, new object[] { track.Name, track.Artist });
 		}
+
+		[Test]
+		public void UnmergingATrackThatIsNotThereKeepsTheOthers()
+		{
+			MusicTrackCollection tracks = new MusicTrackCollection();
+			tracks.Add(MusicTrack.Create("Blue", "Kind", "Miles", "Jazz", 300, "/music/a.mp3", "MP3", 128, "1", "FileSystem", null));
+			tracks.Unmerge(MusicTrack.Create("So What", "Kind", "Miles", "Jazz", 540, "/music/b.mp3", "MP3", 128, "2", "FileSystem", null), "FileSystem");
+			Assert.AreEqual(1, tracks.Count);
+		}
 	}
 }

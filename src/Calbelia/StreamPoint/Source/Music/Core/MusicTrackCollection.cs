@@ -336,9 +336,12 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         /// </summary>
         public void Unmerge(IMusicTrack track, string applicationId)
         {
-            // Find returns null when no track has this url, so the next line needs the track to be
-            // present.
+            // Find returns null when no track has this url; then there is nothing to unmerge.
             IMusicTrack oldTrack = Find(track);
+            if (oldTrack == null)
+            {
+                return;
+            }
 
             oldTrack.RemoveSource(applicationId);
 
