@@ -98,5 +98,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			tracks.Unmerge(MusicTrack.Create("So What", "Kind", "Miles", "Jazz", 540, "/music/b.mp3", "MP3", 128, "2", "FileSystem", null), "FileSystem");
 			Assert.AreEqual(1, tracks.Count);
 		}
+
+		[Test]
+		public void APlaylistIsCreatedEmpty()
+		{
+			Assert.AreEqual(0, MusicPlaylist.Create().Tracks.Count);
+		}
 	}
 }

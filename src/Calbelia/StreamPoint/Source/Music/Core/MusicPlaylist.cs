@@ -23,9 +23,9 @@ namespace Calbelia.StreamPoint.Source.Music.Core
             string trackKeys)
             : base(key, new MusicHandle(key))
         {
-            // The parameterless Create passes empty name and source, so it fails these checks.
-            Require.IsNotEmpty(name, "name");
-            Require.IsNotEmpty(source, "source");
+            // Name and source may be empty, as the parameterless Create gives them, but not null.
+            Require.IsNotNull(name, "name");
+            Require.IsNotNull(source, "source");
 
             Name       = name;
             Source     = source;
