@@ -104,5 +104,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 		{
 			Assert.AreEqual(0, MusicPlaylist.Create().Tracks.Count);
 		}
+
+		[Test]
+		public void ARadioIsCreatedEmpty()
+		{
+			Assert.AreEqual(string.Empty, Radio.Create().Url);
+		}
 	}
 }

@@ -18,11 +18,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         private Radio(int key, string name, string genre, string url,  string source) 
             : base (key, new MusicHandle(key))
         {
-            // Name, url and source must not be empty, while genre may be; the setter falls back to
+            // Name, url and source must not be null, while genre may be; the setter falls back to
             // the unknown placeholder.
-            Diagnostics.DesignByContract.Require.IsNotEmpty(name);
-            Diagnostics.DesignByContract.Require.IsNotEmpty(url);
-			Diagnostics.DesignByContract.Require.IsNotEmpty(source);
+            Diagnostics.DesignByContract.Require.IsNotNull(name);
+            Diagnostics.DesignByContract.Require.IsNotNull(url);
+			Diagnostics.DesignByContract.Require.IsNotNull(source);
             	
             this.Url = url;
             this.Name = name;
@@ -45,7 +45,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
         /// </summary>
         public static IRadio Create()
         {
-            // The arguments are empty strings, which the contract checks above reject.
+            // The arguments are empty strings, which the contract checks above accept.
             return new Radio(-1, String.Empty, String.Empty, String.Empty, String.Empty);
         }
 
