@@ -54,11 +54,11 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			Match match = Regex.Match(matches[0].Value, Header);
 			if (match.Success)
 			{				
-				m_m3UExtendedParser.Parse(matches,playlist);
+				m_m3UExtendedParser.Parse(matches,playlist,Path.GetDirectoryName(filePath));
 			}
 			else   // simple playlist (WinAmp ?)
 			{
-				m_m3USimpleParser.Parse(matches,playlist);
+				m_m3USimpleParser.Parse(matches,playlist,Path.GetDirectoryName(filePath));
 
 			}
 
@@ -85,7 +85,7 @@ namespace Calbelia.StreamPoint.Source.Music.Core
 			{
 				// Writes the extended format that M3UExtendedParser reads back: one info line with
 				// duration, artist and name, then the track location.
-				file.WriteLine(string.Format("{0}:{1},{2}-{3}",M3UExtendedParser.TrackPrefix, track.Time, track.Artist.TrimStart().TrimEnd(), track.Name.TrimStart().TrimEnd()));
+				file.WriteLine(string.Format("{0}:{1},{2} - {3}",M3UExtendedParser.TrackPrefix, track.Time, track.Artist.TrimStart().TrimEnd(), track.Name.TrimStart().TrimEnd()));
 				file.WriteLine(string.Format("{0}",track.Url));
 			}
 
