@@ -27,6 +27,8 @@ namespace Calbelia.StreamPoint.Tests
 		private const string JumpToHomeMenu = "Calbelia.StreamPoint.Source.Engine.Commands.JumpToHomeMenu";
 		private const byte GoHomeAction = 0x8A;
 		private const byte AnswerOkAction = 0xA0;
+		private const byte AnswerPreviousPageAction = 0xA8;
+		private const byte AnswerNextPageAction = 0xA9;
 
 		private DeviceManager m_manager;
 		private Component m_component;
@@ -234,8 +236,44 @@ namespace Calbelia.StreamPoint.Tests
 			Thread caller = new Thread(delegate() { answer = m_component.CreatePrompt("Title", "Message", PromptSubType.Ok).Show(); });
 			caller.Start();
 
-			// The prompt's answer row, once its pages are on the remote.
-			IMenuMemoryObject okRow = WaitFor(delegate
+			IMenuMemoryObject okRow = PromptAnswerRow();
+
+			KhalDriver.Remote.SelectMenuItem(AnswerOkAction, okRow.VirtualAddress);
+
+			Assert.IsTrue(caller.Join(10000), "Show returned");
+			Assert.AreEqual(PromptAnswer.Ok, answer);
+		}
+
+		/// <summary>A one-page prompt has no page before or after its page: both page keys keep it shown.</summary>
+		[Test]
+		public void PageKeysOnAOnePagePromptKeepItsPage()
+		{
+			PromptAnswer answer = PromptAnswer.Undef;
+			Thread caller = new Thread(delegate() { answer = m_component.CreatePrompt("Title", "Message", PromptSubType.Ok).Show(); });
+			caller.Start();
+			IMenuMemoryObject okRow = PromptAnswerRow();
+			StringWriter log = new StringWriter();
+			System.Diagnostics.TextWriterTraceListener listener = new System.Diagnostics.TextWriterTraceListener(log);
+			System.Diagnostics.Trace.Listeners.Add(listener);
+			try
+			{
+				KhalDriver.Remote.SelectMenuItem(AnswerPreviousPageAction, okRow.VirtualAddress);
+				KhalDriver.Remote.SelectMenuItem(AnswerNextPageAction, okRow.VirtualAddress);
+				KhalDriver.Remote.SelectMenuItem(AnswerOkAction, okRow.VirtualAddress);
+				Assert.IsTrue(caller.Join(10000), "Show returned");
+			}
+			finally
+			{
+				System.Diagnostics.Trace.Listeners.Remove(listener);
+			}
+			Assert.AreEqual(PromptAnswer.Ok, answer);
+			Assert.That(log.ToString(), Does.Not.Contain("Exception"));
+		}
+
+		/// <summary>The answer row of the prompt shown, once its pages are on the remote.</summary>
+		private IMenuMemoryObject PromptAnswerRow()
+		{
+			return WaitFor(delegate
 			{
 				foreach (IMemoryPage page in m_component.PhysicalMemoryManager.Pages.ToArray())
 					foreach (IMemoryBlock block in page.MemoryBlocks.ToArray())
@@ -246,11 +284,6 @@ namespace Calbelia.StreamPoint.Tests
 					}
 				return null;
 			}) as IMenuMemoryObject;
-
-			KhalDriver.Remote.SelectMenuItem(AnswerOkAction, okRow.VirtualAddress);
-
-			Assert.IsTrue(caller.Join(10000), "Show returned");
-			Assert.AreEqual(PromptAnswer.Ok, answer);
 		}
 	}
 

@@ -391,14 +391,14 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					// The page index is not checked against RootMenus. The first PreviousPage or a
-					// NextPage on the last page indexes outside the list, and a Tag that is not a
+					// The page index stays within RootMenus: PreviousPage on the first page or
+					// NextPage on the last page opens that page again. A Tag that is not a
 					// MenuComponentTag gives a NullReferenceException.
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Ok":
@@ -454,11 +454,11 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Ok":
@@ -509,11 +509,11 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Retry":
@@ -567,11 +567,11 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Retry":
@@ -631,11 +631,11 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Retry":
@@ -686,11 +686,11 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Skip":
@@ -746,11 +746,11 @@ namespace Calbelia.StreamPoint.Device.MediaRemote
 			switch (promptResult)
 			{
 				case "PreviousPage":
-					m_currentRootMenuIndex--;
+					m_currentRootMenuIndex = Math.Max(m_currentRootMenuIndex - 1, 0);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "NextPage":
-					m_currentRootMenuIndex++;
+					m_currentRootMenuIndex = Math.Min(m_currentRootMenuIndex + 1, RootMenus.Count - 1);
 					m_promptManager.OpenItem((RootMenus[m_currentRootMenuIndex].Tag as MenuComponentTag).MemoryObject.VirtualAddress);
 					break;
 				case "Ok":
