@@ -30,8 +30,37 @@ namespace Calbelia.StreamPoint.Tests
 			{
 				Started.Set();
 				Gate.WaitOne();
-				m_test.m_trace += m_id + ";";
+				m_test.m_trace += m_id + (m_parameters == null ? null : m_parameters[0]) + ";";
 			}
+		}
+
+		[SetUp]
+		public void ClearTrace()
+		{
+			m_trace = "";
+			m_processed = 0;
+		}
+
+		[Test]
+		public void EachRunKeepsTheParametersItWasCalledWith()
+		{
+			CommandManager manager = new CommandManager();
+			manager.CommandProcessed += delegate { Interlocked.Increment(ref m_processed); };
+			Command busy = new Command("B", this), a = new Command("A", this);
+			manager.Add("B", busy);
+			manager.Add("A", a);
+			busy.Gate.Reset();
+
+			manager.ProcessCommand(busy);
+			Assert.IsTrue(busy.Started.WaitOne(5000));
+			a.Execute("1");
+			a.Execute("2");
+			busy.Gate.Set();
+			for (int i = 0; i < 100 && m_processed < 3; i++)
+				Thread.Sleep(50);
+
+			Assert.AreEqual("B;A1;A2;", m_trace);
+			manager.Dispose();
 		}
 
 		[Test]

@@ -109,12 +109,11 @@ namespace Calbelia.StreamPoint.Base
 		/// </summary>
 		public void Execute(params object[] parameters)
 		{
-			// Parameters are stored before queuing and read later on the queue thread. A second
-			// call before the first runs overwrites them.
-			m_parameters = parameters;
+			// The parameters go with the queued run and are stored on the queue thread just before
+			// it executes, so a second call before the first runs keeps its own.
 			// Manager must be set first, for example by CommandManager.Add, or this throws
 			// NullReferenceException.
-			Manager.ProcessCommand(this);
+			Manager.ProcessCommand(new QueuedRun(this, parameters));
 		}
 
 		/// <summary>
@@ -131,5 +130,44 @@ namespace Calbelia.StreamPoint.Base
 		{
 		}	
 		#endregion // ICommand methods implementation
+
+
+		#region Class to hold a run with its parameters
+
+		/// <summary>
+		/// One queued run of a command, with the parameters it was called with.
+		/// </summary>
+		private sealed class QueuedRun : ICommand
+		{
+			private CommandBase m_command;
+			private object[] m_parameters;
+
+			public QueuedRun(CommandBase command, object[] parameters)
+			{
+				m_command = command;
+				m_parameters = parameters;
+			}
+
+			public string Id { get { return m_command.Id; } }
+
+			public ICommandManager Manager
+			{
+				get { return m_command.Manager; }
+				set { m_command.Manager = value; }
+			}
+
+			public void Execute(params object[] parameters) { m_command.Execute(parameters); }
+
+			public void Execute()
+			{
+				m_command.m_parameters = m_parameters;
+				m_command.Execute();
+			}
+
+			public void Commit() { m_command.Commit(); }
+			public void Rollback() { m_command.Rollback(); }
+			public void Dispose() {}
+		}
+		#endregion // Class to hold a run with its parameters
 	}
 }
