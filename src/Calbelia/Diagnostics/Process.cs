@@ -485,9 +485,12 @@ namespace Calbelia.Diagnostics
 			IntPtr[] handlesToWaitFOr ={Handle, Cancel.Handle};
 
 			Cancel.Reset();
-			// Also returns when input arrives in the calling thread's queue; that result is
-			// neither cancel nor timeout, so the method returns as if the process had exited.
-			int result = UnsafeNativeMethods.MsgWaitForMultipleObjects(handlesToWaitFOr.Length, handlesToWaitFOr, false, timeout, (int)Constants.QUEUE_STATUS.QS_ALLEVENTS);
+			// Input in the calling thread's queue also ends a wait: it is dispatched and the wait
+			// goes on for the rest of the timeout.
+			int start = Environment.TickCount;
+			int result;
+			while ((result = UnsafeNativeMethods.MsgWaitForMultipleObjects(handlesToWaitFOr.Length, handlesToWaitFOr, false, Math.Max(0, timeout - (Environment.TickCount - start)), (int)Constants.QUEUE_STATUS.QS_ALLEVENTS)) == (int)Win32.Constants.WaitStatus.WAIT_OBJECT_0 + handlesToWaitFOr.Length)
+				System.Windows.Forms.Application.DoEvents();
 
 			if (result == (int)Win32.Constants.WaitStatus.WAIT_OBJECT_0 + 1){
 				// Cancel Signalled
