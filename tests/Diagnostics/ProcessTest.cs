@@ -36,6 +36,15 @@ namespace Calbelia.Diagnostics.Tests
 			}
 		}
 
+		[Test]
+		public void ThreadBasePriorityIsTheKernelsNumber()
+		{
+			Toolhelp32Snapshot.THREADENTRY32 entry = new Toolhelp32Snapshot.THREADENTRY32();
+			entry.tpBasePri = 8;
+
+			Assert.AreEqual(8, new ProcessThread(entry).BasePriority);
+		}
+
 		private static Process Find(int id)
 		{
 			foreach (Process process in Process.GetProcessesByPath("/usr/bin/sleep"))

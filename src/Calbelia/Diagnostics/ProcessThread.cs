@@ -3,8 +3,7 @@ namespace Calbelia.Diagnostics
 	// =========================================================================
 		public class ProcessThread{   
 			/// <summary>
-			/// Values match the Win32 relative thread priorities; other base priorities cast to
-			/// unnamed members.
+			/// Values match the Win32 relative thread priorities.
 			/// </summary>
 			public enum Priority : int
 			{
@@ -36,11 +35,10 @@ namespace Calbelia.Diagnostics
 				}
 			}
 			// =====
-			public Priority BasePriority{
+			public int BasePriority{
 				get{
-					// The raw base priority is cast without checking, so values such as 8 give an
-					// unnamed member.
-					return (Priority)m_entry.tpBasePri;
+					// The kernel's base priority, 0 to 31 (8 for a thread of a normal process).
+					return m_entry.tpBasePri;
 				}
 			}
 		}// class ProcessThread ----------------------------------------------------
