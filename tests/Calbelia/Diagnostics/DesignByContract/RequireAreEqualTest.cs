@@ -54,9 +54,8 @@ namespace Calbelia.Diagnostics.DesignByContract
 		public void Violation_Message() {
 			
 			
-			try { Require.AreEqual("A", "B"); }
-			catch(PreconditionException) {}
-			catch(Exception) {}
+			try { Require.AreEqual("A", "B"); NUnit.Framework.Assert.Fail("PreconditionException expected"); }
+			catch(PreconditionException e) { NUnit.Framework.Assert.AreEqual("Values are different", e.Message); }
 		}
 
 
