@@ -133,6 +133,58 @@ namespace Calbelia.StreamPoint.Tests
 			Assert.AreEqual(5, setting.Level);
 		}
 
+		[Test]
+		public void MusicPlayersRadioWithNoPlayerChosenIsReported()
+		{
+			// The engine and music sources over their embedded settings, as the engine makes them.
+			EngineTest.DeviceEngine engine = (EngineTest.DeviceEngine)PublishedObject.Create(StreamPointEngine.ServiceType, typeof(EngineTest.DeviceEngine));
+			Calbelia.StreamPoint.IO.Server.Engine.Instance = engine;
+			string folder = Calbelia.StreamPoint.Tests.Music.MusicFiles.NewFolder("MonitorMusicPlayers");
+			MockStreamPoint streamPoint = new MockStreamPoint();
+			streamPoint.Sources = new Source.Core.SourceCollection();
+			using (StreamReader reader = new StreamReader(typeof(Source.Engine.Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Source.Engine.SourceEngine.xml")))
+				File.WriteAllText(Path.Combine(folder, "SourceEngine.xml"), reader.ReadToEnd());
+			Source.Engine.Component engineSource = new Source.Engine.Component(Path.Combine(folder, "SourceEngine.xml"), streamPoint);
+			engineSource.Initialize();
+			streamPoint.Sources.Add("Engine", engineSource);
+			using (StreamReader reader = new StreamReader(typeof(Source.Music.Engine.Component).Assembly.GetManifestResourceStream("Calbelia.StreamPoint.Source.Music.Engine.Music.xml")))
+				File.WriteAllText(Path.Combine(folder, "Music.xml"), reader.ReadToEnd().Replace(@"%USERPROFILE%\My Documents\My Music", folder));
+			Source.Music.Engine.IMusic music = Source.Music.Engine.Component.Create(Path.Combine(folder, "Music.xml"), Path.Combine(folder, "MusicRepository.xml"), new FilePersistence(), streamPoint);
+			string reported = null;
+			System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
+			answerer.Interval = 200;
+			answerer.Tick += delegate
+			{
+				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+				{
+					if (form.Text == "StreamPoint Monitor")
+					{
+						reported = form.Text;
+						form.Close();
+					}
+				}
+			};
+			try
+			{
+				music.Initialize();
+				using (MusicPlayersForm form = new MusicPlayersForm(streamPoint, (Source.Music.Engine.Component)music))
+				{
+					form.Show();
+					answerer.Start();
+					((Button)form.Controls.Find("m_radio", true)[0]).PerformClick();
+				}
+				Assert.IsNotNull(reported, "the missing player is reported");
+			}
+			finally
+			{
+				answerer.Dispose();
+				music.Dispose();
+				engineSource.Dispose();
+				engine.Dispose();
+				Calbelia.StreamPoint.IO.Server.Engine.Instance = null;
+			}
+		}
+
 		private static bool HasItem(ContextMenu menu, string text)
 		{
 			foreach (MenuItem item in menu.MenuItems)

@@ -479,21 +479,21 @@ namespace Calbelia.StreamPoint.Monitor
 
 		private void OnRadio(object sender, System.EventArgs e)
 		{
-			// A player must be selected; the station address depends on which application it is.
-			MusicApplicationIds selectedApplicationId = SelectedPlayer.Parent.Id;
-			// Windows Media
-			if (selectedApplicationId == MusicApplicationIds.WMP)
-			{
-				this.txtFilePath.Text = "http://www.kixxnet.com/KIXXNET32k.asx";
-			}
-			// Winamp
-			if (selectedApplicationId == MusicApplicationIds.Winamp)
-			{
-				this.txtFilePath.Text = "http://pri.kts-af.net/redir/index.pls?esid=ESID_PLACEHOLDER&url_no=1&client_id=7&amp;uid=UID_PLACEHOLDER&clicksrc=xml";
-			}
-
 			try
 			{
+				// A player must be selected; the station address depends on which application it is.
+				MusicApplicationIds selectedApplicationId = SelectedPlayer.Parent.Id;
+				// Windows Media
+				if (selectedApplicationId == MusicApplicationIds.WMP)
+				{
+					this.txtFilePath.Text = "http://www.kixxnet.com/KIXXNET32k.asx";
+				}
+				// Winamp
+				if (selectedApplicationId == MusicApplicationIds.Winamp)
+				{
+					this.txtFilePath.Text = "http://pri.kts-af.net/redir/index.pls?esid=ESID_PLACEHOLDER&url_no=1&client_id=7&amp;uid=UID_PLACEHOLDER&clicksrc=xml";
+				}
+
 				string fileName = this.txtFilePath.Text;
 
 				((IAudioSource)SelectedPlayer).StreamToDefault();
