@@ -631,12 +631,23 @@ namespace Calbelia.StreamPoint.Monitor {
                 txtMessage.Focus();
                 return;
             }
-            // Now perform the appropriate action based on the prompt type
-            ThreadStart job = new ThreadStart(ShowPromptBox);
+            // Now perform the appropriate action based on the prompt type. The controls are read
+            // here, on the form's thread, and the worker gets their values.
+            string promptType = lstFormIds.SelectedItem.ToString();
+            string title = txtTitle.Text;
+            string promptText = txtMessage.Text;
+            bool thisDevice = rbThisDevice.Checked;
+            int timeout = (int)numTimeout.Value;
+            bool interruptible = chckInterruptible.Checked;
+            ThreadStart job = delegate { ShowPromptBox(promptType, title, promptText, thisDevice, timeout, interruptible); };
             Thread thread = new Thread(job);
             // A separate thread is used because Show() on a prompt waits for the user's answer.
             // Running it here would freeze the form until then.
             thread.Start();
+            // Clearing the selection makes the operator pick a type again before the next Show.
+            // lstFormIds_SelectedIndexChanged ignores -1, so the timeout controls keep their
+            // current state.
+            lstFormIds.SelectedIndex = -1;
         }
 
         /// <summary>
@@ -644,38 +655,36 @@ namespace Calbelia.StreamPoint.Monitor {
         /// responseCollection through BeginInvoke, so DisplayAnswer adds it on the thread that owns
         /// the list view. If m_mediaremote is null, nothing is shown and nothing is logged.
         /// </summary>
-        private void ShowPromptBox()
+        private void ShowPromptBox(string promptType, string title, string promptText, bool thisDevice, int timeout, bool interruptible)
         {
             if (m_mediaremote == null) return;
-            string promptText = txtMessage.Text;
-            string title = txtTitle.Text;
             IPromptBox promptBox;
             ListViewItem responseLvi = null;
             object[] parameters;
 
-            if (lstFormIds.SelectedItem.ToString() == PromptType.Waiting.ToString())
+            if (promptType == PromptType.Waiting.ToString())
             {
-                if (rbThisDevice.Checked)
+                if (thisDevice)
                 {
                     // The timeout is entered in seconds and passed in milliseconds. For example,
                     // the maximum of 10 becomes 10000. Zero selects the overload that takes no
                     // timeout.
-                    if (numTimeout.Value != 0)
+                    if (timeout != 0)
                     {
-                        if (chckInterruptible.Checked)
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateWaiting(title, promptText,
-                                (int)numTimeout.Value * 1000, true);
+                                timeout * 1000, true);
                         }
                         else
                         {
                             promptBox = m_mediaremote.CreateWaiting(title, promptText,
-                                (int)numTimeout.Value * 1000, false);
+                                timeout * 1000, false);
                         }
                     }
                     else
                     {
-                        if (chckInterruptible.Checked)
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateWaiting(title, promptText, true);
                         }
@@ -687,22 +696,22 @@ namespace Calbelia.StreamPoint.Monitor {
                 }
                 else
                 {
-                    if (numTimeout.Value != 0)
+                    if (timeout != 0)
                     {
-                        if (chckInterruptible.Checked)
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateWaiting(title, promptText,
-                                (int)numTimeout.Value * 1000, true);
+                                timeout * 1000, true);
                         }
                         else
                         {
                             promptBox = m_mediaremote.CreateWaiting(title, promptText,
-                                (int)numTimeout.Value * 1000, false);
+                                timeout * 1000, false);
                         }
                     }
                     else
                     {
-                        if (chckInterruptible.Checked)
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateWaiting(title, promptText, true);
                         }
@@ -715,10 +724,6 @@ namespace Calbelia.StreamPoint.Monitor {
                 // The value returned by Show() is not read for Waiting prompts, so the log only
                 // records that the prompt was displayed.
                 promptBox.Show();
-                // Clearing the selection makes the operator pick a type again before the next
-                // Show. lstFormIds_SelectedIndexChanged ignores -1, so the timeout controls keep
-                // their current state.
-                lstFormIds.SelectedIndex = -1;
 
                 responseLvi = new ListViewItem(new string[] {"Waiting Displayed - Non blocking"});
                 // Each lock only covers queuing the BeginInvoke call on responseCollection.
@@ -727,26 +732,26 @@ namespace Calbelia.StreamPoint.Monitor {
                     parameters = new object[] {responseLvi};
                     responseCollection.BeginInvoke(new DisplayAnswerHandler(DisplayAnswer), parameters);
                 }
-            } else if (lstFormIds.SelectedItem.ToString() == PromptType.Notification.ToString()) {
-                if (rbThisDevice.Checked)
+            } else if (promptType == PromptType.Notification.ToString()) {
+                if (thisDevice)
                 {
                     // A zero timeout uses the overload without a timeout; any other value is
                     // multiplied by 1000, so 5 becomes 5000 ms.
-                    if (numTimeout.Value != 0) {
-                        if (chckInterruptible.Checked)
+                    if (timeout != 0) {
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateNotification(title, promptText,
-                                (int)numTimeout.Value * 1000, true );
+                                timeout * 1000, true );
                         }
                         else
                         {
                             promptBox = m_mediaremote.CreateNotification(title, promptText,
-                                (int)numTimeout.Value * 1000, false);
+                                timeout * 1000, false);
                         }
                     } 
                     else 
                     {
-                        if (chckInterruptible.Checked)
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateNotification(title, promptText, true);
                         }
@@ -758,21 +763,21 @@ namespace Calbelia.StreamPoint.Monitor {
                 }
                 else
                 {
-                    if (numTimeout.Value != 0) {
-                        if (chckInterruptible.Checked)
+                    if (timeout != 0) {
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateNotification(title, promptText,
-                                (int)numTimeout.Value * 1000, true );
+                                timeout * 1000, true );
                         }
                         else
                         {
                             promptBox = m_mediaremote.CreateNotification(title, promptText,
-                                (int)numTimeout.Value * 1000, false);
+                                timeout * 1000, false);
                         }
                     } 
                     else 
                     {
-                        if (chckInterruptible.Checked)
+                        if (interruptible)
                         {
                             promptBox = m_mediaremote.CreateNotification(title, promptText, true);
                         }
@@ -785,7 +790,6 @@ namespace Calbelia.StreamPoint.Monitor {
                 // The value returned by Show() is not read for Notification prompts, so the log
                 // only records that the prompt was displayed.
                 promptBox.Show();
-                lstFormIds.SelectedIndex = -1;
 
                 responseLvi = new ListViewItem(new string[] {"Notification Displayed - Non blocking"});
                 lock (responseCollection)
@@ -794,13 +798,12 @@ namespace Calbelia.StreamPoint.Monitor {
                     responseCollection.BeginInvoke(new DisplayAnswerHandler(DisplayAnswer), parameters);
                 }
             }
-            else if (lstFormIds.SelectedItem.ToString().StartsWith(PromptType.PCControlMode.ToString()))
+            else if (promptType.StartsWith(PromptType.PCControlMode.ToString()))
             {
                 promptBox = m_mediaremote.CreatePCControlMode();
                 // Show() waits here for the user's answer, so the log line is only added after the
                 // prompt closes.
                 PromptAnswer promptAnswer = promptBox.Show();
-                lstFormIds.SelectedIndex = -1;
 
                 responseLvi = new ListViewItem(new string[] {"The user has answered " +
                                                                  promptAnswer.ToString() +
@@ -816,8 +819,8 @@ namespace Calbelia.StreamPoint.Monitor {
                 // The list text must exactly match a PromptSubType member name once any "Prompt"
                 // prefix is stripped. Enum.Parse throws ArgumentException for a name that does not
                 // match.
-                PromptSubType promptSubType = (PromptSubType)Enum.Parse(typeof(PromptSubType), lstFormIds.SelectedItem.ToString());
-                if (rbThisDevice.Checked)
+                PromptSubType promptSubType = (PromptSubType)Enum.Parse(typeof(PromptSubType), promptType);
+                if (thisDevice)
                 {
                     promptBox = m_mediaremote.CreatePrompt(title, promptText, promptSubType);
                 }
@@ -827,7 +830,6 @@ namespace Calbelia.StreamPoint.Monitor {
                 }
                 // Show() returns the user's answer only once the prompt is closed on the device.
                 PromptAnswer promptAnswer = promptBox.Show();
-                lstFormIds.SelectedIndex = -1;
 
                 responseLvi = new ListViewItem(new string[] {"The user has answered " +
                                                                  promptAnswer.ToString() +
