@@ -164,6 +164,26 @@ namespace Calbelia.StreamPoint.Views.Tests
 		}
 
 		[Test]
+		public void SettingsCancelledOnAnotherPageDropsTheEditsOfTheFirst()
+		{
+			EngineViewFactory factory = new EngineViewFactory(m_streamPoint);
+			SettingsViewController controller = new SettingsViewController();
+			ViewBase first = factory.Make("AboutStreamPointSettings");
+			controller.Attach(first, 1);
+			controller.Attach(factory.Make("AboutStreamPointSettings"), 2);
+			m_streamPoint.Configuration.UpdateMode = StreamPointUpdateMode.UpdateManually;
+
+			using (SettingsDialog dialog = new SettingsDialog(controller))
+			{
+				dialog.Show();
+				((CheckBox)first.Controls.Find("chkUpdateAutomatic", true)[0]).Checked = true;
+				dialog.SelectItem(1);
+				((Button)dialog.Controls.Find("m_cancelButton", true)[0]).PerformClick();
+			}
+			Assert.AreEqual(StreamPointUpdateMode.UpdateManually, m_streamPoint.Configuration.UpdateMode);
+		}
+
+		[Test]
 		public void SetupWizardClosedOnItsFirstPageAbortsThatPageAlone()
 		{
 			// The wizard's first page and the audio output page, which makes its sound tester when

@@ -1,6 +1,7 @@
 namespace Calbelia.StreamPoint.Core.UI
 {
 	using System;
+	using System.Collections;
 	using System.Drawing;
 	using System.Windows.Forms;
 	using Calbelia.Diagnostics.Log;
@@ -22,6 +23,7 @@ namespace Calbelia.StreamPoint.Core.UI
 		private SettingsView	m_settingsView;
 		private Panel			m_buttonPanel;
 		private ViewControllerBase	m_controller;
+		private ArrayList		m_enteredViews = new ArrayList();
 
 		public SettingsDialog()
 		{
@@ -378,20 +380,21 @@ namespace Calbelia.StreamPoint.Core.UI
 		{
 			try
 			{
-				// m_settingsView starts as the hidden designer placeholder, so the first page
-				// shown runs OnLeave on that placeholder. Reselecting the current page returns
-				// here, so OnLeave and OnEnter never run twice for one page.
+				// m_settingsView starts as the hidden designer placeholder. Reselecting the current
+				// page returns here.
 				if( m_settingsView.Equals( view ) )
 					return;
 
-				// The outgoing page gets OnLeave before the field is swapped, the same call OK
-				// uses to keep changes. Switching pages therefore keeps the edits of the page
-				// being left.
-				m_settingsView.OnLeave();
+				// A page is entered the first time it is shown and keeps its edits while other
+				// pages are shown: OK keeps, Cancel drops the edits of every page entered.
 				m_settingsView.Visible = false;
 				m_settingsView = view;
 				m_titleLabel.Text = ((Control)view).Text;
-				m_settingsView.OnEnter();
+				if( !m_enteredViews.Contains( view ) )
+				{
+					m_enteredViews.Add( view );
+					m_settingsView.OnEnter();
+				}
 				m_settingsView.Visible = true;
 				m_settingsView.Focus();
 			}
@@ -415,15 +418,25 @@ namespace Calbelia.StreamPoint.Core.UI
 
         private void OnClickClose(object sender, EventArgs e) 
 		{
-			m_settingsView.OnAbort();
 			this.Close();
         }
 
+		protected override void OnClosed( EventArgs e )
+		{
+			// Any close but OK (Cancel, the window's close box) drops the edits of every page
+			// entered.
+			if( DialogResult != DialogResult.OK )
+			{
+				foreach( SettingsView view in m_enteredViews )
+					view.OnAbort();
+			}
+			base.OnClosed( e );
+		}
+
         private void OnClickSaveAndClose(object sender, EventArgs e) 
 		{
-			// Only the visible page gets OnLeave here; other pages were already left when the user
-			// switched away from them.
-			m_settingsView.OnLeave();
+			foreach( SettingsView view in m_enteredViews )
+				view.OnLeave();
 			this.Close();
         }
 	}

@@ -583,6 +583,19 @@ namespace Calbelia.StreamPoint.Engine.UI
 			base.OnLeave ();
 		}
 
+		public override void OnAbort()
+		{
+			// The subscriptions of OnEnter end here too, with nothing written back.
+			m_musicComponent.ShuffleMaximizeArtistVarietyChanged -= new EventHandler (OnShuffleMaximizeArtistVarietyChanged);
+			if (m_mediaRemoteDeviceConfiguration != null)
+			{
+				m_mediaRemoteDeviceConfiguration.MediaRemoteDeviceConfigurationChanged -= 
+					new MediaRemoteDeviceConfigurationEventHandler (
+					OnMediaRemoteDeviceConfigurationChanged);
+			}
+			base.OnAbort ();
+		}
+
 		public override Icon GetImage()
 		{
 			return Resources.AdvancedIcon;

@@ -706,12 +706,16 @@ namespace Calbelia.StreamPoint.Device.MediaRemote.UI
     }
 
     /// <summary>
-    /// Abort only clears controlLoaded. Combo values are not written back, so unsaved edits are
-    /// dropped.
+    /// Abort clears controlLoaded and ends the subscription of OnEnter. Combo values are not
+    /// written back, so unsaved edits are dropped.
     /// </summary>
     public override void OnAbort()
     {
       controlLoaded = false;
+      if( m_mediaRemoteDeviceConfiguration != null )
+      {
+        m_mediaRemoteDeviceConfiguration.MediaRemoteDeviceConfigurationChanged -= new MediaRemoteDeviceConfigurationEventHandler( this.OnMediaRemoteDeviceConfigurationChanged );
+      }
       base.OnAbort();
     }
 
