@@ -134,6 +134,21 @@ namespace Calbelia.StreamPoint.Tests
 		}
 
 		[Test]
+		public void DataProviderFormListsItemsByTheQueryOfItsEditor()
+		{
+			Source.Music.Core.MusicRepository repository = new Source.Music.Core.MusicRepository(new Source.Music.Core.XmlRepositorySerializer());
+			repository.Add(Source.Music.Core.MusicTrack.Create("Zulu", "Tones", "Band", "Rock", 30, "/music/z.mp3", "MP3", 128, "1", "FileSystem", null));
+			repository.Add(Source.Music.Core.MusicTrack.Create("Alpha", "Tones", "Band", "Rock", 30, "/music/a.mp3", "MP3", 128, "2", "FileSystem", null));
+
+			// Its query for music tracks sorts them by name.
+			using (DataProviderForm form = new DataProviderForm(new MockStreamPoint(), new Source.Music.Engine.DataProviders.MusicTracks(repository, null)))
+			{
+				ListView list = (ListView)form.Controls.Find("m_listItemCollection", true)[0];
+				Assert.AreEqual("Alpha", list.Items[0].SubItems[1].Text);
+			}
+		}
+
+		[Test]
 		public void MusicPlayersRadioWithNoPlayerChosenIsReported()
 		{
 			// The engine and music sources over their embedded settings, as the engine makes them.

@@ -124,7 +124,7 @@ namespace Calbelia.StreamPoint.Monitor
             }
             else if (m_dataProvider is StreamPoint.Source.Music.Engine.DataProviders.RadioSources)
             {
-                m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.RadioSources\"><Query><Text>Name ASC</Text><Sort/></Query></Source>";
+                m_xmlQuery.OuterXml = "<Source dataProvider=\"Music.DataProviders.RadioSources\"><Query><Text/><Sort>Name ASC</Sort></Query></Source>";
             }
             else if (m_dataProvider is StreamPoint.Source.Engine.DataProviders.AudioOutputs)
             {
@@ -132,7 +132,7 @@ namespace Calbelia.StreamPoint.Monitor
             }
             else if (m_dataProvider is StreamPoint.Source.Engine.DataProviders.ChangeDynamicDisplayMenu)
             {
-                m_xmlQuery.OuterXml = "<Source dataProvider=\"Engine.DataProviders.ChangeDynamicDisplayMenu\"><Query>ViewBySongs</Query></Source>";
+                m_xmlQuery.OuterXml = "<Source dataProvider=\"Engine.DataProviders.ChangeDynamicDisplayMenu\"><Query><Text>ViewBySongs</Text></Query></Source>";
             }
 
             // Compute the column widths.
@@ -754,7 +754,7 @@ namespace Calbelia.StreamPoint.Monitor
 
             Xml.XmlVarDocument xmlDocument = new Xml.XmlVarDocument(null, m_xmlQuery.OuterXml);
 
-            Query query = new Query();
+            Query query = new Query(xmlDocument.GetVariable("Query/Text", string.Empty), xmlDocument.GetVariable("Query/Sort", string.Empty));
 
             IItemCollection itemCollection = m_dataProvider.SelectItems(query);
 
