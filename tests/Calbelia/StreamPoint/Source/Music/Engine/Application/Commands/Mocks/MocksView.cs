@@ -394,6 +394,13 @@ namespace Calbelia.StreamPoint.Source.Music.Engine.Application.Commands.Mocks
 			m_streamPoint = streamPoint;
 			m_player = player;
 			m_commandsTest = commandsTest;
+			// The commands of the music's command manager, a command both routed and direct once.
+			m_commands.Items.AddRange( m_music.CommandManager.RoutedCommands );
+			foreach( IDirectCommand command in m_music.CommandManager.DirectCommands )
+				if( !m_commands.Items.Contains( command ) )
+					m_commands.Items.Add( command );
+			foreach( PromptAnswer answer in Enum.GetValues( typeof(PromptAnswer) ) )
+				m_promptAnswer.Items.Add( answer );
 		}
 
 		private void ResetAllLogs()
