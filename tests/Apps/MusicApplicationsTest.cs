@@ -257,6 +257,25 @@ namespace Calbelia.StreamPoint.Tests.Apps
 		}
 
 		[Test]
+		public void WmpPlaysARadioWhileATrackPlaysWithoutReportingTheTrackFinished()
+		{
+			IMusicPlayer player = Player(MusicApplicationIds.WMP);
+			AutoResetEvent finished = new AutoResetEvent(false);
+			player.Finished += delegate { finished.Set(); };
+			try
+			{
+				player.Play(MusicTrack.Create(new FileInfo(m_shortTrack), "Tests"));
+				player.Play(Radio.Create("Jazz Radio", "Jazz", "http://radio.invalid/jazz", "Tests"));
+				Assert.AreEqual(Status.Playing, player.Status);
+				Assert.IsFalse(finished.WaitOne(2000), "finished");
+			}
+			finally
+			{
+				player.Exit();
+			}
+		}
+
+		[Test]
 		public void SecondServerStartRunsAsClientAndExits()
 		{
 			IMusicPlayer player = Player(MusicApplicationIds.WMP);

@@ -123,7 +123,9 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 			Require.IsNotEmpty(url, "url");
 
 			m_pauseRequested = false;
-			m_stopRequested = false;
+			// Loading the URL stops the media that plays: that stop is this call's own, not a finish,
+			// and Playing clears the flag when nothing was playing to stop.
+			m_stopRequested = true;
 			// Events are reset before the command is issued, so a signal left over from an earlier
 			// command cannot end this wait early.
 			ResetEvents();
@@ -530,6 +532,7 @@ namespace Calbelia.StreamPoint.Source.Music.Applications.WMPPlayer.Server
 			{
 				case WMPPlayState.wmppsPlaying:
 					m_status = Status.Playing;
+					m_stopRequested = false;
 					m_timer.Start(OneSecond);
 					m_playingReceived.Set();
 					break;
